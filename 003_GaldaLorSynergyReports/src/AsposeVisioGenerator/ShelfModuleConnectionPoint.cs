@@ -1,0 +1,11 @@
+namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
+{
+    /// <summary>
+    /// Which end of a shelf module a cable attaches to.
+    /// </summary>
+    public enum ShelfModuleConnectionPoint
+    {
+        InPort = 0,
+        OutPort = 1
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Delegate type for export-to-file handlers, taking a sender and plain EventArgs.
+ */
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Forms;
+using Model.Translation;
+
+namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
+{
+    public delegate void ExportToFileEventHandler(Object sender, EventArgs e);
+}

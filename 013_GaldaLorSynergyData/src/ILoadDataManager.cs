@@ -1,0 +1,13 @@
+namespace GaldaLor.Synergy.Data
+{
+    /// <summary>
+    /// Interface for observers
+    /// </summary>
+    public interface ILoadDataManager
+    {
+        /// <summary>
+        /// Data Manger instance
+        /// </summary>
+        SynergyDataModel.DataModel DataManager { get; }
+    }
+}

@@ -1,0 +1,37 @@
+namespace GaldaLor.Synergy.Common.Model
+{
+    public class InteractiveLoginResult
+    {
+        public enum LoginContext
+        {
+            Unknown,
+            Internal,
+            External
+        }
+
+        public enum LoginResponseType
+        {
+            OK,
+            INVALID_CREDENTIALS,
+            NOT_REACHABLE,
+            USER_CANCELLED,
+            UNKNOWN
+        }
+
+		/// <summary>
+		/// Starts as OK, the first enum member, unless it is set.
+		/// </summary>
+		public LoginResponseType ResponseType { get; set; }
+
+		public string LoginErrorMessage { get; set; }
+
+		/// <summary>
+		/// Credentials and UserInfo are null until they are assigned.
+		/// </summary>
+		public ApplicationCredentials Credentials { get; set; }
+
+		public User UserInfo { get; set; }
+
+    }
+
+}

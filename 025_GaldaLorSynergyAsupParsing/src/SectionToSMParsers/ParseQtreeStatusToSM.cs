@@ -1,0 +1,103 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Linq;
+using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.Asup.Parsing.Expressions;
+using GaldaLor.Synergy.Model.Extensions;
+
+namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
+{
+    /// <summary>
+    /// Each matching line sets the volume's security style and adds the qtree if it is not already
+    /// present.
+    /// </summary>
+    public class ParseQtreeStatusToSM : ParseAsupSectionsToSM
+    {
+        private string volumeName;
+        private string qtreeName;
+        private string securityStyle;
+
+        /// <summary>
+        /// Rows are in column format.
+        /// The header looks like COL-HEADER-A\nCOL-HEADER-B\nCOL-HEADER-C\n
+        /// The body content is: A[spacing]B[spacing]C[spacing]\n
+        /// Extracting directly is complicated because some data elements can be null.
+        /// This means that columns tend to not align, and the expression may need to be infinitely flexible.
+        /// </summary>
+        public ParseQtreeStatusToSM(AsupToSMParser parser, string qtreeStatus)
+            :base(parser, qtreeStatus)
+        {
+            NextLineHandler = HandleAllLines;
+        }
+
+
+        private void HandleAllLines(string line)
+        {
+            if (line == null)
+                return;
+
+            ExtractInfo(line);
+        }
+
+        private void ExtractInfo(string line)
+        {
+            var match = QtreeStatus.LineSplitter.Match(line);
+
+            if(!match.Success)
+                return;
+
+            volumeName = match.Groups["vol"].Value;
+            qtreeName = match.Groups["tree"].Value;
+            securityStyle = match.Groups["style"].Value;
+
+            var volume = GetVolume();
+
+            // Lines with a blank qtree name describe the volume itself, so they only update the
+            // volume's security style.
+            if (volume != null && qtreeName.Trim() != string.Empty)
+                InsertQtree(volume);
+        }
+
+        private Volume GetVolume()
+        {
+            var volume = ParserHelper.FindVolumeOwnedByController(SendingController.ImportedSystemID, volumeName);
+
+            if (volume != null)
+            {
+                // The volume's security style is overwritten by every matching line for that
+                // volume, so the last line wins.
+                volume.SecurityStyle = securityStyle;
+                return volume;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The qtreee owned by this volume is one with the name passed into the expression, and whose volume name matches that of the provided volume.
+        /// </summary>
+        private Qtree FindQtree(Volume volume, string qtreeName)
+        {
+
+            // Matching is by volume name, not controller, so a same-named volume on another
+            // controller can hide a new qtree.
+            var result = ScenarioModel.OfType<Qtree>().Where(
+                            qr => qr.Name.Equals(qtreeName) && qr.Volume.Name.Equals(volume.Name)).FirstOrDefault();
+            return result;
+        }
+
+        private void InsertQtree(Volume volume)
+        {
+            var qtree = FindQtree(volume, qtreeName);
+
+            // Existing qtrees are left unchanged, including their security style.
+            if (qtree == null)
+            {
+                qtree = new Qtree();
+                qtree.Volume = volume;
+                qtree.Name = qtreeName;
+                qtree.SecurityStyle = securityStyle;
+            }
+        }
+    }
+}

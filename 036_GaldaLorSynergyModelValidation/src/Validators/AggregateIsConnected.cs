@@ -1,0 +1,14 @@
+namespace GaldaLor.Synergy.Model.Validation.Validators {
+    using Core.Aspects;
+
+    using Domain.Things;
+    
+    using Things;
+
+    /// <summary>
+    /// Each aggregate must be connected to a controller.
+    /// </summary>
+    public class AggregateIsConnected : ValidatesMandatoryConnection<Aggregate,Controller> {
+        public override string PropertyName { get { return "Controller";  } }
+    }
+}

@@ -1,0 +1,14 @@
+using GaldaLor.Synergy.Data.DM;
+using GaldaLor.Synergy.Model.Building;
+using GaldaLor.Synergy.Model.Things;
+
+namespace GaldaLor.Synergy.Model.Validation.Validators
+{
+    /// <summary>
+    /// A qtree must be attached to a volume.
+    /// </summary>
+    public class QtreeIsConnected : ValidatesMandatoryConnection<Qtree, Volume>
+    {
+        public override string PropertyName { get { return "Volume"; } }
+    }
+}

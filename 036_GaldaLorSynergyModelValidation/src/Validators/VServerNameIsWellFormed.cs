@@ -1,0 +1,18 @@
+using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.Common.Validation;
+
+namespace GaldaLor.Synergy.Model.Validation.Validators
+{
+    /// <summary>
+    /// Vserver names follow host-name rules, not ONTAP identifier rules.
+    /// </summary>
+    public class VServerNameIsWellFormed : ValidatesSpecificProperty<VServer, string>
+    {
+        public override string PropertyName { get { return "Name"; } }
+
+        protected override void ValidateProperty(string name)
+        {
+            ONTAPIdentifierIsOK.ValidateHostName(name, s => Add.Error("vServer name " + s));
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics.Contracts;
+
+using GaldaLor.Synergy.Plugin.Interfaces;
+
+namespace GaldaLor.Synergy.Plugin
+{
+    /// <summary>
+    /// Code contract class for ICollectRequirementTypes; its members only satisfy the interface and
+    /// are never meant to run, so their default return values carry no meaning.
+    /// </summary>
+    [ContractClassFor(typeof (ICollectRequirementTypes))]
+    internal abstract class ICollectRequirementTypesContract : ICollectRequirementTypes
+    {
+        public RequirementsType this[string requirementTypeIdentifier]
+        {
+
+            get
+            {
+                return default(RequirementsType);
+            }
+        }
+
+        public IEnumerator<RequirementsType> GetEnumerator()
+        {
+            return default(IEnumerator<RequirementsType>);
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return default(IEnumerator);
+        }
+
+        /// <summary>
+        /// Contract placeholder for the fallback requirement type exposed by the interface.
+        /// </summary>
+        public RequirementsType PluginOfLastResort
+        {
+
+            get
+            {
+                return default(RequirementsType);
+            }
+        }
+    }
+}

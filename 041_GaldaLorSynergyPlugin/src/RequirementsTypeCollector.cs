@@ -1,0 +1,49 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+
+using GaldaLor.Synergy.Plugin.Interfaces;
+
+namespace GaldaLor.Synergy.Plugin
+{
+    [Export(typeof(ICollectRequirementTypes))]
+    public class RequirementsTypeCollector : ICollectRequirementTypes
+    {
+        private Dictionary<string, RequirementsType> pluginsByIdentifier;
+
+        [ImportingConstructor]
+        public RequirementsTypeCollector([ImportMany] IEnumerable<RequirementsType> requirementsPlugins)
+        {
+            // ToDictionary throws if two requirement types share an identifier, which makes
+            // composition fail.
+            pluginsByIdentifier = requirementsPlugins.ToDictionary((rp) => rp.RequirementTypeIdentifier, (rp) => rp);
+        }
+
+
+        public RequirementsType this[string requirementTypeIdentifier]
+        {
+            // The indexer throws KeyNotFoundException for an unknown identifier;
+            // PluginOfLastResort is the intended fallback, and callers must handle the miss
+            // themselves.
+            get { return pluginsByIdentifier[requirementTypeIdentifier]; }
+        }
+
+        /// <summary>
+        /// The fallback comes from a separate export named "LastResort" and is not part of the
+        /// enumeration unless it is also exported by type.
+        /// </summary>
+        [Import("LastResort", typeof(RequirementsType))]
+        public RequirementsType PluginOfLastResort { get; private set; }
+
+        public IEnumerator<RequirementsType> GetEnumerator()
+        {
+            return pluginsByIdentifier.Values.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return pluginsByIdentifier.Values.GetEnumerator();
+        }
+    }
+}

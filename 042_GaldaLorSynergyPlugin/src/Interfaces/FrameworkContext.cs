@@ -1,0 +1,19 @@
+using System;
+
+namespace GaldaLor.Synergy.Plugin.Interfaces
+{
+    public enum FrameworkContext
+    {
+        /// <summary>
+        /// This is the value an enum field holds before it is assigned, because it is zero.
+        /// </summary>
+        Unknown, // If someone doesn't provide a framework context for an IPlugin, it should be marked unknown.
+        Internal, // Anything related to internal roles
+        External, // Anything related to partner or customer roles
+
+        [Obsolete("Deprecated")]
+        Partner_DEPRECATED = External,
+        [Obsolete("Deprecated")]
+        Customer_DEPRECATED = 3
+    }
+}
