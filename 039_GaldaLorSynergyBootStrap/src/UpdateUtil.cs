@@ -344,7 +344,7 @@ namespace GaldaLor.Synergy.BootStrap
                                 bld.AppendFormat("\"{0}\"", args[i]);
                             }
 
-                            BootCommon.Instance.RunAsAdmin(updaterCmd, bld.ToString());
+                            BootCommon.Instance.RunAsAdmin(updaterCmd, bld.ToString(), -1);
                             break;
                         }
                     }
