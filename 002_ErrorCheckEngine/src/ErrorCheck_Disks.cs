@@ -15,7 +15,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using SDS_Utils;
 using Utility = SDS_Utils.ASPEN_Util;
 using g = SDS_Utils.SDS_Globals;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 
 namespace ErrorCheckEngine

@@ -17,7 +17,7 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Office.Interop.Visio;
 using GaldaLor.Global;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using SDS_Utils;
 using Visio = Microsoft.Office.Interop.Visio;
 

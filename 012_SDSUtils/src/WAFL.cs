@@ -12,7 +12,7 @@ namespace SDS_Utils {
     using System.Data;
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.CompilerServices;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using System.Linq;
 
     /// <summary>

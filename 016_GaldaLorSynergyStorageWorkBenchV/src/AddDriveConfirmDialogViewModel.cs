@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageWorkBench.Util;

@@ -5,7 +5,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     using System.Windows;
     using System.Windows.Data;
     using GaldaLor.Synergy.Model.Building;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
 
     /// <summary>
     /// Class that convert shelf row information into to visibility for encrypted drive icon.

@@ -7,7 +7,7 @@ using System.Windows;
 
 using GaldaLor.Synergy.StorageWorkBench.Model;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;

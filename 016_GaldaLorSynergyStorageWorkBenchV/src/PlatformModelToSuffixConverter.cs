@@ -2,7 +2,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     using System;
     using System.Windows.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
 
     public class PlatformModelToSuffixConverter : IValueConverter
     {

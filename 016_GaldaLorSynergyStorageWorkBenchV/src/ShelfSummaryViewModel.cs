@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     using GaldaLor.Synergy.Core.ViewModelSupport;
     using GaldaLor.Synergy.Core.ViewModelSupport.Timers;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model;
     using GaldaLor.Synergy.Model.Building;
     using GaldaLor.Synergy.Model.Things;

@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     using GaldaLor.Synergy.Core.Interfaces;
     using GaldaLor.Synergy.Core.ViewModelSupport;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Things;
     using GaldaLor.Synergy.Resources;
 

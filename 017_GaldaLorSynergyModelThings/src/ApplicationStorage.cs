@@ -1,6 +1,6 @@
 using System;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.Model.Things

@@ -5,7 +5,7 @@ using GaldaLor.Synergy.Core.dbDataType;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Things
 {

@@ -7,7 +7,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Things
 {

@@ -7,7 +7,7 @@
  * storage system has no Model.
  */
 using System.Linq;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.Model.Things

@@ -2,7 +2,7 @@ using System.Linq;
 using GaldaLor.Standardization;
 using GaldaLor.Synergy.Compare.Relations;
 using GaldaLor.Synergy.Core.Modifications.Diffing;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Things
 {

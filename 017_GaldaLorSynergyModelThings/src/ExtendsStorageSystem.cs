@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data.DM.DataEnum;
 
 

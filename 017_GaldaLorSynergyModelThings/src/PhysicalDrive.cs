@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Aspects;
 using AutoJson = GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;

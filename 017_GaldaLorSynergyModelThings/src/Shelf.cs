@@ -10,7 +10,7 @@ using GaldaLor.Synergy.Core.ModelSupport.Json;
 using GaldaLor.Synergy.Model.Things.Exceptions;
 using GaldaLor.Synergy.Model.Things.Json.Helpers;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Things
 {

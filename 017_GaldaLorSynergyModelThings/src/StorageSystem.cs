@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.Model.Things
 	using GaldaLor.Synergy.CommonMath;
 	using GaldaLor.Synergy.Core.ModelSupport.Json;
 	using GaldaLor.Synergy.Data;
-	using GaldaLor.Synergy.Data.DM;
+	using static GaldaLor.Synergy.Data.DM;
 	using Json.Helpers;
 
 	[AutoNotifyPropertyChanged]

@@ -5,7 +5,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 
 namespace GaldaLor.Synergy.Model.Things

@@ -6,7 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data.Support;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.CommonMath;

@@ -18,7 +18,7 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Linq;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic

@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using System.Collections.ObjectModel;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic

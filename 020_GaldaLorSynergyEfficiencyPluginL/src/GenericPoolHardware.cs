@@ -2,7 +2,7 @@
  * Plain holder of one pool's sizing result: the pool itself plus its drive, shelf and
  * pool-dedicated storage system information.
  */
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 {

@@ -3,7 +3,7 @@ namespace GaldaLor.Synergy.Model.Building
     using System.Linq;
     using GaldaLor.Synergy.CommonMath;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Things;
 
     public static class ATTOBridgeBuilder

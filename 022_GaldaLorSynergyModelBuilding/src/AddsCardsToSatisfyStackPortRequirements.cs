@@ -4,7 +4,7 @@ namespace GaldaLor.Synergy.Model.Building
     using System.Collections.Generic;
     using System.Linq;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Things;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace GaldaLor.Synergy.Model.Building
 {
     using System.Linq;
     using GaldaLor.Synergy.CommonMath;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Things;
     /// <summary>
     /// Fits one NVRAM card into the same slot of every controller of a storage system, replacing

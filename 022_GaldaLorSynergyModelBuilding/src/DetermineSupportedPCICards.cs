@@ -1,7 +1,7 @@
 namespace GaldaLor.Synergy.Model.Building
 {
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;

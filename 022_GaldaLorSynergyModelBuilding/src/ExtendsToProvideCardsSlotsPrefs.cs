@@ -5,7 +5,7 @@ using System.Linq;
 using Aggregate=GaldaLor.Synergy.Model.Things.Aggregate;
 using Card=GaldaLor.Synergy.Model.Things.Card;
 using Controller=GaldaLor.Synergy.Model.Things.Controller;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Building
 {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Building

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.Model.Building

@@ -4,7 +4,7 @@
  * whatever their counts.
  */
 using System;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.MyPortfolio.Model {
     public class BoundedShelfDrive {

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
     using GaldaLor.Synergy.Model.Things;
     using GaldaLor.Synergy.Model.Building;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Core.Aspects;
     using GaldaLor.Synergy.Core.Interfaces;
     using GaldaLor.Synergy.Core.ModelSupport;

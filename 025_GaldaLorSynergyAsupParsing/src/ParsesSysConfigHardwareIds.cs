@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using GaldaLor.Synergy.Asup.Parsing.Expressions;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Portability;
 
 

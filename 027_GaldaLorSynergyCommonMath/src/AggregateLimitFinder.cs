@@ -5,7 +5,7 @@ using System.Linq;
 using System.Data;
 
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.CommonMath.RAID;
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.CommonMath
 {

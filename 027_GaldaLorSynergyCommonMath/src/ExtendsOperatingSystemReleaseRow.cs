@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.CommonMath
 {

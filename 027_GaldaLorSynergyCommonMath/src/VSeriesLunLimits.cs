@@ -1,6 +1,6 @@
 using System;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.CommonMath
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Portability;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;

@@ -8,7 +8,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Model
     using GaldaLor.Synergy.CommonMath.BuildSpec;
     using GaldaLor.Synergy.CommonMath.Units;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Resources;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace GaldaLor.Synergy.QuickPlatformSelector.Model
 {
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
 
     /// <summary>
     /// This is a view class of a DriveRow.

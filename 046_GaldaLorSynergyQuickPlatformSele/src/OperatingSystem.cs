@@ -1,6 +1,6 @@
 namespace GaldaLor.Synergy.QuickPlatformSelector.Model
 {
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
 
     /// <summary>
     /// View of an Operating System

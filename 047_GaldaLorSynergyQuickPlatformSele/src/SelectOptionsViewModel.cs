@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.QuickPlatformSelector.Model;
 using GaldaLor.Synergy.QuickPlatformSelector.Util;
 

@@ -7,7 +7,7 @@
 using System;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
 {

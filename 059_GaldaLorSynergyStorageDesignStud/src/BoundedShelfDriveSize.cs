@@ -9,7 +9,7 @@ using System;
 using System.Linq;
 
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
 {

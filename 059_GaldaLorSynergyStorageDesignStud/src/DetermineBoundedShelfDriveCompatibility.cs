@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport

@@ -6,7 +6,7 @@
  */
 using System;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.StorageWorkBench.Model

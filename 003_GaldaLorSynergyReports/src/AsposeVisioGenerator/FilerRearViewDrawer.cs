@@ -10,7 +10,7 @@ using System.Windows;
 using GaldaLor.Synergy.Model;
 using System.Security.Cryptography;
 
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 

@@ -6,7 +6,7 @@ using System.Text;
 using Aspose.Diagram;
 
 using GaldaLor.Synergy.MyPortfolio.Model;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Reports.VisioGenerator;
 using GaldaLor.Synergy.Model.Building;

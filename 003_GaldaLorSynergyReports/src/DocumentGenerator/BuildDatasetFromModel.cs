@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Plugin.EnergyExport;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows;
 using com.galdalor.pelnevan.synergy.plugin.util.aspose;
 using GaldaLor.Synergy.Common.Utility;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Charting;

@@ -4,7 +4,7 @@ using System.Linq;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using Microsoft.Office.Interop.Visio;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Common.Versions;
 using Microsoft.VisualBasic;
 namespace GaldaLor.Synergy.Reports.VisioGenerator

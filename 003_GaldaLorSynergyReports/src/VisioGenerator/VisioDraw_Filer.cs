@@ -3,7 +3,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Visio;
 using Microsoft.VisualBasic;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using System.Collections.Generic;
 using GaldaLor.Synergy.Model.Things;
 

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.Visio;
 using Microsoft.VisualBasic;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 

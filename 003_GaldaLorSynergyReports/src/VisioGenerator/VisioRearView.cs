@@ -11,7 +11,7 @@ using GaldaLor.Synergy.Common.Utils;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 using GaldaLor.Synergy.Common.Info;
 

@@ -1,5 +1,5 @@
 using System;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {

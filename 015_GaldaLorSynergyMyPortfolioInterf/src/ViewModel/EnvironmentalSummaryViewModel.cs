@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.MyPortfolio.Interface.Utility;
 using GaldaLor.Synergy.MyPortfolio.Model;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Data;
 

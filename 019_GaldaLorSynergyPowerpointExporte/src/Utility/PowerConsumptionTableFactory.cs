@@ -13,7 +13,7 @@ using System.Drawing;
 using System.Linq;
 using Aspose.Slides;
 using com.galdalor.pelnevan.synergy.plugin.util.aspose;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 

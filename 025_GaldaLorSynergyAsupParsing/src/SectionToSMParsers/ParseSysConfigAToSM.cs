@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Asup.Parsing.Expressions;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using GaldaLor.Synergy.Model.Once;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using System.Text.RegularExpressions;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Building;

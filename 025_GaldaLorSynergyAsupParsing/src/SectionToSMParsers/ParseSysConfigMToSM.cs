@@ -4,7 +4,7 @@ using System.Linq;
 using GaldaLor.Synergy.Model.Once;
 using GaldaLor.Synergy.Model.Things;
 using System.Text.RegularExpressions;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Asup.Parsing;
 

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers

@@ -8,7 +8,7 @@ namespace GaldaLor.Synergy.CommonMath.RAID
 	using GaldaLor.Synergy.CommonMath.BuildSpec;
 
 	using GaldaLor.Synergy.Data;
-	using GaldaLor.Synergy.Data.DM;
+	using static GaldaLor.Synergy.Data.DM;
 
 	/// <summary>
 	/// Provides methods for calculating capacity and RAID group sizes.

@@ -1,6 +1,6 @@
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.DataTypes;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -6,7 +6,7 @@ using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.FindConfig;
 using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.SLIB;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

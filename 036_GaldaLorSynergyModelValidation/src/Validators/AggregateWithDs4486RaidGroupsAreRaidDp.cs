@@ -4,7 +4,7 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath.FindConfig;
 using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.SLIB;
 

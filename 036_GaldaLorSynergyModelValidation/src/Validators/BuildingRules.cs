@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Things.Interfaces;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

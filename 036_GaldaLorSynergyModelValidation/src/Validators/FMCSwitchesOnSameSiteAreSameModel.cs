@@ -3,7 +3,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

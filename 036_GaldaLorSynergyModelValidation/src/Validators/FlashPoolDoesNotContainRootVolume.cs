@@ -1,5 +1,5 @@
 using System.Linq;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;

@@ -3,7 +3,7 @@ using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Errors;
 using GaldaLor.Synergy.Model.Things;
 

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Diagnostics;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;

@@ -5,7 +5,7 @@
 using System;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using Core.Interfaces;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

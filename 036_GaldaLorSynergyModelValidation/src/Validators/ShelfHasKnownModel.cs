@@ -1,6 +1,6 @@
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

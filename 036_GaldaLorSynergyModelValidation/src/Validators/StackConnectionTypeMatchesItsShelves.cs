@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.ModelSupport;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

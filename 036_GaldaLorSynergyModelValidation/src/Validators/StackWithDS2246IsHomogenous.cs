@@ -6,7 +6,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Errors;
 using GaldaLor.Synergy.Model.Things;
 

@@ -1,5 +1,5 @@
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

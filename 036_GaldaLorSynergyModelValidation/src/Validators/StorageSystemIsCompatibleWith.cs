@@ -5,7 +5,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 	using System.Linq;
 
 	using GaldaLor.Synergy.Core.ModelSupport;
-	using GaldaLor.Synergy.Data.DM;
+	using static GaldaLor.Synergy.Data.DM;
 	using GaldaLor.Synergy.Model.Things;
 
 	/// <summary>

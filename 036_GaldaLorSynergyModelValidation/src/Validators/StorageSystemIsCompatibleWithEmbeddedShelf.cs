@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

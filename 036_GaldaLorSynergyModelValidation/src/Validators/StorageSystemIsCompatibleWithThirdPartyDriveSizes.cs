@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

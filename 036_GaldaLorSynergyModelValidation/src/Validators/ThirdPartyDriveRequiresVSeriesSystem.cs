@@ -8,7 +8,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Core.Interfaces;

@@ -10,7 +10,7 @@ using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.Data;
 

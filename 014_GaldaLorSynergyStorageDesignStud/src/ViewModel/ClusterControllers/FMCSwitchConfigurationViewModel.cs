@@ -8,7 +8,7 @@ using System.Windows;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 using SD = GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ViewModelSupport;

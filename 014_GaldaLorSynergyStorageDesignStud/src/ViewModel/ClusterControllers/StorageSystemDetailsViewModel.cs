@@ -12,7 +12,7 @@ using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;

@@ -1,6 +1,6 @@
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Building;
     using GaldaLor.Synergy.Model.Things;
     using Telerik.Windows.Controls;

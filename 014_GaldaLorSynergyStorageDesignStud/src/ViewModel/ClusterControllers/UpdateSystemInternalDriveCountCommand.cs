@@ -2,7 +2,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 {
     using System.Linq;
     using System.Windows;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Building;
     using GaldaLor.Synergy.Model.Things;
 

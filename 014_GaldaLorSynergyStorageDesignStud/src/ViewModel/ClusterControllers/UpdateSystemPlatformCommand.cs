@@ -5,7 +5,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     using System.Linq;
     using GaldaLor.Synergy.CommonMath;
     using GaldaLor.Synergy.Data;
-    using GaldaLor.Synergy.Data.DM;
+    using static GaldaLor.Synergy.Data.DM;
     using GaldaLor.Synergy.Model.Building;
     using GaldaLor.Synergy.Model.Things;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;

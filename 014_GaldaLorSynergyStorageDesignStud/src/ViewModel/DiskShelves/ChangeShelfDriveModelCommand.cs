@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows;
 using GaldaLor.Synergy.Core.ViewModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves

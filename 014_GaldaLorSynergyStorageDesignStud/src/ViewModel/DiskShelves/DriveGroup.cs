@@ -1,6 +1,6 @@
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;

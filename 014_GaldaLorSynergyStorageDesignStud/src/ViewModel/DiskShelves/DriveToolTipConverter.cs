@@ -8,7 +8,7 @@
 using System;
 using System.Linq;
 using System.Windows.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;

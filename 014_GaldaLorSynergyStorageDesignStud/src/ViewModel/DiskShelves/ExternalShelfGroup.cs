@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Media;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Resources;
 using System.Linq;

@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.Validation;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data.Validation.Drive;
 using GaldaLor.Synergy.Data.Validation.Shelf;
 using GaldaLor.Synergy.Data.Validation.Slot;

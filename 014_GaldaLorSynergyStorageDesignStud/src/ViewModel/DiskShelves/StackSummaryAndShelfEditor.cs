@@ -13,7 +13,7 @@ using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageSystems;
 using System.Collections.ObjectModel;
 using GaldaLor.Synergy.Core.Interfaces;
 using System.Windows.Threading;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using System.ComponentModel;
 using GaldaLor.Synergy.Common;
 

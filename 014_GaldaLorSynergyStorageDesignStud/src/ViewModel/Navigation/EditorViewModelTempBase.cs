@@ -2,7 +2,7 @@ using System;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using System.Linq;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@
 using System;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network;

@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;

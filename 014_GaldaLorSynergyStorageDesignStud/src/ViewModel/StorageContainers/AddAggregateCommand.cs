@@ -8,7 +8,7 @@ using Telerik.Windows.Controls.GridView;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Extensions;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.CommonMath.RAID;

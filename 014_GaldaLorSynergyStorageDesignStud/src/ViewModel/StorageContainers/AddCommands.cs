@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;

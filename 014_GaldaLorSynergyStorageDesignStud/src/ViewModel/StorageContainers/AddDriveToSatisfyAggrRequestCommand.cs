@@ -4,7 +4,7 @@ using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using System.Windows;

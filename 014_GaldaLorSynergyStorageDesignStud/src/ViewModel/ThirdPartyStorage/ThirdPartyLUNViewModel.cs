@@ -5,7 +5,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.CommonMath;
 using System;
 using System.Linq;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Data;
 using System.ComponentModel;
 using System.Windows;

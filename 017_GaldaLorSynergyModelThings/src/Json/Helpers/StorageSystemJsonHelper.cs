@@ -1,7 +1,7 @@
 namespace GaldaLor.Synergy.Model.Things.Json.Helpers {
 
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ using System.Linq;
 using Aspose.Slides;
 using Dundas.Charting.WinControl;
 using GaldaLor.Synergy.EfficiencyPlugin.Reporting;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core;
 using Dundas.Charting.Utilities;
 using GaldaLor.Synergy.EfficiencyPlugin.Reporting.Chart;

@@ -5,7 +5,7 @@
  */
 using System.Linq;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.DM;
+using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
 {
