@@ -6,9 +6,14 @@ namespace GaldaLor.Synergy.Tests.BootStrap
     public class CryptoTests
     {
         [Fact]
-        public void Placeholder()
+        public void IniValueRoundTripsAndRejectsWhatIsNotItsOwn()
         {
-            Assert.NotNull(typeof(Crypto));
+            string stored = Crypto.Instance.EncryptIniValue("secret value");
+
+            Assert.NotEqual("secret value", stored);
+            Assert.Equal("secret value", Crypto.Instance.DecryptIniValue(stored));
+            Assert.Null(Crypto.Instance.DecryptIniValue("not base64!"));
+            Assert.Null(Crypto.Instance.EncryptIniValue(""));
         }
     }
 }
