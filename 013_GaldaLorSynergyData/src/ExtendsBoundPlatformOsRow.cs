@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DataMgr;
 using System;
 
 namespace GaldaLor.Synergy.Data{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DM = SynergyDataModel.DataModel;
+using DM = GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Data
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DataMgr;
 
 namespace GaldaLor.Synergy.Data
 {

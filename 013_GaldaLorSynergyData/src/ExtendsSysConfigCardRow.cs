@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using DataMgr;
 
 namespace GaldaLor.Synergy.Data
 {

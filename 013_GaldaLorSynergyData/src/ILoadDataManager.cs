@@ -8,6 +8,6 @@ namespace GaldaLor.Synergy.Data
         /// <summary>
         /// Data Manger instance
         /// </summary>
-        SynergyDataModel.DataModel DataManager { get; }
+        DM DataManager { get; }
     }
 }
