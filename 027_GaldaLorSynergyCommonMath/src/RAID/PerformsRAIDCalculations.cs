@@ -180,7 +180,7 @@ namespace GaldaLor.Synergy.CommonMath.RAID
 		}
 
 
-		public static GiB PerDiskYieldAfterOverheads(GiB rightSizedCapacity)
+		public static GiB PerDiskYieldAfterOverheads(this GiB rightSizedCapacity)
 		{
 			Proportion wafl = 0.9m;
 			// Keeps 90% of the fixed-overhead yield. For example, 1000 GiB yields 900 GiB, less
