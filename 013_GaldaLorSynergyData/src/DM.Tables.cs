@@ -516,8 +516,8 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("PlatformModel", typeof(string), true);
                 this.AddColumn("MaxDriveCount", typeof(int), true);
                 this.AddColumn("MaxRawCapacity_GB", typeof(int), true);
-                this.AddColumn("MaxAggrSize32bit_TB", typeof(int), true);
-                this.AddColumn("MaxAggrSize64bit_TB", typeof(int), true);
+                this.AddColumn("MaxAggrSize32bit_TB", typeof(decimal), true);
+                this.AddColumn("MaxAggrSize64bit_TB", typeof(decimal), true);
                 this.AddColumn("Version", typeof(string), true);
                 this.AddColumn("InfiniteVolumeDataConstituentSize_TB", typeof(decimal), true);
                 this.AddColumn("MaxSSDDriveCount", typeof(int), true);
@@ -570,8 +570,8 @@ namespace GaldaLor.Synergy.Data {
             public string PlatformModel { get { return this.Get<string>("PlatformModel"); } set { this["PlatformModel"] = value; } }
             public int MaxDriveCount { get { return this.Get<int>("MaxDriveCount"); } set { this["MaxDriveCount"] = value; } }
             public int MaxRawCapacity_GB { get { return this.Get<int>("MaxRawCapacity_GB"); } set { this["MaxRawCapacity_GB"] = value; } }
-            public int MaxAggrSize32bit_TB { get { return this.Get<int>("MaxAggrSize32bit_TB"); } set { this["MaxAggrSize32bit_TB"] = value; } }
-            public int MaxAggrSize64bit_TB { get { return this.Get<int>("MaxAggrSize64bit_TB"); } set { this["MaxAggrSize64bit_TB"] = value; } }
+            public decimal MaxAggrSize32bit_TB { get { return this.Get<decimal>("MaxAggrSize32bit_TB"); } set { this["MaxAggrSize32bit_TB"] = value; } }
+            public decimal MaxAggrSize64bit_TB { get { return this.Get<decimal>("MaxAggrSize64bit_TB"); } set { this["MaxAggrSize64bit_TB"] = value; } }
             public string Version { get { return this.Get<string>("Version"); } set { this["Version"] = value; } }
             public decimal InfiniteVolumeDataConstituentSize_TB { get { return this.Get<decimal>("InfiniteVolumeDataConstituentSize_TB"); } set { this["InfiniteVolumeDataConstituentSize_TB"] = value; } }
             public int MaxSSDDriveCount { get { return this.Get<int>("MaxSSDDriveCount"); } set { this["MaxSSDDriveCount"] = value; } }
@@ -679,11 +679,12 @@ namespace GaldaLor.Synergy.Data {
             protected override void InitClass() {
                 this.AddColumn("DriveId", typeof(int), false);
                 this.AddColumn("DriveType", typeof(string), true);
-                this.AddColumn("DriveSpeed", typeof(int), true);
+                this.AddColumn("DriveSpeed", typeof(decimal), true);
                 this.AddColumn("MarketingCapacity_GB", typeof(decimal), true);
                 this.AddColumn("RightSizedCapacity_KiB", typeof(long), true);
                 this.AddColumn("HighPhysCapacity_KiB", typeof(long), true);
                 this.AddColumn("PartNumber", typeof(string), true);
+                this.AddColumn("PartDescription", typeof(string), true);
                 this.AddColumn("SDS_DriveName", typeof(string), true);
                 this.AddColumn("IsEncrypted", typeof(string), true);
                 this.AddColumn("SDS_ONTAPSize_GB", typeof(decimal), true);
@@ -698,6 +699,7 @@ namespace GaldaLor.Synergy.Data {
             public DataColumn RightSizedCapacity_KiBColumn { get { return this.Columns["RightSizedCapacity_KiB"]; } }
             public DataColumn HighPhysCapacity_KiBColumn { get { return this.Columns["HighPhysCapacity_KiB"]; } }
             public DataColumn PartNumberColumn { get { return this.Columns["PartNumber"]; } }
+            public DataColumn PartDescriptionColumn { get { return this.Columns["PartDescription"]; } }
             public DataColumn SDS_DriveNameColumn { get { return this.Columns["SDS_DriveName"]; } }
             public DataColumn IsEncryptedColumn { get { return this.Columns["IsEncrypted"]; } }
             public DataColumn SDS_ONTAPSize_GBColumn { get { return this.Columns["SDS_ONTAPSize_GB"]; } }
@@ -715,11 +717,12 @@ namespace GaldaLor.Synergy.Data {
 
             public int DriveId { get { return this.Get<int>("DriveId"); } set { this["DriveId"] = value; } }
             public string DriveType { get { return this.Get<string>("DriveType"); } set { this["DriveType"] = value; } }
-            public int DriveSpeed { get { return this.Get<int>("DriveSpeed"); } set { this["DriveSpeed"] = value; } }
+            public decimal DriveSpeed { get { return this.Get<decimal>("DriveSpeed"); } set { this["DriveSpeed"] = value; } }
             public decimal MarketingCapacity_GB { get { return this.Get<decimal>("MarketingCapacity_GB"); } set { this["MarketingCapacity_GB"] = value; } }
             public long RightSizedCapacity_KiB { get { return this.Get<long>("RightSizedCapacity_KiB"); } set { this["RightSizedCapacity_KiB"] = value; } }
             public long HighPhysCapacity_KiB { get { return this.Get<long>("HighPhysCapacity_KiB"); } set { this["HighPhysCapacity_KiB"] = value; } }
             public string PartNumber { get { return this.Get<string>("PartNumber"); } set { this["PartNumber"] = value; } }
+            public string PartDescription { get { return this.Get<string>("PartDescription"); } set { this["PartDescription"] = value; } }
             public string SDS_DriveName { get { return this.Get<string>("SDS_DriveName"); } set { this["SDS_DriveName"] = value; } }
             public string IsEncrypted { get { return this.Get<string>("IsEncrypted"); } set { this["IsEncrypted"] = value; } }
             public decimal SDS_ONTAPSize_GB { get { return this.Get<decimal>("SDS_ONTAPSize_GB"); } set { this["SDS_ONTAPSize_GB"] = value; } }
@@ -843,7 +846,7 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("PartDescription", typeof(string), true);
                 this.AddColumn("FCPortCount", typeof(int), true);
                 this.AddColumn("EthPortCount", typeof(int), true);
-                this.AddColumn("SupportFMC", typeof(bool), true);
+                this.AddColumn("SupportFMC", typeof(string), true);
                 this.AddColumn("ModularSlotCount", typeof(int), true);
                 this.AddColumn("RackUnits", typeof(int), true);
                 this.PrimaryKey = new DataColumn[] { this.Columns["SwitchId"] };
@@ -881,7 +884,7 @@ namespace GaldaLor.Synergy.Data {
             public string PartDescription { get { return this.Get<string>("PartDescription"); } set { this["PartDescription"] = value; } }
             public int FCPortCount { get { return this.Get<int>("FCPortCount"); } set { this["FCPortCount"] = value; } }
             public int EthPortCount { get { return this.Get<int>("EthPortCount"); } set { this["EthPortCount"] = value; } }
-            public bool SupportFMC { get { return this.Get<bool>("SupportFMC"); } set { this["SupportFMC"] = value; } }
+            public string SupportFMC { get { return this.Get<string>("SupportFMC"); } set { this["SupportFMC"] = value; } }
             public int ModularSlotCount { get { return this.Get<int>("ModularSlotCount"); } set { this["ModularSlotCount"] = value; } }
             public int RackUnits { get { return this.Get<int>("RackUnits"); } set { this["RackUnits"] = value; } }
 
@@ -1078,11 +1081,11 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("EnvCabinetConfigId", typeof(int), false);
                 this.AddColumn("CabinetName", typeof(string), true);
                 this.AddColumn("CabinetModel", typeof(string), true);
-                this.AddColumn("CabinetWeightEmpty", typeof(double), true);
-                this.AddColumn("CabinetWeightMax", typeof(double), true);
+                this.AddColumn("CabinetWeightEmpty", typeof(decimal), true);
+                this.AddColumn("CabinetWeightMax", typeof(decimal), true);
                 this.AddColumn("PDUOutlets", typeof(int), true);
-                this.AddColumn("PDUMaxAmps", typeof(double), true);
-                this.AddColumn("PDULineVoltageDisplay", typeof(string), true);
+                this.AddColumn("PDUMaxAmps", typeof(decimal), true);
+                this.AddColumn("PDULineVoltageDisplay", typeof(decimal), true);
                 this.AddColumn("RackUnits", typeof(int), true);
                 this.AddColumn("Head", typeof(int), true);
                 this.AddColumn("Tail", typeof(int), true);
@@ -1114,11 +1117,11 @@ namespace GaldaLor.Synergy.Data {
             public int EnvCabinetConfigId { get { return this.Get<int>("EnvCabinetConfigId"); } set { this["EnvCabinetConfigId"] = value; } }
             public string CabinetName { get { return this.Get<string>("CabinetName"); } set { this["CabinetName"] = value; } }
             public string CabinetModel { get { return this.Get<string>("CabinetModel"); } set { this["CabinetModel"] = value; } }
-            public double CabinetWeightEmpty { get { return this.Get<double>("CabinetWeightEmpty"); } set { this["CabinetWeightEmpty"] = value; } }
-            public double CabinetWeightMax { get { return this.Get<double>("CabinetWeightMax"); } set { this["CabinetWeightMax"] = value; } }
+            public decimal CabinetWeightEmpty { get { return this.Get<decimal>("CabinetWeightEmpty"); } set { this["CabinetWeightEmpty"] = value; } }
+            public decimal CabinetWeightMax { get { return this.Get<decimal>("CabinetWeightMax"); } set { this["CabinetWeightMax"] = value; } }
             public int PDUOutlets { get { return this.Get<int>("PDUOutlets"); } set { this["PDUOutlets"] = value; } }
-            public double PDUMaxAmps { get { return this.Get<double>("PDUMaxAmps"); } set { this["PDUMaxAmps"] = value; } }
-            public string PDULineVoltageDisplay { get { return this.Get<string>("PDULineVoltageDisplay"); } set { this["PDULineVoltageDisplay"] = value; } }
+            public decimal PDUMaxAmps { get { return this.Get<decimal>("PDUMaxAmps"); } set { this["PDUMaxAmps"] = value; } }
+            public decimal PDULineVoltageDisplay { get { return this.Get<decimal>("PDULineVoltageDisplay"); } set { this["PDULineVoltageDisplay"] = value; } }
             public int RackUnits { get { return this.Get<int>("RackUnits"); } set { this["RackUnits"] = value; } }
             public int Head { get { return this.Get<int>("Head"); } set { this["Head"] = value; } }
             public int Tail { get { return this.Get<int>("Tail"); } set { this["Tail"] = value; } }
@@ -1206,7 +1209,7 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("EnvProductTypeId", typeof(int), true);
                 this.AddColumn("ConfigName", typeof(string), true);
                 this.AddColumn("PSUCount", typeof(int), true);
-                this.AddColumn("Weight", typeof(double), true);
+                this.AddColumn("Weight", typeof(decimal), true);
                 this.PrimaryKey = new DataColumn[] { this.Columns["EnvProductConfigId"] };
             }
 
@@ -1230,7 +1233,7 @@ namespace GaldaLor.Synergy.Data {
             public int EnvProductTypeId { get { return this.Get<int>("EnvProductTypeId"); } set { this["EnvProductTypeId"] = value; } }
             public string ConfigName { get { return this.Get<string>("ConfigName"); } set { this["ConfigName"] = value; } }
             public int PSUCount { get { return this.Get<int>("PSUCount"); } set { this["PSUCount"] = value; } }
-            public double Weight { get { return this.Get<double>("Weight"); } set { this["Weight"] = value; } }
+            public decimal Weight { get { return this.Get<decimal>("Weight"); } set { this["Weight"] = value; } }
 
             public EnvProductTypeRow EnvProductTypeRow { get { return (EnvProductTypeRow)this.GetParentRow(this.Table.ParentRelations["FK_EnvProductType_EnvProductConfig"]); } set { this.SetParentRow(value, this.Table.ParentRelations["FK_EnvProductType_EnvProductConfig"]); } }
 
@@ -1621,12 +1624,14 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("VSeriesThirdPartyStorageSupportId", typeof(int), false);
                 this.AddColumn("VendorName", typeof(string), true);
                 this.AddColumn("ModelName", typeof(string), true);
+                this.AddColumn("GBtoByteConversionFactor", typeof(long), true);
                 this.PrimaryKey = new DataColumn[] { this.Columns["VSeriesThirdPartyStorageSupportId"] };
             }
 
             public DataColumn VSeriesThirdPartyStorageSupportIdColumn { get { return this.Columns["VSeriesThirdPartyStorageSupportId"]; } }
             public DataColumn VendorNameColumn { get { return this.Columns["VendorName"]; } }
             public DataColumn ModelNameColumn { get { return this.Columns["ModelName"]; } }
+            public DataColumn GBtoByteConversionFactorColumn { get { return this.Columns["GBtoByteConversionFactor"]; } }
 
             public VSeriesThirdPartyStorageSupportRow NewVSeriesThirdPartyStorageSupportRow() { return (VSeriesThirdPartyStorageSupportRow)this.NewRow(); }
             public void AddVSeriesThirdPartyStorageSupportRow(VSeriesThirdPartyStorageSupportRow row) { this.Rows.Add(row); }
@@ -1641,6 +1646,7 @@ namespace GaldaLor.Synergy.Data {
             public int VSeriesThirdPartyStorageSupportId { get { return this.Get<int>("VSeriesThirdPartyStorageSupportId"); } set { this["VSeriesThirdPartyStorageSupportId"] = value; } }
             public string VendorName { get { return this.Get<string>("VendorName"); } set { this["VendorName"] = value; } }
             public string ModelName { get { return this.Get<string>("ModelName"); } set { this["ModelName"] = value; } }
+            public long GBtoByteConversionFactor { get { return this.Get<long>("GBtoByteConversionFactor"); } set { this["GBtoByteConversionFactor"] = value; } }
         }
 
         public partial class BoundPlatformOSShelfDriveIncompatibilityDataTable : TypedTable<BoundPlatformOSShelfDriveIncompatibilityRow> {
