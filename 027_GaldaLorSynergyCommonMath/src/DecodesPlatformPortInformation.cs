@@ -31,7 +31,7 @@ namespace GaldaLor.Synergy.CommonMath
         /// Converged (CNA/UTA) is tested first, as its names also mention FC and Ethernet; SAS
         /// before FC; anything with no known marker is Unknown.
         /// </summary>
-        public static PortType DecodePortType(string mediaTypeName)
+        internal static PortType DecodePortType(string mediaTypeName)
         {
             if (string.IsNullOrEmpty(mediaTypeName)) return PortType.Unknown;
             string name = mediaTypeName.ToUpperInvariant();
@@ -47,7 +47,7 @@ namespace GaldaLor.Synergy.CommonMath
         /// The first number followed by "G" gives the speed in Gb/s, e.g. "10GbE" is 10; 0 when
         /// the name carries none.
         /// </summary>
-        public static decimal DecodeSpeed(string mediaTypeName)
+        internal static decimal DecodeSpeed(string mediaTypeName)
         {
             if (string.IsNullOrEmpty(mediaTypeName)) return 0m;
             Match match = SpeedInGigabits.Match(mediaTypeName);

@@ -67,9 +67,9 @@ namespace GaldaLor.Synergy.CommonMath.BuildSpec
 					// Subtracts what the finder actually selected, which may differ from the
 					// requested count after it settles on a raid size.
 					remainingDriveCount -= limitFinder.SelectedDriveCount;
-					// Versions starting with "8." produce Aggregate; every other version produces
-					// Pool.
-					var aggrType = boundPlatform.Version.StartsWith("8.") ? AggregateType.Aggregate : AggregateType.Pool; 
+					// Versions starting with "8." produce 64-bit aggregates; every other version
+					// produces 32-bit ones.
+					var aggrType = boundPlatform.Version.StartsWith("8.") ? AggregateType.Large64Bit : AggregateType.Standard32Bit; 
 					var driveCountSummary = new DriveCountSummary(
 						limitFinder.DataDrivesAtSelectedRaidSize,
 						limitFinder.RaidGroupsAtSelectedRaidSize * limitFinder.ParityCountPerRaidGroup);

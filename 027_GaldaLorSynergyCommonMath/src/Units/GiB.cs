@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
         public static implicit operator KiB(GiB value) { return new KiB(value.Value * BinaryStorageUnitShifters.ShiftTwo); }
         public static implicit operator MiB(GiB value) { return new MiB(value.Value * BinaryStorageUnitShifters.ShiftOne); }
 
-        public static explicit operator GiB(decimal value)
+        public static implicit operator GiB(decimal value)
         {
             return new GiB(value);
         }

@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		}
 		
 		// -------------------------------------------------------------------
-		public static explicit operator MiB( decimal value ) 
+		public static implicit operator MiB( decimal value ) 
 		{
 			return new MiB( value );
 		}

@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		}
 		
 		// -------------------------------------------------------------------
-		public static explicit operator Proportion(decimal proportion)
+		public static implicit operator Proportion(decimal proportion)
 		{
 			return new Proportion(proportion);
 		}
