@@ -902,12 +902,12 @@ namespace GaldaLor.Synergy.Data {
 
             protected override void InitClass() {
                 this.AddColumn("SDSCardModelId", typeof(int), false);
-                this.AddColumn("Name", typeof(string), true);
+                this.AddColumn("SDSCardModel", typeof(string), true);
                 this.PrimaryKey = new DataColumn[] { this.Columns["SDSCardModelId"] };
             }
 
             public DataColumn SDSCardModelIdColumn { get { return this.Columns["SDSCardModelId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
+            public DataColumn SDSCardModelColumn { get { return this.Columns["SDSCardModel"]; } }
 
             public SDSCardModelRow NewSDSCardModelRow() { return (SDSCardModelRow)this.NewRow(); }
             public void AddSDSCardModelRow(SDSCardModelRow row) { this.Rows.Add(row); }
@@ -920,7 +920,7 @@ namespace GaldaLor.Synergy.Data {
             internal SDSCardModelRow(DataRowBuilder rb) : base(rb) { }
 
             public int SDSCardModelId { get { return this.Get<int>("SDSCardModelId"); } set { this["SDSCardModelId"] = value; } }
-            public string Name { get { return this.Get<string>("Name"); } set { this["Name"] = value; } }
+            public string SDSCardModel { get { return this.Get<string>("SDSCardModel"); } set { this["SDSCardModel"] = value; } }
         }
 
         public partial class SwitchModuleDataTable : TypedTable<SwitchModuleRow> {
