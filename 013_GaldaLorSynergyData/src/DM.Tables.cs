@@ -246,12 +246,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["VendorId"] };
             }
 
-            public DataColumn VendorIdColumn { get { return this.Columns["VendorId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
 
             public VendorRow NewVendorRow() { return (VendorRow)this.NewRow(); }
             public void AddVendorRow(VendorRow row) { this.Rows.Add(row); }
-            public void RemoveVendorRow(VendorRow row) { this.Rows.Remove(row); }
             public VendorRow FindByVendorId(int VendorId) { return (VendorRow)this.Rows.Find(new object[] { VendorId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new VendorRow(builder); }
         }
@@ -280,16 +277,9 @@ namespace GaldaLor.Synergy.Data {
 
             public DataColumn OSIdColumn { get { return this.Columns["OSId"]; } }
             public DataColumn FamilyIdColumn { get { return this.Columns["FamilyId"]; } }
-            public DataColumn VersionColumn { get { return this.Columns["Version"]; } }
-            public DataColumn FullVersionNameColumn { get { return this.Columns["FullVersionName"]; } }
-            public DataColumn OntapVersionNumberColumn { get { return this.Columns["OntapVersionNumber"]; } }
-            public DataColumn IsClusteredColumn { get { return this.Columns["IsClustered"]; } }
-            public DataColumn ReleaseDateColumn { get { return this.Columns["ReleaseDate"]; } }
-            public DataColumn OSReleaseStatusColumn { get { return this.Columns["OSReleaseStatus"]; } }
 
             public OperatingSystemReleaseRow NewOperatingSystemReleaseRow() { return (OperatingSystemReleaseRow)this.NewRow(); }
             public void AddOperatingSystemReleaseRow(OperatingSystemReleaseRow row) { this.Rows.Add(row); }
-            public void RemoveOperatingSystemReleaseRow(OperatingSystemReleaseRow row) { this.Rows.Remove(row); }
             public OperatingSystemReleaseRow FindByOSId(int OSId) { return (OperatingSystemReleaseRow)this.Rows.Find(new object[] { OSId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new OperatingSystemReleaseRow(builder); }
         }
@@ -328,12 +318,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn FamilyIdColumn { get { return this.Columns["FamilyId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
-            public DataColumn OSTypeNameColumn { get { return this.Columns["OSTypeName"]; } }
 
             public OperatingSystemFamilyRow NewOperatingSystemFamilyRow() { return (OperatingSystemFamilyRow)this.NewRow(); }
             public void AddOperatingSystemFamilyRow(OperatingSystemFamilyRow row) { this.Rows.Add(row); }
-            public void RemoveOperatingSystemFamilyRow(OperatingSystemFamilyRow row) { this.Rows.Remove(row); }
             public OperatingSystemFamilyRow FindByFamilyId(int FamilyId) { return (OperatingSystemFamilyRow)this.Rows.Find(new object[] { FamilyId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new OperatingSystemFamilyRow(builder); }
         }
@@ -358,11 +345,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn PlatformGroupIdColumn { get { return this.Columns["PlatformGroupId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
 
             public PlatformGroupRow NewPlatformGroupRow() { return (PlatformGroupRow)this.NewRow(); }
             public void AddPlatformGroupRow(PlatformGroupRow row) { this.Rows.Add(row); }
-            public void RemovePlatformGroupRow(PlatformGroupRow row) { this.Rows.Remove(row); }
             public PlatformGroupRow FindByPlatformGroupId(int PlatformGroupId) { return (PlatformGroupRow)this.Rows.Find(new object[] { PlatformGroupId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PlatformGroupRow(builder); }
         }
@@ -388,11 +373,9 @@ namespace GaldaLor.Synergy.Data {
 
             public DataColumn PlatformFamilyIdColumn { get { return this.Columns["PlatformFamilyId"]; } }
             public DataColumn PlatformGroupIdColumn { get { return this.Columns["PlatformGroupId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
 
             public PlatformFamilyRow NewPlatformFamilyRow() { return (PlatformFamilyRow)this.NewRow(); }
             public void AddPlatformFamilyRow(PlatformFamilyRow row) { this.Rows.Add(row); }
-            public void RemovePlatformFamilyRow(PlatformFamilyRow row) { this.Rows.Remove(row); }
             public PlatformFamilyRow FindByPlatformFamilyId(int PlatformFamilyId) { return (PlatformFamilyRow)this.Rows.Find(new object[] { PlatformFamilyId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PlatformFamilyRow(builder); }
         }
@@ -437,25 +420,9 @@ namespace GaldaLor.Synergy.Data {
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn PlatformFamilyIdColumn { get { return this.Columns["PlatformFamilyId"]; } }
             public DataColumn EmbeddedShelfIdColumn { get { return this.Columns["EmbeddedShelfId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
-            public DataColumn PlatformNameColumn { get { return this.Columns["PlatformName"]; } }
-            public DataColumn ConfigTypeNameColumn { get { return this.Columns["ConfigTypeName"]; } }
-            public DataColumn RackUnitsColumn { get { return this.Columns["RackUnits"]; } }
-            public DataColumn ControllerCountPerChassisColumn { get { return this.Columns["ControllerCountPerChassis"]; } }
-            public DataColumn PCISlotCountColumn { get { return this.Columns["PCISlotCount"]; } }
-            public DataColumn FCPortCountColumn { get { return this.Columns["FCPortCount"]; } }
-            public DataColumn SASPortCountColumn { get { return this.Columns["SASPortCount"]; } }
-            public DataColumn EthernetPortCountColumn { get { return this.Columns["EthernetPortCount"]; } }
-            public DataColumn HasIOExpansionModuleColumn { get { return this.Columns["HasIOExpansionModule"]; } }
-            public DataColumn MaxEmbeddedDriveCountColumn { get { return this.Columns["MaxEmbeddedDriveCount"]; } }
-            public DataColumn IsHighAvailabilityColumn { get { return this.Columns["IsHighAvailability"]; } }
-            public DataColumn IsFabricMetroClusterColumn { get { return this.Columns["IsFabricMetroCluster"]; } }
-            public DataColumn IsStretchMetroClusterColumn { get { return this.Columns["IsStretchMetroCluster"]; } }
-            public DataColumn EndOfAvailabilityColumn { get { return this.Columns["EndOfAvailability"]; } }
 
             public PlatformModelRow NewPlatformModelRow() { return (PlatformModelRow)this.NewRow(); }
             public void AddPlatformModelRow(PlatformModelRow row) { this.Rows.Add(row); }
-            public void RemovePlatformModelRow(PlatformModelRow row) { this.Rows.Remove(row); }
             public PlatformModelRow FindByPlatformModelId(int PlatformModelId) { return (PlatformModelRow)this.Rows.Find(new object[] { PlatformModelId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PlatformModelRow(builder); }
         }
@@ -536,27 +503,9 @@ namespace GaldaLor.Synergy.Data {
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn OSIdColumn { get { return this.Columns["OSId"]; } }
-            public DataColumn PlatformModelColumn { get { return this.Columns["PlatformModel"]; } }
-            public DataColumn MaxDriveCountColumn { get { return this.Columns["MaxDriveCount"]; } }
-            public DataColumn MaxRawCapacity_GBColumn { get { return this.Columns["MaxRawCapacity_GB"]; } }
-            public DataColumn MaxAggrSize32bit_TBColumn { get { return this.Columns["MaxAggrSize32bit_TB"]; } }
-            public DataColumn MaxAggrSize64bit_TBColumn { get { return this.Columns["MaxAggrSize64bit_TB"]; } }
-            public DataColumn VersionColumn { get { return this.Columns["Version"]; } }
-            public DataColumn InfiniteVolumeDataConstituentSize_TBColumn { get { return this.Columns["InfiniteVolumeDataConstituentSize_TB"]; } }
-            public DataColumn MaxSSDDriveCountColumn { get { return this.Columns["MaxSSDDriveCount"]; } }
-            public DataColumn MaxSATADriveCountColumn { get { return this.Columns["MaxSATADriveCount"]; } }
-            public DataColumn MaxSASDriveCountColumn { get { return this.Columns["MaxSASDriveCount"]; } }
-            public DataColumn MaxFCDriveCountColumn { get { return this.Columns["MaxFCDriveCount"]; } }
-            public DataColumn MinRootVolume_GiBColumn { get { return this.Columns["MinRootVolume_GiB"]; } }
-            public DataColumn MaxNodesPerCluster_NASColumn { get { return this.Columns["MaxNodesPerCluster_NAS"]; } }
-            public DataColumn SupportsFlashPoolColumn { get { return this.Columns["SupportsFlashPool"]; } }
-            public DataColumn SupportsArrayLUNsColumn { get { return this.Columns["SupportsArrayLUNs"]; } }
-            public DataColumn MinFlashPoolDriveCountPerAggrColumn { get { return this.Columns["MinFlashPoolDriveCountPerAggr"]; } }
-            public DataColumn MaxCache_with_Pool_no_Flash_TBColumn { get { return this.Columns["MaxCache_with_Pool_no_Flash_TB"]; } }
 
             public BoundPlatformOSRow NewBoundPlatformOSRow() { return (BoundPlatformOSRow)this.NewRow(); }
             public void AddBoundPlatformOSRow(BoundPlatformOSRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSRow(BoundPlatformOSRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSRow FindByBoundPlatformOSId(int BoundPlatformOSId) { return (BoundPlatformOSRow)this.Rows.Find(new object[] { BoundPlatformOSId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSRow(builder); }
         }
@@ -614,14 +563,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOSShelfId"] };
             }
 
-            public DataColumn BoundPlatformOSShelfIdColumn { get { return this.Columns["BoundPlatformOSShelfId"]; } }
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
-            public DataColumn MaxShelfCountColumn { get { return this.Columns["MaxShelfCount"]; } }
 
             public BoundPlatformOSShelfRow NewBoundPlatformOSShelfRow() { return (BoundPlatformOSShelfRow)this.NewRow(); }
             public void AddBoundPlatformOSShelfRow(BoundPlatformOSShelfRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSShelfRow(BoundPlatformOSShelfRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSShelfRow FindByBoundPlatformOSShelfId(int BoundPlatformOSShelfId) { return (BoundPlatformOSShelfRow)this.Rows.Find(new object[] { BoundPlatformOSShelfId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSShelfRow(builder); }
         }
@@ -649,14 +595,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOSDriveId"] };
             }
 
-            public DataColumn BoundPlatformOSDriveIdColumn { get { return this.Columns["BoundPlatformOSDriveId"]; } }
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
-            public DataColumn MaxDrivesColumn { get { return this.Columns["MaxDrives"]; } }
 
             public BoundPlatformOSDriveRow NewBoundPlatformOSDriveRow() { return (BoundPlatformOSDriveRow)this.NewRow(); }
             public void AddBoundPlatformOSDriveRow(BoundPlatformOSDriveRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSDriveRow(BoundPlatformOSDriveRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSDriveRow FindByBoundPlatformOSDriveId(int BoundPlatformOSDriveId) { return (BoundPlatformOSDriveRow)this.Rows.Find(new object[] { BoundPlatformOSDriveId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSDriveRow(builder); }
         }
@@ -693,21 +636,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
-            public DataColumn DriveTypeColumn { get { return this.Columns["DriveType"]; } }
-            public DataColumn DriveSpeedColumn { get { return this.Columns["DriveSpeed"]; } }
-            public DataColumn MarketingCapacity_GBColumn { get { return this.Columns["MarketingCapacity_GB"]; } }
-            public DataColumn RightSizedCapacity_KiBColumn { get { return this.Columns["RightSizedCapacity_KiB"]; } }
-            public DataColumn HighPhysCapacity_KiBColumn { get { return this.Columns["HighPhysCapacity_KiB"]; } }
-            public DataColumn PartNumberColumn { get { return this.Columns["PartNumber"]; } }
-            public DataColumn PartDescriptionColumn { get { return this.Columns["PartDescription"]; } }
-            public DataColumn SDS_DriveNameColumn { get { return this.Columns["SDS_DriveName"]; } }
-            public DataColumn IsEncryptedColumn { get { return this.Columns["IsEncrypted"]; } }
-            public DataColumn SDS_ONTAPSize_GBColumn { get { return this.Columns["SDS_ONTAPSize_GB"]; } }
-            public DataColumn EndOfAvailabilityColumn { get { return this.Columns["EndOfAvailability"]; } }
 
             public DriveRow NewDriveRow() { return (DriveRow)this.NewRow(); }
             public void AddDriveRow(DriveRow row) { this.Rows.Add(row); }
-            public void RemoveDriveRow(DriveRow row) { this.Rows.Remove(row); }
             public DriveRow FindByDriveId(int DriveId) { return (DriveRow)this.Rows.Find(new object[] { DriveId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DriveRow(builder); }
         }
@@ -761,16 +692,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
-            public DataColumn ShelfNameColumn { get { return this.Columns["ShelfName"]; } }
-            public DataColumn TotalDriveCountColumn { get { return this.Columns["TotalDriveCount"]; } }
-            public DataColumn DriveSlotCountColumn { get { return this.Columns["DriveSlotCount"]; } }
-            public DataColumn CarrierSlotCountColumn { get { return this.Columns["CarrierSlotCount"]; } }
-            public DataColumn DrivesPerCarrierColumn { get { return this.Columns["DrivesPerCarrier"]; } }
-            public DataColumn RackUnitsColumn { get { return this.Columns["RackUnits"]; } }
 
             public ShelfRow NewShelfRow() { return (ShelfRow)this.NewRow(); }
             public void AddShelfRow(ShelfRow row) { this.Rows.Add(row); }
-            public void RemoveShelfRow(ShelfRow row) { this.Rows.Remove(row); }
             public ShelfRow FindByShelfId(int ShelfId) { return (ShelfRow)this.Rows.Find(new object[] { ShelfId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ShelfRow(builder); }
         }
@@ -808,11 +732,9 @@ namespace GaldaLor.Synergy.Data {
             public DataColumn BoundShelfDriveIdColumn { get { return this.Columns["BoundShelfDriveId"]; } }
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
-            public DataColumn MaxDrivesColumn { get { return this.Columns["MaxDrives"]; } }
 
             public BoundShelfDriveRow NewBoundShelfDriveRow() { return (BoundShelfDriveRow)this.NewRow(); }
             public void AddBoundShelfDriveRow(BoundShelfDriveRow row) { this.Rows.Add(row); }
-            public void RemoveBoundShelfDriveRow(BoundShelfDriveRow row) { this.Rows.Remove(row); }
             public BoundShelfDriveRow FindByBoundShelfDriveId(int BoundShelfDriveId) { return (BoundShelfDriveRow)this.Rows.Find(new object[] { BoundShelfDriveId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundShelfDriveRow(builder); }
         }
@@ -853,21 +775,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn SwitchIdColumn { get { return this.Columns["SwitchId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
-            public DataColumn ManufacturerColumn { get { return this.Columns["Manufacturer"]; } }
-            public DataColumn SDS_ModelNameColumn { get { return this.Columns["SDS_ModelName"]; } }
-            public DataColumn SwitchTypeColumn { get { return this.Columns["SwitchType"]; } }
-            public DataColumn PartNumberMaskColumn { get { return this.Columns["PartNumberMask"]; } }
-            public DataColumn PartDescriptionColumn { get { return this.Columns["PartDescription"]; } }
-            public DataColumn FCPortCountColumn { get { return this.Columns["FCPortCount"]; } }
-            public DataColumn EthPortCountColumn { get { return this.Columns["EthPortCount"]; } }
-            public DataColumn SupportFMCColumn { get { return this.Columns["SupportFMC"]; } }
-            public DataColumn ModularSlotCountColumn { get { return this.Columns["ModularSlotCount"]; } }
-            public DataColumn RackUnitsColumn { get { return this.Columns["RackUnits"]; } }
 
             public SwitchRow NewSwitchRow() { return (SwitchRow)this.NewRow(); }
             public void AddSwitchRow(SwitchRow row) { this.Rows.Add(row); }
-            public void RemoveSwitchRow(SwitchRow row) { this.Rows.Remove(row); }
             public SwitchRow FindBySwitchId(int SwitchId) { return (SwitchRow)this.Rows.Find(new object[] { SwitchId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SwitchRow(builder); }
         }
@@ -906,12 +816,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["SDSCardModelId"] };
             }
 
-            public DataColumn SDSCardModelIdColumn { get { return this.Columns["SDSCardModelId"]; } }
-            public DataColumn SDSCardModelColumn { get { return this.Columns["SDSCardModel"]; } }
 
             public SDSCardModelRow NewSDSCardModelRow() { return (SDSCardModelRow)this.NewRow(); }
             public void AddSDSCardModelRow(SDSCardModelRow row) { this.Rows.Add(row); }
-            public void RemoveSDSCardModelRow(SDSCardModelRow row) { this.Rows.Remove(row); }
             public SDSCardModelRow FindBySDSCardModelId(int SDSCardModelId) { return (SDSCardModelRow)this.Rows.Find(new object[] { SDSCardModelId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SDSCardModelRow(builder); }
         }
@@ -934,14 +841,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["SwitchModuleId"] };
             }
 
-            public DataColumn SwitchModuleIdColumn { get { return this.Columns["SwitchModuleId"]; } }
-            public DataColumn SDS_ModelNameColumn { get { return this.Columns["SDS_ModelName"]; } }
-            public DataColumn FCPortCountColumn { get { return this.Columns["FCPortCount"]; } }
-            public DataColumn EthPortCountColumn { get { return this.Columns["EthPortCount"]; } }
 
             public SwitchModuleRow NewSwitchModuleRow() { return (SwitchModuleRow)this.NewRow(); }
             public void AddSwitchModuleRow(SwitchModuleRow row) { this.Rows.Add(row); }
-            public void RemoveSwitchModuleRow(SwitchModuleRow row) { this.Rows.Remove(row); }
             public SwitchModuleRow FindBySwitchModuleId(int SwitchModuleId) { return (SwitchModuleRow)this.Rows.Find(new object[] { SwitchModuleId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SwitchModuleRow(builder); }
         }
@@ -974,19 +876,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["SysConfigCardId"] };
             }
 
-            public DataColumn SysConfigCardIdColumn { get { return this.Columns["SysConfigCardId"]; } }
-            public DataColumn SDS_CardTypeColumn { get { return this.Columns["SDS_CardType"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
-            public DataColumn PartNumberMaskColumn { get { return this.Columns["PartNumberMask"]; } }
-            public DataColumn CardPriorityColumn { get { return this.Columns["CardPriority"]; } }
-            public DataColumn VendorNumColumn { get { return this.Columns["VendorNum"]; } }
-            public DataColumn DeviceNumColumn { get { return this.Columns["DeviceNum"]; } }
-            public DataColumn SubNumColumn { get { return this.Columns["SubNum"]; } }
-            public DataColumn DescriptionColumn { get { return this.Columns["Description"]; } }
 
             public SysConfigCardRow NewSysConfigCardRow() { return (SysConfigCardRow)this.NewRow(); }
             public void AddSysConfigCardRow(SysConfigCardRow row) { this.Rows.Add(row); }
-            public void RemoveSysConfigCardRow(SysConfigCardRow row) { this.Rows.Remove(row); }
             public SysConfigCardRow FindBySysConfigCardId(int SysConfigCardId) { return (SysConfigCardRow)this.Rows.Find(new object[] { SysConfigCardId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SysConfigCardRow(builder); }
         }
@@ -1020,15 +912,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["SysConfigCardSlotId"] };
             }
 
-            public DataColumn SysConfigCardSlotIdColumn { get { return this.Columns["SysConfigCardSlotId"]; } }
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn OSIdColumn { get { return this.Columns["OSId"]; } }
-            public DataColumn PartNumberMaskColumn { get { return this.Columns["PartNumberMask"]; } }
-            public DataColumn OrderedSlotPreferencesColumn { get { return this.Columns["OrderedSlotPreferences"]; } }
 
             public SysConfigCardSlotRow NewSysConfigCardSlotRow() { return (SysConfigCardSlotRow)this.NewRow(); }
             public void AddSysConfigCardSlotRow(SysConfigCardSlotRow row) { this.Rows.Add(row); }
-            public void RemoveSysConfigCardSlotRow(SysConfigCardSlotRow row) { this.Rows.Remove(row); }
             public SysConfigCardSlotRow FindBySysConfigCardSlotId(int SysConfigCardSlotId) { return (SysConfigCardSlotRow)this.Rows.Find(new object[] { SysConfigCardSlotId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SysConfigCardSlotRow(builder); }
         }
@@ -1056,11 +944,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn EnvProductTypeIdColumn { get { return this.Columns["EnvProductTypeId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
 
             public EnvProductTypeRow NewEnvProductTypeRow() { return (EnvProductTypeRow)this.NewRow(); }
             public void AddEnvProductTypeRow(EnvProductTypeRow row) { this.Rows.Add(row); }
-            public void RemoveEnvProductTypeRow(EnvProductTypeRow row) { this.Rows.Remove(row); }
             public EnvProductTypeRow FindByEnvProductTypeId(int EnvProductTypeId) { return (EnvProductTypeRow)this.Rows.Find(new object[] { EnvProductTypeId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new EnvProductTypeRow(builder); }
         }
@@ -1092,21 +978,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["EnvCabinetConfigId"] };
             }
 
-            public DataColumn EnvCabinetConfigIdColumn { get { return this.Columns["EnvCabinetConfigId"]; } }
-            public DataColumn CabinetNameColumn { get { return this.Columns["CabinetName"]; } }
-            public DataColumn CabinetModelColumn { get { return this.Columns["CabinetModel"]; } }
-            public DataColumn CabinetWeightEmptyColumn { get { return this.Columns["CabinetWeightEmpty"]; } }
-            public DataColumn CabinetWeightMaxColumn { get { return this.Columns["CabinetWeightMax"]; } }
-            public DataColumn PDUOutletsColumn { get { return this.Columns["PDUOutlets"]; } }
-            public DataColumn PDUMaxAmpsColumn { get { return this.Columns["PDUMaxAmps"]; } }
-            public DataColumn PDULineVoltageDisplayColumn { get { return this.Columns["PDULineVoltageDisplay"]; } }
-            public DataColumn RackUnitsColumn { get { return this.Columns["RackUnits"]; } }
-            public DataColumn HeadColumn { get { return this.Columns["Head"]; } }
-            public DataColumn TailColumn { get { return this.Columns["Tail"]; } }
 
             public EnvCabinetConfigRow NewEnvCabinetConfigRow() { return (EnvCabinetConfigRow)this.NewRow(); }
             public void AddEnvCabinetConfigRow(EnvCabinetConfigRow row) { this.Rows.Add(row); }
-            public void RemoveEnvCabinetConfigRow(EnvCabinetConfigRow row) { this.Rows.Remove(row); }
             public EnvCabinetConfigRow FindByEnvCabinetConfigId(int EnvCabinetConfigId) { return (EnvCabinetConfigRow)this.Rows.Find(new object[] { EnvCabinetConfigId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new EnvCabinetConfigRow(builder); }
         }
@@ -1147,23 +1021,10 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["EnvProductConfigPowerSpecsId"] };
             }
 
-            public DataColumn EnvProductConfigPowerSpecsIdColumn { get { return this.Columns["EnvProductConfigPowerSpecsId"]; } }
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
-            public DataColumn LineVoltageColumn { get { return this.Columns["LineVoltage"]; } }
-            public DataColumn AmpsTypicalColumn { get { return this.Columns["AmpsTypical"]; } }
-            public DataColumn AmpsWorstColumn { get { return this.Columns["AmpsWorst"]; } }
-            public DataColumn WattsTypicalColumn { get { return this.Columns["WattsTypical"]; } }
-            public DataColumn WattsWorstColumn { get { return this.Columns["WattsWorst"]; } }
-            public DataColumn BtusPerHourTypicalColumn { get { return this.Columns["BtusPerHourTypical"]; } }
-            public DataColumn BtusPerHourWorstColumn { get { return this.Columns["BtusPerHourWorst"]; } }
-            public DataColumn InrushPeakAmpsColumn { get { return this.Columns["InrushPeakAmps"]; } }
-            public DataColumn LineVoltageActualColumn { get { return this.Columns["LineVoltageActual"]; } }
-            public DataColumn LineVoltageMinColumn { get { return this.Columns["LineVoltageMin"]; } }
-            public DataColumn LineVoltageMaxColumn { get { return this.Columns["LineVoltageMax"]; } }
 
             public EnvProductConfigPowerSpecsRow NewEnvProductConfigPowerSpecsRow() { return (EnvProductConfigPowerSpecsRow)this.NewRow(); }
             public void AddEnvProductConfigPowerSpecsRow(EnvProductConfigPowerSpecsRow row) { this.Rows.Add(row); }
-            public void RemoveEnvProductConfigPowerSpecsRow(EnvProductConfigPowerSpecsRow row) { this.Rows.Remove(row); }
             public EnvProductConfigPowerSpecsRow FindByEnvProductConfigPowerSpecsId(int EnvProductConfigPowerSpecsId) { return (EnvProductConfigPowerSpecsRow)this.Rows.Find(new object[] { EnvProductConfigPowerSpecsId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new EnvProductConfigPowerSpecsRow(builder); }
         }
@@ -1215,13 +1076,9 @@ namespace GaldaLor.Synergy.Data {
 
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
             public DataColumn EnvProductTypeIdColumn { get { return this.Columns["EnvProductTypeId"]; } }
-            public DataColumn ConfigNameColumn { get { return this.Columns["ConfigName"]; } }
-            public DataColumn PSUCountColumn { get { return this.Columns["PSUCount"]; } }
-            public DataColumn WeightColumn { get { return this.Columns["Weight"]; } }
 
             public EnvProductConfigRow NewEnvProductConfigRow() { return (EnvProductConfigRow)this.NewRow(); }
             public void AddEnvProductConfigRow(EnvProductConfigRow row) { this.Rows.Add(row); }
-            public void RemoveEnvProductConfigRow(EnvProductConfigRow row) { this.Rows.Remove(row); }
             public EnvProductConfigRow FindByEnvProductConfigId(int EnvProductConfigId) { return (EnvProductConfigRow)this.Rows.Find(new object[] { EnvProductConfigId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new EnvProductConfigRow(builder); }
         }
@@ -1266,13 +1123,9 @@ namespace GaldaLor.Synergy.Data {
             public DataColumn OSIdColumn { get { return this.Columns["OSId"]; } }
             public DataColumn CardIdColumn { get { return this.Columns["CardId"]; } }
             public DataColumn CardCategoryIdColumn { get { return this.Columns["CardCategoryId"]; } }
-            public DataColumn SlotAssignmentsColumn { get { return this.Columns["SlotAssignments"]; } }
-            public DataColumn CardPriorityColumn { get { return this.Columns["CardPriority"]; } }
-            public DataColumn MaxCardsColumn { get { return this.Columns["MaxCards"]; } }
 
             public BoundPlatformOSCardRow NewBoundPlatformOSCardRow() { return (BoundPlatformOSCardRow)this.NewRow(); }
             public void AddBoundPlatformOSCardRow(BoundPlatformOSCardRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSCardRow(BoundPlatformOSCardRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSCardRow FindByBoundPlatformOSCardId(int BoundPlatformOSCardId) { return (BoundPlatformOSCardRow)this.Rows.Find(new object[] { BoundPlatformOSCardId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSCardRow(builder); }
         }
@@ -1318,15 +1171,9 @@ namespace GaldaLor.Synergy.Data {
 
             public DataColumn CardIdColumn { get { return this.Columns["CardId"]; } }
             public DataColumn MediaTypeIdColumn { get { return this.Columns["MediaTypeId"]; } }
-            public DataColumn PartNumberColumn { get { return this.Columns["PartNumber"]; } }
-            public DataColumn PartNumberMaskColumn { get { return this.Columns["PartNumberMask"]; } }
-            public DataColumn PartDescriptionColumn { get { return this.Columns["PartDescription"]; } }
-            public DataColumn PortCountColumn { get { return this.Columns["PortCount"]; } }
-            public DataColumn IsTargetColumn { get { return this.Columns["IsTarget"]; } }
 
             public CardRow NewCardRow() { return (CardRow)this.NewRow(); }
             public void AddCardRow(CardRow row) { this.Rows.Add(row); }
-            public void RemoveCardRow(CardRow row) { this.Rows.Remove(row); }
             public CardRow FindByCardId(int CardId) { return (CardRow)this.Rows.Find(new object[] { CardId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CardRow(builder); }
         }
@@ -1361,11 +1208,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn CardCategoryIdColumn { get { return this.Columns["CardCategoryId"]; } }
-            public DataColumn CardCategoryColumn { get { return this.Columns["CardCategory"]; } }
 
             public CardCategoryRow NewCardCategoryRow() { return (CardCategoryRow)this.NewRow(); }
             public void AddCardCategoryRow(CardCategoryRow row) { this.Rows.Add(row); }
-            public void RemoveCardCategoryRow(CardCategoryRow row) { this.Rows.Remove(row); }
             public CardCategoryRow FindByCardCategoryId(int CardCategoryId) { return (CardCategoryRow)this.Rows.Find(new object[] { CardCategoryId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CardCategoryRow(builder); }
         }
@@ -1391,14 +1236,12 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundEnvEmbeddedPlatformId"] };
             }
 
-            public DataColumn BoundEnvEmbeddedPlatformIdColumn { get { return this.Columns["BoundEnvEmbeddedPlatformId"]; } }
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
 
             public BoundEnvEmbeddedPlatformRow NewBoundEnvEmbeddedPlatformRow() { return (BoundEnvEmbeddedPlatformRow)this.NewRow(); }
             public void AddBoundEnvEmbeddedPlatformRow(BoundEnvEmbeddedPlatformRow row) { this.Rows.Add(row); }
-            public void RemoveBoundEnvEmbeddedPlatformRow(BoundEnvEmbeddedPlatformRow row) { this.Rows.Remove(row); }
             public BoundEnvEmbeddedPlatformRow FindByBoundEnvEmbeddedPlatformId(int BoundEnvEmbeddedPlatformId) { return (BoundEnvEmbeddedPlatformRow)this.Rows.Find(new object[] { BoundEnvEmbeddedPlatformId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundEnvEmbeddedPlatformRow(builder); }
         }
@@ -1426,13 +1269,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundEnvPlatformConfigId"] };
             }
 
-            public DataColumn BoundEnvPlatformConfigIdColumn { get { return this.Columns["BoundEnvPlatformConfigId"]; } }
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
 
             public BoundEnvPlatformConfigRow NewBoundEnvPlatformConfigRow() { return (BoundEnvPlatformConfigRow)this.NewRow(); }
             public void AddBoundEnvPlatformConfigRow(BoundEnvPlatformConfigRow row) { this.Rows.Add(row); }
-            public void RemoveBoundEnvPlatformConfigRow(BoundEnvPlatformConfigRow row) { this.Rows.Remove(row); }
             public BoundEnvPlatformConfigRow FindByBoundEnvPlatformConfigId(int BoundEnvPlatformConfigId) { return (BoundEnvPlatformConfigRow)this.Rows.Find(new object[] { BoundEnvPlatformConfigId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundEnvPlatformConfigRow(builder); }
         }
@@ -1459,14 +1300,12 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundEnvShelfDriveId"] };
             }
 
-            public DataColumn BoundEnvShelfDriveIdColumn { get { return this.Columns["BoundEnvShelfDriveId"]; } }
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
 
             public BoundEnvShelfDriveRow NewBoundEnvShelfDriveRow() { return (BoundEnvShelfDriveRow)this.NewRow(); }
             public void AddBoundEnvShelfDriveRow(BoundEnvShelfDriveRow row) { this.Rows.Add(row); }
-            public void RemoveBoundEnvShelfDriveRow(BoundEnvShelfDriveRow row) { this.Rows.Remove(row); }
             public BoundEnvShelfDriveRow FindByBoundEnvShelfDriveId(int BoundEnvShelfDriveId) { return (BoundEnvShelfDriveRow)this.Rows.Find(new object[] { BoundEnvShelfDriveId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundEnvShelfDriveRow(builder); }
         }
@@ -1494,13 +1333,10 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOSCardSlotPrefsId"] };
             }
 
-            public DataColumn BoundPlatformOSCardSlotPrefsIdColumn { get { return this.Columns["BoundPlatformOSCardSlotPrefsId"]; } }
             public DataColumn BoundPlatformOSCardIdColumn { get { return this.Columns["BoundPlatformOSCardId"]; } }
-            public DataColumn SlotNumberColumn { get { return this.Columns["SlotNumber"]; } }
 
             public BoundPlatformOSCardSlotPrefsRow NewBoundPlatformOSCardSlotPrefsRow() { return (BoundPlatformOSCardSlotPrefsRow)this.NewRow(); }
             public void AddBoundPlatformOSCardSlotPrefsRow(BoundPlatformOSCardSlotPrefsRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSCardSlotPrefsRow(BoundPlatformOSCardSlotPrefsRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSCardSlotPrefsRow FindByBoundPlatformOSCardSlotPrefsId(int BoundPlatformOSCardSlotPrefsId) { return (BoundPlatformOSCardSlotPrefsRow)this.Rows.Find(new object[] { BoundPlatformOSCardSlotPrefsId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSCardSlotPrefsRow(builder); }
         }
@@ -1527,15 +1363,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["PlatformPortsId"] };
             }
 
-            public DataColumn PlatformPortsIdColumn { get { return this.Columns["PlatformPortsId"]; } }
             public DataColumn PlatformModelIdColumn { get { return this.Columns["PlatformModelId"]; } }
             public DataColumn MediaTypeIdColumn { get { return this.Columns["MediaTypeId"]; } }
-            public DataColumn PlatformOntapPortLabelNameColumn { get { return this.Columns["PlatformOntapPortLabelName"]; } }
-            public DataColumn ASICPairColumn { get { return this.Columns["ASICPair"]; } }
 
             public PlatformPortsRow NewPlatformPortsRow() { return (PlatformPortsRow)this.NewRow(); }
             public void AddPlatformPortsRow(PlatformPortsRow row) { this.Rows.Add(row); }
-            public void RemovePlatformPortsRow(PlatformPortsRow row) { this.Rows.Remove(row); }
             public PlatformPortsRow FindByPlatformPortsId(int PlatformPortsId) { return (PlatformPortsRow)this.Rows.Find(new object[] { PlatformPortsId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PlatformPortsRow(builder); }
         }
@@ -1566,11 +1398,9 @@ namespace GaldaLor.Synergy.Data {
             }
 
             public DataColumn MediaTypeIdColumn { get { return this.Columns["MediaTypeId"]; } }
-            public DataColumn NameColumn { get { return this.Columns["Name"]; } }
 
             public MediaTypeRow NewMediaTypeRow() { return (MediaTypeRow)this.NewRow(); }
             public void AddMediaTypeRow(MediaTypeRow row) { this.Rows.Add(row); }
-            public void RemoveMediaTypeRow(MediaTypeRow row) { this.Rows.Remove(row); }
             public MediaTypeRow FindByMediaTypeId(int MediaTypeId) { return (MediaTypeRow)this.Rows.Find(new object[] { MediaTypeId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new MediaTypeRow(builder); }
         }
@@ -1595,13 +1425,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundCardCardCategoryId"] };
             }
 
-            public DataColumn BoundCardCardCategoryIdColumn { get { return this.Columns["BoundCardCardCategoryId"]; } }
             public DataColumn CardIdColumn { get { return this.Columns["CardId"]; } }
             public DataColumn CardCategoryIdColumn { get { return this.Columns["CardCategoryId"]; } }
 
             public BoundCardCardCategoryRow NewBoundCardCardCategoryRow() { return (BoundCardCardCategoryRow)this.NewRow(); }
             public void AddBoundCardCardCategoryRow(BoundCardCardCategoryRow row) { this.Rows.Add(row); }
-            public void RemoveBoundCardCardCategoryRow(BoundCardCardCategoryRow row) { this.Rows.Remove(row); }
             public BoundCardCardCategoryRow FindByBoundCardCardCategoryId(int BoundCardCardCategoryId) { return (BoundCardCardCategoryRow)this.Rows.Find(new object[] { BoundCardCardCategoryId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundCardCardCategoryRow(builder); }
         }
@@ -1628,14 +1456,9 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["VSeriesThirdPartyStorageSupportId"] };
             }
 
-            public DataColumn VSeriesThirdPartyStorageSupportIdColumn { get { return this.Columns["VSeriesThirdPartyStorageSupportId"]; } }
-            public DataColumn VendorNameColumn { get { return this.Columns["VendorName"]; } }
-            public DataColumn ModelNameColumn { get { return this.Columns["ModelName"]; } }
-            public DataColumn GBtoByteConversionFactorColumn { get { return this.Columns["GBtoByteConversionFactor"]; } }
 
             public VSeriesThirdPartyStorageSupportRow NewVSeriesThirdPartyStorageSupportRow() { return (VSeriesThirdPartyStorageSupportRow)this.NewRow(); }
             public void AddVSeriesThirdPartyStorageSupportRow(VSeriesThirdPartyStorageSupportRow row) { this.Rows.Add(row); }
-            public void RemoveVSeriesThirdPartyStorageSupportRow(VSeriesThirdPartyStorageSupportRow row) { this.Rows.Remove(row); }
             public VSeriesThirdPartyStorageSupportRow FindByVSeriesThirdPartyStorageSupportId(int VSeriesThirdPartyStorageSupportId) { return (VSeriesThirdPartyStorageSupportRow)this.Rows.Find(new object[] { VSeriesThirdPartyStorageSupportId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new VSeriesThirdPartyStorageSupportRow(builder); }
         }
@@ -1662,16 +1485,12 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOSShelfDriveIncompatibilityId"] };
             }
 
-            public DataColumn BoundPlatformOSShelfDriveIncompatibilityIdColumn { get { return this.Columns["BoundPlatformOSShelfDriveIncompatibilityId"]; } }
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
             public DataColumn DriveIdColumn { get { return this.Columns["DriveId"]; } }
-            public DataColumn IsExpansionDriveIncompatibleColumn { get { return this.Columns["IsExpansionDriveIncompatible"]; } }
-            public DataColumn IsEmbeddableDriveIncompatibleColumn { get { return this.Columns["IsEmbeddableDriveIncompatible"]; } }
 
             public BoundPlatformOSShelfDriveIncompatibilityRow NewBoundPlatformOSShelfDriveIncompatibilityRow() { return (BoundPlatformOSShelfDriveIncompatibilityRow)this.NewRow(); }
             public void AddBoundPlatformOSShelfDriveIncompatibilityRow(BoundPlatformOSShelfDriveIncompatibilityRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSShelfDriveIncompatibilityRow(BoundPlatformOSShelfDriveIncompatibilityRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSShelfDriveIncompatibilityRow FindByBoundPlatformOSShelfDriveIncompatibilityId(int BoundPlatformOSShelfDriveIncompatibilityId) { return (BoundPlatformOSShelfDriveIncompatibilityRow)this.Rows.Find(new object[] { BoundPlatformOSShelfDriveIncompatibilityId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSShelfDriveIncompatibilityRow(builder); }
         }
@@ -1701,13 +1520,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["CModeOSSwitchId"] };
             }
 
-            public DataColumn CModeOSSwitchIdColumn { get { return this.Columns["CModeOSSwitchId"]; } }
             public DataColumn SwitchIdColumn { get { return this.Columns["SwitchId"]; } }
             public DataColumn OSIdColumn { get { return this.Columns["OSId"]; } }
 
             public CModeOSSwitchRow NewCModeOSSwitchRow() { return (CModeOSSwitchRow)this.NewRow(); }
             public void AddCModeOSSwitchRow(CModeOSSwitchRow row) { this.Rows.Add(row); }
-            public void RemoveCModeOSSwitchRow(CModeOSSwitchRow row) { this.Rows.Remove(row); }
             public CModeOSSwitchRow FindByCModeOSSwitchId(int CModeOSSwitchId) { return (CModeOSSwitchRow)this.Rows.Find(new object[] { CModeOSSwitchId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CModeOSSwitchRow(builder); }
         }
@@ -1733,13 +1550,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundEnvSwitchId"] };
             }
 
-            public DataColumn BoundEnvSwitchIdColumn { get { return this.Columns["BoundEnvSwitchId"]; } }
             public DataColumn SwitchIdColumn { get { return this.Columns["SwitchId"]; } }
             public DataColumn EnvProductConfigIdColumn { get { return this.Columns["EnvProductConfigId"]; } }
 
             public BoundEnvSwitchRow NewBoundEnvSwitchRow() { return (BoundEnvSwitchRow)this.NewRow(); }
             public void AddBoundEnvSwitchRow(BoundEnvSwitchRow row) { this.Rows.Add(row); }
-            public void RemoveBoundEnvSwitchRow(BoundEnvSwitchRow row) { this.Rows.Remove(row); }
             public BoundEnvSwitchRow FindByBoundEnvSwitchId(int BoundEnvSwitchId) { return (BoundEnvSwitchRow)this.Rows.Find(new object[] { BoundEnvSwitchId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundEnvSwitchRow(builder); }
         }
@@ -1765,13 +1580,10 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundDriveDriveModelId"] };
             }
 
-            public DataColumn BoundDriveDriveModelIdColumn { get { return this.Columns["BoundDriveDriveModelId"]; } }
             public DataColumn DriveIDColumn { get { return this.Columns["DriveID"]; } }
-            public DataColumn DriveModelColumn { get { return this.Columns["DriveModel"]; } }
 
             public BoundDriveDriveModelRow NewBoundDriveDriveModelRow() { return (BoundDriveDriveModelRow)this.NewRow(); }
             public void AddBoundDriveDriveModelRow(BoundDriveDriveModelRow row) { this.Rows.Add(row); }
-            public void RemoveBoundDriveDriveModelRow(BoundDriveDriveModelRow row) { this.Rows.Remove(row); }
             public BoundDriveDriveModelRow FindByBoundDriveDriveModelId(int BoundDriveDriveModelId) { return (BoundDriveDriveModelRow)this.Rows.Find(new object[] { BoundDriveDriveModelId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundDriveDriveModelRow(builder); }
         }
@@ -1799,16 +1611,11 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOsShelfDriveId"] };
             }
 
-            public DataColumn BoundPlatformOsShelfDriveIdColumn { get { return this.Columns["BoundPlatformOsShelfDriveId"]; } }
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
             public DataColumn BoundShelfDriveIdColumn { get { return this.Columns["BoundShelfDriveId"]; } }
-            public DataColumn MaxEmbeddedDriveCountColumn { get { return this.Columns["MaxEmbeddedDriveCount"]; } }
-            public DataColumn MaxExpansionDriveCountColumn { get { return this.Columns["MaxExpansionDriveCount"]; } }
-            public DataColumn SupportsFlashPoolColumn { get { return this.Columns["SupportsFlashPool"]; } }
 
             public BoundPlatformOsShelfDriveRow NewBoundPlatformOsShelfDriveRow() { return (BoundPlatformOsShelfDriveRow)this.NewRow(); }
             public void AddBoundPlatformOsShelfDriveRow(BoundPlatformOsShelfDriveRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOsShelfDriveRow(BoundPlatformOsShelfDriveRow row) { this.Rows.Remove(row); }
             public BoundPlatformOsShelfDriveRow FindByBoundPlatformOsShelfDriveId(int BoundPlatformOsShelfDriveId) { return (BoundPlatformOsShelfDriveRow)this.Rows.Find(new object[] { BoundPlatformOsShelfDriveId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOsShelfDriveRow(builder); }
         }
@@ -1837,13 +1644,10 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["BoundPlatformOSRAIDLimitsId"] };
             }
 
-            public DataColumn BoundPlatformOSRAIDLimitsIdColumn { get { return this.Columns["BoundPlatformOSRAIDLimitsId"]; } }
             public DataColumn BoundPlatformOSIdColumn { get { return this.Columns["BoundPlatformOSId"]; } }
-            public DataColumn RAIDTypeColumn { get { return this.Columns["RAIDType"]; } }
 
             public BoundPlatformOSRAIDLimitsRow NewBoundPlatformOSRAIDLimitsRow() { return (BoundPlatformOSRAIDLimitsRow)this.NewRow(); }
             public void AddBoundPlatformOSRAIDLimitsRow(BoundPlatformOSRAIDLimitsRow row) { this.Rows.Add(row); }
-            public void RemoveBoundPlatformOSRAIDLimitsRow(BoundPlatformOSRAIDLimitsRow row) { this.Rows.Remove(row); }
             public BoundPlatformOSRAIDLimitsRow FindByBoundPlatformOSRAIDLimitsId(int BoundPlatformOSRAIDLimitsId) { return (BoundPlatformOSRAIDLimitsRow)this.Rows.Find(new object[] { BoundPlatformOSRAIDLimitsId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new BoundPlatformOSRAIDLimitsRow(builder); }
         }
@@ -1874,16 +1678,12 @@ namespace GaldaLor.Synergy.Data {
                 this.PrimaryKey = new DataColumn[] { this.Columns["ShelfConfigId"] };
             }
 
-            public DataColumn ShelfConfigIdColumn { get { return this.Columns["ShelfConfigId"]; } }
             public DataColumn ShelfIdColumn { get { return this.Columns["ShelfId"]; } }
             public DataColumn PrimaryConfiguredBoundShelfDriveIdColumn { get { return this.Columns["PrimaryConfiguredBoundShelfDriveId"]; } }
-            public DataColumn PrimaryConfiguredDriveQtyColumn { get { return this.Columns["PrimaryConfiguredDriveQty"]; } }
             public DataColumn SecondaryConfiguredBoundShelfDriveIdColumn { get { return this.Columns["SecondaryConfiguredBoundShelfDriveId"]; } }
-            public DataColumn SecondaryConfiguredDriveQtyColumn { get { return this.Columns["SecondaryConfiguredDriveQty"]; } }
 
             public ShelfConfigRow NewShelfConfigRow() { return (ShelfConfigRow)this.NewRow(); }
             public void AddShelfConfigRow(ShelfConfigRow row) { this.Rows.Add(row); }
-            public void RemoveShelfConfigRow(ShelfConfigRow row) { this.Rows.Remove(row); }
             public ShelfConfigRow FindByShelfConfigId(int ShelfConfigId) { return (ShelfConfigRow)this.Rows.Find(new object[] { ShelfConfigId }); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ShelfConfigRow(builder); }
         }
