@@ -35,8 +35,18 @@ namespace GaldaLor.Synergy.Core.Aspects
     [IntroduceInterface(typeof(IHaveOnPropertyChangedMethod), OverrideAction = InterfaceOverrideAction.Ignore)]
     [IntroduceInterface(typeof(IHaveOnExtendedPropertyChangedMethod), OverrideAction = InterfaceOverrideAction.Ignore)]
     [ProvideAspectRole(StandardRoles.DataBinding)]
-    public sealed class AutoNotifyPropertyChangedAttribute : InstanceLevelAspect, INotifyPropertyChanged, IHaveOnPropertyChangedMethod, IHaveOnExtendedPropertyChangedMethod
+    [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Property, AllowMultiple = true)]
+    public class AutoNotifyPropertyChangedAttribute : InstanceLevelAspect, INotifyPropertyChanged, IHaveOnPropertyChangedMethod, IHaveOnExtendedPropertyChangedMethod
     {
+
+        // Options set by users of the attribute.
+        public bool IncludeNonPublicProperties { get; set; }
+        public bool NotifyBeforeApplied { get; set; }
+        public bool OnExceptionContinue { get; set; }
+        public bool SilentOnUnknownPropertyNames { get; set; }
+        public bool CreateBaseMethods { get; set; }
+        public bool Hierarchical { get; set; }
+        public bool PublicByDefault { get; set; }
 
         // Collection for processing AlsoNotifyForDerivedPropertiesAttribute.
         // Maintained by this class across all instances and subclasses, so we only

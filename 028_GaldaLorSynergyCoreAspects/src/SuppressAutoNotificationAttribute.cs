@@ -8,7 +8,7 @@ namespace GaldaLor.Synergy.Core.Aspects
     /// Placed on a property of a class using AutoNotifyPropertyChangedAttribute to indicate
     /// that the property should *not* support autonotification.
     /// </summary>
-    public sealed class SuppressAutoNotificationAttribute : Attribute
+    public class SuppressAutoNotificationAttribute : Attribute
     {
         /// <summary>
         /// Reason is optional and only descriptive; the aspect checks only that the attribute is
