@@ -28,16 +28,16 @@ namespace GaldaLor.Synergy.Data
 
             /// <summary>
             /// The model of a platform (e.g. FAS3240 as an ASUP names it) whose configuration best
-            /// matches the system: HA pair or single controller, I/O expansion module, fabric or
-            /// stretch MetroCluster. Null when no model carries that platform name.
+            /// matches the system: HA pair or single controller first, then fabric or stretch
+            /// MetroCluster, then I/O expansion module. Null when no model carries that platform name.
             /// </summary>
             public PlatformModelRow FindModelConsideringWhetherSystemIsClustered(string platformName, bool isClustered, bool hasIOExpansionModule = false, bool isFabricMetroCluster = false, bool isStretchMetroCluster = false)
             {
                 return this.Where(p => p.PlatformName == platformName || p.Name == platformName)
                     .OrderByDescending(p => (p.IsClustered() == isClustered ? 8 : 0)
-                        + ((!p.IsHasIOExpansionModuleNull() && p.HasIOExpansionModule == "yes") == hasIOExpansionModule ? 4 : 0)
-                        + ((p.IsFabricMetroCluster == "yes") == isFabricMetroCluster ? 2 : 0)
-                        + ((p.IsStretchMetroCluster == "yes") == isStretchMetroCluster ? 1 : 0))
+                        + ((p.IsFabricMetroCluster == "yes") == isFabricMetroCluster ? 4 : 0)
+                        + ((p.IsStretchMetroCluster == "yes") == isStretchMetroCluster ? 2 : 0)
+                        + ((!p.IsHasIOExpansionModuleNull() && p.HasIOExpansionModule == "yes") == hasIOExpansionModule ? 1 : 0))
                     .FirstOrDefault();
             }
         }

@@ -63,10 +63,11 @@ namespace GaldaLor.Synergy.Tests.Data
         public void PlatformModelsAreFoundByPlatformAndConfiguration()
         {
             DM.PlatformModelDataTable models = Catalogue.PlatformModel;
-            DM.PlatformModelRow fabric = models.FindModelConsideringWhetherSystemIsClustered("FAS3240", true, true, true, false);
+            DM.PlatformModelRow fabric = models.FindModelConsideringWhetherSystemIsClustered("FAS3240", true, false, true, false);
             Assert.Equal("FAS3240 Fabric MetroCluster", fabric.Name);
             Assert.True(fabric.IsMetroCluster());
             Assert.Equal("FAS3240 Single", models.FindModelConsideringWhetherSystemIsClustered("FAS3240", false).Name);
+            Assert.Equal("FAS3240 HA IOXM", models.FindModelConsideringWhetherSystemIsClustered("FAS3240", true, true).Name);
             Assert.Equal(2, models.FindModelConsideringWhetherSystemIsClustered("FAS3240", true).GetControllerCount());
             Assert.Null(models.FindModelConsideringWhetherSystemIsClustered("FAS9999", true));
             Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => models["FAS9999 HA"]);
