@@ -106,21 +106,21 @@ namespace GaldaLor.Synergy.Model.Portability
         {
             // Element names must match the names ReadXml looks up. Derived totals are not written
             // because they are recomputed from the stored parts.
-            writer.WriteElementString("SizeAfterSnapshotReserve", this.SizeAfterSnapshotReserve.ToString());
-            writer.WriteElementString("UsedByData", this.UsedByData.ToString());
-            writer.WriteElementString("AvailableForAdditionalData", this.AvailableForAdditionalData.ToString());
-            writer.WriteElementString("SizeOfSnapshotReserve", this.SizeOfSnapshotReserve.ToString());
-            writer.WriteElementString("UsedBySnapshots", this.UsedBySnapshots.ToString());
-            writer.WriteElementString("AvailableInSnapshotReserve", this.AvailableInSnapshotReserve.ToString());
-            writer.WriteElementString("LunReserved", this.LunReserved.ToString());
+            writer.WriteAttributeString("SizeAfterSnapshotReserve", this.SizeAfterSnapshotReserve.ToString());
+            writer.WriteAttributeString("UsedByData", this.UsedByData.ToString());
+            writer.WriteAttributeString("AvailableForAdditionalData", this.AvailableForAdditionalData.ToString());
+            writer.WriteAttributeString("SizeOfSnapshotReserve", this.SizeOfSnapshotReserve.ToString());
+            writer.WriteAttributeString("UsedBySnapshots", this.UsedBySnapshots.ToString());
+            writer.WriteAttributeString("AvailableInSnapshotReserve", this.AvailableInSnapshotReserve.ToString());
+            writer.WriteAttributeString("LunReserved", this.LunReserved.ToString());
             // bool.ToString writes "True" or "False", which Convert.ToBoolean reads back.
-            writer.WriteElementString("Deduped", this.Deduped.ToString());
-            writer.WriteElementString("Saved", this.Saved.ToString());
-            writer.WriteElementString("SavedPct", this.SavedPct.ToString());
-            writer.WriteElementString("Allocated", this.Allocated.ToString());
-            writer.WriteElementString("UsedIncludingMetadataToMaintainFlexibleVolume", this.UsedIncludingMetadataToMaintainFlexibleVolume.ToString());
+            writer.WriteAttributeString("Deduped", this.Deduped.ToString());
+            writer.WriteAttributeString("Saved", this.Saved.ToString());
+            writer.WriteAttributeString("SavedPct", this.SavedPct.ToString());
+            writer.WriteAttributeString("Allocated", this.Allocated.ToString());
+            writer.WriteAttributeString("UsedIncludingMetadataToMaintainFlexibleVolume", this.UsedIncludingMetadataToMaintainFlexibleVolume.ToString());
             // This throws if ClonesName has been set to null. The constructor starts it as empty.
-            writer.WriteElementString("CloneName", this.ClonesName.ToString());
+            writer.WriteAttributeString("CloneName", this.ClonesName.ToString());
         }
 
     }

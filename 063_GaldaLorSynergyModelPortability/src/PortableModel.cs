@@ -31,7 +31,7 @@ namespace GaldaLor.Synergy.Model.Portability
             StorageSystemRow system = this.StorageSystem.NewStorageSystemRow();
             system.DM_PlatformModelId = platformModel.PlatformModelId;
             system.ImportedModel = platformModel.Name;
-            system.HasIOExpansionModule = platformModel.HasIOExpansionModule == "yes";
+            system.HasIOExpansionModule = !platformModel.IsHasIOExpansionModuleNull() && platformModel.HasIOExpansionModule == "yes";
             system.IsFabricMetroCluster = platformModel.IsFabricMetroCluster == "yes";
             system.IsStrechMetroCluster = platformModel.IsStretchMetroCluster == "yes";
             this.StorageSystem.AddStorageSystemRow(system);
