@@ -11,7 +11,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
    using Core.Interfaces;
    using Core.ViewModelSupport;
    using Data;
-   using Data.DM;
+   using static Data.DM;
    using GaldaLor.Synergy.Model.Building;
    using GaldaLor.Synergy.Model.Things;
    using CommonMath;

@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
     using CommonMath;
 
     using Units;
-    using Data.DM;
+    using static Data.DM;
 
     using Things;
 

@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
 
     using Domain.Things;
     using CommonMath;
-    using Data.DM;
+    using static Data.DM;
 
     using Core.ViewModelSupport;
 
