@@ -14,7 +14,7 @@ using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
+using static GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Reflection;
