@@ -100,8 +100,9 @@ namespace Aspose.Slides
 
         internal int IndexOf(Slide slide) { return list.IndexOf(slide); }
 
-        public IEnumerator<Slide> GetEnumerator() { return list.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return list.GetEnumerator(); }
+        // Enumerated as objects, as the library's collections are; LINQ sees the typed items.
+        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator<Slide> IEnumerable<Slide>.GetEnumerator() { return list.GetEnumerator(); }
     }
 
     /// <summary>Marks a slide in the newer API names.</summary>

@@ -51,8 +51,9 @@ namespace Aspose.Slides
             return shape;
         }
 
-        public IEnumerator<Shape> GetEnumerator() { return list.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return list.GetEnumerator(); }
+        // Enumerated as objects, as the library's collections are; LINQ sees the typed items.
+        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator<Shape> IEnumerable<Shape>.GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Shape

@@ -9,7 +9,7 @@ namespace Aspose.Slides
 {
     public enum TextAlignment { Left, Center }
 
-    public enum AnchorText { Top, Middle }
+    public enum AnchorText { Top, Middle, Center }
 
     public class Placeholder
     {
@@ -93,8 +93,9 @@ namespace Aspose.Slides
         public void Add(Paragraph paragraph) { list.Add(paragraph); }
         public void RemoveAt(int index) { list.RemoveAt(index); }
 
-        public IEnumerator<Paragraph> GetEnumerator() { return list.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return list.GetEnumerator(); }
+        // Enumerated as objects, as the library's collections are; LINQ sees the typed items.
+        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator<Paragraph> IEnumerable<Paragraph>.GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Paragraph
@@ -128,8 +129,9 @@ namespace Aspose.Slides
         public void Add(Portion portion) { list.Add(portion); }
         public void Clear() { list.Clear(); }
 
-        public IEnumerator<Portion> GetEnumerator() { return list.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return list.GetEnumerator(); }
+        // Enumerated as objects, as the library's collections are; LINQ sees the typed items.
+        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator<Portion> IEnumerable<Portion>.GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Portion

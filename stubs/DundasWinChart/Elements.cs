@@ -93,8 +93,11 @@ namespace Dundas.Charting.WinControl
     }
 
     /// <summary>Named in the code for a LINQ cast helper.</summary>
-    public class CustomLabelsCollection : Collection<string>
+    public class CustomLabelsCollection : System.Collections.IEnumerable
     {
+        private readonly List<string> labels = new List<string>();
+
+        public System.Collections.IEnumerator GetEnumerator() { return labels.GetEnumerator(); }
     }
 
     public class Series
@@ -140,15 +143,15 @@ namespace Dundas.Charting.WinControl
 
     public class DataPointCollection : Collection<DataPoint>
     {
-        public int AddY(double yValue)
+        public int AddY(object yValue)
         {
-            Add(new DataPoint(Count + 1, yValue));
+            Add(new DataPoint(Count + 1, System.Convert.ToDouble(yValue)));
             return Count - 1;
         }
 
-        public int AddXY(object xValue, double yValue)
+        public int AddXY(object xValue, object yValue)
         {
-            var point = new DataPoint(Count + 1, yValue);
+            var point = new DataPoint(Count + 1, System.Convert.ToDouble(yValue));
             point.AxisLabel = System.Convert.ToString(xValue);
             Add(point);
             return Count - 1;
