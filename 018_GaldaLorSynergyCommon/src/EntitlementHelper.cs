@@ -167,7 +167,7 @@ namespace GaldaLor.Synergy.Common
 				else
 				{
 					// a non-base entitlement, needs the base entitlement
-					state = this.IsEntitlemntValid("synergy_base") ? EntitlementState.Valid : EntitlementState.Extended_with_Base_Missing;
+					state = this.IsEntitlemntValid("synergy_base") ? EntitlementState.Valid : EntitlementState.NoBase;
 					this.Trace(string.Format("Extended {0}", state));
 				}
 			}

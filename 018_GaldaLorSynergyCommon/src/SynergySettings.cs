@@ -1,5 +1,6 @@
 using GaldaLor.Synergy.Common;
 using System;
+using System.Collections.Generic;
 
 namespace GaldaLor.Synergy.Common
 {
@@ -87,6 +88,19 @@ namespace GaldaLor.Synergy.Common
         {
             // Any string is stored as given, including values other than "base10" or "base2".
             return SetValue("Interface", "unitBase", unitBase);
+        }
+
+        /// <summary>Option values that hold until the user picks another; "ResultUnits" starts in English units.
+        /// </summary>
+        private static readonly Dictionary<string, string> optionDefaults = new Dictionary<string, string> { { "ResultUnits", "English" } };
+
+        /// <summary>Returns the user's choice for an option from the "Options" section, else its default (null if it has none).
+        /// </summary>
+        public string GetOptionValue(string option)
+        {
+            string defaultValue;
+            optionDefaults.TryGetValue(option, out defaultValue);
+            return GetValue("Options", option, defaultValue);
         }
         
     }

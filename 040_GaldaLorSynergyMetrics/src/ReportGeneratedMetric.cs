@@ -1,6 +1,8 @@
 namespace GaldaLor.Synergy.Metrics
 {
     using System;
+    using System.Linq;
+    using System.Reflection;
 
     public class ReportGeneratedMetric
     {
@@ -24,7 +26,25 @@ namespace GaldaLor.Synergy.Metrics
             GreenVis_Print,
             SEP_Export,
             SEA_Report,
-            BOM
+            BOM,
+
+            // Other names that callers use for the values above.
+            EXPORT = EnvSum_Export,
+            PRINT = EnvSum_Print,
+            DOCUMENT = MDE,
+            WORD_DOC = MDE,
+            HLD = MDE,
+            VisioDiagram = Visio,
+            ReportVisio = Visio,
+            CLI_SCRIPT = CLI,
+            CoverPage_Report = RDS_Questionaire,
+            DataProtection = PreSales_PPT,
+            FLIP_CHART = PreSales_PPT,
+            IIS = RWB_Export,
+            RequirementRequestForm = RWB_Print,
+            QuickPlatformSelector = QPS_Export,
+            QPSPrint = QPS_Print,
+            BOMReport = BOM
         }
 
         [Obsolete("Use new strings for imported and mode to allow 'mixed'")]
@@ -35,7 +55,8 @@ namespace GaldaLor.Synergy.Metrics
 
         public static bool Log(ReportType reportType, string importedFlag, string ontapModeFlag, string productLines, string pluginId)
         {
-            string name = Enum.GetName(typeof(ReportType), reportType).Replace('_', '-');
+            // The first declared name of the value, so the other names log as the value's own name.
+            string name = typeof(ReportType).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => (ReportType)f.GetValue(null) == reportType).Name.Replace('_', '-');
 
             string data = string.Format("{0}; {1}; {2}; ProductLines({3})", name, importedFlag, ontapModeFlag, productLines);
 

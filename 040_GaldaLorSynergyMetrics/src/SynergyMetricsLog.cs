@@ -7,6 +7,17 @@ namespace GaldaLor.Synergy.Metrics
     public class SynergyMetricsLog
     {
         /// <summary>
+        /// Other names that callers use for MetricCode values.
+        /// </summary>
+        public static class MetricsTypes
+        {
+            public const int PluginLaunch = (int)MetricCode.PluginFormLoaded;
+            public const int PluginTerminate = (int)MetricCode.PluginFormClosed;
+            public const int NetworkContext = (int)MetricCode.NetworkStatus;
+            public const int PluginSaveSucceeded = (int)MetricCode.PluginDataSaved;
+        }
+
+        /// <summary>
         /// Singleton of SynergyMetricsLog class
         /// </summary>
         private static readonly Object objLog = new Object();

@@ -57,6 +57,25 @@ namespace GaldaLor.Synergy.Metrics
         None = 0
     }
 
+    /// <summary>
+    /// Other names that callers use for MetricCode values.
+    /// </summary>
+    public static class MetricsEventType
+    {
+        public const int ADDSCENARIO = (int)MetricCode.ScenarioCreated;
+    }
+
+    /// <summary>
+    /// The older plug-in API's names for MetricCode and MetricSubCode values. Every event is logged
+    /// alike and posted with the rest of the log.
+    /// </summary>
+    public static class SynergyMetricsEvent
+    {
+        public const int FORM_LOADED = (int)MetricCode.PluginFormLoaded;
+        public const int FORM_CLOSED = (int)MetricCode.PluginFormClosed;
+        public const int EVENT_SEND_NOW = (int)MetricSubCode.None;
+    }
+
     public class SynergyMetricsValidator
     {
         #region Public Properties and Member fields

@@ -10,6 +10,8 @@ namespace SynergyWeb
         {
             using (var server = new SynergyWebServer(args.Length > 0 ? args[0] : ".", args.Length > 1 ? int.Parse(args[1]) : 0))
             {
+                PostMetricsRoute.Register(server, args.Length > 0 ? args[0] : ".");
+                AuthenticationRoutes.Register(server, args.Length > 0 ? args[0] : ".");
                 server.Start();
                 Console.WriteLine("Serving {0} at http://{1}/", args.Length > 0 ? args[0] : ".", server.Address);
                 Console.ReadLine();

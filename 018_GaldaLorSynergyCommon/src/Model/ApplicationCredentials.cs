@@ -4,6 +4,11 @@ namespace GaldaLor.Synergy.Common.Model
 {
 	public class ApplicationCredentials
 	{
+		public ApplicationCredentials(bool authenticated, string message)
+			: this(authenticated, message, string.Empty, 0)
+		{
+		}
+
 		public ApplicationCredentials(bool authenticated, string message, string token, int lifespanInSeconds)
 		{
 			this.Authenticated = authenticated;

@@ -1,5 +1,3 @@
-using BootStrap.Aspects;
-
 namespace GaldaLor.Synergy.Common.Model
 {
     /// <remarks>

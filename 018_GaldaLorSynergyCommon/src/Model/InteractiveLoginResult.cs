@@ -9,13 +9,26 @@ namespace GaldaLor.Synergy.Common.Model
             External
         }
 
+        public enum OrganizationContext
+        {
+            Unknown,
+            Internal,
+            External
+        }
+
         public enum LoginResponseType
         {
             OK,
             INVALID_CREDENTIALS,
             NOT_REACHABLE,
             USER_CANCELLED,
-            UNKNOWN
+            UNKNOWN,
+            // Success of the older single sign-on (LoginUtil), whose user comes from the cache.
+            SsoSuccess,
+            // Other names that callers use for the values above.
+            SUCCESS = OK,
+            LoginWindowSuccess = OK,
+            Cancelled = USER_CANCELLED
         }
 
 		/// <summary>
@@ -24,6 +37,8 @@ namespace GaldaLor.Synergy.Common.Model
 		public LoginResponseType ResponseType { get; set; }
 
 		public string LoginErrorMessage { get; set; }
+
+		public string UsernameUsedForAuthAttempt { get; set; }
 
 		/// <summary>
 		/// Credentials and UserInfo are null until they are assigned.

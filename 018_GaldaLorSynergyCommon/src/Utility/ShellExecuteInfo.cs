@@ -2,8 +2,6 @@ using System;
 
 namespace GaldaLor.Synergy.Common.Utility
 {
-    using BootStrap.Aspects;
-
     /// <summary>
     /// Contains information that is used when performing the Shell.Execute method.
     /// </summary>
@@ -13,7 +11,6 @@ namespace GaldaLor.Synergy.Common.Utility
     /// Don't remove or rename members, this will break the serialize-deserialize cycle.
     /// Don't change the types of the members. This will break the serialize-deserialize cycle.
     /// </remarks>
-    [ThingsClass("ShellExecuteInfo", "byID", "bySearch", Versioning = ChangeEventType.Complex)]
     [Serializable]
     public struct ShellExecuteInfo
     {
