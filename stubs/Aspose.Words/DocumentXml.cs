@@ -220,9 +220,9 @@ namespace Aspose.Words
                     WriteBlocks(writer, cells[i]);
                     writer.WriteFullEndElement();
                 }
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
-            writer.WriteEndElement();
+            writer.WriteFullEndElement();
         }
 
         private static void WriteParagraph(XmlWriter writer, Paragraph paragraph)

@@ -84,7 +84,7 @@ namespace Aspose.Words.Reporting
             {
                 List<Node> region = Region(start, start.Name.Substring(TableStart.Length));
                 if (region == null) { start.ReplaceWith(new Run(document, string.Empty)); continue; }
-                foreach (Node node in region) node.Remove();
+                RemoveRegion(region);
             }
         }
 
@@ -106,8 +106,16 @@ namespace Aspose.Words.Reporting
                     foreach (Node copy in copies) first.ParentNode.InsertBefore(copy, first);
                     foreach (Node copy in copies) MergeRow(copy, row);
                 }
-                foreach (Node node in region) node.Remove();
+                RemoveRegion(region);
             }
+        }
+
+        /// <summary>Removes the region's nodes, and its table when no row is left in it.</summary>
+        private static void RemoveRegion(List<Node> region)
+        {
+            CompositeNode parent = region[0].ParentNode;
+            foreach (Node node in region) node.Remove();
+            if (parent != null && parent.NodeType == NodeType.Table && !parent.HasChildNodes) parent.Remove();
         }
 
         /// <summary>
