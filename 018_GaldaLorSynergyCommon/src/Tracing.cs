@@ -11,7 +11,10 @@ namespace GaldaLor.Synergy.Common
 		public enum TraceLevel
 		{
 			NONE,
-			ALL
+			ALL,
+			// Topics that metrics messages are traced under; written whenever tracing is on.
+			Info,
+			Verbose
 		};
 
 		static readonly object objLog = new object();
