@@ -12,6 +12,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
+using Aspose.Words.Fields;
 using Aspose.Words.Tables;
 
 namespace Aspose.Words

@@ -1,5 +1,5 @@
 // Stand-in for the inline content of Aspose.Words (Aspose.Words for .NET): paragraphs, runs of
-// text with their font, field characters, bookmark markers and pictures.
+// text with their font, bookmark markers, pictures and (in Aspose.Words.Fields) field characters.
 using Aspose.Words.Fields;
 
 namespace Aspose.Words
@@ -69,39 +69,6 @@ namespace Aspose.Words
         }
     }
 
-    public abstract class FieldChar : Node
-    {
-        internal FieldChar(DocumentBase doc) : base(doc) { }
-    }
-
-    public class FieldStart : FieldChar
-    {
-        internal FieldStart(DocumentBase doc) : base(doc) { }
-
-        public override NodeType NodeType { get { return NodeType.FieldStart; } }
-
-        /// <summary>The field's type, read from the first word of its code.</summary>
-        public FieldType FieldType { get { return new Field(this).Type; } }
-
-        public override string GetText() { return "\u0013"; }
-    }
-
-    public class FieldSeparator : FieldChar
-    {
-        internal FieldSeparator(DocumentBase doc) : base(doc) { }
-
-        public override NodeType NodeType { get { return NodeType.FieldSeparator; } }
-        public override string GetText() { return "\u0014"; }
-    }
-
-    public class FieldEnd : FieldChar
-    {
-        internal FieldEnd(DocumentBase doc) : base(doc) { }
-
-        public override NodeType NodeType { get { return NodeType.FieldEnd; } }
-        public override string GetText() { return "\u0015"; }
-    }
-
     public class BookmarkStart : Node
     {
         internal BookmarkStart(DocumentBase doc, string name) : base(doc)
@@ -134,5 +101,41 @@ namespace Aspose.Words
 
         public override NodeType NodeType { get { return NodeType.Shape; } }
         internal byte[] Png { get; private set; }
+    }
+}
+
+namespace Aspose.Words.Fields
+{
+    public abstract class FieldChar : Node
+    {
+        internal FieldChar(DocumentBase doc) : base(doc) { }
+    }
+
+    public class FieldStart : FieldChar
+    {
+        internal FieldStart(DocumentBase doc) : base(doc) { }
+
+        public override NodeType NodeType { get { return NodeType.FieldStart; } }
+
+        /// <summary>The field's type, read from the first word of its code.</summary>
+        public FieldType FieldType { get { return new Field(this).Type; } }
+
+        public override string GetText() { return "\u0013"; }
+    }
+
+    public class FieldSeparator : FieldChar
+    {
+        internal FieldSeparator(DocumentBase doc) : base(doc) { }
+
+        public override NodeType NodeType { get { return NodeType.FieldSeparator; } }
+        public override string GetText() { return "\u0014"; }
+    }
+
+    public class FieldEnd : FieldChar
+    {
+        internal FieldEnd(DocumentBase doc) : base(doc) { }
+
+        public override NodeType NodeType { get { return NodeType.FieldEnd; } }
+        public override string GetText() { return "\u0015"; }
     }
 }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Aspose.Rendering;
+using Aspose.Words.Fields;
 using Aspose.Words.Tables;
 
 namespace Aspose.Words.Rendering
