@@ -194,7 +194,9 @@ namespace Aspose.Slides
                 writer.WriteAttributeString("content", "text/html; charset=utf-8");
                 writer.WriteEndElement();
                 var props = presentation.DocumentProperties;
-                writer.WriteElementString("title", props.Title ?? string.Empty);
+                writer.WriteStartElement("title");
+                writer.WriteString(props.Title ?? string.Empty);
+                writer.WriteFullEndElement();
                 WriteMeta(writer, "Author", props.Author);
                 WriteMeta(writer, "Category", props.Category);
                 WriteMeta(writer, "Comments", props.Comments);
@@ -203,7 +205,7 @@ namespace Aspose.Slides
                 WriteMeta(writer, "Title", props.Title);
                 writer.WriteElementString("style", string.Format(Inv,
                     ".slide{{position:relative;width:{0}px;height:{1}px;border:1px solid #999;margin:12px;overflow:hidden}}" +
-                    ".shape{{position:absolute;overflow:hidden}} p{{margin:0}} table{{border-collapse:collapse;width:100%}} td{{border:1px solid #666}}",
+                    ".shape{{position:absolute}} p{{margin:0}} table{{border-collapse:collapse;width:100%}} td{{border:1px solid #666}}",
                     Presentation.SlideWidth / 6, Presentation.SlideHeight / 6));
                 writer.WriteEndElement();
                 writer.WriteStartElement("body");
@@ -269,8 +271,8 @@ namespace Aspose.Slides
                 writer.WriteAttributeString("data-line-color", ColorTranslator.ToHtml(line.ForeColor));
                 writer.WriteAttributeString("data-line-width", line.Width.ToString(Inv));
             }
-            var style = new StringBuilder(string.Format(Inv, "left:{0}px;top:{1}px;width:{2}px;height:{3}px;",
-                shape.X / 6, shape.Y / 6, Math.Max(shape.Width / 6, 1), Math.Max(shape.Height / 6, 1)));
+            var style = new StringBuilder(string.Format(Inv, "left:{0}px;top:{1}px;", shape.X / 6, shape.Y / 6));
+            if (shape.Width > 0 && shape.Height > 0) style.AppendFormat(Inv, "width:{0}px;height:{1}px;", shape.Width / 6, shape.Height / 6);
             if (shape is Rectangle && line.ShowLines) style.AppendFormat(Inv, "border:{0}px solid {1};", Math.Max(1, (int)line.Width), ColorTranslator.ToHtml(line.ForeColor));
             writer.WriteAttributeString("style", style.ToString());
 

@@ -164,7 +164,9 @@ namespace Aspose.Words
                 writer.WriteAttributeString("http-equiv", "Content-Type");
                 writer.WriteAttributeString("content", "text/html; charset=utf-8");
                 writer.WriteEndElement();
-                writer.WriteElementString("title", System.IO.Path.GetFileNameWithoutExtension(fileName));
+                writer.WriteStartElement("title");
+                writer.WriteString(System.IO.Path.GetFileNameWithoutExtension(fileName));
+                writer.WriteFullEndElement();
                 foreach (var property in doc.CustomDocumentProperties)
                 {
                     writer.WriteStartElement("meta");
