@@ -131,7 +131,6 @@ namespace Aspose.Slides
     public class Background
     {
         public int Width { get { return Presentation.SlideWidth; } }
-        public int Height { get { return Presentation.SlideHeight; } }
     }
 
     public class Picture

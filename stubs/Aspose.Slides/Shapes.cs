@@ -91,7 +91,7 @@ namespace Aspose.Slides
 
     public class LineFormat
     {
-        public LineFormat()
+        internal LineFormat()
         {
             ShowLines = true;
             ForeColor = Color.Black;
@@ -105,7 +105,7 @@ namespace Aspose.Slides
 
     public class Rectangle : Shape
     {
-        public Rectangle()
+        internal Rectangle()
         {
             LineFormat = new LineFormat();
         }
@@ -122,7 +122,7 @@ namespace Aspose.Slides
 
     public class Connector : Shape
     {
-        public Connector()
+        internal Connector()
         {
             LineFormat = new LineFormat();
         }

@@ -18,7 +18,7 @@ namespace Aspose.Slides
     /// <summary>A title or body placeholder of a slide layout, holding its own paragraphs.</summary>
     public class TextHolder : Placeholder
     {
-        public TextHolder()
+        internal TextHolder()
         {
             Paragraphs = new Paragraphs();
         }
@@ -100,7 +100,7 @@ namespace Aspose.Slides
 
     public class Paragraph
     {
-        public Paragraph()
+        internal Paragraph()
         {
             Portions = new Portions();
         }

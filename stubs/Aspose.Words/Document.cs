@@ -106,7 +106,6 @@ namespace Aspose.Words
     {
         internal Story(DocumentBase doc) : base(doc) { }
 
-        public ParagraphCollection Paragraphs { get { return new ParagraphCollection(this); } }
         public TableCollection Tables { get { return new TableCollection(this); } }
         public Paragraph LastParagraph { get { return (Paragraph)Children.LastOrDefault(n => n is Paragraph); } }
     }
@@ -170,8 +169,6 @@ namespace Aspose.Words
         {
             this.range = range;
         }
-
-        public int Count { get { return this.Count(); } }
 
         /// <summary>Walks the bookmarks found when the walk starts, skipping any removed from the document meanwhile.</summary>
         public System.Collections.Generic.IEnumerator<Bookmark> GetEnumerator()

@@ -124,7 +124,6 @@ namespace Aspose.Words
         public override bool IsComposite { get { return true; } }
         public bool HasChildNodes { get { return Children.Count > 0; } }
         public Node FirstChild { get { return Children.FirstOrDefault(); } }
-        public Node LastChild { get { return Children.LastOrDefault(); } }
         public NodeCollection ChildNodes { get { return new NodeCollection(this, null, false); } }
 
         public Node AppendChild(Node newChild)

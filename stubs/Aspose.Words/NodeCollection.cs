@@ -82,9 +82,6 @@ namespace Aspose.Words
             this.nodes = nodes;
         }
 
-        public int Count { get { return nodes.Count; } }
-        public Node this[int index] { get { return nodes[index]; } }
-
         public IEnumerator<Node> GetEnumerator() { return nodes.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return nodes.GetEnumerator(); }
     }

@@ -145,13 +145,13 @@ namespace Dundas.Charting.WinControl
     {
         public int AddY(object yValue)
         {
-            Add(new DataPoint(Count + 1, System.Convert.ToDouble(yValue)));
+            Add(new DataPoint(System.Convert.ToDouble(yValue)));
             return Count - 1;
         }
 
         public int AddXY(object xValue, object yValue)
         {
-            var point = new DataPoint(Count + 1, System.Convert.ToDouble(yValue));
+            var point = new DataPoint(System.Convert.ToDouble(yValue));
             point.AxisLabel = System.Convert.ToString(xValue);
             Add(point);
             return Count - 1;
@@ -162,13 +162,11 @@ namespace Dundas.Charting.WinControl
     {
         private readonly Dictionary<string, string> attributes = new Dictionary<string, string>();
 
-        public DataPoint(double xValue, double yValue)
+        internal DataPoint(double yValue)
         {
-            XValue = xValue;
             YValues = new[] { yValue };
         }
 
-        public double XValue { get; set; }
         public double[] YValues { get; set; }
         public string AxisLabel { get; set; }
         public string Label { get; set; }

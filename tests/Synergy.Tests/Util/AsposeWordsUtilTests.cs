@@ -49,7 +49,7 @@ namespace GaldaLor.Synergy.Tests.Util
             Run run = AsposeWordsUtil.Instance.FindFieldRun(doc, "Customer");
 
             Assert.NotNull(run);
-            Assert.Same(doc.FirstSection.Body.Paragraphs[1].Runs[1], run);
+            Assert.Same(doc.FirstSection.Body.LastParagraph.Runs[1], run);
             Assert.Null(AsposeWordsUtil.Instance.FindFieldRun(doc, "Custom"));
         }
 
