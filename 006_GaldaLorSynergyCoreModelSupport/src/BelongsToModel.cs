@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport
     [Serializable]
     [AutoNotifyPropertyChanged]
     [SuppressMessage("Microsoft.Usage", "CA2240:ImplementISerializableCorrectly", Justification = "Base class implements ISerializable")]
-    public class BelongsToModel : IHaveGloballyUniqueIdentifier, IForceWPFViewsToCheckMyIndexPropertiesAgain, IWeakEventListener, IPopulateJsonObject
+    public partial class BelongsToModel : IHaveGloballyUniqueIdentifier, IForceWPFViewsToCheckMyIndexPropertiesAgain, IWeakEventListener, IPopulateJsonObject
     {
         [Ignore]
         private Guid identifier;
