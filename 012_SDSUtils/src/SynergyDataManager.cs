@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Data;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Building;
+using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 
 namespace SDS_Utils
