@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.CommonMath.Spares
 	/// afterwards.
 	/// </summary>
 	[AutoNotifyPropertyChanged]
-	public class ESeriesSpareCountCalculator : ICalculateSpareDriveRequirements
+	public partial class ESeriesSpareCountCalculator : ICalculateSpareDriveRequirements
 	{
 		public ESeriesSpareCountCalculator()
 			: base()
@@ -30,12 +30,12 @@ namespace GaldaLor.Synergy.CommonMath.Spares
 		/// <remarks>
 		/// DOCUMENT: DJ982036 Generate Drive Count in the user interface for general information only.
 		/// </remarks>
-		public int QualifyingSparesRequired { get; private set; }
+		public int QualifyingSparesRequired { get { return qualifyingSparesRequired; } private set { SetAndNotify(ref qualifyingSparesRequired, value, "QualifyingSparesRequired"); } }
 
-		public int DriveCount { get; set; }
+		public int DriveCount { get { return driveCount; } set { SetAndNotify(ref driveCount, value, "DriveCount"); } }
 
 		[DefaultValue(RaidType.DDP)]
-		public RaidType RaidType { get; set; }
+		public RaidType RaidType { get { return raidType; } set { SetAndNotify(ref raidType, value, "RaidType"); } }
 
 		private void Recalculate()
 		{

@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.CommonMath.Spares
     /// events, so the results stay current without explicit calls.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ManualSpareCountCalculator : ICalculateSpareDriveRequirements
+    public partial class ManualSpareCountCalculator : ICalculateSpareDriveRequirements
 	{
         public ManualSpareCountCalculator()
         {
@@ -21,15 +21,15 @@ namespace GaldaLor.Synergy.CommonMath.Spares
             Recalculate();
         }
         
-        public int QualifyingSparesRequired { get; private set; }
+        public int QualifyingSparesRequired { get { return qualifyingSparesRequired; } private set { SetAndNotify(ref qualifyingSparesRequired, value, "QualifyingSparesRequired"); } }
 
-        public int DriveCount { get; set; }
+        public int DriveCount { get { return driveCount; } set { SetAndNotify(ref driveCount, value, "DriveCount"); } }
 
 		[DefaultValue(2)]
-        public int CustomMinimumSparesPerDriveTypePerController { get; set; }        
+        public int CustomMinimumSparesPerDriveTypePerController { get { return customMinimumSparesPerDriveTypePerController; } set { SetAndNotify(ref customMinimumSparesPerDriveTypePerController, value, "CustomMinimumSparesPerDriveTypePerController"); } }        
         
 		[DefaultValue(84)]
-		public int CustomLimitOnDrivesPerSpare { get; set; }
+		public int CustomLimitOnDrivesPerSpare { get { return customLimitOnDrivesPerSpare; } set { SetAndNotify(ref customLimitOnDrivesPerSpare, value, "CustomLimitOnDrivesPerSpare"); } }
 
         void Recalculate()
         {

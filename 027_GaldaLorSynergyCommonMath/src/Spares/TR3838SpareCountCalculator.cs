@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.CommonMath.Spares
     /// triggers a recalculation, so the result stays current.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class TR3838SpareCountCalculator : ICalculateSpareDriveRequirements
+    public partial class TR3838SpareCountCalculator : ICalculateSpareDriveRequirements
     {
         public TR3838SpareCountCalculator()
         {
@@ -25,18 +25,18 @@ namespace GaldaLor.Synergy.CommonMath.Spares
         }
 
         [ExtendedPropertyChanged("SparesLevel", "IsQualifiedEntryLevelSystem", "RaidGroupCount")]
-        public int QualifyingSparesRequired { get; private set; }
+        public int QualifyingSparesRequired { get { return qualifyingSparesRequired; } private set { SetAndNotify(ref qualifyingSparesRequired, value, "QualifyingSparesRequired"); } }
 
-        public int DriveCount { get; set; }
+        public int DriveCount { get { return driveCount; } set { SetAndNotify(ref driveCount, value, "DriveCount"); } }
 
         [DefaultValue(SparesLevel.Balanced)]
-        public SparesLevel SparesLevel { get; set; }
+        public SparesLevel SparesLevel { get { return sparesLevel; } set { SetAndNotify(ref sparesLevel, value, "SparesLevel"); } }
 
         [DefaultValue(false)]
-        public bool IsQualifiedEntryLevelSystem { get; set; }
+        public bool IsQualifiedEntryLevelSystem { get { return isQualifiedEntryLevelSystem; } set { SetAndNotify(ref isQualifiedEntryLevelSystem, value, "IsQualifiedEntryLevelSystem"); } }
 
         [DefaultValue(0)]
-        public int RaidGroupCount { get; set; }
+        public int RaidGroupCount { get { return raidGroupCount; } set { SetAndNotify(ref raidGroupCount, value, "RaidGroupCount"); } }
 
         #region private ("constants")
         private int SparesRequiredForBigSystem
