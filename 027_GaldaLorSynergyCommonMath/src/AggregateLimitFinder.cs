@@ -12,7 +12,7 @@ using GaldaLor.Synergy.CommonMath.RAID;
 namespace GaldaLor.Synergy.CommonMath
 {
     [AutoNotifyPropertyChanged]
-    public class AggregateLimitFinder
+    public partial class AggregateLimitFinder
     {
         private const int NONE = 0;
         private const int ONE = 1;
@@ -36,12 +36,12 @@ namespace GaldaLor.Synergy.CommonMath
         /// Changing the aggregate type keeps the current RAID type but recomputes its limits and
         /// resets the drive count to the new largest count.
         /// </summary>
-        public AggregateType SelectedAggregateType                         { get { return this.aggregateType; } set { if (!this.ValidAggregateTypes.Contains(value)) throw new ArgumentOutOfRangeException("value"); this.aggregateType = value; AdjustHardLimitsToNewRaidType(this.SelectedRaidType); this.SetDriveCountProperties(); } }
+        public AggregateType SelectedAggregateType                         { get { return this.aggregateType; } set { if (Equals(value, this.aggregateType)) return; if (!this.ValidAggregateTypes.Contains(value)) throw new ArgumentOutOfRangeException("value"); this.aggregateType = value; AdjustHardLimitsToNewRaidType(this.SelectedRaidType); this.SetDriveCountProperties(); Notify("SelectedAggregateType"); } }
         public IEnumerable<RaidType> ValidRaidTypes                        { get { return this.validRaidTypes.AsEnumerable(); } }
         [AlsoNotifyForDerivedProperties("RaidSizeMaximum")]
-        public RaidType SelectedRaidType                                   { get { return this.raidType; } set { if (!this.validRaidTypes.Contains(value)) throw new ArgumentOutOfRangeException("value"); this.AdjustHardLimitsToNewRaidType(value); this.SetDriveCountProperties(); } }
+        public RaidType SelectedRaidType                                   { get { return this.raidType; } set { if (Equals(value, this.raidType)) return; if (!this.validRaidTypes.Contains(value)) throw new ArgumentOutOfRangeException("value"); this.AdjustHardLimitsToNewRaidType(value); this.SetDriveCountProperties(); Notify("SelectedRaidType", "RaidSizeMaximum"); } }
 
-        public int LargestDeficiencyFreeDriveCount                         { get; private set; }
+        public int LargestDeficiencyFreeDriveCount                         { get { return this.largestDeficiencyFreeDriveCount; } private set { SetAndNotify(ref this.largestDeficiencyFreeDriveCount, value, "LargestDeficiencyFreeDriveCount"); } }
         /// <summary>
         /// Each time the selection changes, the drive count goes back to the largest possible
         /// count. That in turn resets the RAID size to the best practice size.
@@ -130,7 +130,7 @@ namespace GaldaLor.Synergy.CommonMath
             }
         }
 
-        public RAIDBounds RAIDBounds                                       { get; private set; }
+        public RAIDBounds RAIDBounds                                       { get { return this.raidBounds; } private set { SetAndNotify(ref this.raidBounds, value, "RAIDBounds"); } }
 
         private void AdjustHardLimitsToNewRaidType(RaidType raidType)
         {
@@ -148,24 +148,24 @@ namespace GaldaLor.Synergy.CommonMath
         }
 
         [AlsoNotifyForDerivedProperties("RaidSizeMaximum", "RaidSizeMaximumByAggregateSizeLimit")]
-        public DeterminesAggregateDriveCountLimitByPlatformAndDrive DriveCountLimit { get; private set; }
+        public DeterminesAggregateDriveCountLimitByPlatformAndDrive DriveCountLimit { get { return this.driveCountLimit; } private set { SetAndNotify(ref this.driveCountLimit, value, "DriveCountLimit", "RaidSizeMaximum", "RaidSizeMaximumByAggregateSizeLimit"); } }
 
-        public int ParityCountPerRaidGroup                                 { get; private set; }
+        public int ParityCountPerRaidGroup                                 { get { return this.parityCountPerRaidGroup; } private set { SetAndNotify(ref this.parityCountPerRaidGroup, value, "ParityCountPerRaidGroup"); } }
 
-        public int RaidSizeMinimum                                         { get; private set; }
+        public int RaidSizeMinimum                                         { get { return this.raidSizeMinimum; } private set { SetAndNotify(ref this.raidSizeMinimum, value, "RaidSizeMinimum"); } }
         [AlsoNotifyForDerivedProperties("RaidMaximum")]
-        public int RaidSizePolicyMaximum                                   { get { return this.raidSizePolicyMaximum; } set { this.raidSizePolicyMaximum = value; this.raidSize = Math.Min(this.raidSize, value); this.AdjustDeficiencies(); } }
-        public int RaidSizeBestPractice                                    { get; private set; }
+        public int RaidSizePolicyMaximum                                   { get { return this.raidSizePolicyMaximum; } set { if (Equals(value, this.raidSizePolicyMaximum)) return; this.raidSizePolicyMaximum = value; this.raidSize = Math.Min(this.raidSize, value); this.AdjustDeficiencies(); Notify("RaidSizePolicyMaximum", "RaidMaximum"); } }
+        public int RaidSizeBestPractice                                    { get { return this.raidSizeBestPractice; } private set { SetAndNotify(ref this.raidSizeBestPractice, value, "RaidSizeBestPractice"); } }
 
         /// <summary>
         /// The largest count at this size is updated only for sizes in range. For any other size it
         /// keeps its previous value.
         /// </summary>
         [AlsoNotifyForDerivedProperties("LargestPossibleDriveCount")]
-        public int SelectedRaidSize                                        { get { return this.raidSize; } set { this.raidSize = value; if (this.raidSize >= this.RaidSizeMinimum && this.raidSize <= this.RAIDBounds.HardMaximum) this.LargestPossibleDriveCountAtSelectedRaidSize = this.DetermineGroupCountAndLargestPossibleDriveCountGivenRaidGroupSize(this.raidSize).Item2; this.AdjustDeficiencies(); } }
+        public int SelectedRaidSize                                        { get { return this.raidSize; } set { if (Equals(value, this.raidSize)) return; this.raidSize = value; if (this.raidSize >= this.RaidSizeMinimum && this.raidSize <= this.RAIDBounds.HardMaximum) this.LargestPossibleDriveCountAtSelectedRaidSize = this.DetermineGroupCountAndLargestPossibleDriveCountGivenRaidGroupSize(this.raidSize).Item2; this.AdjustDeficiencies(); Notify("SelectedRaidSize", "LargestPossibleDriveCount"); } }
 
-        public int RaidGroupsAtSelectedRaidSize                            { get; private set; }
-        public int DataDrivesAtSelectedRaidSize                            { get; private set; }
+        public int RaidGroupsAtSelectedRaidSize                            { get { return this.raidGroupsAtSelectedRaidSize; } private set { SetAndNotify(ref this.raidGroupsAtSelectedRaidSize, value, "RaidGroupsAtSelectedRaidSize"); } }
+        public int DataDrivesAtSelectedRaidSize                            { get { return this.dataDrivesAtSelectedRaidSize; } private set { SetAndNotify(ref this.dataDrivesAtSelectedRaidSize, value, "DataDrivesAtSelectedRaidSize"); } }
 
         private void AdjustDeficiencies()
         {
@@ -183,7 +183,7 @@ namespace GaldaLor.Synergy.CommonMath
             this.DeficienciesAtSelectedRaidSize = detail.Deficiencies; this.RaidGroupsAtSelectedRaidSize = detail.RaidGroups; this.DataDrivesAtSelectedRaidSize = this.driveCount - detail.ParityPerGroup * detail.RaidGroups;
         }
 
-        public int DeficienciesAtSelectedRaidSize                          { get; private set; }
+        public int DeficienciesAtSelectedRaidSize                          { get { return this.deficienciesAtSelectedRaidSize; } private set { SetAndNotify(ref this.deficienciesAtSelectedRaidSize, value, "DeficienciesAtSelectedRaidSize"); } }
 
         public int SelectAsCloseAsPossibleToThisDataDriveCount(int dataDriveCountTarget)
         {
@@ -220,11 +220,11 @@ namespace GaldaLor.Synergy.CommonMath
         /// </summary>
         public int RaidSizeMaximum                                         { get { var c = Math.Min(this.RaidSizeMaximumByAggregateSizeLimit, this.RAIDBounds.HardMaximum); return Math.Min(this.RaidSizePolicyMaximum, c); } }
 
-        public int SmallestPossibleDriveCount                              { get; private set; }
-        public int LargestPossibleDriveCount                               { get; private set; }
-        public int LargestPossibleDriveCountAtSelectedRaidSize             { get; private set; }
+        public int SmallestPossibleDriveCount                              { get { return this.smallestPossibleDriveCount; } private set { SetAndNotify(ref this.smallestPossibleDriveCount, value, "SmallestPossibleDriveCount"); } }
+        public int LargestPossibleDriveCount                               { get { return this.largestPossibleDriveCount; } private set { SetAndNotify(ref this.largestPossibleDriveCount, value, "LargestPossibleDriveCount"); } }
+        public int LargestPossibleDriveCountAtSelectedRaidSize             { get { return this.largestPossibleDriveCountAtSelectedRaidSize; } private set { SetAndNotify(ref this.largestPossibleDriveCountAtSelectedRaidSize, value, "LargestPossibleDriveCountAtSelectedRaidSize"); } }
 
-        public int SelectedDriveCount                                      { get { return this.driveCount; } set { this.driveCount = value; this.RaidSizeBestPractice = this.DetermineBestPracticeRaidSize(value); this.SelectedRaidSize = this.RaidSizeBestPractice; } }
+        public int SelectedDriveCount                                      { get { return this.driveCount; } set { if (Equals(value, this.driveCount)) return; this.driveCount = value; this.RaidSizeBestPractice = this.DetermineBestPracticeRaidSize(value); this.SelectedRaidSize = this.RaidSizeBestPractice; Notify("SelectedDriveCount"); } }
 
         public DriveSummary                DriveSummary                    { get { return driveSummary; } }
 
