@@ -435,7 +435,8 @@ namespace GaldaLor.Synergy.Common
                 // HTTP error replies come back as their own status, such as NotFound. With no
                 // reply at all, GetHttpWebResponse gives null, reading StatusCode then throws, and
                 // the catch traces it and falls through to ServiceUnavailable.
-                System.Net.HttpWebResponse configDataResponse = (System.Net.HttpWebResponse)webUtil.GetHttpWebResponse(webRequest);
+                // Closed at once so that the probe does not hold one of the host's connections.
+                using (System.Net.HttpWebResponse configDataResponse = (System.Net.HttpWebResponse)webUtil.GetHttpWebResponse(webRequest))
 
                 return configDataResponse.StatusCode;
 

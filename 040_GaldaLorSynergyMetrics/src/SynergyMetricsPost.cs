@@ -121,7 +121,8 @@ namespace GaldaLor.Synergy.Metrics
 
                 string postResults = string.Empty;
                 Trace(string.Format( "PostHttpData {0} bytes", dataLength));
-                HttpWebResponse webResponse = iu.PostHttpData(webRequest, dataBytes, ref postResults);
+                // Closed once read, so that the post does not hold one of the host's connections.
+                using (HttpWebResponse webResponse = iu.PostHttpData(webRequest, dataBytes, ref postResults))
                 if (webResponse != null && !string.IsNullOrEmpty(postResults))
                 {
                     smrResponse = SynergyMetricsResponse.CreateFromString(postResults);

@@ -68,7 +68,9 @@ namespace GaldaLor.Synergy.Common.Providers
             {
                 InternetUtil intUtil = InternetUtil.Instance;
                 HttpWebRequest request = intUtil.CreateHttpRequest(authAddress, "GET");
-                HttpWebResponse response = (HttpWebResponse)intUtil.GetHttpWebResponse(request);
+                // Closed at once: an open response keeps the connection, and the next calls to
+                // this host would wait for it.
+                using (HttpWebResponse response = (HttpWebResponse)intUtil.GetHttpWebResponse(request))
 
                 // Any status other than 200, or any exception while requesting, counts as
                 // unreachable.
@@ -178,7 +180,7 @@ namespace GaldaLor.Synergy.Common.Providers
             try
             {
                 HttpWebRequest request = intUtil.CreateHttpPostRequest(requestUrl, data.Length);
-                HttpWebResponse response = intUtil.PostHttpData(request, data, ref rawResponse);
+                using (HttpWebResponse response = intUtil.PostHttpData(request, data, ref rawResponse))
 
                 if (response != null)
                 {
