@@ -56,6 +56,13 @@ namespace GaldaLor.Synergy.Tests.CommonMath
         }
 
         [Fact]
+        public void UnknownRaidTypeIsRejectedWithTheResourceMessage()
+        {
+            var error = Assert.Throws<ArgumentException>(() => ((RaidType)99).GetParityCountPerGroup());
+            Assert.StartsWith("RaidType {0} is unknown", error.Message);
+        }
+
+        [Fact]
         public void BestPracticeRaidSizePrefersFewestGroupsThenFewestGaps()
         {
             Assert.Equal(18, DeterminesBestPracticeRaidSize.Given(18, 2, 12, 20));   // fits one group
