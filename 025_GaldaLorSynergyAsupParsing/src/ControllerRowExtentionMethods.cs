@@ -1,5 +1,5 @@
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

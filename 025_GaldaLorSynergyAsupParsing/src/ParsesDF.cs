@@ -4,7 +4,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Diagnostics.CodeAnalysis;
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
-    using GaldaLor.Synergy.Model.Portability.PortableModel;
+    using static GaldaLor.Synergy.Model.Portability.PortableModel;
     using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.DF;
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 using GaldaLor.Synergy.Asup.Parsing.Expressions;
 using GaldaLor.Synergy.Model.Portability;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 
 namespace GaldaLor.Synergy.Asup.Parsing {
     /// <summary>

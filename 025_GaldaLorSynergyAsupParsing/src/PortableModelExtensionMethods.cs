@@ -1,7 +1,7 @@
 using System.Linq;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Portability;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -1,7 +1,7 @@
 using System;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
-using GaldaLor.Synergy.Model.Portability.PortableModel;
+using static GaldaLor.Synergy.Model.Portability.PortableModel;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Plugin.Interfaces;
