@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers;
-using GaldaLor.Synergy.Asup.Parsing.Utilities;
-using GaldaLor.Synergy.Core;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.MiscAsup;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Exceptions;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.IO;
-using GaldaLor.Synergy.Exceptions; 
-using GaldaLor.Synergy.Exceptions.Parsing;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Synergy.Exceptions;
-using GaldaLor.Synergy.Exceptions.Parsing;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using GaldaLor.Synergy.Exceptions;
-using GaldaLor.Synergy.Exceptions.Parsing;
 
 namespace GaldaLor.Synergy.Asup.Parsing
 {

@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 		/// <summary>
 		/// Collection of controller options.
 		/// </summary>
-		private SerializableDictionary controllerOptions = new SerializableDictionary();
+		private GaldaLor.Synergy.CommonMath.CommaDelimitedDictionary controllerOptions = new GaldaLor.Synergy.CommonMath.CommaDelimitedDictionary();
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ParsesOptions" /> class.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-using GaldaLor.Synergy.Core.Messaging;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Asup.Parsing.Expressions;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Extensions;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Asup.Parsing.Expressions;

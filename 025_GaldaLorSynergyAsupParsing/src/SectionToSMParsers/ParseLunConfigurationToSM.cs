@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Extensions;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Asup.Parsing.Expressions;

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Asup.Parsing.Expressions;
-using GaldaLor.Synergy.Model.Extensions;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {

@@ -2,8 +2,8 @@ using System;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.CommonMath;
 using System.Text.RegularExpressions;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.SnapReserve;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.SnapReserveA;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.SnapReserve;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.SnapReserveA;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers

@@ -1,6 +1,6 @@
 using GaldaLor.Synergy.Model.Things;
 using System.Text.RegularExpressions;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.SnapSched;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.SnapSched;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {

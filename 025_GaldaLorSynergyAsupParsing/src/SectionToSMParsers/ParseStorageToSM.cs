@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-using Common;
 
 using GaldaLor.Synergy.Asup.Parsing.Expressions;
 using GaldaLor.Synergy.Model.Things;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GaldaLor.Synergy.Model.Once;
 using static GaldaLor.Synergy.Data.DM;
 using System.Text.RegularExpressions;
 using GaldaLor.Synergy.Model.Things;

@@ -6,7 +6,6 @@ using static GaldaLor.Synergy.Data.DM;
 using System.Text.RegularExpressions;
 using GaldaLor.Synergy.CommonMath;
 using System.Globalization;
-using GaldaLor.Synergy.Model.Once;
 using GaldaLor.Synergy.Model.Building;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Synergy.Model.Once;
 using GaldaLor.Synergy.Model.Things;
 using System.Text.RegularExpressions;
 using static GaldaLor.Synergy.Data.DM;

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.VolStatusFormat2;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.VolStatusFormat2;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Extensions;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.ModelSupport;
 

@@ -1,6 +1,6 @@
 using System;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.DFS;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.DFS;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {

@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.Options;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.Options;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers

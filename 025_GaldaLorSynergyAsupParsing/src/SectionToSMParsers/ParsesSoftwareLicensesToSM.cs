@@ -1,6 +1,6 @@
 using System;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.SoftwareLicenses;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.SoftwareLicenses;
 
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {

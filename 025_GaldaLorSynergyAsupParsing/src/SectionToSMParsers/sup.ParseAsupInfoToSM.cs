@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.AsupInfo;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.AsupInfo;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 

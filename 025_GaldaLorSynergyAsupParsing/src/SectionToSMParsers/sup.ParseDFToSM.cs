@@ -1,7 +1,5 @@
 using System;
-using GaldaLor.Synergy.Asup.Parsing.Expressions.DF;
-using GaldaLor.Synergy.Asup.Parsing.Parsers;
-using GaldaLor.Synergy.Core.ErrorHandling;
+using static GaldaLor.Synergy.Asup.Parsing.Expressions.DF;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 
