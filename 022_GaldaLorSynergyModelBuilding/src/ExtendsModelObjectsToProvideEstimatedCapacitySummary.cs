@@ -1,6 +1,4 @@
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.CommonMath.Exceptions;
-using GaldaLor.Synergy.CommonMath.Platform;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Spares;
 using GaldaLor.Synergy.CommonMath.Units;
