@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Core.ValidationSupport;
 using System.Diagnostics.Contracts;
 
 namespace GaldaLor.Synergy.Model.Validation

@@ -23,6 +23,14 @@ namespace GaldaLor.Synergy.Model.Validation
 		string PropertyName { get; }
 	}
 
+	/// <summary>
+	/// Marks a rule that compares a part with other parts; when one side of its message changes
+	/// or goes away, the engine rechecks the other parts named in that message too.
+	/// </summary>
+	public interface IValidateForClashing: IValidate
+	{
+	}
+
 	public interface ISummarizeMessages:IEnumerable<KeyValuePair<Message.Level,int>>, INotifyCollectionChanged, INotifyPropertyChanged
 	{
 		int this[string level] { get; }

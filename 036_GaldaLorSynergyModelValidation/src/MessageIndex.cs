@@ -1,5 +1,3 @@
-using GaldaLor.Synergy.Core.Collections;
-using GaldaLor.Synergy.Core.ValidationSupport;
 using GaldaLor.Synergy.Model.Things;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Threading;
-using SummarizeMessagesContract = GaldaLor.Synergy.Core.ValidationSupport.ISummarizeMessages;
+using SummarizeMessagesContract = GaldaLor.Synergy.Model.Validation.ISummarizeMessages;
 
 namespace GaldaLor.Synergy.Model.Validation
 {

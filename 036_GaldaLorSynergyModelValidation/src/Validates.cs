@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Simulation.Common;
 using System.Linq.Expressions;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.Interfaces;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Simulation.Common;
 
 namespace GaldaLor.Synergy.Model.Validation
 {

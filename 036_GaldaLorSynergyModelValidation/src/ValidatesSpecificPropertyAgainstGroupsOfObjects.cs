@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Synergy.Core.Interfaces.Validation;
 
 namespace GaldaLor.Synergy.Model.Validation
 {

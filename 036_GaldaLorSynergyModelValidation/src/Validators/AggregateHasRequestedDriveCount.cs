@@ -5,15 +5,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
     using Core.ModelSupport;
     
 
-    using Domain.Things;
     using CommonMath;
 
-    using Units;
     using static Data.DM;
 
     using Things;
 
-    using Aspects;
 
     public class AggregateHasRequestedDriveCount : ValidatesSpecificProperty <Aggregate,int> {
         public override string PropertyName { get { return "IntendedDriveCount"; } }

@@ -1,7 +1,6 @@
 namespace GaldaLor.Synergy.Model.Validation.Validators {
     using Core.Aspects;
 
-    using Domain.Things;
     
     using Things;
 

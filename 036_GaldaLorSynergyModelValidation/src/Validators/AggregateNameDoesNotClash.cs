@@ -4,7 +4,6 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
   using System.Collections.Generic;
   using System.Linq.Expressions;
 
-  using Domain.Things;
   using Things;
 
   using Core.Aspects;

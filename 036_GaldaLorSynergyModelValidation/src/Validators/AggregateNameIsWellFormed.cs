@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
     using Things;
 
     using Core.ViewModelSupport;
-    using Domain.Things;
     using CommonMath;
 
 

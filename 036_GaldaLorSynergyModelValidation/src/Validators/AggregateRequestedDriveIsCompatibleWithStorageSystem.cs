@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
     using System.Linq;
     using System.Linq.Expressions;
 
-    using Domain.Things;
     using CommonMath;
     using static Data.DM;
 

@@ -1,7 +1,6 @@
 namespace GaldaLor.Synergy.Model.Validation.Validators {
   using System.Linq.Expressions;
 
-  using Domain.Things;
   using Things;
 
   using Core.ModelSupport;

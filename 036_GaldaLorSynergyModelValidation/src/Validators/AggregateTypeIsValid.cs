@@ -1,5 +1,4 @@
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.CommonMath.DataTypes;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 

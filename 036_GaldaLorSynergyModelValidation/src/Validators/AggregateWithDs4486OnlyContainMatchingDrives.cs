@@ -3,11 +3,8 @@ using System.Linq;
 using System.Diagnostics;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.CommonMath.FindConfig;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.SLIB;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

@@ -1,12 +1,9 @@
 using System.Linq;
 using System.Diagnostics;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.CommonMath.FindConfig;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath.RAID;
-using GaldaLor.Synergy.SLIB;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

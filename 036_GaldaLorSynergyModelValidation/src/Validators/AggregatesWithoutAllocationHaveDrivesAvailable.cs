@@ -7,7 +7,6 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
     using Core.ViewModelSupport;
     using CommonMath;
 
-    using Domain.Things;
     using Things;
 
 

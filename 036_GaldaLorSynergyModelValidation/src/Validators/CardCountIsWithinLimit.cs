@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.SLIB;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

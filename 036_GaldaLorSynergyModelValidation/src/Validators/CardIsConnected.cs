@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Model.Aspects;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Model.Aspects;
 using GaldaLor.Synergy.Model.Validation.Validators;
 using GaldaLor.Synergy.Model.Things;
 

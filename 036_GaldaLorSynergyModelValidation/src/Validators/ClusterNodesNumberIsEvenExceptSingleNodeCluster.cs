@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Model.Aspects;
 using GaldaLor.Synergy.Model.Validation.Validators;
 using GaldaLor.Synergy.Model.Things;
 

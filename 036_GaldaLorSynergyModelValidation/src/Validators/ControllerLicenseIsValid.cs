@@ -1,6 +1,5 @@
 using System;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 

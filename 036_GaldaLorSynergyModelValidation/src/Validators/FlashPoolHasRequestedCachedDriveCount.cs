@@ -4,7 +4,6 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Errors;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Diagnostics;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 

@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using GaldaLor.Synergy.Core.Interfaces.Validation;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
 

@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Core.ValidationReports.Language;
 using System;
 using System.Collections.Generic;
 using System.Linq;

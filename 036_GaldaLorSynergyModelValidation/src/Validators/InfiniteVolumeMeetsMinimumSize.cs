@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Core.Language;
 using GaldaLor.Synergy.CommonMath.Units;
 using System;
 using System.Linq;

@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Core.Language;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using System;

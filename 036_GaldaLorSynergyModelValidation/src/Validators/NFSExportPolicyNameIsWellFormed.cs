@@ -1,5 +1,4 @@
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Validation.Support;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using static GaldaLor.Synergy.Data.DM;
-using Core.Interfaces;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Common.Validation;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Errors;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Diagnostics;
-using GaldaLor.Synergy.Model.Validation.Support;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using GaldaLor.Synergy.Common.Validation;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -1,5 +1,4 @@
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Common.Validation;
 using System.Collections.Generic;
 using System.Linq;
 

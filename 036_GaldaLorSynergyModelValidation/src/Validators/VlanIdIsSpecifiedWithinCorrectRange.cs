@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Common.Validation;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GaldaLor.Synergy.Common.Validation;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 

@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Common.Validation;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 using System;
