@@ -9,6 +9,7 @@ using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Common.View;
 using GaldaLor.Synergy.Common.ViewModel;
 using GaldaLor.Synergy.Core.ViewModelSupport;
+using GaldaLor.Synergy.Resources;
 
 namespace GaldaLor.Synergy.Common
 {
@@ -194,7 +195,7 @@ namespace GaldaLor.Synergy.Common
 
             FocusManager.SetFocusedElement(loginView, loginView.txtUserName);
 
-            dialogBox.Show(loginView, "GaldaLor Synergy Authentication", null, null, false);
+            dialogBox.Show(loginView, "GaldaLor Synergy Authentication", Icons.GaldaLorIcon, null, false);
             return loginViewModel;
         }
 
