@@ -54,7 +54,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 			if(count == 0) {
 				Add.Debug("accepted default (made-up) address on unmapped initiator");
 			}
-			else if(styles.Contains(LunMappingStyle.IGroup)) {
+			else if(styles.Contains(LunMappingStyle.IGROUP_MAPPED_LUN)) {
 				Add.Warning("initiators with igroup-mapped LUNs require non-default, user-supplied addresses");
 			}
 			else {

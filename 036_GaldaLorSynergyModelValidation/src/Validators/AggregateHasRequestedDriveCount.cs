@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
 
         private int GetNonCachedDriveCount (Aggregate aggr) {
             if (aggr.IsHybrid) {
-                return aggr.Drives.Where (d => d.DriveClass != DriveType.FSAS).Count();
+                return aggr.Drives.Where (d => d.DriveClass != DriveType.SSD).Count();
             }
             return aggr.Drives.Count;
         }

@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
 			if(!CurrentPart.Volumes.Where(v => v.IsInfiniVolConstituent).Any()) {
 				Add.Debug("Skip validation since no consituent on aggregate");
 			}
-			else if(aggrtype != AggregateType.Aggregate64C) {
+			else if(aggrtype != AggregateType.Large64Bit) {
 				Add.Error("Aggregate need to be 64 bit to support Infinite Volume");
 			}
 		}

@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
     {
         protected override void Validate(Aggregate aggr)
         {
-            if (aggr.RAIDType == RaidType.RAID0)
+            if (aggr.RAIDType == RaidType.RAID_0)
             {
                 ValidateRAID0Aggregate();
             }

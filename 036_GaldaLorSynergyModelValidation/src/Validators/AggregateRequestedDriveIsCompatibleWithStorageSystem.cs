@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
             boundPlatform   = FetchOrDebug( (Aggregate a) => a.Controller.StorageSystem.BoundPlatformIfKnown);
             // A null capacity info here would fail before ValidateProperty can report the missing
             // drive size.
-            isThirdPartyDrive = FetchOrDebug( (Aggregate a) => a.IntendedDriveCapacityInfo.DriveType) == DriveType.NCDA;
+            isThirdPartyDrive = FetchOrDebug( (Aggregate a) => a.IntendedDriveCapacityInfo.DriveType) == DriveType.LUN;
             isTradVol = FetchOrDebug ((Aggregate a) => a.IsTradVolume);
         }
 

@@ -70,7 +70,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                   GetValueAndAddTargets(a => a.SnapReserve),
                   GetValueAndAddTargets(a => a.IsSyncMirrored),
                   GetValueAndAddTargets(a => a.IsHybrid),
-                  AggregateType.aggr64bit);
+                  AggregateType.Large64Bit);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         {
             AggregateType aggrType = GetValueAndAddTargets(aggr, a => a.AggrType);
             // Only aggr32bit is rejected; any other aggregate type passes.
-            if (aggrType == AggregateType.aggr32bit)
+            if (aggrType == AggregateType.Standard32Bit)
             {
                 Add.Error("Flash Pool should be 64 bit.");
             }

@@ -28,7 +28,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 // Reading each RAID group and its aggregate type registers them as targets, so
                 // changing either reruns the rule.
                 var raidGroups = (from d in drives
-                                  select GetValueAndAddTargets(d, dr => dr.RaidGroup)).Where(r => GetValueAndAddTargets(r, rg => rg.Aggregate.AggrType) != AggregateType.Aggr64Bit);
+                                  select GetValueAndAddTargets(d, dr => dr.RaidGroup)).Where(r => GetValueAndAddTargets(r, rg => rg.Aggregate.AggrType) != AggregateType.Large64Bit);
 
                 // Any drive whose RAID group's aggregate is not 64-bit fails the whole aggregate
                 // once a DS4486 is present.

@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                     select GetValueAndAddTargets(d, dr => dr.RaidGroup);
                 var nonDpGroups = 
                     from rg in raidGroups
-                    where GetValueAndAddTargets(rg, rg1 => rg1.Aggregate.RAIDType) != RaidType.DP
+                    where GetValueAndAddTargets(rg, rg1 => rg1.Aggregate.RAIDType) != RaidType.RAID_DP
                     select rg;
                 if(nonDpGroups.Any())
                 {

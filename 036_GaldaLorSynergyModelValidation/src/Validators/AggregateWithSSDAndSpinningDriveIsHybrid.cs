@@ -20,7 +20,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         protected override void ValidateFlashPool(Aggregate aggr)
         {
             // A valid Flash Pool has exactly two drive classes, one of them SSD and neither BSAS.
-            if (driveTypes.Count() != 2 || !driveTypes.Contains(DriveType.SSD) || driveTypes.Contains(DriveType.BSAS))
+            if (driveTypes.Count() != 2 || !driveTypes.Contains(DriveType.SSD) || driveTypes.Contains(DriveType.SATA))
             {
                 Add.Error("Flash Pool can have SSD and only one type of spinning drive.");
             }
@@ -30,7 +30,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         {
             // The same drive mix on a non-hybrid aggregate is an error, so the rule is enforced in
             // both directions.
-            if (driveTypes.Count() == 2 && driveTypes.Contains(DriveType.SSD) && !driveTypes.Contains(DriveType.BSAS))
+            if (driveTypes.Count() == 2 && driveTypes.Contains(DriveType.SSD) && !driveTypes.Contains(DriveType.SATA))
             {
                 Add.Error("aggregate with SSD and only one type of spinning drive should be Flash Pool.");
             }

@@ -101,12 +101,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
         private void MustNotBeInRAID0Aggregate(Drive drive)
         {
-            MustNotBeInAggregateOfBadRaidType(drive, RaidType.RAID0);
+            MustNotBeInAggregateOfBadRaidType(drive, RaidType.RAID_0);
         }
 
         private void MustNotBeInRAID4Aggregate(Drive drive)
         {
-            MustNotBeInAggregateOfBadRaidType(drive, RaidType.RAID4);
+            MustNotBeInAggregateOfBadRaidType(drive, RaidType.RAID_4);
         }
 
         private void MustNotBeInAggregateOfBadRaidType(Drive drive, RaidType raidType)

@@ -60,7 +60,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 Add.Error("spinning drive raid group can not have mixed drives");
                 return;
             }
-            if(drivesInAllRaidGroups.Where(d => d.DriveClass == DriveType.ArrayLUN).Any())
+            if(drivesInAllRaidGroups.Where(d => d.DriveClass == DriveType.LUN).Any())
             {
                 Add.Error("Flash Pool on V-Series systems is only supported when using only GaldaLor SSD and HDD");
             }

@@ -23,12 +23,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // A volume without a parent must have the Undefined role.
             if( parent == null )
             {
-                CheckConstituentRoleIs(ConstituentRoleType.Undefined);
+                CheckConstituentRoleIs(ConstituentRoleType.NotConstituent);
             }
             else
             {
                 // these roles may actually never been seen in cdot 8.3.1 -- but these are allowed values, so accept them until shown otherwise
-                CheckConstituentRoleIsIn(new ConstituentRoleType[] { ConstituentRoleType.Data, ConstituentRoleType.StagingData, ConstituentRoleType.MetaData });
+                CheckConstituentRoleIsIn(new ConstituentRoleType[] { ConstituentRoleType.Data, ConstituentRoleType.OLS, ConstituentRoleType.Namespace });
             }
 
             // This flag is checked on its own, apart from the parent reference, so each of the two

@@ -70,7 +70,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 	    /// </summary>
 	    protected override void DeclareSuccess()
 	    {
-		    if (CurrentPart.Type.HasFlag(PortType.ParticipatesRespectsStackMapping))
+		    if (CurrentPart.Type.HasFlag(PortType.MayBeInitiator))
 		    {
 			    base.DeclareSuccess();
 		    }

@@ -40,13 +40,13 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 return;
             }
             var type = CurrentPart.ShelfModelIfKnown.GetConnectionType();
-            if (type == ShelfConnectionType.InterconnectFC)
+            if (type == ShelfConnectionType.FC)
             {
                 Add.Debug("not a SAS external shelf");
                 return;
             }
 
-            if (type != ShelfConnectionType.InterconnectFC)
+            if (type != ShelfConnectionType.FC)
             {
                 // 0 and 99 are reserved; this is an error in a system with an embedded shelf and
                 // only a warning otherwise.
@@ -67,7 +67,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 // system, and the current shelf is one of them, so a count above 1 means a
                 // duplicate.
                 var shelvesInCurrentInventory = CurrentPart.StorageSystem.Shelves.Where(s => !s.IsEmbedded && s.Stack != null 
-                    && s.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.InterconnectFC);
+                    && s.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.FC);
                 var numberOfSasShelvesWithSameShelfId = shelvesInCurrentInventory.Where(s => s.Number == value).Count();
                 if (numberOfSasShelvesWithSameShelfId > 1)
                 {

@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             if (!isTradVol) Add.Debug(string.Format("{0} aggregate.IsTradVolume=False", this));
             // Only 64-bit aggregates reject traditional volumes; other aggregate types always
             // pass.
-            if (aggrType == AggregateType.SixFourBit)
+            if (aggrType == AggregateType.Large64Bit)
             {
                 if (isTradVol)
                 {

@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
             if ((CurrentPart is InfiniteVolume) && securityStyle != "unified")
                 Add.Error("volume security style is invalid.");
-            else if (!(CurrentPart is InfiniteVolume) && (CurrentPart.ConstituentRole == ConstituentRoleType.None) && !validValues.Contains(securityStyle))
+            else if (!(CurrentPart is InfiniteVolume) && (CurrentPart.ConstituentRole == ConstituentRoleType.NotConstituent) && !validValues.Contains(securityStyle))
                 Add.Error("volume security style is invalid.");
         }
     }

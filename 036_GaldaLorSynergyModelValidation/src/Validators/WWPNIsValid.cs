@@ -42,9 +42,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
             // The flags are tested in order WWNN, WWN, then SCSI, so a port type carrying several
             // flags gets the first match.
-            if (type.HasFlag(PortType.WWNN))
+            if (type.HasFlag(PortType.FibreChannel))
                 return Tuple.Create("WWNN", "([a-f0-9]{2}:){7}[a-f0-9]{2}|([a-f0-9]{16})"); // regex for WWNN address with colon separated or just hex string
-            if (type.HasFlag(PortType.WWN))
+            if (type.HasFlag(PortType.SerialAttachedSCSI))
                 return Tuple.Create("WWN", "[a-fA-F0-9]:[a-fA-F0-9]{6}:[a-fA-F0-9]{7}:[a-fA-F0-9]{2}");
             if (type.HasFlag(PortType.SCSI))
                 return Tuple.Create("SCSI address", "[0-9]+");
