@@ -147,7 +147,9 @@ namespace Telerik.Windows.Controls.DragDrop
 
         private static void OnSourceMouseMove(object sender, MouseEventArgs e)
         {
-            if (sender != pressedElement || e.LeftButton != MouseButtonState.Pressed)
+            if (e.LeftButton != MouseButtonState.Pressed)
+                pressedElement = null;
+            if (sender != pressedElement)
                 return;
             var moved = e.GetPosition(null) - pressedPoint;
             if (Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance
