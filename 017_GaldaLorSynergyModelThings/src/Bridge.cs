@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.dbDataType;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.Interfaces;

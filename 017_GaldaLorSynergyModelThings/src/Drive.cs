@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
+using static GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
 using GaldaLor.Synergy.Core.ModelSupport.Serialization;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;

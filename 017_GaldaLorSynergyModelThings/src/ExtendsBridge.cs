@@ -1,6 +1,4 @@
 using System.Linq;
-using GaldaLor.Standardization;
-using GaldaLor.Synergy.Data.RM;
 
 namespace GaldaLor.Synergy.Model.Things
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
-using GaldaLor.Synergy.Constants;
 using GaldaLor.Synergy.CommonMath.Spares;
 
 namespace GaldaLor.Synergy.Model.Things

@@ -3,7 +3,6 @@ using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Constants;
 
 namespace GaldaLor.Synergy.Model.Things
 {

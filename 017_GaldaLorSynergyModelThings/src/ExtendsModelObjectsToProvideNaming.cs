@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using GaldaLor.Synergy.Core.Extensions;
-using GaldaLor.Synergy.Core.Modifications.Diffing.Descriptor;
-using GaldaLor.Synergy.Core.Modifications.LifeCycles.Sharing;
 
 namespace GaldaLor.Synergy.Model.Things
 {

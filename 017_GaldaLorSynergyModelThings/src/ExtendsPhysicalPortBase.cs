@@ -1,7 +1,4 @@
 using System.Linq;
-using GaldaLor.Standardization;
-using GaldaLor.Synergy.Compare.Relations;
-using GaldaLor.Synergy.Core.Modifications.Diffing;
 using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Things

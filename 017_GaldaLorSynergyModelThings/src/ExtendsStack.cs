@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Standardization;
-using GaldaLor.Synergy.Model.Things.Components;
 
 namespace GaldaLor.Synergy.Model.Things
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Data.DM.DataEnum;
 
 
 namespace GaldaLor.Synergy.Model.Things

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
-using GaldaLor.Synergy.Model.Aspects;
-using GaldaLor.Synergy.Model.ModelSupport;
-using GaldaLor.Synergy.Model.Utility;
 
 
 namespace GaldaLor.Synergy.Model.Things

@@ -1,7 +1,6 @@
 using System;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Database;
 
 namespace GaldaLor.Synergy.Model.Things
 {

@@ -22,7 +22,7 @@ namespace GaldaLor.Synergy.Model.Things
         {
         }
 
-        LIF INetworkPort.Configuration { get; set; }
+        LIF7 INetworkPort.Configuration { get; set; }
         IPSpace INetworkPort.IPSpace { get; set; }
 
         bool IPort.IsPhysical

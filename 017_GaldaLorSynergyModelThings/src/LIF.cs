@@ -12,7 +12,6 @@ namespace GaldaLor.Synergy.Model.Things
 	using Core.Aspects;
 	using GaldaLor.Synergy.Core;
 
-	using GaldaLor.Synergy.Model.Properties;
 
 	[NotifyPropertyChanged]
 	[Serializable]

@@ -1,8 +1,5 @@
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.Aspects.Logging;
 using GaldaLor.Synergy.Core;
-using GaldaLor.Synergy.Model.Core;
-using GaldaLor.Synergy.Model.Port;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -10,8 +10,6 @@ namespace GaldaLor.Synergy.Model.Things
 {
     using GaldaLor.Synergy.CommonMath;
     using GaldaLor.Synergy.Core.Aspects;
-    using GaldaLor.Synergy.Model.Device;
-    using GaldaLor.Synergy.Utilities;
     using System;
     using System.Collections.Generic;
 

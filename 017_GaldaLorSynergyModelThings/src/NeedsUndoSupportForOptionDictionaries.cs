@@ -10,7 +10,7 @@ namespace GaldaLor.Synergy.Model.Things
     using System.Windows;
     using Core.Aspects;
     using Core.Interfaces;
-    using Core.ModelSupport.Json.AutoJson;
+    using static Core.ModelSupport.Json.AutoJson;
     using PostSharp;
     using PostSharp.Aspects;
     using PostSharp.Aspects.Advices;

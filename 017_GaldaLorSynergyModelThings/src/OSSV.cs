@@ -3,8 +3,6 @@ namespace GaldaLor.Synergy.Model.Things
     using System;
     using PostSharp.Aspects.Advices;
     using GaldaLor.Synergy.Core.Aspects;
-    using PostSharp.Patterns.Diagnostics;
-    using GaldaLor.Synergy.Core.AggregationModel;
 
     /// <summary>
     /// class for SnapVault information

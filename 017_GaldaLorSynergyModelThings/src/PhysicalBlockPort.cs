@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.DB;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.Model.Things

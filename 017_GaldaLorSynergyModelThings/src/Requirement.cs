@@ -1,5 +1,4 @@
 using System;
-using GaldaLor.Synergy.CommonMath.Bytes;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;

@@ -3,9 +3,6 @@ using System.ComponentModel;
 using GaldaLor.Synergy.CommonMath.Spares;
 using GaldaLor.Synergy.Core.Aspects;
 
-using GaldaLor.Synergy.Model.Contracts;
-using GaldaLor.Synergy.Model.Things.Extensions;
-using GaldaLor.Synergy.Model.Things.Policies;
 
 namespace GaldaLor.Synergy.Model.Things
 {
@@ -43,7 +40,7 @@ namespace GaldaLor.Synergy.Model.Things
             // ignored while IsFollowBestPractice is true.
             CustomLimitOnDrivesPerSpare = 100;
             IsFollowBestPractice = true;
-            SparesLevel = SparesLevel.One;
+            SparesLevel = SparesLevel.Balanced;
             MatchDriveSize = true;
             TreatSASAndFCAsEquivalent = true;
         }
@@ -73,7 +70,7 @@ namespace GaldaLor.Synergy.Model.Things
             set { isFollowBestPractice = value; }
         }
 
-        [DefaultValue(SparesLevel.One)]
+        [DefaultValue(SparesLevel.Balanced)]
         public SparesLevel SparesLevel
         {
             get { return sparesLevel; }

@@ -128,7 +128,7 @@ namespace GaldaLor.Synergy.Model.Things
             }
         }
 
-        [System.ComponentModel.DefaultValue(VServerType.Data)]
+        [System.ComponentModel.DefaultValue(VServerType.data)]
         public VServerType VserverType { get; set; }
 
         public Volume RootVolume 

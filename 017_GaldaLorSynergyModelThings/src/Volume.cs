@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using GaldaLor.Synergy.Model.Things.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
+using static GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things.Json.Converters;
 using System.ComponentModel;
@@ -133,7 +133,7 @@ namespace GaldaLor.Synergy.Model.Things
          [Converter(typeof(VolumeTypeConverter))]
          public VolumeType Type { get; set; }
 
-         [DefaultValue(GaldaLor.Synergy.CommonMath.ConstituentRoleType.None)]
+         [DefaultValue(GaldaLor.Synergy.CommonMath.ConstituentRoleType.NotConstituent)]
          [Converter(typeof(ConstituentRoleTypeConverter))]
          public GaldaLor.Synergy.CommonMath.ConstituentRoleType ConstituentRole { get; set; }
 

@@ -3,7 +3,7 @@ using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ModelSupport.Json;
-using GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
+using static GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson;
 
 namespace GaldaLor.Synergy.Model.Things.Json.Converters
 {

@@ -5,15 +5,16 @@ using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Linq;
-using GaldaLor.Pelberia.Core.Aspects;
-using GaldaLor.Pelberia.Core.ModelSupport;
+using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.Core.ModelSupport;
 
-namespace GaldaLor.Pelberia.Model.Things
+namespace GaldaLor.Synergy.Model.Things
 {
 	/// <summary>
 	/// Name, controller, port set, protocol, OS type and members of a host access group.
 	/// </summary>
 	[Serializable]
+	[AutoNotifyPropertyChanged]
 	public class IGroup : BelongsToScenario, IWantToRegisterIndexes, IWeakEventListener
 	{
 		[NonSerialized]
@@ -23,20 +24,17 @@ namespace GaldaLor.Pelberia.Model.Things
 		private ObservableCollection<string> members;
 		private bool updatingMembers;
 
-		[AutoNotifyPropertyChanged]
 		public string Name { get; set; }
 
-		[AutoNotifyPropertyChanged]
 		public Controller Controller { get; set; }
 
-		[AutoNotifyPropertyChanged]
 		public Portset Portset { get; set; }
 
-		[AutoNotifyPropertyChanged, GetValuesFromStringConstantsOnAttribute(typeof (Protocols))]
+		[GetValuesFromStringConstantsOnAttribute(typeof (Protocols))]
 		public string Protocol { get; set; }
 
 		// "OS Type" specifies the operating system of the IGroup's intended initiator(s)
-		[AutoNotifyPropertyChanged, GetValuesFromStringConstantsOnAttribute(typeof (OSTypes))]
+		[GetValuesFromStringConstantsOnAttribute(typeof (OSTypes))]
 		public string OSType { get; set; }
 
 		// Static class
@@ -60,7 +58,6 @@ namespace GaldaLor.Pelberia.Model.Things
 			}
 		}
 
-		[AutoNotifyPropertyChanged]
 		public string SpaceDelimitedMemberList { get; set; }
 
 		public ObservableCollection<string> Members
@@ -68,7 +65,6 @@ namespace GaldaLor.Pelberia.Model.Things
 			get { return members; }
 		}
 
-		[AutoNotifyPropertyChanged]
 		public bool SupportALUA { get; set; }
 
 		public IGroup()

@@ -1,19 +1,18 @@
 using System;
-using GaldaLor.Pelberia.CommonMath.Units;
-using GaldaLor.Pelberia.Core.Aspects;
+using GaldaLor.Synergy.CommonMath.Units;
+using GaldaLor.Synergy.Core.Aspects;
 
-namespace GaldaLor.Pelberia.Model.Things
+namespace GaldaLor.Synergy.Model.Things
 {
 	/// <summary>
 	/// Default snapshot reserve proportions used by the scenario.
 	/// </summary>
 	[Serializable]
+	[AutoNotifyPropertyChanged]
 	public class SnapShotPolicy : Policy
 	{
-		[AutoNotifyPropertyChanged]
 		public Proportion DefaultSnapReserve { get; set; }
 
-		[AutoNotifyPropertyChanged]
 		public Proportion ExpectedAggregateSnapReserve { get; set; }
 
 		public SnapShotPolicy()
