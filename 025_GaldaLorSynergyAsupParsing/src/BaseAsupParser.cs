@@ -107,7 +107,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
         protected void ThrowFailureIfInvalidAsupContentDetected()
         {
-            if (new DetermineWrappedContent(sectionContentForThisAsup).IsExist)
+            if (new DetermineInvalidAsupContent(sectionContentForThisAsup).IsExist)
                 throw new ParsingFailureException(
                     "The Asup sections contains invalid data. Check the Asup content or download the Asup sections using My AutoSupport (https://support.vendor.example/myautosupport/home.html)");
 

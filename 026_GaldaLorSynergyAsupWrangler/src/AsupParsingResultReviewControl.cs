@@ -74,14 +74,14 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 
 			// this does the cool column coloring based on value
 			AsupParsingMessage msg = messages.ElementAt<AsupParsingMessage>(e.RowIndex);
-			// Levels not listed keep the default colour; Critical and Error share orange-red.
+			// Levels not listed keep the default colour; Refusal and Error share orange-red.
 			switch ( msg.Level )
 			{
-				case AsupParsingMessage.WarningLevel.Severe:
+				case AsupParsingMessage.WarningLevel.Crash:
 					e.CellStyle.ForeColor = Color.Red;
 					break;
 
-				case AsupParsingMessage.WarningLevel.Critical:
+				case AsupParsingMessage.WarningLevel.Refusal:
 					e.CellStyle.ForeColor = Color.OrangeRed;
 					break;
 

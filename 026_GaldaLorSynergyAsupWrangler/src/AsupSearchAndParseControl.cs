@@ -766,7 +766,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
                 this.NextButton.Enabled = true;
                 // This message is added only when the checks above completed without throwing; any
                 // exception skips it and goes to the catch blocks.
-                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Informational, "Sanity check: Passed.");
+                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Info, "Sanity check: Passed.");
                 this.statusLabel.Text = "Parsing complete.";
             }
             catch (ParsingFailureException pfe)
@@ -776,13 +776,13 @@ namespace GaldaLor.Synergy.Asup.Wrangler
             }
             catch (ParsingRefusalException pre)
             {
-                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Major, "Parsing refused: {0}", pre.ShortMessage ?? pre.Message);
+                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Refusal, "Parsing refused: {0}", pre.ShortMessage ?? pre.Message);
                 this.statusLabel.Text = "Parsing was refused.";
             }
             catch (Exception e)
             {
-                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Critical, "Parser crashed: {0}", e.Message);
-                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Critical, "Stack trace: {0}", e.StackTrace);
+                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Crash, "Parser crashed: {0}", e.Message);
+                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Crash, "Stack trace: {0}", e.StackTrace);
                 this.statusLabel.Text = "Parsing crashed.";
             }
             finally
@@ -813,7 +813,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
             // and contribute no details or parsed content.
             if (provider.AsupMetaData.Comment.ToLower().Contains("e-series"))
             {
-                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Information, "Parsing of E-Series system is not supported for now. Will add this feature in future.");
+                parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Info, "Parsing of E-Series system is not supported for now. Will add this feature in future.");
                 return;
             }
             setAsupDetails(MakeShortAsupDetails(provider.AsupMetaData));
@@ -823,7 +823,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
             this.Update();
             parser.Parse(MakeAsupContentsFromProviderCache(provider));
             setAsupDetails(MakeLongAsupDetails(parser, provider.AsupMetaData));
-            parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Information, "Parsing complete.");
+            parser.Messenger.AddMessage(AsupParsingMessage.WarningLevel.Info, "Parsing complete.");
             statusLabel.Text = provider.AsupMetaData.ShortIdentifier + ": Parsing complete.";
         }
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.Contracts;
 using System.Drawing;
 using System.Windows.Forms;
-using Core;
 using GaldaLor.Synergy.Asup.Fetch;
 using GaldaLor.Synergy.Asup.Parsing;
 

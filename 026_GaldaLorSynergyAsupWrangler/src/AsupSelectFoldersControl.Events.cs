@@ -1,5 +1,4 @@
 using System;
-using Core;
 using GaldaLor.Synergy.Asup.Fetch;
 using GaldaLor.Synergy.Asup.Parsing;
 

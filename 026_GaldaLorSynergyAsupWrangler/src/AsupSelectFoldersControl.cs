@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core;
 using GaldaLor.Synergy.Asup.Fetch;
 using GaldaLor.Synergy.Asup.Parsing;
 

@@ -14,8 +14,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler
         public MakesRawRequestsToTheAsupRestApi()
         {
             var settings = SynergySettings.Instance;
-            // Any configured value other than exactly "production" (case-sensitive) selects the
-            // staging server.
+            // Any configured value other than exactly "production" (case-sensitive) or a URL
+            // selects the staging server.
             var AsupNodeAPIServer = settings.GetValue("Importer", "Server", Production);
             StringDownloader = new BasicCachingStringDownloader();
             // Revalidate lets cached responses be reused only after the server confirms they are
@@ -24,6 +24,12 @@ namespace GaldaLor.Synergy.Asup.Wrangler
             if (Production.Equals(AsupNodeAPIServer))
             {
                 AsupRestApiBaseUrl = ProductionAsupRestApiBaseUrl;
+            }
+            // A URL names the server itself, e.g. "http://127.0.0.1:3023" for a stand-in on this
+            // machine.
+            else if (AsupNodeAPIServer.StartsWith("http://") || AsupNodeAPIServer.StartsWith("https://"))
+            {
+                AsupRestApiBaseUrl = AsupNodeAPIServer.TrimEnd('/');
             }
             else
             {
