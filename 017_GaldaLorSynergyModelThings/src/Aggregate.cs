@@ -61,7 +61,7 @@ namespace GaldaLor.Synergy.Model.Things
             IsDedicatedRoot = false;
             // This stores the default as a "raidtype" entry in Options, so a new aggregate always
             // carries an explicit RAID type.
-            RAIDType = RaidType.RaidDp;
+            RAIDType = RaidType.RAID_DP;
             SnapReserve = 0;
             IsSyncMirrored = false;
         }
@@ -110,10 +110,10 @@ namespace GaldaLor.Synergy.Model.Things
                     if (Options["raidtype"] != null){
                         return GetRaidTypeFromString(Options["raidtype"].ToString());
                     } else {
-                        return RaidType.RaidDp;
+                        return RaidType.RAID_DP;
                     }
                 } else {
-                    return RaidType.RaidDp;
+                    return RaidType.RAID_DP;
                 }
             } 
             set {
@@ -144,12 +144,12 @@ namespace GaldaLor.Synergy.Model.Things
             switch(raidType.ToUpper()){
                 case "RAID_4":
                 case "RAID4":
-                    return RaidType.Raid4;
+                    return RaidType.RAID_4;
                 case "RAID_0":
                 case "RAID0":
-                    return RaidType.Raid0;
+                    return RaidType.RAID_0;
                 case "RAID-DP":
-                    return RaidType.RaidDp;
+                    return RaidType.RAID_DP;
                 default:
                     // "RAID-DP" is handled above because a hyphen cannot appear in an enum name.
                     // Any other text is parsed as an enum name in upper case, and a value that

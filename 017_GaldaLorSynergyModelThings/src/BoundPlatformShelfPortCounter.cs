@@ -77,12 +77,12 @@ namespace GaldaLor.Synergy.Model.Things
         {
             // FC is tested before SAS, so a type carrying both flags counts as FC. Any other type
             // throws.
-            if (type.HasFlag(PortType.FCPort))
+            if (type.HasFlag(PortType.FibreChannel))
             {
                 return ShelfConnectionType.FC;
             }
 
-            if (type.HasFlag(PortType.SASPort))
+            if (type.HasFlag(PortType.SerialAttachedSCSI))
             {
                 return ShelfConnectionType.SAS;
             }

@@ -98,7 +98,7 @@ namespace GaldaLor.Synergy.Model.Things
         internal void OnDeserialized(StreamingContext context)
         {
             // Deserialization work is routed through OriginalOnDeserializedMethod.
-            this.OriginalOnDeserializedMethod(context);
+            this.InitializeLicense(context);
                       
         }
 
@@ -152,6 +152,9 @@ namespace GaldaLor.Synergy.Model.Things
         /// <summary>
         /// Skipped by AutoJson so the option content is not written a second time beside Licenses.
         /// </summary>
+        [NonSerialized]
+        private Dictionary<String, Dictionary<String, String>> OriginalAllOptionDictionaryContent;
+
         [GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson.Ignore]
         public Dictionary<String, Dictionary<String, String>> AllOptionDictionaryContent
         {

@@ -374,7 +374,7 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 return "c{0}{1}";
             }
-            if (port.Type.HasFlag(PortType.Cluster))
+            if (port.Type.HasFlag(PortType.Ethernet))
             {
                 return "e{0}{1}";
             }

@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.Model.Things
             this.CapacitySummary = null;
             this.Role = Roles.Spare;
             this.Pool = 0;
-            this.DriveClass = DriveType.HDD;
+            this.DriveClass = DriveType.FC_SAS;
             UpdateContainerStorageSystem();
         }
     
@@ -436,6 +436,22 @@ namespace GaldaLor.Synergy.Model.Things
         {
             base.InitializeAspects();
             this.InitializedNotifyPropertyChangedAspect();
+        }
+
+        [NonSerialized]
+        private AutoNotifyPropertyChangedAttribute notifyPropertyChangedAspect;
+
+        /// <summary>
+        /// Builds the change-notification aspect bound to this drive's handlers, as the woven
+        /// build does for every constructor and deserialization.
+        /// </summary>
+        private void InitializedNotifyPropertyChangedAspect()
+        {
+            var aspect = new AutoNotifyPropertyChangedAttribute();
+            aspect.BaseOnPropertyChanged = OnPropertyChanged;
+            aspect.BaseOnExtendedPropertyChanged = OnExtendedPropertyChanged;
+            aspect.RuntimeInitializeInstance();
+            notifyPropertyChangedAspect = aspect;
         }
     }
 }

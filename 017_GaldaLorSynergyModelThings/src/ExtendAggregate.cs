@@ -76,7 +76,7 @@ namespace GaldaLor.Synergy.Model.Things
         /// <returns></returns>
         public static GiB ProvisionedSpace_GiB(this Aggregate aggregate)
         {
-            return (GiB)aggregate.ProvisionedSpace_Byte().ByteValueToKiB();
+            return (GiB)KiB.ByteValueToKiB(aggregate.ProvisionedSpace_Byte());
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace GaldaLor.Synergy.Model.Things
 
             decimal guaranteeModifier = isGuaranteed ? thickVolumeConsumeDivider : 100;
 
-            var freeUsableAggrSpace_GB = (totalAggrUsableSpace_GB - (GiB)totalUsedAggrPhysicalSpace.ByteValueToKiB()) * guaranteeModifier;
+            var freeUsableAggrSpace_GB = (totalAggrUsableSpace_GB - (GiB)KiB.ByteValueToKiB(totalUsedAggrPhysicalSpace)) * guaranteeModifier;
             return freeUsableAggrSpace_GB;
         }
 

@@ -156,21 +156,19 @@ namespace GaldaLor.Synergy.Model.Things
         {
             switch (driveType)
             {
-                case DriveType.Unknown:
-                    // Unknown drives get the larger of the FC and SAS limits. For example, FC 240
+                case DriveType.FC_SAS:
+                    // FC/SAS drives get the larger of the FC and SAS limits. For example, FC 240
                     // and SAS 480 give 480.
                     return System.Math.Max(storageSystem.BoundPlatformIfKnown.MaxFCDriveCount, storageSystem.BoundPlatformIfKnown.MaxSASDriveCount);
-                case DriveType.SAS:
-                    return storageSystem.BoundPlatformIfKnown.MaxSASDriveCount;
                 // Nearline and SATA share the SATA limit.
-                case DriveType.Nearline:
+                case DriveType.MSATA:
                     return storageSystem.BoundPlatformIfKnown.MaxSATADriveCount;
                 case DriveType.SATA:
                     return storageSystem.BoundPlatformIfKnown.MaxSATADriveCount;
                 case DriveType.SSD:
                     // A platform value of zero is replaced by 96.
                     return (storageSystem.BoundPlatformIfKnown.MaxSSDDriveCount == 0 ? 96 : storageSystem.BoundPlatformIfKnown.MaxSSDDriveCount);
-                case DriveType.Virtual:
+                case DriveType.LUN:
                     // Virtual drives are never limited. Any enum value not listed throws.
                     return int.MaxValue;
                 default:

@@ -96,11 +96,11 @@ namespace GaldaLor.Synergy.Model.Things
             var ownedDrives = drivesAsList.Where(d => d.OwningController != null);
             var dedicatedRootDrives = ownedDrives.Where(d => (d.Aggregate!=null) && (d.Aggregate.IsDedicatedRoot));
             // A hash set, so ExceptWith can remove the mirrored drives in place.
-            var otherDrives = ownedDrives.Where(d => (d.Aggregate == null) || !d.Aggregate.IsDedicatedRoot).ToHashSet();
+            var otherDrives = ExtendsIEnumerableOfT.ToHashSet(ownedDrives.Where(d => (d.Aggregate == null) || !d.Aggregate.IsDedicatedRoot));
 
             // Drives in pool 1 or above of a mirrored aggregate count only as mirror copies, not
             // by role; pool 0 keeps its roles.
-            var mirroredDrives = otherDrives.Where( d => (d.Aggregate != null) && (d.Aggregate.IsSyncMirrored || d.Aggregate.RAIDType.IsMirrored()) && d.Pool>0).ToHashSet();
+            var mirroredDrives = ExtendsIEnumerableOfT.ToHashSet(otherDrives.Where( d => (d.Aggregate != null) && (d.Aggregate.IsSyncMirrored || d.Aggregate.RAIDType.IsMirrored()) && d.Pool>0));
             otherDrives.ExceptWith( mirroredDrives );
 
             var ownedDrivesByRole = otherDrives.GroupBy(d => d.Role, d => d)
@@ -135,7 +135,7 @@ namespace GaldaLor.Synergy.Model.Things
                 aggregate.SnapReserve,
                 aggregate.IsSyncMirrored,
                 aggregate.IsHybrid,
-                AggregateType.Normal_64Bit);
+                AggregateType.Large64Bit);
 
             if (aggregate.IsHybrid 
                 && aggregate.IntendedDriveCapacityInfo != null 

@@ -60,7 +60,7 @@ namespace GaldaLor.Synergy.Model.Things
             // A null VServer answers false. The root volume is exempt, so a VServer holding only
             // its root volume still allows an Infinite Volume.
             return vserver != null
-                && !(vserver.Volumes.Any(v => v.Type == VolumeType.DATA && !ReferenceEquals(v, v.VServer.RootVolume)));
+                && !(vserver.Volumes.Any(v => v.Type == Volume.VolumeType.FlexVol && !ReferenceEquals(v, v.VServer.RootVolume)));
         }
 
         /// <summary>

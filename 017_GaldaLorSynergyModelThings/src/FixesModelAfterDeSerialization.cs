@@ -216,7 +216,7 @@ namespace GaldaLor.Synergy.Model.Things {
         // Only SSD data-role drives in hybrid aggregates are renamed to their cache roles.
         if (aggregate.IsHybrid) {
           // Fix for roles persisted prior to release 4.31.0
-          aggregate.Drives.Where(d => d.DriveClass == DriveType.SSD16K && Drive.Roles.IsForData(d.Role)).ToList().ForEach(d => {
+          aggregate.Drives.Where(d => d.DriveClass == DriveType.SSD && Drive.Roles.IsForData(d.Role)).ToList().ForEach(d => {
             if (d.Role == "data") {
               d.Role = "cachedata";
             } else if (d.Role == "parity") {
@@ -299,7 +299,7 @@ namespace GaldaLor.Synergy.Model.Things {
       // Every cluster needs a cluster-level admin VServer named after the cluster. A new one also
       // takes over an unassigned management LIF.
       if (!cluster.VServers.Where(v => v.Name == cluster.Name).Any()) {
-        var allClusterInstanceVServer = this.CreateVServer(cluster, cluster.Name, VServerType.ClusterLevelAdminVserver);
+        var allClusterInstanceVServer = this.CreateVServer(cluster, cluster.Name, VServerType.admin);
         if (cluster.ManagementLIF != null && cluster.ManagementLIF.VServer == null) {
           cluster.ManagementLIF.VServer = allClusterInstanceVServer;
         }
@@ -307,14 +307,14 @@ namespace GaldaLor.Synergy.Model.Things {
       foreach (var node in cluster.AllNodes()) {
         var vservers = cluster.VServers.Where(v => v.Name == node.Name);
         if (!vservers.Any()) {
-          this.CreateVServer(cluster, node.Name, VServerType.NodeLevelAdminVserver);
-        } else if (vservers.First().VserverType != VServerType.NodeLevelAdminVserver) {
-          vservers.First().VserverType = VServerType.NodeLevelAdminVserver;
+          this.CreateVServer(cluster, node.Name, VServerType.node);
+        } else if (vservers.First().VserverType != VServerType.node) {
+          vservers.First().VserverType = VServerType.node;
         }
       }
       // InActive is no longer used as a type, so those VServers become data-serving.
-      foreach (var badVserver in cluster.VServers.Where(v => v.VserverType == VServerType.InActive)) {
-        badVserver.VserverType = VServerType.DataServing;
+      foreach (var badVserver in cluster.VServers.Where(v => v.VserverType == VServerType.cluster)) {
+        badVserver.VserverType = VServerType.data;
       }
     }
 

@@ -66,7 +66,7 @@ namespace GaldaLor.Synergy.Model.Things
 
         public override PortType Type
         {
-            get { return PortType.IfGroup; }
+            get { return PortType.AggregatedNetworkPort; }
             // The type is always IfGroup, so any assignment throws.
             set { throw new InvalidOperationException(); }
         }

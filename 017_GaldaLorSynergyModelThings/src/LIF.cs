@@ -73,7 +73,7 @@ namespace GaldaLor.Synergy.Model.Things
 				// An interface with no port needs no address; otherwise one is required only when
 				// the port type includes the ethernet flag.
 				if (Port == null) return false;
-				return Port.Type.HasFlag(PortType.ethernet);
+				return Port.Type.HasFlag(PortType.Ethernet);
 			}
 		}
 

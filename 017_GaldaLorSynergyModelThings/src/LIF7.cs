@@ -128,7 +128,7 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 // Port must be assigned, or this read throws. HasFlag is true whenever the
                 // Management bit is set, even if other flags are combined with it.
-                return this.Port.Type.HasFlag(PortType.Management);
+                return this.Port.Type.HasFlag(PortType.Ethernet);
             }
         }
 

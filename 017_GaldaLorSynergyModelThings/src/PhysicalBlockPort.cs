@@ -10,7 +10,7 @@ public class PhysicalBlockPort : PhysicalPortBase
 {
     public PhysicalBlockPort()
     {
-        Type = PortType.FCBlock;
+        Type = PortType.FibreChannel;
     }
     public override void Delete()
     {

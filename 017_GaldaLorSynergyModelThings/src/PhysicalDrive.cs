@@ -53,7 +53,7 @@ namespace GaldaLor.Synergy.Model.Things
 
         [Obsolete("Please pass a DriveCapacitySummary or DM.DriveRow.")]
         public PhysicalDrive()
-            : this(new DriveSummary(DriveType.Solid, 0, 0, 0, 0))
+            : this(new DriveSummary(DriveType.SSD, 0, 0, 0, 0))
         {
         }
 
@@ -255,7 +255,7 @@ namespace GaldaLor.Synergy.Model.Things
         /// </summary>
         void BaseInitializeAspects()
         {
-            this.am = AutoNotifyPropertyChangedAttribute.Of(this);
+            this.am = new AutoNotifyPropertyChangedAttribute();
             this.am.BaseOnPropertyChanged = this.OnPropertyChanged;
             this.am.BaseOnExtendedPropertyChanged = this.OnExtendedPropertyChanged;
             this.am.RuntimeInitializeInstance();

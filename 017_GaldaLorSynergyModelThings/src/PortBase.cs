@@ -154,7 +154,7 @@ namespace GaldaLor.Synergy.Model.Things
             }
         }
 
-        public virtual bool IsPhysical => !Type.HasFlag(PortType.Interface);
+        public virtual bool IsPhysical => !Type.HasFlag(PortType.IsVirtual);
 
         public LIF7 Configuration
         {
@@ -201,15 +201,15 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 // Flags are checked in this order, so a type with more than one flag gets the
                 // first match. With none of them set, the default name is used.
-                if (portType.HasFlag(PortType.IPSpaceDependent))
+                if (portType.HasFlag(PortType.Network))
                 {
                     return ConstructDefaultEthernetAddressFromIdentifier();
                 }
-                if (portType.HasFlag(PortType.WWN))
+                if (portType.HasFlag(PortType.FibreChannel))
                 {
                     return ConstructDefaultWWNNAddressFromIdentifier();
                 }
-                if (portType.HasFlag(PortType.SASWWN))
+                if (portType.HasFlag(PortType.SerialAttachedSCSI))
                 {
                     return ConstructDefaultSASWWNAddressFromIdentifier();
                 }

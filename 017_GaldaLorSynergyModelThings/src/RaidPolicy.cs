@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.Model.Things
 		{
 			CustomLimitOnRaidSizeByDriveType = new System.Collections.Generic.Dictionary<DriveType, int>();
 			// New policies start with RAID6 as the default profile until a caller changes it.
-			DefaultRaidType = RaidType.RAID6;
+			DefaultRaidType = RaidType.RAID_6;
 		}
 
 		public RaidType DefaultRaidType

@@ -172,12 +172,12 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 switch (this.Type) 
                 {
-                    case (Data.ShelfConnectionType.PCIE):
-                        return 10;
                     case (Data.ShelfConnectionType.SAS):
+                        return 10;
+                    case (Data.ShelfConnectionType.FC):
                         return 6;
                     default:
-                        // Any connection type other than PCIE or SAS throws, so IsFull and
+                        // Any connection type other than SAS or FC throws, so IsFull and
                         // CanTakeNewShelfWithDrivesOfClass throw for it too.
                         throw new NotImplementedException("unknown shelf connection type");
                 }
@@ -189,10 +189,10 @@ namespace GaldaLor.Synergy.Model.Things
         {
             switch (this.Type)
             {
-                case (Data.ShelfConnectionType.PCIE):
-                    return !this.IsFull;
                 case (Data.ShelfConnectionType.SAS):
-                    // A SAS stack takes only one drive class: an empty stack accepts any,
+                    return !this.IsFull;
+                case (Data.ShelfConnectionType.FC):
+                    // An FC stack takes only one drive class: an empty stack accepts any,
                     // otherwise the new class must match the first shelf's first drive. The Count
                     // check must come first, since ClassOfFirstDrive throws on an empty stack.
                     return !this.IsFull && (this.Shelves.Count == 0 || this.ClassOfFirstDrive == driveClass);

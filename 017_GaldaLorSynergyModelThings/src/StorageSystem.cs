@@ -253,7 +253,7 @@ namespace GaldaLor.Synergy.Model.Things
 			new PhysicalNetworkPort { Card = card, PortIdentifier = "c", Type = PortType.Ethernet };
 			new PhysicalNetworkPort { Card = card, PortIdentifier = "d", Type = PortType.Ethernet };
 
-			portType = PortType.FC;
+			portType = PortType.FibreChannel;
 			new PhysicalBlockPort { Card = card, PortIdentifier = "a", Type = portType };
 			new PhysicalBlockPort { Card = card, PortIdentifier = "b", Type = portType };
 			new PhysicalBlockPort { Card = card, PortIdentifier = "c", Type = portType };

@@ -119,7 +119,7 @@ namespace GaldaLor.Synergy.Model.Things
             if (port.Type.HasFlag(PortType.Ethernet))
                 return "Ethernet{0}/{1}";
 
-            if (port.Type.HasFlag(PortType.FC))
+            if (port.Type.HasFlag(PortType.FibreChannel))
                 return "FC{0}/{1}";
 
             return "{0}/{1}";

@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.Model.Things
        
         
         public ThirdPartyDrive()
-            : base(new DriveSummary(DriveType.Unknown, 0, 0, 0, 0))
+            : base(new DriveSummary(DriveType.LUN, 0, 0, 0, 0))
         {
             Options = new OptionDictionary();
             Size_Bytes = 0;

@@ -45,7 +45,7 @@ namespace GaldaLor.Synergy.Model.Things
 
         public override PortType Type
         {
-            get { return PortType.InterfaceGroup; }
+            get { return PortType.AggregatedNetworkPort; }
             // An interface group's type is fixed, so any assignment throws.
             set { throw new InvalidOperationException(); }
         }

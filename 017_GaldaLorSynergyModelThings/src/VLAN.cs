@@ -50,7 +50,7 @@ namespace GaldaLor.Synergy.Model.Things
 
         public override PortType Type
         {
-            get { return PortType.VVF; }
+            get { return PortType.VirtualLANPort; }
             // The type is fixed at VVF, and any attempt to set it throws.
             set { throw new InvalidOperationException(); }
         }

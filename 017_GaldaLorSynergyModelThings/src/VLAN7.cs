@@ -40,7 +40,7 @@ namespace GaldaLor.Synergy.Model.Things
 
         public override PortType Type
         {
-            get { return PortType.VVF; }
+            get { return PortType.VirtualLANPort; }
             // The type is always VVF, and the setter only throws.
             set { throw new InvalidOperationException(); }
         }

@@ -56,7 +56,7 @@ namespace GaldaLor.Synergy.Model.Things
             InitializeSpaceDelimitedServiceList();
             InitializeMappedAggregatesCollection();
             InitializeSpaceDelimitedMappedAggregatesList();
-            VserverType = VServerType.Data;
+            VserverType = VServerType.data;
         }
 
         /// <summary>

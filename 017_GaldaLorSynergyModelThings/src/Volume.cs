@@ -142,7 +142,7 @@ namespace GaldaLor.Synergy.Model.Things
         /// <summary>
         /// True for any role except None.
         /// </summary>
-        public bool IsInfiniVolConstituent { get { return ConstituentRole != ConstituentRoleType.None; } }
+        public bool IsInfiniVolConstituent { get { return ConstituentRole != ConstituentRoleType.NotConstituent; } }
 
         /// <summary>
         /// Options from output of 'OnTap vol options' as parsed into a dictionary.

@@ -95,9 +95,9 @@ namespace GaldaLor.Synergy.Model.Things.Json.Converters
 		{
 			switch( value )
 			{
-				case AggregateType.Aggregate_64Bit:
+				case AggregateType.Large64Bit:
 					return "64bit";
-				case AggregateType.Aggregate_32Bit:
+				case AggregateType.Standard32Bit:
 					return "32bit";
 				case AggregateType.VolumeGroup:
 					// Tokens match case-sensitively in both directions; "volumegroup" would be
@@ -113,9 +113,9 @@ namespace GaldaLor.Synergy.Model.Things.Json.Converters
 			switch( value )
 			{
 				case "32bit":
-					return AggregateType.Aggregate_32Bit;
+					return AggregateType.Standard32Bit;
 				case "64bit":
-					return AggregateType.Aggregate_64Bit;
+					return AggregateType.Large64Bit;
 				case "VolumeGroup":
 					return AggregateType.VolumeGroup;
 			}

@@ -221,7 +221,7 @@ public static class StorageSystemJsonHelper {
    /// Sets the value only when the key is absent or holds null or an empty string; any other
    /// existing value is kept.
    /// </summary>
-   public static void AddOrUpdateJsonKeyInObject ( JsonObject json, string key, Object valueIfEmpty ) {
+   public static void AddOrUpdateJsonKeyInObject ( this JsonObject json, string key, Object valueIfEmpty ) {
       if ( json.ContainsKey ( key ) ) {
          if ( json[key] == null || json[key].Equals ( string.Empty ) ) {
             json[key] = valueIfEmpty;
