@@ -89,7 +89,7 @@ namespace GaldaLor.Synergy.Model.Building
                 // Ports attach themselves to the card through their Card setter, which is why the
                 // created objects are not otherwise used.
                 AddPorts(card, bridge.SwitchModelIfKnown.EthPortCount, PortType.Ethernet);
-                AddPorts(card, bridge.SwitchModelIfKnown.FCPortCount, PortType.FC);
+                AddPorts(card, bridge.SwitchModelIfKnown.FCPortCount, PortType.FibreChannel);
                 
                 // Every bridge always gets exactly two SAS ports, "A" and "B", whatever its switch
                 // model says.
@@ -116,7 +116,7 @@ namespace GaldaLor.Synergy.Model.Building
                         };
                 }
             }
-            else if (type == PortType.FC)
+            else if (type == PortType.FibreChannel)
             {
                 for (int i = 1; i <= count; i++)
                 {

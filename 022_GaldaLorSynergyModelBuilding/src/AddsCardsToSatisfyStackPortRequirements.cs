@@ -165,9 +165,8 @@ namespace GaldaLor.Synergy.Model.Building
 
         private static bool IsTargetCard(CardRow cardrow)
         {
-            // A missing IsTarget value counts as not a target; only the exact lowercase "yes"
-            // marks one.
-            if (cardrow.IsIsTargetNull() || !cardrow.IsTarget.Equals("yes"))
+            // A missing IsTarget value counts as not a target.
+            if (cardrow.IsIsTargetNull() || !cardrow.IsTarget)
             {
                 return false;
             }

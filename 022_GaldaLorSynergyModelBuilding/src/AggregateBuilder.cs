@@ -248,19 +248,21 @@ namespace GaldaLor.Synergy.Model.Building {
             // over the limit and 10 fit, 10 is returned.
             var factory = new AggregateLimitFinder(context.StorageSystem.BoundPlatformIfKnown, flashPoolDriveGroup.GetOverallDriveSummary());
             int driveCount = flashPoolDriveGroup.Count;
-            if (factory.SupportsFlashPool) {
+            // CommonMath's AggregateLimitFinder has no flash pool limits; the bound platform's own
+            // flash pool columns are read instead.
+            if (context.StorageSystem.SupportsFlashPool()) {
                 var aggregateReserve = new Proportion(0.0m);
                 var aggregateSummary = PerformsRAIDCalculations.GetAggregateCapacityEstimate(flashPoolDriveGroup.GetOverallDriveSummary(),
                                                     flashPoolRaidType, driveCount, flashPoolDriveGroup.Count, aggregateReserve,
-                                                    hasFlashPool: false, itsARootAggregate: false,
-                                                    aggregateType: AggregateType.AggregateType64Bit);
+                                                    isSyncMirrored: false, isHybrid: false,
+                                                    aggrType: AggregateType.Large64Bit);
 
-                while (aggregateSummary.AggregateSize.Value > factory.MaximumFlashPoolSizeTiB.Value) {
+                while (aggregateSummary.AggregateSize.Value > ((TiB)(TB)context.StorageSystem.BoundPlatformIfKnown.MaxCache_with_Pool_no_Flash_TB).Value) {
                     driveCount--;
                     aggregateSummary = PerformsRAIDCalculations.GetAggregateCapacityEstimate(flashPoolDriveGroup.GetOverallDriveSummary(),
                                             flashPoolRaidType, driveCount, flashPoolDriveGroup.Count, aggregateReserve,
-                                            hasFlashPool: false, itsARootAggregate: false,
-                                            aggregateType: AggregateType.AggregateType64Bit);
+                                            isSyncMirrored: false, isHybrid: false,
+                                            aggrType: AggregateType.Large64Bit);
                 }
                 return driveCount;
             }
@@ -276,7 +278,7 @@ namespace GaldaLor.Synergy.Model.Building {
                 var affectedGroup = sortedGroups.Where(driveGroup => {
                                                        var factory = new AggregateLimitFinder(system.BoundPlatformIfKnown,
                                                                                               driveGroup.GetOverallDriveSummary());
-                    return factory.MinimumFlashPoolDriveCount <= driveGroup.Count;
+                    return system.BoundPlatformIfKnown.MinFlashPoolDriveCountPerAggr <= driveGroup.Count;
                 })
                                                 .FirstOrDefault();
                 if (affectedGroup != null) {
@@ -284,7 +286,7 @@ namespace GaldaLor.Synergy.Model.Building {
                     // The chosen group is returned only if its drive type also supports flash
                     // pool. Otherwise the result is (null, 0), which callers treat as no flash
                     // pool.
-                    if (factory.SupportsFlashPool) {
+                    if (system.SupportsFlashPool()) {
                         return new Tuple<MatchedDriveGroup, int>(affectedGroup, affectedGroup.Count);
                     }
                 }
@@ -371,10 +373,10 @@ namespace GaldaLor.Synergy.Model.Building {
                                           > OntapVersion.FromVersionString("8.1");
             // The root is RAID-DP with a RAID size of 3, using 3 drives per plex: 3 in total, or 6
             // over 2 plexes when mirrored. No new policy spares are requested.
-            NewAggregateAssignmentPlan newAggregatePlan = BuildNewAggregatePlan(driveGroup, RaidType.RaidDP, 3, 3 * adjust,
+            NewAggregateAssignmentPlan newAggregatePlan = BuildNewAggregatePlan(driveGroup, RaidType.RAID_DP, 3, 3 * adjust,
                                                                                 default64BitAggregates
-                                                                                    ? AggregateType.AggregateType64Bit
-                                                                                    : AggregateType.AggregateType32, 0, adjust);
+                                                                                    ? AggregateType.Large64Bit
+                                                                                    : AggregateType.Standard32Bit, 0, adjust);
             // This naming call goes to the Controller's own method, not the static helper of the
             // same name below.
             var name = (controller.GetNextUncontestedAggregateName("auto_aggr"));

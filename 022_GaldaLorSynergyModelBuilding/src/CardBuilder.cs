@@ -10,11 +10,10 @@ namespace GaldaLor.Synergy.Model.Building
         public static IPort MakeAndAttachPort(Card card, PortInformation info, bool targetPort)
         {
             PortType type = info.Type;
-            // Synergy ports keep their declared type; otherwise FC and SAS are narrowed to target
-            // or initiator roles.
-            if (!type.HasFlag(PortType.Synergy))
+            // FC and SAS are narrowed to target or initiator roles (PortType has no Synergy flag,
+            // which kept a port's declared type).
             {
-                if (type.HasFlag(PortType.FC))
+                if (type.HasFlag(PortType.FibreChannel))
                 {
                     type = targetPort ? PortType.FCTarget : PortType.FCInitiator;
                 }
@@ -91,7 +90,7 @@ namespace GaldaLor.Synergy.Model.Building
             {
                 // Target status is decided per card, so every port on a target card is made a
                 // target port.
-                bool targetPort = !cardInfo.IsIsTargetNull() && cardInfo.IsTarget.Equals("yes");
+                bool targetPort = !cardInfo.IsIsTargetNull() && cardInfo.IsTarget;
                 MakeAndAttachPort(card, info, targetPort);
             }
 

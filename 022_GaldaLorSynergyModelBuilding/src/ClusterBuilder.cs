@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.Model.Building
             {
                 Cluster = cluster,
                 Name = cluster.Name,
-                VserverType = VServerType.ADMIN_VSERVER
+                VserverType = VServerType.admin
             };
 
             // The cluster management interface is bound to the admin vserver, so recreating it
@@ -113,7 +113,7 @@ namespace GaldaLor.Synergy.Model.Building
         {
             // Node vservers are matched to controllers only by name, so controller names must be
             // unique within a cluster.
-            return CreateVServer(cluster, node.Name, VServerType.NODE_VSERVER);
+            return CreateVServer(cluster, node.Name, VServerType.node);
         }
         /// <summary>
         /// Delete the node vserver associated with the specified node.
@@ -125,7 +125,7 @@ namespace GaldaLor.Synergy.Model.Building
             // Removes every node vserver with the node's name; an admin vserver with the same name
             // is kept because of the type check.
             cluster.VServers
-                .Where(v => v.Name == node.Name && v.VserverType == VServerType.NODE_VSERVER)
+                .Where(v => v.Name == node.Name && v.VserverType == VServerType.node)
                 .DeleteAll();
         }
 

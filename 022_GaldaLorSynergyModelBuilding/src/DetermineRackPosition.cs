@@ -166,12 +166,7 @@ namespace GaldaLor.Synergy.Model.Building
 
         public void BuildAutoPositionedAtSite(IEnumerable<StorageSystem> systems, Site site)
         {
-            this.BuildAutoPositionedAtSite(
-                site,
-                systems.SelectMany(s => s.Controllers),
-                systems.SelectMany(s => s.Shelves),
-                systems.SelectMany(s => s.Switches),
-                systems.SelectMany(s => s.Bridges));
+            systems.ToList().ForEach(s => this.BuildAutoPositionedAtSite(s, site));
         }
 
         public void BuildAutoPositionedAtSite(StorageSystem system, Site site)

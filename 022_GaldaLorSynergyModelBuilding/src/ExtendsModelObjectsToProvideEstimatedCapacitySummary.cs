@@ -38,7 +38,7 @@ namespace GaldaLor.Synergy.Model.Building
             }
             // Marketing capacity comes from all drives rather than the subtotals, so it does not
             // depend on which groups produced an estimate.
-            total.MarketingCapacity_GB = driveCount;
+            total.MarketingCapacity_GB = (GB)driveCount;
             return total;
         }
 
@@ -102,7 +102,7 @@ namespace GaldaLor.Synergy.Model.Building
             var aggregates = system.Controllers.SelectMany(c => c.Aggregates);
             // Drives in a hybrid aggregate count toward marketing capacity only if they are not
             // ECONOMY_SATA; all other drives count.
-            var usedDrives = system.AllDrives.Where(d => { return (d.Aggregate != null && d.Aggregate.IsHybrid) ? (d.Aggregate != null && d.Aggregate.IsHybrid && d.DriveClass != DriveType.ECONOMY_SATA) : true; });
+            var usedDrives = system.AllDrives.Where(d => { return (d.Aggregate != null && d.Aggregate.IsHybrid) ? (d.Aggregate != null && d.Aggregate.IsHybrid && d.DriveClass != DriveType.MSATA) : true; });
             // Dedicated root aggregates add nothing to usable capacity.
             usableCapacity = aggregates.Where(a => !a.IsDedicatedRoot).Select(a => { return a.DetermineUsableCapacityFromDataDrives(); }).Sum();
             // create Drive Count Summary 
@@ -110,12 +110,12 @@ namespace GaldaLor.Synergy.Model.Building
             var driveCountSummary = system.AllDrives.SummarizeDriveCounts();
             var allDrives = system.AllDrives.ToList();
             var allDrives2 = allDrives.Where(d=> d.OwningController != null);
-            var partitionedDrives = allDrives2.Where(d=> d.Aggregate == null || !d.Aggregate.IsDedicatedRoot).ToHashSet();
-            var sharedDrives = partitionedDrives.Where(d=> d.Aggregate != null && d.Aggregate.IsSyncMirrored && d.Pool > 0).ToHashSet(); 
+            var partitionedDrives = ExtendsIEnumerableOfT.ToHashSet(allDrives2.Where(d=> d.Aggregate == null || !d.Aggregate.IsDedicatedRoot));
+            var sharedDrives = ExtendsIEnumerableOfT.ToHashSet(partitionedDrives.Where(d=> d.Aggregate != null && d.Aggregate.IsSyncMirrored && d.Pool > 0)); 
             // Any drive without a RAID group counts as unallocated raw capacity.
             int unallocatedRawCapacity = system.AllDrives.Where(d => d.RaidGroup == null).Sum(d => { return GetMarketingCapacity_GB(d); });
             // With defined aggregates, configured capacity is reported equal to usable capacity.
-            var driveCountAndCapacity = new DriveCountAndCapacitySummary { DriveCountSummary = driveCountSummary, UnallocatedRawCapacity_GB = unallocatedRawCapacity, UsableCapacity_GiB = usableCapacity, ConfiguredCapacity_GiB = usableCapacity, MarketingCapacity_GB = marketingCapacity };           
+            var driveCountAndCapacity = new DriveCountAndCapacitySummary { DriveCountSummary = driveCountSummary, UnallocatedRawCapacity_GB = (GB)unallocatedRawCapacity, UsableCapacity_GiB = usableCapacity, ConfiguredCapacity_GiB = usableCapacity, MarketingCapacity_GB = (GB)marketingCapacity };           
             return driveCountAndCapacity;
         }
 

@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.Model.Building
         DriveCountAndCapacitySummary = new DriveCountAndCapacitySummary
         {
           DriveCountSummary = new DriveCountSummary(0, 0),
-          MarketingCapacity_GB = 0,
+          MarketingCapacity_GB = (CommonMath.Units.GB)0,
           UsableCapacity_GiB = 0
         }
       };

@@ -84,7 +84,7 @@ namespace GaldaLor.Synergy.Model.Building
             // controller, bridge 1 takes index 1, and so on.
             foreach(Bridge bridge in usingBridges)
             {
-                IEnumerable<PhysicalPortBase> bridgePorts = bridge.Cards.SelectMany(c => c.Ports.Where(p => p.Type.HasFlag(PortType.FC))) ;
+                IEnumerable<PhysicalPortBase> bridgePorts = bridge.Cards.SelectMany(c => c.Ports.Where(p => p.Type.HasFlag(PortType.FibreChannel))) ;
                 // A bridge without exactly two FC ports stops the whole mapping. Bridges already
                 // processed stay cabled and later ones are left untouched.
                 if (bridgePorts.Count() != PortRequiredPerController)

@@ -28,7 +28,7 @@ namespace GaldaLor.Synergy.Model.Building
 			this.InfiniteVolume = new InfiniteVolume
 			{
 				VServer = vserver,
-				Type = Volume.VolumeType.FlexGroup,
+				Type = Volume.VolumeType.InfiniVol,
 				ProvisionedSize_Bytes = (long) size.ToByte(),
 				Name = name,
 				SnapReserve_Pct = 5,
@@ -121,7 +121,7 @@ private static IEnumerable<Aggregate> GetUsableAggregates(VServer vserver) => vs
 			var i = 1;
 			foreach (var aggr in namespaceAggrs.Item2)
 			{
-				CreateConstituent(aggr, (long) namespaceConstituentSize.ToByte(), i, ConstituentRoleType.NamespaceMirror);
+				CreateConstituent(aggr, (long) namespaceConstituentSize.ToByte(), i, ConstituentRoleType.NameSpaceMirror);
 				i++;
 			}
 		}
@@ -152,7 +152,7 @@ private static IEnumerable<Aggregate> GetUsableAggregates(VServer vserver) => vs
 				return string.Format("{0}_1024_data{1:D4}", this.InfiniteVolume.Name, idx);
 			if (role == ConstituentRoleType.Namespace)
 				return string.Format("{0}_ns", this.InfiniteVolume.Name);
-			if (role == ConstituentRoleType.NamespaceMirror)
+			if (role == ConstituentRoleType.NameSpaceMirror)
 				return string.Format("{0}_ns_mirror{1:D4}", this.InfiniteVolume.Name, idx);
 			return string.Empty;
 		}

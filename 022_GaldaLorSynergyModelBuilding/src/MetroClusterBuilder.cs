@@ -41,7 +41,7 @@ namespace GaldaLor.Synergy.Model.Building
             // gives "c1_sw1" and "c1_sw2".
             for (int i = 1; i <= 2 ; i++)
             {
-                builder.CreateSwitch(StorageSystem.Model, switchModel);
+                builder.CreateSwitch((ScenarioModel)StorageSystem.Model, switchModel);
                 // The switch takes the controller's site, which lets the cabling steps group
                 // switches by site.
                 builder.Switch.Site = controller.GetSite();
@@ -84,7 +84,7 @@ namespace GaldaLor.Synergy.Model.Building
         /// <param name="switchPortIndentifier">The Switch Port Identifier</param>
         public MetroClusterBuilder BuildFCVICable(string switchPortIndentifier = "0")
         {
-            CableBuilder cableBuilder = new CableBuilder(StorageSystem.Model);
+            CableBuilder cableBuilder = new CableBuilder((ScenarioModel)StorageSystem.Model);
 
 
             foreach (Controller controller in StorageSystem.Controllers)
@@ -92,7 +92,7 @@ namespace GaldaLor.Synergy.Model.Building
                 // Only physical ports flagged InfiniBand are used as the controller end of the
                 // FC/VI cable.
                 IEnumerable<PhysicalPortBase> ports = from p in controller.Ports.OfType<PhysicalPortBase>()
-                                                      where p.Type.HasFlag(PortType.InfiniBand)
+                                                      where p.Type.HasFlag(PortType.FCVI)
                                                       select p;
 
                 IEnumerable<Switch> switches = from s in StorageSystem.Switches
@@ -133,10 +133,10 @@ namespace GaldaLor.Synergy.Model.Building
         /// <param name="switchPortIndentifier">The Switch Port Identifier</param>
         public MetroClusterBuilder BuildISLCable(string switchPortIndentifier = "4")
         {
-            CableBuilder cableBuilder = new CableBuilder(StorageSystem.Model);
+            CableBuilder cableBuilder = new CableBuilder((ScenarioModel)StorageSystem.Model);
             // Switches with no site are left out, so they never get an ISL. The result maps each
             // site to its set of switches.
-            var sites = StorageSystem.Switches.Where(s => s.Site != null).GroupBy(s => s.Site).ToDictionary(group => group.Key, group => group.ToHashSet());
+            var sites = StorageSystem.Switches.Where(s => s.Site != null).GroupBy(s => s.Site).ToDictionary(group => group.Key, group => ExtendsIEnumerableOfT.ToHashSet(group));
 
             //two sites
             if (sites.Count == 2)

@@ -64,12 +64,12 @@ namespace GaldaLor.Synergy.Model.Building
 
         public NewAggregateAssignmentPlan(IEnumerable<Drive> driveSource, Controller controller, RaidType raidType, int raidSize,
             int plexCount, int drivesPerPlex, int newSparesRequired, AggregateType aggrType, bool autoAdjustRaidSize = true,
-            IEnumerable<Drive> flashPoolDriveSource = null, RaidType flashPoolRaidType = RaidType.RTUnknown,
+            IEnumerable<Drive> flashPoolDriveSource = null, RaidType? flashPoolRaidType = null,
             int flashPoolRaidSize = 0, int newFlashPoolSparesRequired = 0, int? volumegroupsparesOverride = null)
         {
             this.controller = controller;
             this.raidType = raidType;
-            this.flashPoolRaidType = flashPoolRaidType;
+            this.flashPoolRaidType = flashPoolRaidType.GetValueOrDefault();
             this.raidSize = raidSize;
             this.flashPoolRaidSize = flashPoolRaidSize;
             this.plexCount = plexCount;
@@ -86,7 +86,7 @@ namespace GaldaLor.Synergy.Model.Building
             // A cache group is planned only when the cache drives can fill one group of
             // flashPoolRaidSize; otherwise the plan holds no cache drives.
             if (flashPoolDriveSource != null && 
-                flashPoolRaidType != RaidType.RTUnknown && 
+                flashPoolRaidType != null && 
                 flashPoolRaidSize > 0 && 
                 flashPoolDriveSource.Count() > 0 && 
                 flashPoolRaidSize <= flashPoolDriveSource.Count())
@@ -380,7 +380,7 @@ namespace GaldaLor.Synergy.Model.Building
             var aggregateTypes = aggregate.Drives.Select(drive => drive.DriveClass).Distinct();
             // Hybrid requires at least two drive classes, one of them Solid, so an aggregate made
             // only of Solid drives is not hybrid.
-            aggregate.IsHybrid = aggregateTypes.Count() > 1 && aggregateTypes.Contains(DriveType.Solid);
+            aggregate.IsHybrid = aggregateTypes.Count() > 1 && aggregateTypes.Contains(DriveType.SSD);
             if (aggregate.IsHybrid)
             {
                 aggregate.CacheRAIDType = this.flashPoolRaidType;
@@ -402,7 +402,7 @@ namespace GaldaLor.Synergy.Model.Building
             // drive.
             var slowDrives = aggregate.Drives
                 .OrderBy(d => ((WrappedDecimal)d.CapacitySummary.RawMarketingCapacity).Value)
-                .Where(d => d.DriveClass != DriveType.Solid);
+                .Where(d => d.DriveClass != DriveType.SSD);
 
             // Except yields the Solid drives in aggregate order, so the cache summary comes from
             // the first such drive, not the smallest one.

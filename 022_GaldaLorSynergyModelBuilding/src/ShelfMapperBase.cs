@@ -115,14 +115,14 @@ namespace GaldaLor.Synergy.Model.Building
             if (ExtendsStack.IsStackAttachedToBridge(stack))
                 return PortType.SAS;
 
-            return stack.Type == ShelfConnectionType.MiniSAS ? PortType.MiniSAS : PortType.SAS;
+            return stack.Type == ShelfConnectionType.SAS ? PortType.SerialAttachedSCSI : PortType.SAS;
         }
 
         private IEnumerable<PhysicalBlockPort> PortsConsideredForStack(Stack stack, IHaveCards controllerOrswitch)
         {
             // Switches offer no ports to a MiniSAS stack cabled directly; null makes that switch
             // drop out of the map.
-            if (controllerOrswitch is Switch && stack.Type == ShelfConnectionType.MiniSAS && !ExtendsStack.IsStackAttachedToBridge(stack))
+            if (controllerOrswitch is Switch && stack.Type == ShelfConnectionType.SAS && !ExtendsStack.IsStackAttachedToBridge(stack))
                 return null;
 
             return controllerOrswitch.Cards.SelectMany(card => card.Ports.OfType<PhysicalBlockPort>())
@@ -138,7 +138,6 @@ namespace GaldaLor.Synergy.Model.Building
 
             return port.Controller is Controller &&
                    port.IsCurrentlyConfiguredAsAnInitiator() &&
-                   !port.Type.HasFlag(PortType.DrivePort) &&
                    port.Type.HasFlag(GetControllerPortTypeForPortMappedToStack(stack)) &&
                    IsPortFree(port);
         }

@@ -34,19 +34,15 @@ namespace GaldaLor.Synergy.Model.Building
                 case DriveType.SSD:
                     return ((shelf2.Drives.First()).DriveClass == DriveType.SSD);
 
-                case DriveType.FC:
+                case DriveType.FC_SAS:
                     // FC and SATA may share a stack only when segregation is off and at least one
                     // of the two shelves is not a SAS shelf.
-                    return (((shelf2.Drives.First()).DriveClass == DriveType.FC) || (!segregateSASSATADisks && ((shelf1.ShelfModelIfKnown.GetClass() != ShelfClass.SAS) || (shelf2.ShelfModelIfKnown.GetClass() != ShelfClass.SAS)) && ((shelf2.Drives.First()).DriveClass == DriveType.SATA)));
+                    return (((shelf2.Drives.First()).DriveClass == DriveType.FC_SAS) || (!segregateSASSATADisks && ((shelf1.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.SAS) || (shelf2.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.SAS)) && ((shelf2.Drives.First()).DriveClass == DriveType.SATA)));
                     
                 case DriveType.SATA:
-                    return (((shelf2.Drives.First()).DriveClass == DriveType.SATA) || (!segregateSASSATADisks && ((shelf1.ShelfModelIfKnown.GetClass() != ShelfClass.SAS) || (shelf2.ShelfModelIfKnown.GetClass() != ShelfClass.SAS)) && ((shelf2.Drives.First()).DriveClass == DriveType.FC)));
+                    return (((shelf2.Drives.First()).DriveClass == DriveType.SATA) || (!segregateSASSATADisks && ((shelf1.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.SAS) || (shelf2.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.SAS)) && ((shelf2.Drives.First()).DriveClass == DriveType.FC_SAS)));
 
-                // An unknown first drive never matches, but any drive class not listed here
-                // matches anything.
-                case DriveType.UNKNOWN:
-                    return false;
-
+                // Any drive class not listed here matches anything (DriveType has no unknown class).
                 default:
                     return true;
             }

@@ -101,7 +101,7 @@ namespace GaldaLor.Synergy.Model.Building
             if (SegregateSASSATADisks)
             {
                 IEnumerable<Shelf> shelvesWithSASConnectionWithSAS =
-                externalShelves.Where(shelf => IsShelfClass(shelf, ShelfClass.DS4243, DriveType.FC));
+                externalShelves.Where(shelf => IsShelfClass(shelf, ShelfClass.DS4243, DriveType.FC_SAS));
                 this.CreateShelfGroupsAndCreateStacks(shelvesWithSASConnectionWithSAS, 10);
 
                 IEnumerable<Shelf> shelvesWithSASConnectionWithSATA =
@@ -166,7 +166,7 @@ namespace GaldaLor.Synergy.Model.Building
             shelves.ToList().ForEach(shelf =>
                                      shelf.Drives.GroupBy(drive => drive.DriveClass).ToList().ForEach(group=>
                                      {
-                                         if(group.Key == DriveType.FC)
+                                         if(group.Key == DriveType.FC_SAS)
                                          {
                                              shelfWithFCSASDrives.Add(shelf);
                                          }
@@ -408,7 +408,7 @@ namespace GaldaLor.Synergy.Model.Building
                     96 :
                     240)/ shelf.ShelfModelIfKnown.CarrierSlotCount);               
             }
-            else if (system.IsFabricMetroCluster() && IsShelfClass(shelf, ShelfClass.DS14, DriveType.FC))
+            else if (system.IsFabricMetroCluster() && IsShelfClass(shelf, ShelfClass.DS14, DriveType.FC_SAS))
             {
                 stackMaxShelf = 2;
             }

@@ -156,15 +156,15 @@ namespace GaldaLor.Synergy.Model.Building
         public static Switch.SwitchType DetermineSwitchType(DM.SwitchRow switchModel)
         {
             if (switchModel.SwitchType == "FC")
-                return Switch.SwitchType.FC;
+                return Switch.SwitchType.FIBER_CHANNEL;
 
             if (switchModel.SwitchType == "Ethernet")
-                return Switch.SwitchType.Ethernet;
+                return Switch.SwitchType.ETHERNET;
 
             if (switchModel.SwitchType == "FC/Ethernet Combo")
-                return Switch.SwitchType.FCEthernetCombo;
+                return Switch.SwitchType.BOTH;
 
-            return Switch.SwitchType.FC;
+            return Switch.SwitchType.FIBER_CHANNEL;
         }
 
         /// <summary>
