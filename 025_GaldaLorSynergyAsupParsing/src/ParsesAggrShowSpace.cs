@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
     using static GaldaLor.Synergy.Model.Portability.PortableModel;
-    using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.AggrShowSpace;
 
     /// <summary>
     /// This class will extract Aggregate show-Space parsers
@@ -53,7 +52,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
             // Lines that are not the heading are skipped, so any text before the heading is
             // ignored.
-            Match match = Expressions.LookForVolumeHeading.Match(line);
+            Match match = Expressions.AggrShowSpace.LookForVolumeHeading.Match(line);
             if (!match.Success)
             {
                 return;
@@ -87,7 +86,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         {
             // The first non-matching line ends the table and sends the parser back to heading
             // search, so a later table in the same content is picked up too.
-            Match match = Expressions.LookForVolumeDetails.Match(line);
+            Match match = Expressions.AggrShowSpace.LookForVolumeDetails.Match(line);
             if (!match.Success)
             {
                 this.NextLineHandler = new LineHandler(this.LookForVolumeHeading);

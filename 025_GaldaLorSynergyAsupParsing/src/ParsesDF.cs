@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
     using static GaldaLor.Synergy.Model.Portability.PortableModel;
-    using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.DF;
 
     /// <summary>
     /// This class will extract volume size parsers
@@ -71,7 +70,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         {
             // Non-matching lines leave the parser waiting for a volume line, so headers and noise
             // are skipped.
-            Match match = Expressions.LookForVolumeDetails.Match(line.Trim());
+            Match match = Expressions.DF.LookForVolumeDetails.Match(line.Trim());
             if (!match.Success)
             {
                 return;
@@ -96,7 +95,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         /// <param name="line">Line contains volume snapshot size information</param>
         private void ExtractVolumeSnapshotInfo(string line)
         {
-            Match match = Expressions.LookForVolumeSnapshotDetails.Match(line.Trim());
+            Match match = Expressions.DF.LookForVolumeSnapshotDetails.Match(line.Trim());
             if (match.Success)
             {
                 string sizeMatch = match.Groups["size"].Value.Trim();

@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
     using static GaldaLor.Synergy.Model.Portability.PortableModel;
-    using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.DFA;
 
     /// <summary>
     /// This class will parse Aggregates Space details
@@ -67,8 +66,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
         {
             // The snapshot pattern is tried first because it takes precedence; when both match,
             // the line counts as a snapshot row.
-            Match match1 = Expressions.LookForAggregateSnapshotDetails.Match(line.Trim());
-            Match match2 = Expressions.LookForAggregateDetails.Match(line.Trim());
+            Match match1 = Expressions.DFA.LookForAggregateSnapshotDetails.Match(line.Trim());
+            Match match2 = Expressions.DFA.LookForAggregateDetails.Match(line.Trim());
             if (match1.Success)
             {
                 this.ExtractAggregateSnapshotDetails(match1);

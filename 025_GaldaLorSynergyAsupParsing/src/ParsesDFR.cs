@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
     using static GaldaLor.Synergy.Model.Portability.PortableModel;
-    using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.DFR;
 
     /// <summary>
     /// This class will extract df -r parsers
@@ -88,7 +87,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         /// <param name="line">Line contains volume space information</param>
         private void ExtractVolumeInfo(string line)
         {
-            Match match = Expressions.LookForVolumeDetails.Match(line.Trim());
+            Match match = Expressions.DFR.LookForVolumeDetails.Match(line.Trim());
             if (!match.Success)
             {
                 return;
@@ -150,7 +149,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Reviewed. Suppression is OK here.")]
         private void ExtractVolumeSnapshotInfo(string line)
         {
-            Match match = Expressions.LookForVolumeSnapshotDetails.Match(line.Trim());
+            Match match = Expressions.DFR.LookForVolumeSnapshotDetails.Match(line.Trim());
             if (match.Success)
             {
                 this.size = this.ConvertToLong(match.Groups["size"].Value.Trim());

@@ -5,7 +5,6 @@ namespace GaldaLor.Synergy.Asup.Parsing
     using System.Text.RegularExpressions;
     using GaldaLor.Synergy.Model.Portability;
     using static GaldaLor.Synergy.Model.Portability.PortableModel;
-    using Expressions = GaldaLor.Synergy.Asup.Parsing.Expressions.DFS;
 
     /// <summary>
     /// This class will extract cmd_df_s parsers
@@ -60,8 +59,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
         private void ExtractConsumptionInfo(string line)
         {
             // Both layouts are tried on every line; format 1 takes precedence when both match.
-            Match match1 = Expressions.LookForVolumeConsumptionFormat1.Match(line.Trim());
-            Match match2 = Expressions.LookForVolumeConsumptionFormat2.Match(line.Trim());
+            Match match1 = Expressions.DFS.LookForVolumeConsumptionFormat1.Match(line.Trim());
+            Match match2 = Expressions.DFS.LookForVolumeConsumptionFormat2.Match(line.Trim());
             if (!match1.Success && !match2.Success)
             {
                 return;

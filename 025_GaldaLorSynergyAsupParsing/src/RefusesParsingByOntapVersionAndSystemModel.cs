@@ -33,7 +33,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
             var match = releaseNumber.Match(version);
             if (match.Success && int.Parse(match.Groups["release"].Value) < 7)
-                throw messenger.MakeRefusalException("Data ONTAP {0} on {1} is not supported; release 7.0 or later is needed.", version.Trim(), model.Trim());
+                throw messenger.MakeRefusalException("release {0} on {1} is not supported; 7.0 or later is needed.", version.Trim(), model.Trim());
         }
     }
 }

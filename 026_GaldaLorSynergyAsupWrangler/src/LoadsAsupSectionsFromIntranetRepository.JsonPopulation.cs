@@ -33,5 +33,19 @@ namespace GaldaLor.Synergy.Asup.Wrangler
         asupSectionContent.Add( asup.Key.ToString( ), asup.Value.ToString( ) );
       }
     }
+
+    /// <summary>
+    /// Writes the loaded sections back in the form they were read: under the last segment of the
+    /// fetch URL.
+    /// </summary>
+    public void SaveStateToJsonObject( JsonObject json, IJsonPopulationSettings settings )
+    {
+      var sections = new JsonObject( );
+      foreach ( var section in asupSectionContent )
+      {
+        sections[ section.Key ] = section.Value;
+      }
+      json[ asupFetchURL.Substring( asupFetchURL.LastIndexOf( "/" ) + 1 ) ] = sections;
+    }
   }
 }

@@ -179,7 +179,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SanityChecks
             var matchedDriveInDM = Parent.DataManager.Drive
                 .Where(dd => dd.RightSizedCapacity_KiB == SUT.ImportedRightSizedCapacity_KiB
                     && dd.DriveSpeed == SUT.ImportedDriveSpeed
-                    && dd.GetBoundShelfDriveRows().Cast<BoundShelfDriveRow>().Where(sr => sr.ShelfName == SUT.ShelfRow.ShelfModel.ShelfName).Count() > 0);
+                    && dd.GetBoundShelfDriveRows().Cast<BoundShelfDriveRow>().Where(sr => sr.ShelfRow.ShelfName == SUT.ShelfRow.ShelfModel.ShelfName).Count() > 0);
             var count = matchedDriveInDM.Count();
             if (count > 0)
             {
