@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using GaldaLor.Synergy.Asup.Fetch;
+using GaldaLor.Synergy.Asup.Parsing;
 
 namespace GaldaLor.Synergy.Asup.Wrangler
 {
