@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.Model.Things
       {
         var controller = port.Controller as Controller;
 
-        if (!port.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.MayBeInitiator))
+        if (!port.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.Block))
         {
           return false;
         }

@@ -82,7 +82,7 @@ namespace GaldaLor.Synergy.Model.Things
         {
             var result = new Dictionary<ShelfConnectionType, int>();
             var allOffBoardPorts = system.Controllers.SelectMany(c => c.Cards.Where(card => card.Slot != 0))
-                .SelectMany(card => card.Ports).Where(p => p.Type.HasFlag(PortType.MayBeInitiator));
+                .SelectMany(card => card.Ports).Where(p => p.Type.HasFlag(PortType.Block));
             foreach (var connectionType in validPortTypes)
             {
                 // The query is enumerated again for each connection type; a port whose type maps
