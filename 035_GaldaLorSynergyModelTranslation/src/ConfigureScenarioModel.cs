@@ -7,7 +7,9 @@ using GaldaLor.Synergy.Model.Building;
 using static GaldaLor.Synergy.Model.Portability.PortableModel;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Plugin.Interfaces;
+using CardRow = GaldaLor.Synergy.Data.DM.CardRow;
+using ShelfRow = GaldaLor.Synergy.Model.Portability.PortableModel.ShelfRow;
+using SwitchRow = GaldaLor.Synergy.Model.Portability.PortableModel.SwitchRow;
 
 namespace GaldaLor.Synergy.Model.Translation
 {
@@ -105,7 +107,7 @@ namespace GaldaLor.Synergy.Model.Translation
             {
                 // A card row whose IsTarget field holds exactly "yes" gives target ports by
                 // default. A missing value or any other text gives initiator ports.
-                bool isTarget = !cardRow.IsIsTargetNull() && cardRow.IsTarget.Equals("yes") ? true : false;
+                bool isTarget = !cardRow.IsIsTargetNull() && cardRow.IsTarget ? true : false;
 
                 if (card.Controller is Controller)
                 {
@@ -313,7 +315,7 @@ namespace GaldaLor.Synergy.Model.Translation
                 Bridge associatedBridge = this.model.OfType<Bridge>().Where(b => b.Name.Equals(bridgePM.SerialNumber)).First();
                 // The bridge's storage-side port is its SAS port named "SAS A". It is chosen only
                 // when its type carries both the Storage and SAS flags.
-                PhysicalBlockPort port = associatedBridge.Cards.SelectMany(c => c.Ports).OfType<PhysicalBlockPort>().Where(p => p.Type.HasFlag(PortType.Storage | PortType.SAS)).Where(p => p.Name == "SAS A").FirstOrDefault();
+                PhysicalBlockPort port = associatedBridge.Cards.SelectMany(c => c.Ports).OfType<PhysicalBlockPort>().Where(p => p.Type.HasFlag(PortType.Block | PortType.SAS)).Where(p => p.Name == "SAS A").FirstOrDefault();
                 return port;
             }
             return null;
@@ -379,7 +381,7 @@ namespace GaldaLor.Synergy.Model.Translation
         {
             PhysicalBlockPort newPort = new PhysicalBlockPort();
             newPort.Card = card;
-            newPort.Type = PortType.Storage | PortType.FC;
+            newPort.Type = PortType.Block | PortType.FibreChannel;
             newPort.PortIdentifier = port;
         }
 
@@ -387,7 +389,7 @@ namespace GaldaLor.Synergy.Model.Translation
         {
             // Every bridge receives the first switch model of type "FC-Bridge". This throws if the
             // data holds none.
-            SwitchRow switchModel = LazyDataManagerLoader.DataManager.Switch.Where(s => s.SwitchType == "FC-Bridge").First();
+            DM.SwitchRow switchModel = LazyDataManagerLoader.DataManager.Switch.Where(s => s.SwitchType == "FC-Bridge").First();
             foreach (BridgeRow bridge in bridgeMap.Keys)
             {
                 // Each bridge must connect to a switch in this system's map. Otherwise First()

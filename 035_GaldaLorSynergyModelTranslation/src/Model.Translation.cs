@@ -285,7 +285,7 @@ namespace GaldaLor.Synergy.Model.Translation
                 int purchaseOperatingSystem = storageSystem.DM_OSId == -1 ? -1 : storageSystem.DM_OSId;
 
 
-                StorageModel storageModel = storageSystem.BoundPlatformIfKnown;
+                var storageModel = storageSystem.BoundPlatformIfKnown;
 
                 PortableModel.StorageSystemRow result = model.StorageSystem.NewStorageSystemRow();
                 result.DM_OSId = purchaseOperatingSystem;
@@ -494,7 +494,7 @@ namespace GaldaLor.Synergy.Model.Translation
             newAggregateRow.CommaDelimitedStatus = CommaDelimitedOptionsDictionary(aggregate.Status);
             newAggregateRow.SnapSched = aggregate.SnapSched;
             // Any type other than 32-bit, including unknown values, is written as "64-bit".
-            newAggregateRow.AggregateType = (aggregate.AggrType == AggregateType.AggrType32Bit)
+            newAggregateRow.AggregateType = (aggregate.AggrType == AggregateType.Standard32Bit)
                 ? "32-bit" : "64-bit";
 
             newAggregateRow.IsTraditionalVolume = aggregate.IsTradVolume;
@@ -504,7 +504,7 @@ namespace GaldaLor.Synergy.Model.Translation
 
         public static string SerializableOptionsDictionary(OptionDictionary options)
         {
-            SerializableDictionary serdict = new SerializableDictionary();
+            CommaDelimitedDictionary serdict = new CommaDelimitedDictionary();
             foreach (KeyValuePair<string, string> kvp in options)
             {
                 serdict[kvp.Key] = kvp.Value;

@@ -6,6 +6,7 @@ using GaldaLor.Synergy.Model.Portability;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
 using System.Diagnostics;
+using Switch = GaldaLor.Synergy.Model.Things.Switch;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 
@@ -412,7 +413,7 @@ namespace GaldaLor.Synergy.Model.Translation
                 ImportedSerialNumber = controller.IsImportedSerialNumberNull() ? null : controller.ImportedSerialNumber,
                 ImportedSystemID = controller.IsImportedSystemIDNull() ? null : controller.ImportedSystemID,
                 Licenses = new OptionDictionary(controller.IsCommaDelimitedLicensesNull() ? null : new CommaDelimitedDictionary(controller.CommaDelimitedLicenses)),
-                Options = new OptionDictionary(controller.IsCommaDelimitedOptionsNull() ? null : new SerializableDictionary(controller.CommaDelimitedOptions)),
+                Options = new OptionDictionary(controller.IsCommaDelimitedOptionsNull() ? null : new CommaDelimitedDictionary(controller.CommaDelimitedOptions)),
                 OnboardPortConfiguration = new OptionDictionary(controller.IsCommaDelimitedOnboardPortConfigurationNull() ? null : new CommonMath.CommaDelimitedDictionary(controller.CommaDelimitedOnboardPortConfiguration))
             };
             return c;
@@ -494,13 +495,13 @@ namespace GaldaLor.Synergy.Model.Translation
                 {
                     // Physical capacity is converted KiB to GiB to GB, while right-sized capacity
                     // stays in GiB. For example, 1,048,576 KiB becomes 1 GiB.
-                    DriveSummary ds = new DriveSummary(DriveType.VIRTUAL, drive.ImportedDriveSpeed, (GB)(GiB)new KiB(drive.ImportedPhysicalCapacity_KiB), (GiB)new KiB(drive.ImportedRightSizedCapacity_KiB), (GiB)new KiB(drive.ImportedPhysicalCapacity_KiB));
+                    DriveSummary ds = new DriveSummary(DriveType.LUN, drive.ImportedDriveSpeed, (GB)(GiB)new KiB(drive.ImportedPhysicalCapacity_KiB), (GiB)new KiB(drive.ImportedRightSizedCapacity_KiB), (GiB)new KiB(drive.ImportedPhysicalCapacity_KiB));
                     
                     ThirdPartyDrive result = new ThirdPartyDrive()
                     {
                         CapacitySummary = ds,
                         Size_Bytes = (long) ((KiB)drive.ImportedRightSizedCapacity_KiB).ToByte(),
-                        DriveClass = DriveType.VIRTUAL,
+                        DriveClass = DriveType.LUN,
                         Role = drive.IsRoleNull() ? null : drive.Role,
                         ImportedSerialNumber = drive.IsImportedSerialNumberNull() ? null : drive.ImportedSerialNumber,
                         ImportedModelIdentifier = drive.IsImportedModelIdentifierNull() ? null : drive.ImportedModelIdentifier,
@@ -554,7 +555,7 @@ namespace GaldaLor.Synergy.Model.Translation
 
             // Only the exact string "32-bit" maps to 32-bit. Every other value is treated as
             // 64-bit.
-            ag.AggrType = aggregate.AggregateType == "32-bit" ? AggregateType._32bit : AggregateType._64bit;
+            ag.AggrType = aggregate.AggregateType == "32-bit" ? AggregateType.Standard32Bit : AggregateType.Large64Bit;
             ag.IsImported = aggregate.IsIsImportedNull() == false && aggregate.IsImported == true ? true : false;
 
             // The aggregate counts as sync-mirrored if either the options contain "syncmirrored"
@@ -725,7 +726,7 @@ namespace GaldaLor.Synergy.Model.Translation
         {
             // Every imported switch becomes a virtual switch with its ports on a slot-0 embedded
             // card.
-            Switch result = new Switch() { Name = switchRow.Name, Type = Switch.SwitchType.VIRTUAL_QKP };
+            Switch result = new Switch() { Name = switchRow.Name, Type = Switch.SwitchType.FIBER_CHANNEL };
             this.AddEmbeddedPorts(result, ExtendsSwitchRow.GetSwitchPorts(switchRow));
             return result;
         }
@@ -747,7 +748,7 @@ namespace GaldaLor.Synergy.Model.Translation
             new PhysicalBlockPort()
             {
                 Card = card,
-                Type = PortType.SAS_3_0_Gbps,
+                Type = PortType.SerialAttachedSCSI,
                 PortIdentifier = portIdentifier,
             };
         }
@@ -769,7 +770,7 @@ namespace GaldaLor.Synergy.Model.Translation
 
         public void AddPortsToCard(Card card, string port)
         {
-            new PhysicalBlockPort() { Card = card, Type = PortType.INFINIBAND_QDR_4X, PortIdentifier = port };
+            new PhysicalBlockPort() { Card = card, Type = PortType.FibreChannel, PortIdentifier = port };
         }
 
         /// <summary>
@@ -1054,7 +1055,7 @@ namespace GaldaLor.Synergy.Model.Translation
         /// call, so calling this again copies and wires the source a second time into the target
         /// model.
         /// </summary>
-        public ScenarioModel GetResult(ScenarioModel model)
+        public ScenarioModel GetResult(ScenarioModel model = null)
         {
             if (model == null)
             {

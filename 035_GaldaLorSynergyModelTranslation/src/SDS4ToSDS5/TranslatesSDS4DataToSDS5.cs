@@ -9,7 +9,6 @@ using SysConfigCardSlotRow = GaldaLor.Synergy.Data.DM.SysConfigCardSlotRow;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Portability;
-using GaldaLor.Synergy.Model.PortabilityAttributes;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.CommonMath.Units;
