@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.Model.Things
 
     [Serializable]
     [AutoNotifyPropertyChanged]
-    public class InterfaceGroup : PortBase, IWantToRegisterIndexes
+    public class InterfaceGroup : PortBase, IWantToRegisterIndexes, IDerivedNetworkPort
     {
         private string m_Name;
 
