@@ -30,7 +30,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             int maximum = 0;
 
             //no autogrow settings on infinite volumes or constituents
-            if (CurrentPart is InfiniteVolume || CurrentPart.ConstituentRole != ConstituentRoleType.none)
+            if (CurrentPart is InfiniteVolume || CurrentPart.ConstituentRole != ConstituentRoleType.NotConstituent)
                 return;
 
             //there is no autogrow set up on the volume.

@@ -200,7 +200,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 			var stack = shelves.FirstOrDefault().Stack;
 
 			// 84 is specific to internal storage
-			int maximumDrives = (stack.Type == GaldaLor.Synergy.Data.ShelfConnectionType.Internal) ? 84 : 240;
+			int maximumDrives = (stack.Type == GaldaLor.Synergy.Data.ShelfConnectionType.FC) ? 84 : 240;
 
 			// Test to make sure all shelves in this stack don't exceed the controller's maximum bay/drive limit
 			int driveCount = CountDrivesInShelf(shelves);
@@ -263,7 +263,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 		private void ValidateControllerPort(GaldaLor.Synergy.CommonMath.PortType type)
 		{
             // HasFlag tests for the SasExternal bit, so a combined flag value still counts as SAS.
-            if (type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.SasExternal))
+            if (type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.SerialAttachedSCSI))
 			{
 				this.ValidateControllerSASPort(type);
 			}
@@ -275,7 +275,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
 		private void ValidateControllerSASPort(GaldaLor.Synergy.CommonMath.PortType type)
 		{
-			if (type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.Initiator))
+			if (type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.MayBeInitiator))
 			{
 				this.Add.Debug("SAS port is initiator");
 			}
@@ -327,7 +327,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // Internal stacks need SAS-internal ports, and those on a controller must be
             // configured as initiators; SAS-external ports on external stacks need no further
             // checks; every other pairing is a mismatch.
-            if (p.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.SasInternal) && stack.Type == Data.ShelfConnectionType.Internal)
+            if (p.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.FibreChannel) && stack.Type == Data.ShelfConnectionType.FC)
             {
                 if (p.Controller is Controller)
                 {
@@ -337,7 +337,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                     }
                 }
             }
-            else if (p.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.SasExternal) && stack.Type == Data.ShelfConnectionType.External)
+            else if (p.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.SerialAttachedSCSI) && stack.Type == Data.ShelfConnectionType.SAS)
             {
             }
             else

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Diagnostics;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Model.Validation.Validators

@@ -27,7 +27,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             var flexVolumesCount =
                 CurrentPart.Volumes.Where(
                     v =>
-                    v.Type == Volume.VolumeType.Flexible && v.IsInfiniVolConstituent == false &&
+                    v.Type == Volume.VolumeType.FlexVol && v.IsInfiniVolConstituent == false &&
                     CurrentPart.RootVolume != v).Count();
 
             if (infiniteVolumesCount > 0 && flexVolumesCount > 0)
