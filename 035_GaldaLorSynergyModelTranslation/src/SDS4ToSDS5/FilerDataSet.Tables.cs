@@ -1223,6 +1223,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5 {
                 this.AddColumn("InAFilerID", typeof(int));
                 this.AddColumn("InAFilerPortID", typeof(int));
                 this.AddColumn("InBFilerID", typeof(int));
+                this.AddColumn("InBFilerPortID", typeof(int));
                 this.AddColumn("OutAFilerPortID", typeof(int));
                 this.AddColumn("OutBFilerPortID", typeof(int));
                 this.PrimaryKey = new DataColumn[] { this.Columns["StackID"] };
@@ -1244,6 +1245,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5 {
             public int InAFilerID { get { return this.Get<int>("InAFilerID"); } }
             public int InAFilerPortID { get { return this.Get<int>("InAFilerPortID"); } }
             public int InBFilerID { get { return this.Get<int>("InBFilerID"); } }
+            public int InBFilerPortID { get { return this.Get<int>("InBFilerPortID"); } }
             public int OutAFilerPortID { get { return this.Get<int>("OutAFilerPortID"); } }
             public int OutBFilerPortID { get { return this.Get<int>("OutBFilerPortID"); } }
             public DiskShelfRow[] GetDiskShelfRows() { return this.ChildRows<DiskShelfRow>("ShelfStack_DiskShelf"); }

@@ -20,6 +20,7 @@ using System.Linq;
 using System.IO;
 using System.ComponentModel;
 using System.Windows;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
 {
@@ -223,25 +224,25 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                         {
                             case "iGroup":
                                 {
-                                    lun.MappingStyle = Lun.LunMappingStyle.IGroupMapping;
+                                    lun.MappingStyle = Lun.LunMappingStyle.IGROUP_MAPPED_LUN;
                                     break;
                                 }
 
                             case "SDW":
                                 {
-                                    lun.MappingStyle = Lun.LunMappingStyle.SDWMapping;
+                                    lun.MappingStyle = Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS;
                                     break;
                                 }
 
                             case "SDW_Cluster":
                                 {
-                                    lun.MappingStyle = Lun.LunMappingStyle.SDWClusterMapping;
+                                    lun.MappingStyle = Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS_MSCS;
                                     break;
                                 }
 
                             case "SDU":
                                 {
-                                    lun.MappingStyle = Lun.LunMappingStyle.SDUMapping;
+                                    lun.MappingStyle = Lun.LunMappingStyle.SNAPDRIVE_FOR_UNIX;
                                     break;
                                 }
                         }
@@ -285,7 +286,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
 
                 // The query is lazy, so each Count and Single below re-scans the SysConfigCard
                 // table.
-                EnumerableRowCollection<SysConfigCardRow> sysConfigCardRow = dataManager.SysConfigCard.Where(c => c.SDS_CardType.Equals(pciCardRow.CardDescription));
+                IEnumerable<SysConfigCardRow> sysConfigCardRow = dataManager.SysConfigCard.Where(c => c.SDS_CardType.Equals(pciCardRow.CardDescription));
                 if (sysConfigCardRow.Count() != 0)
                 {
                     // An unambiguous description match is placed straight into the recorded slot,
@@ -311,7 +312,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
 
         private void LookForPCICardBasedOnModelAndSlot(FilerDataSet.PCICardsRow pciCardRow, Controller controller, ObservableCollection<BoundPlatformOSCardRow> supportedPCICards, List<string> matchingPCIPartNumberMask)
         {
-            EnumerableRowCollection<SysConfigCardSlotRow> sysConfigCardSlotRow = dataManager.SysConfigCardSlot.Where(s => 
+            IEnumerable<SysConfigCardSlotRow> sysConfigCardSlotRow = dataManager.SysConfigCardSlot.Where(s => 
             {
                 // OrderedSlotPreferences is a comma-separated list, and the slot must appear as an
                 // exact entry, so slot 1 does not match an entry of 10.
@@ -526,7 +527,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                     Name = switchRow.IsNameNull() ? string.Empty : switchRow.Name,
                     Manufacturer = switchRow.IsManufacturerNull() ? string.Empty : switchRow.Manufacturer,
                     SwitchModel = switchRow.IsModelNull() ? null : switchTemplateRow,
-                    Type = GaldaLor.Synergy.Model.Things.Switch.SwitchType.ForUserCreated
+                    Type = GaldaLor.Synergy.Model.Things.Switch.SwitchType.FIBER_CHANNEL
                 };
                 
                 if (switchTemplateRow != null)
@@ -789,7 +790,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                         Model = modelAndSaver.Model,
                         Source = srcFilerQTree,
                         Destination = destFilerQTree,
-                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.SingleFileOrLUN
+                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.QSM
                     };
                 }
                 else if (srcFilerVolume != null && srcFilerQTree == null && destFilerQTree != null)
@@ -799,7 +800,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                         Model = modelAndSaver.Model,
                         Source = srcFilerVolume,
                         Destination = destFilerQTree,
-                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.SingleFileOrLUN
+                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.QSM
                     };
                 }
                 else if (srcFilerVolume != null && destFilerVolume != null)
@@ -809,7 +810,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                         Model = modelAndSaver.Model,
                         Source = srcFilerVolume,
                         Destination = destFilerVolume,
-                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.Volume
+                        Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.VSM
                     };
                 }
                 else
@@ -908,16 +909,16 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                 case "Windows 2008":
                     return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.Windows_2008);
                 case "Solaris":
-                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.Solaris);
+                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.Solaris_10);
                 case "Redhat Linux":
-                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.Linux);
+                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.Redhat_Linux);
                 case "AIX":
                     return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.AIX);
                 case "VMWare":
-                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.ESX);
+                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.VMWare);
                 default:
                     // Any operating system name not listed here becomes NotSpecified.
-                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.NotSpecified);
+                    return Enum.GetName(typeof(GaldaLor.Synergy.Model.Things.Host.OperatingSystemType), GaldaLor.Synergy.Model.Things.Host.OperatingSystemType.unspecified);
             }
         }
 
