@@ -146,9 +146,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                     aggregate.SnapLock = SnapLockType.None;
                 // Aggregates without a 64-bit status are recorded as 32-bit.
                 if (aggregateStatus.ContainsKey("64-bit"))
-                    aggregate.AggrType = AggregateType.X64;
+                    aggregate.AggrType = AggregateType.Large64Bit;
                 else
-                    aggregate.AggrType = AggregateType.X32;
+                    aggregate.AggrType = AggregateType.Standard32Bit;
             }
         }
 

@@ -43,7 +43,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
         /// <summary>
         /// Only "data" and "namespace" are recognized, compared case-sensitively. Everything else,
-        /// including empty input, maps to Unknow.
+        /// including empty input, maps to NotConstituent.
         /// </summary>
         private ConstituentRoleType GetConstituentRole(string role)
         {
@@ -56,11 +56,11 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                     case "namespace":
                         return ConstituentRoleType.Namespace;
                     default:
-                        return ConstituentRoleType.Unknow;
+                        return ConstituentRoleType.NotConstituent;
                 }
             }
 
-            return ConstituentRoleType.Unknow;
+            return ConstituentRoleType.NotConstituent;
         }
     }
 }

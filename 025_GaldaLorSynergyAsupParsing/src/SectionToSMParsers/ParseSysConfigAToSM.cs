@@ -568,7 +568,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             PhysicalBlockPort port = new PhysicalBlockPort();
             port.Card = card;
-            port.Type = PortType.BlockSAS;
+            port.Type = PortType.SerialAttachedSCSI;
             port.PortIdentifier = portIdentifier;
         }
 
@@ -600,7 +600,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             PhysicalBlockPort blockPort = new PhysicalBlockPort();
             blockPort.Card = card;
-            blockPort.Type = PortType.BlockFC;
+            blockPort.Type = PortType.FibreChannel;
             blockPort.PortIdentifier = port;
            
         }

@@ -87,18 +87,18 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
         switch (role)
         {
           case "data":
-            return LIF.LIFRoleType.Data;
+            return LIF.LIFRoleType.data;
           case "cluster":
-            return LIF.LIFRoleType.Cluster;
+            return LIF.LIFRoleType.cluster;
           case "node-mgmt":
-            return LIF.LIFRoleType.NodeMgmt;
+            return LIF.LIFRoleType.nodeManagement;
           case "intercluster":
-            return LIF.LIFRoleType.Intercluster;
+            return LIF.LIFRoleType.intercluster;
           case "cluster-mgmt":
-            return LIF.LIFRoleType.ClusterMgmt;
+            return LIF.LIFRoleType.clusterManagement;
         }
       }
-      return LIF.LIFRoleType.Data;
+      return LIF.LIFRoleType.data;
     }
     #endregion
   }

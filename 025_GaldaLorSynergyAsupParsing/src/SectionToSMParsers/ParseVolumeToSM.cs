@@ -80,7 +80,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                         iVolume = new InfiniteVolume
                         {
                             VServer = vServer,
-                            Type = Volume.VolumeType.Infinite,
+                            Type = Volume.VolumeType.InfiniVol,
                             ProvisionedSize_Bytes = Convert.ToInt64(size),
                             Name = volumeName,
                             SnapReserve_Pct = Int32.Parse(snapReserve.Remove(snapReserve.LastIndexOf("%"))),
