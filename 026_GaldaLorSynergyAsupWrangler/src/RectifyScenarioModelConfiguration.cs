@@ -57,12 +57,12 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 					{
 						// The first raid group holding any cache drive is taken as the flash pool
 						// group; if none exists the option is left unchanged.
-						var flashPoolRaidGroup = hybridAggr.RaidGroups.Where(r => r.Drives.Count(d => d.DriveClass.Equals(DriveType.Cache)) > 0).FirstOrDefault();
+						var flashPoolRaidGroup = hybridAggr.RaidGroups.Where(r => r.Drives.Count(d => d.DriveClass.Equals(DriveType.SSD)) > 0).FirstOrDefault();
 						AddCacheRaidTypeOptionKey(hybridAggr, flashPoolRaidGroup, hybridAggregatesRaidGroupStatus, "cacheraidtype");
 
 						// The first raid group holding any non-cache drive is taken as the HDD
 						// group, so a mixed group can match both searches.
-						var hddRaidGroup = hybridAggr.RaidGroups.Where(r => r.Drives.Count(d => !d.DriveClass.Equals(DriveType.Cache)) > 0).FirstOrDefault();
+						var hddRaidGroup = hybridAggr.RaidGroups.Where(r => r.Drives.Count(d => !d.DriveClass.Equals(DriveType.SSD)) > 0).FirstOrDefault();
 						AddCacheRaidTypeOptionKey(hybridAggr, hddRaidGroup, hybridAggregatesRaidGroupStatus, "raidtype");
 					}
 				}
@@ -152,7 +152,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 				// Drives lacking either capacity keep their imported values unchanged.
 				if (thirdPartyDrive.ImportedPhysicalCapacity_KiB > 0 && thirdPartyDrive.ImportedRightSizedCapacity_KiB > 0)
 				{
-					thirdPartyDrive.CapacitySummary = new DriveSummary(DriveType.ThirdParty, thirdPartyDrive.ImportedDriveSpeed, (GB)(GiB)new KiB(thirdPartyDrive.ImportedPhysicalCapacity_KiB), (GiB)new KiB(thirdPartyDrive.ImportedRightSizedCapacity_KiB), (GiB)new KiB(thirdPartyDrive.ImportedPhysicalCapacity_KiB));
+					thirdPartyDrive.CapacitySummary = new DriveSummary(DriveType.LUN, thirdPartyDrive.ImportedDriveSpeed, (GB)(GiB)new KiB(thirdPartyDrive.ImportedPhysicalCapacity_KiB), (GiB)new KiB(thirdPartyDrive.ImportedRightSizedCapacity_KiB), (GiB)new KiB(thirdPartyDrive.ImportedPhysicalCapacity_KiB));
 					thirdPartyDrive.Size_Bytes = (long)new KiB(thirdPartyDrive.ImportedRightSizedCapacity_KiB).ToByte();
 					thirdPartyDrive.FixDriveRole();
 					// Hyphens in the generated name are replaced with underscores.
@@ -172,20 +172,20 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 
 				// Cache drives are counted across the aggregate's drives, while drivesCount sums
 				// raid group drives; the two can differ if drives sit outside raid groups.
-				var cacheDrives = aggregate.Drives.Where(d => d.DriveClass.Equals(DriveType.Cache)).Count();
+				var cacheDrives = aggregate.Drives.Where(d => d.DriveClass.Equals(DriveType.SSD)).Count();
 
 				// A cache drive count only splits the totals when the aggregate is hybrid;
 				// otherwise all drives are counted as data drives.
 				if (cacheDrives > 0 && aggregate.IsHybrid)
 				{
 					aggregate.IntendedCacheDriveCount = cacheDrives;
-					aggregate.IntendedCacheDriveCapacityInfo = aggregate.Drives.Where(d => d.DriveClass.Equals(DriveType.Cache)).First().CapacitySummary;
+					aggregate.IntendedCacheDriveCapacityInfo = aggregate.Drives.Where(d => d.DriveClass.Equals(DriveType.SSD)).First().CapacitySummary;
 					aggregate.IntendedDriveCount = drivesCount - cacheDrives;
 					// Capacity info is only taken when at least one data drive exists, since First
 					// would throw on an empty sequence.
 					if (drivesCount - cacheDrives > 0)
 					{
-						aggregate.IntendedDriveCapacityInfo = aggregate.Drives.Where(d => !d.DriveClass.Equals(DriveType.Cache)).First().CapacitySummary;
+						aggregate.IntendedDriveCapacityInfo = aggregate.Drives.Where(d => !d.DriveClass.Equals(DriveType.SSD)).First().CapacitySummary;
 					}
 				}
 				else if (drivesCount > 0)
@@ -292,7 +292,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 
 			// The stack always attaches to the bridge's multi-drive-protocol port named "SAS A".
 			var bridgeHostPort = connectedBridge.Cards.SelectMany(c => c.Ports).OfType<PhysicalBlockPort>().
-				Where(p => p.Type.HasFlag(ExtendsPorts.MultiDriveProtocol)).
+				Where(p => p.Type.HasFlag(PortType.SerialAttachedSCSI)).
 				Where(p => p.Name == "SAS A").FirstOrDefault();
 
 			AssignPortToChannel(currentStack, stackProperty, bridgeHostPort);
