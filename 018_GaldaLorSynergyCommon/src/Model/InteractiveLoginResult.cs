@@ -6,7 +6,10 @@ namespace GaldaLor.Synergy.Common.Model
         {
             Unknown,
             Internal,
-            External
+            External,
+            // Names the plug-in host uses, as the plug-in FrameworkContext has them.
+            UserContext = Internal,
+            AppContext = External
         }
 
         public enum OrganizationContext
