@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows;
 
@@ -18,6 +20,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary
         public static readonly DependencyProperty DragCueTemplateProperty =
            DependencyProperty.Register("DragCueTemplate", typeof(DataTemplate), typeof(CommandDragDropBehavior),
                                        new PropertyMetadata(null));
+
+        /// <summary>
+        /// The items source of the items control the behaviour is attached to.
+        /// </summary>
+        public override IEnumerable ItemsSource
+        {
+            get
+            {
+                var itemsControl = AssociatedObject as ItemsControl;
+                return itemsControl == null ? null : itemsControl.ItemsSource;
+            }
+        }
 
         /// <summary>
         /// Stored as dependency properties so the commands and cue template can be bound in XAML.

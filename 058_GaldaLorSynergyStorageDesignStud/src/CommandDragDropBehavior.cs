@@ -3,6 +3,7 @@ using Telerik.Windows.Controls;
 using System.Collections;
 using System.Windows;
 using System.Windows.Input;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary
 {
@@ -67,6 +68,25 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary
             if (DragCommand != null && DragCommand.CanExecute(parameter))
             {
                 args.QueryResult = true;
+            }
+        }
+
+        /// <summary>
+        /// Hands each stage of the drag (in progress, complete, cancelled) with the dragged payload
+        /// to the drag command, when it accepts it.
+        /// </summary>
+        public void OnDragInfo(object sender, DragDropEventArgs args)
+        {
+            var parameter = new DragDropParameter
+                                {
+                                    DraggedItem = args.Options.Payload,
+                                    ItemsSource = ItemsSource,
+                                    DragStatus = args.Options.Status
+                                };
+
+            if (DragCommand != null && DragCommand.CanExecute(parameter))
+            {
+                DragCommand.Execute(parameter);
             }
         }
 

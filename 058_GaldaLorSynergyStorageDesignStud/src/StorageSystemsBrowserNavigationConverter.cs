@@ -22,7 +22,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary
             {
                 // The filter is lazy and reruns each time the view enumerates the collection.
                 IEnumerable<Volume> nonCompositeVolumes =
-                    ((ReadOnlyNotifiableCollection<Volume>)values[0]).Where(vol => vol.ConstituentRole == ConstituentRoleType.NORMAL);
+                    ((ReadOnlyNotifiableCollection<Volume>)values[0]).Where(vol => vol.ConstituentRole == ConstituentRoleType.NotConstituent);
                 compositeCollection.Add(new CollectionContainer()
                                             {
                                                 Collection = nonCompositeVolumes

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
 using Telerik.Windows.Controls.DragDrop;
@@ -26,6 +28,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
          "DragCueTemplate", typeof(DataTemplate), typeof(CommandDragDropBehavior), new PropertyMetadata(null));
 
         #region Public Properties
+
+        /// <summary>
+        /// The items source of the items control the behaviour is attached to.
+        /// </summary>
+        public override IEnumerable ItemsSource
+        {
+            get
+            {
+                var itemsControl = AssociatedObject as ItemsControl;
+                return itemsControl == null ? null : itemsControl.ItemsSource;
+            }
+        }
 
         /// <summary>
         /// Gets or sets the drag command.

@@ -1,7 +1,7 @@
 namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel
 {
     using System.Windows.Controls;
-    using Core.Aspects.Validation;
+    using System.Diagnostics.Contracts;
 
     /// <summary>
     /// This class is an abstract class that holds the contract of the
