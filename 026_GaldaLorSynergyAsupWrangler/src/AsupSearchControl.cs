@@ -4,9 +4,11 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using GaldaLor.Synergy.Asup.Wrangler.Properties;
 
 namespace GaldaLor.Synergy.Asup.Wrangler {
+    // Inside the namespace, so Resources means these resources and not the GaldaLor.Synergy.Resources namespace.
+    using GaldaLor.Synergy.Asup.Wrangler.Properties;
+
     public class AsupSearchControl : UserControl {
         private string querytype = string.Empty;
         private bool searchEnabled;

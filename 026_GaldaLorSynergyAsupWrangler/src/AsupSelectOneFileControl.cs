@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using GaldaLor.Synergy.Asup.Fetch;
-using GaldaLor.Synergy.Asup.Wrangler.Properties;
 
 namespace GaldaLor.Synergy.Asup.Wrangler
 {
@@ -50,7 +49,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 
         private void BrowseButton_Click(object sender, EventArgs e)
         {
-            using (var dialog = new FolderBrowserDialog { Description = Resources.BrowseAsupFolderDescription, SelectedPath = FolderPath })
+            using (var dialog = new FolderBrowserDialog { Description = Properties.Resources.BrowseAsupFolderDescription, SelectedPath = FolderPath })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     FolderPath = dialog.SelectedPath;
@@ -70,13 +69,13 @@ namespace GaldaLor.Synergy.Asup.Wrangler
             {
                 Provider = new ProvidesAsupSectionContentFromFolder(path);
                 OK = true;
-                Message = Resources.FolderContainsAsupFiles;
+                Message = Properties.Resources.FolderContainsAsupFiles;
             }
             else
             {
                 Provider = null;
                 OK = false;
-                Message = Resources.FolderDoesntContainAsupFiles;
+                Message = Properties.Resources.FolderDoesntContainAsupFiles;
             }
 
             var handler = ProviderChanged;
