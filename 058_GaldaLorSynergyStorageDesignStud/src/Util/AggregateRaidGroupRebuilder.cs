@@ -102,7 +102,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             if (aggregate.IsHybrid)
             {
                 
-                var cachedDrives = aggregate.Drives.Where(d => d.SupportFlashPool() && d.DriveClass == DriveType.SATA_SSD).ToList();
+                var cachedDrives = aggregate.Drives.Where(d => d.SupportFlashPool() && d.DriveClass == DriveType.SSD).ToList();
                 cachedDrives.ForEach(drive =>
                 {
                     drive.UnAssign();
@@ -147,7 +147,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         {
             if (rg.Drives.Count == 0)
             {
-                return ((raidtype == RaidType.RAID0) ? "data" : "parity");
+                return ((raidtype == RaidType.RAID_0) ? "data" : "parity");
             }
 
             if (rg.Drives.Count == 1)

@@ -35,7 +35,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         /// </summary>
         public TripWire()
         {
-            this.InitializeAspects();
             this.targets = new MessageTargetCollector();
         }
 
