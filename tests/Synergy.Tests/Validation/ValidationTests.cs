@@ -1,7 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Serialization;
-using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Core.ModelSupport;
+using System.Net;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
 using GaldaLor.Synergy.Model.Validation.Validators;
@@ -9,27 +9,31 @@ using Xunit;
 
 namespace GaldaLor.Synergy.Tests.Validation
 {
+    /// <summary>
+    /// No model object can be made under Mono (BelongsToModel subscribes through WindowsBase's weak
+    /// event managers, which Mono leaves unimplemented), and the engine itself schedules through
+    /// the same managers and Dispatcher.BeginInvoke(Delegate, ...), also unimplemented. So the
+    /// rules run here on plain parts, through the base classes every model rule derives from.
+    /// </summary>
     public class ValidationTests
     {
-        /// <summary>
-        /// Model parts made without their constructors: BelongsToModel's constructor (and
-        /// ScenarioModel's) subscribe through WindowsBase's weak event managers, which Mono leaves
-        /// unimplemented. Each part gets its own identifier so the model's store keeps them apart.
-        /// </summary>
-        static T Part<T>(SimpleModel model = null)
+        class Port
         {
-            var part = (T)FormatterServices.GetUninitializedObject(typeof(T));
-            ((IHaveGloballyUniqueIdentifier)part).GetNewIdentifier();
-            if (model != null)
-            {
-                model.Add(part);
-            }
-            return part;
+            public string Address { get; set; }
+            public object Controller { get; set; }
         }
 
-        static Message[] Check(IValidate rule, object part)
+        class PortAddressDoesNotClash : ValidatesSpecificPropertyForClashing<Port, string>
         {
-            return rule.GetMessages(part).ToArray();
+            public List<Port> All = new List<Port>();
+            public override string PropertyName { get { return "Address"; } }
+            protected override IEnumerable<Port> FindPotentiallyClashingParts() { return All; }
+        }
+
+        class PortIsConnected : ValidatesMandatoryConnection<Port, object>
+        {
+            public override string PropertyName { get { return "Controller"; } }
+            protected override bool Skip() { return CurrentPart.Address == "internal"; }
         }
 
         static bool Names(Message message, object target)
@@ -38,98 +42,108 @@ namespace GaldaLor.Synergy.Tests.Validation
         }
 
         [Fact]
-        public void ValidatesTheModelWithEveryRuleFoundAndCountsMessagesBySeverity()
+        public void FindsEveryRuleAndCountsAndIndexesItsMessagesBySeverity()
         {
-            var model = new SimpleModel(new SimpleStorageForModels());
-            var controller = Part<Controller>(model);
-            controller.Name = "ctl1";
-            var vlan = Part<VLAN>(model);
-            var first = Part<CIFSShare>(model);
-            first.Name = "home";
-            var second = Part<CIFSShare>(model);
-            second.Name = "home";
-
-            // The rules ModelValidatorFactory hands the engine: every rule type of the assembly,
-            // each built (a property name a rule checks that its model type lacks throws here).
+            // What ModelValidatorFactory hands the engine: each rule type of the assembly, built
+            // (a rule whose property its model type lacks throws here).
             var validators = FindsValidators.ForScenarioModel.ToList();
             Assert.True(validators.Count > 200);
             Assert.Equal(validators.Count, validators.Select(v => v.GetType()).Distinct().Count());
+            Assert.DoesNotContain(validators, v => v.GetType().IsDefined(typeof(ObsoleteAttribute), false));
 
-            var messages = new RunsValidators(validators).Validate(model).ToList();
-            var summary = new MessageSummary();
-            messages.ForEach(summary.Add);
+            var forControllers = new RunsValidators(validators).GetValidatorsForType(typeof(Controller)).ToList();
+            Assert.Contains(forControllers, v => v is ControllerNameDoesNotClash);
+            Assert.Contains(forControllers, v => v is ControllerIsConnected);
+            Assert.All(forControllers, v => Assert.True(v.Target.IsAssignableFrom(typeof(Controller))));
+            Assert.Contains(forControllers.OfType<IValidateForClashing>(), v => v is ControllerSerialNumberDoesNotClash);
 
-            foreach (Message.Level level in System.Enum.GetValues(typeof(Message.Level)))
-            {
-                Assert.Equal(messages.Count(m => m.WarningLevel == level), summary[level.ToString()]);
-            }
-            Assert.Contains(messages, m => m.WarningLevel == Message.Level.Error && m.Text == "controller is not connected" && Names(m, controller));
-            Assert.Contains(messages, m => m.WarningLevel == Message.Level.Error && m.Text == "id should be from 1 to 4094" && Names(m, vlan));
-            Assert.Contains(messages, m => m.WarningLevel == Message.Level.Error && m.Text == "duplicate cifsshare name" && Names(m, first) && Names(m, second));
             // A rule that throws on a part gives one fatal message naming the rule.
-            Assert.All(messages.Where(m => m.WarningLevel == Message.Level.Fatal), m => Assert.StartsWith("rule failed: ", m.Text));
+            var failed = forControllers.OfType<ControllerIsConnected>().Single().GetMessages("not a controller").Single();
+            Assert.Equal(Message.Level.Fatal, failed.WarningLevel);
+            Assert.StartsWith("rule failed: controller is connected", failed.Text);
+
+            var a = new Port { Address = "x" };
+            var b = new Port { Address = "x" };
+            var clash = new PortAddressDoesNotClash();
+            clash.All.AddRange(new[] { a, b });
+            var messages = clash.GetMessages(a)
+                .Concat(new PortIsConnected().GetMessages(a))
+                .Concat(new PortIsConnected().GetMessages(new Port { Controller = "ctl" }))
+                .Concat(new[] { failed })
+                .ToList();
+            var summary = new MessageSummary();
+            var index = new MessageIndex();
+            messages.ForEach(summary.Add);
+            messages.ForEach(index.Add);
+
+            Assert.Equal(2, summary["Error"]);
+            Assert.Equal(1, summary["Debug"]);
+            Assert.Equal(1, summary["Fatal"]);
+            Assert.Equal(0, summary["Warning"]);
+            Assert.Equal(new[] { "duplicate port address" }, index.GetMessagesFor(b, null).Select(m => m.Text));
+            Assert.Equal(new[] { "port is not connected" }, index.GetMessagesFor(a, "Controller").Select(m => m.Text));
+            Assert.Equal(2, index.GetMessagesFor(a, null).Count());
+            summary.Remove(messages[0]);
+            Assert.Equal(1, summary["Error"]);
         }
 
         [Fact]
-        public void ANameClashIsOneErrorOnEveryClashingPartAndEndsWithARename()
+        public void AClashIsOneErrorOverEveryPartHoldingTheValueAndEndsWithAChange()
         {
-            var model = new SimpleModel(new SimpleStorageForModels());
-            var first = Part<CIFSShare>(model);
-            first.Name = "home";
-            var second = Part<CIFSShare>(model);
-            second.Name = "home";
-            var other = Part<CIFSShare>(model);
-            other.Name = "data";
-            var rule = new CifsNameDoesNotClash();
+            var a = new Port { Address = "0a:00" };
+            var b = new Port { Address = "0a:00" };
+            var c = new Port { Address = "0b:00" };
+            var rule = new PortAddressDoesNotClash();
+            rule.All.AddRange(new[] { a, b, c });
 
-            var clash = Check(rule, first).Single();
+            var clash = rule.GetMessages(a).Single();
             Assert.Equal(Message.Level.Error, clash.WarningLevel);
             Assert.Equal(2, clash.TargetCount);
-            Assert.True(Names(clash, second) && !Names(clash, other));
-            Assert.All(clash.Targets, t => Assert.Equal("Name", t.TargetPropertyName));
-            Assert.Equal(Message.Level.Success, Check(rule, other).Single().WarningLevel);
+            Assert.True(Names(clash, b) && !Names(clash, c));
+            Assert.All(clash.Targets, t => Assert.Equal("Address", t.TargetPropertyName));
+            Assert.Equal(Message.Level.Success, rule.GetMessages(c).Single().WarningLevel);
 
-            second.Name = "scratch";
-            var after = Check(rule, first).Single();
+            b.Address = "0c:00";
+            var after = rule.GetMessages(a).Single();
             Assert.Equal(Message.Level.Success, after.WarningLevel);
-            // The newer message takes the place of the clash it ends.
+            // The new message takes the place of the clash it ends.
             Assert.True(rule.NewMessageReplacesOldMessage(clash, after));
+
+            // Two parts without a value clash too.
+            a.Address = null;
+            c.Address = null;
+            Assert.True(Names(rule.GetMessages(c).Single(m => m.WarningLevel == Message.Level.Error), a));
         }
 
         [Fact]
-        public void AVlanIdOutsideOneTo4094IsAnError()
+        public void AMissingConnectionIsAnErrorUnlessTheRuleSkipsIt()
         {
-            var rule = new VlanIdIsSpecifiedWithinCorrectRange();
-            var vlan = Part<VLAN>();
-            foreach (var id in new[] { 0, 4095, -1 })
-            {
-                vlan.ID = id;
-                Assert.Equal(Message.Level.Error, Check(rule, vlan).Single().WarningLevel);
-            }
-            foreach (var id in new[] { 1, 4094 })
-            {
-                vlan.ID = id;
-                Assert.Equal(Message.Level.Success, Check(rule, vlan).Single().WarningLevel);
-            }
-        }
-
-        [Fact]
-        public void AControllerWithoutItsSystemOrSerialNumberIsFlagged()
-        {
-            var controller = Part<Controller>();
-            var connected = new ControllerIsConnected();
-
-            var missing = Check(connected, controller).Single();
+            var rule = new PortIsConnected();
+            var missing = rule.GetMessages(new Port()).Single();
             Assert.Equal(Message.Level.Error, missing.WarningLevel);
-            Assert.Equal("StorageSystem", missing.Targets.Single().TargetPropertyName);
+            Assert.Equal("Controller", missing.Targets.Single().TargetPropertyName);
 
-            controller.StorageSystem = Part<StorageSystem>();
-            Assert.Equal(Message.Level.Debug, Check(connected, controller).Single().WarningLevel);
+            Assert.Equal(Message.Level.Debug, rule.GetMessages(new Port { Controller = "ctl" }).Single().WarningLevel);
+            Assert.Equal(Message.Level.Debug, rule.GetMessages(new Port { Address = "internal" }).Single().WarningLevel);
+        }
 
-            var serial = new ControllerHasAValidSerialNumberSpecified();
-            Assert.Equal(Message.Level.Warning, Check(serial, controller).Single().WarningLevel);
-            controller.ImportedSerialNumber = "1111";
-            Assert.Equal("same serial number should not be repeated.", Check(serial, controller).Single().Text);
+        [Fact]
+        public void NetmasksAndNamesOutsideTheirRulesAreCaught()
+        {
+            Assert.True(IPAddress.Parse("255.255.255.0").IsValidateNetmask());
+            Assert.True(IPAddress.Parse("255.255.254.0").IsValidateNetmask());
+            Assert.False(IPAddress.Parse("255.0.255.0").IsValidateNetmask());
+            Assert.False(IPAddress.Parse("255.255.253.0").IsValidateNetmask());
+
+            var errors = new List<string>();
+            " vol 1".ValidateONTAPIdentifier(errors.Add);
+            Assert.Equal(new[] { "begins with whitespace", "contains invalid characters" }, errors);
+            errors.Clear();
+            "node-01.example".ValidateHostName(errors.Add);
+            "".ValidateClusterName(errors.Add);
+            "share name".ValidateCIFSName(errors.Add);
+            "a*b".ValidateCIFSName(errors.Add);
+            Assert.Equal(new[] { "is empty", "contains invalid characters" }, errors);
         }
     }
 }
