@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Model.Things;
 namespace GaldaLor.Synergy.MyPortfolio.Model
 {
     [AutoNotifyPropertyChanged]
-    public class Environmental
+    public partial class Environmental
     {
         private decimal amps;
         private decimal watts;
@@ -19,15 +19,21 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         public object ComponentId { get; set; }
         public Type ComponentType { get; set; }
         public string Component { get; set; }
+        private int? controllerCount;
+
         /// <summary>
-        /// Gives the number of controllers counted together in one enclosure. It is null when
-        /// ComponentId is neither a StorageSystem nor a string.
+        /// Gives the number of controllers counted together in one enclosure: the count the
+        /// calculator set on a controller row, else worked out from a StorageSystem. It is null
+        /// otherwise (a string ComponentId names a controller without a known platform).
         /// </summary>
         public int? ControllerCount
         {
+            set { controllerCount = value; }
             get
             {
-                if (ComponentId is StorageSystem || ComponentId is string)
+                if (controllerCount != null)
+                    return controllerCount;
+                if (ComponentId is StorageSystem)
                 {
                     StorageSystem system = ComponentId as StorageSystem;
 

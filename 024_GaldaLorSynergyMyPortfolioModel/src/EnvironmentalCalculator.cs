@@ -31,7 +31,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
     /// succeeds if this attribute's aspect adds the interface at runtime.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class EnvironmentalCalculator
+    public partial class EnvironmentalCalculator
     {
         private readonly GaldaLor.Synergy.Model.Things.ScenarioModel scenarioModel;
         private Project project;
@@ -159,6 +159,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 {
                     lineVoltage = value;
                     UpdateGridViewValuesOnResultTypeOrLineVoltageChanged();
+                    OnPropertyChanged("LineVoltage");
                 }
             }
         }
@@ -178,6 +179,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 {
                     resultType = value;
                     UpdateGridViewValuesOnResultTypeOrLineVoltageChanged();
+                    OnPropertyChanged("ResultType");
                 }
             }
         }
@@ -198,6 +200,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 {
                     resultUnit = value;
                     UpdateGridViewValuesOnResultUnitChanged();
+                    OnPropertyChanged("ResultUnit");
                 }
 
             }
@@ -232,7 +235,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         {
             get
             {
-                return Environmentals.Sum(environmentals => environmentals.Quantity ?? 0);
+                return Environmentals.Sum(environmentals => environmentals.Quantity);
             }
         }
 
@@ -755,9 +758,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 }
                 if (envPowerSpec != null)
                 {
-                    environment.Amps = isTypical ? envPowerSpec.IsAmpsTypicalNull() ? 0 : envPowerSpec.AmpsTypical : envPowerSpec.IsAmpsWorstNull() ? 0 : envPowerSpec.AmpsWorst;
-                    environment.Watts = isTypical ? envPowerSpec.IsWattsTypicalNull() ? 0 : envPowerSpec.WattsTypical : envPowerSpec.IsWattsWorstNull() ? 0 : envPowerSpec.WattsWorst;
-                    environment.BTU = isTypical ? envPowerSpec.IsBtusPerHourTypicalNull() ? 0 : envPowerSpec.BtusPerHourTypical : envPowerSpec.IsBtusPerHourWorstNull() ? 0 : envPowerSpec.BtusPerHourWorst;
+                    environment.Amps = (decimal)(isTypical ? envPowerSpec.IsAmpsTypicalNull() ? 0 : envPowerSpec.AmpsTypical : envPowerSpec.IsAmpsWorstNull() ? 0 : envPowerSpec.AmpsWorst);
+                    environment.Watts = (decimal)(isTypical ? envPowerSpec.IsWattsTypicalNull() ? 0 : envPowerSpec.WattsTypical : envPowerSpec.IsWattsWorstNull() ? 0 : envPowerSpec.WattsWorst);
+                    environment.BTU = (decimal)(isTypical ? envPowerSpec.IsBtusPerHourTypicalNull() ? 0 : envPowerSpec.BtusPerHourTypical : envPowerSpec.IsBtusPerHourWorstNull() ? 0 : envPowerSpec.BtusPerHourWorst);
                     // VA is watts divided by 0.95, rounded to two places, so 190 W gives 200.00
                     // VA.
                     environment.VA = Math.Round((environment.Watts / (decimal)0.95), 2);
@@ -769,12 +772,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// <summary>
         /// Price of one kilowatt-hour, set by the caller before cost projections are requested.
         /// </summary>
-        public decimal PowerCostPerKWH { get; set; }
+        public decimal PowerCostPerKWH { get { return powerCostPerKWH; } set { powerCostPerKWH = value; OnPropertyChanged("PowerCostPerKWH"); } }
         /// <summary>
         /// Expected to hold the currency code in parentheses for GetCurrency.
         /// </summary>
-        public String CurrencyType { get; set; }
-        public CostSummaryTimeFrame Timeframe { get; set; }
+        public String CurrencyType { get { return currencyType; } set { currencyType = value; OnPropertyChanged("CurrencyType"); } }
+        public CostSummaryTimeFrame Timeframe { get { return timeframe; } set { timeframe = value; OnPropertyChanged("Timeframe"); } }
 
         /// <summary>
         /// Nothing means no projection: CalculateCostBasedOnTimeFrame returns an empty dictionary
@@ -945,6 +948,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 }
                 Environmentals = environmentals;
                 EnvironmentalsView = view;
+                OnPropertyChanged("Environmentals");
+                OnPropertyChanged("EnvironmentalsView");
+                OnPropertyChanged("WeightHeader");
 
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalAmps");
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalRackUnits");
@@ -1096,7 +1102,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         {
             var isSingleEnclosure = environment.ComponentId is StorageSystem ? (environment.ComponentId as StorageSystem).IsSingleEnclosure() : false;
             var controllerCount = environment.ControllerCount == null || isSingleEnclosure ? 1 : environment.ControllerCount;
-            var quantity = environment.Quantity == null ? 1 : Convert.ToInt32(environment.Quantity);
+            var quantity = environment.Quantity == 0 ? 1 : environment.Quantity;
             quantity = quantity * Convert.ToInt32(controllerCount);
             if (updateSpecsAlso)
             {
