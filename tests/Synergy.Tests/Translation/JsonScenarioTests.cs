@@ -1,4 +1,3 @@
-// Held back (not compiled) until 017 builds (so 034/035 can): rename to .cs and add the 034/035 ProjectReferences to Synergy.Tests.csproj.
 using System;
 using GaldaLor.Synergy.Model.Translation;
 using Xunit;
