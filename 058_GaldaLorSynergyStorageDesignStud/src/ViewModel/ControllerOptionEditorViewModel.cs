@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel
     /// in the class body.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ControllerOptionEditorViewModel
+    public partial class ControllerOptionEditorViewModel
     {
         private readonly Controller controller;
 
@@ -46,6 +46,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel
                 {
                     this.controller.Options.Remove(this.Key);
                 }
+                // The notice the aspect raises for the setter when woven; Delete clears a row through it.
+                Post.Cast<ControllerOptionEditorViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("Value");
             }
         }
 

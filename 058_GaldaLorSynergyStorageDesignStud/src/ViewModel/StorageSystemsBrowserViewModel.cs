@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel
 	/// properties.
 	/// </summary>
 	[AutoNotifyPropertyChanged]
-	public class StorageSystemsBrowserViewModel
+	public partial class StorageSystemsBrowserViewModel
 	{
 		private object selectedItem;
 
