@@ -45,6 +45,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             // Fetch fails if the wire is null.
             this.wire = new TripWire();
             Refresh();
+            // The notices the aspect raises for the properties Refresh set; this build does not weave.
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
             // The wire is armed only after Refresh, so reads during the pass cannot trip it.
             this.wire.Arm(this.KillWireAndRequestRefresh);
         }
