@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 // Typed DataSet of ASUP search results, in the form System.Data.Design.TypedDataSetGenerator gives:
-// the queries typed, the systems each found, the ASUPs of each system and the sections of each
-// ASUP. A null string column reads as null; a null date or flag throws StrongTypingException.
+// the queries typed, the systems each found (with the importer's result and source for each), the
+// ASUPs of each system and the sections of each ASUP. A null string column reads as null; a null date or flag throws StrongTypingException.
 namespace GaldaLor.Synergy.Asup.Wrangler {
     using System;
     using System.Data;
@@ -117,6 +117,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             private DataColumn columnClient;
             private DataColumn columnPartner;
             private DataColumn columnLastSeen;
+            private DataColumn columnImportResult;
+            private DataColumn columnSource;
             public FoundSystemDataTable() {
                 this.TableName = "FoundSystem";
                 this.BeginInit();
@@ -135,6 +137,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             public DataColumn ClientColumn { get { return this.columnClient; } }
             public DataColumn PartnerColumn { get { return this.columnPartner; } }
             public DataColumn LastSeenColumn { get { return this.columnLastSeen; } }
+            public DataColumn ImportResultColumn { get { return this.columnImportResult; } }
+            public DataColumn SourceColumn { get { return this.columnSource; } }
             public int Count { get { return this.Rows.Count; } }
             public FoundSystemRow this[int index] { get { return ((FoundSystemRow)(this.Rows[index])); } }
             public void AddFoundSystemRow(FoundSystemRow row) { this.Rows.Add(row); }
@@ -158,6 +162,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
                 this.columnClient = base.Columns["Client"];
                 this.columnPartner = base.Columns["Partner"];
                 this.columnLastSeen = base.Columns["LastSeen"];
+                this.columnImportResult = base.Columns["ImportResult"];
+                this.columnSource = base.Columns["Source"];
             }
             private void InitClass() {
                 this.columnSYS_ID = Add("SYS_ID", typeof(string));
@@ -172,6 +178,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
                 this.columnClient = Add("Client", typeof(string));
                 this.columnPartner = Add("Partner", typeof(bool));
                 this.columnLastSeen = Add("LastSeen", typeof(DateTime));
+                this.columnImportResult = Add("ImportResult", typeof(string));
+                this.columnSource = Add("Source", typeof(string));
                 this.Constraints.Add(new UniqueConstraint("FoundSystemKey", new DataColumn[] { this.columnSYS_ID }, true));
                 this.columnSYS_ID.AllowDBNull = false;
                 this.columnSYS_ID.Unique = true;
@@ -324,6 +332,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             public string Model { get { return GetString(tableFoundSystem.ModelColumn); } set { SetString(tableFoundSystem.ModelColumn, value); } }
             public string OS { get { return GetString(tableFoundSystem.OSColumn); } set { SetString(tableFoundSystem.OSColumn, value); } }
             public string Client { get { return GetString(tableFoundSystem.ClientColumn); } set { SetString(tableFoundSystem.ClientColumn, value); } }
+            public string ImportResult { get { return GetString(tableFoundSystem.ImportResultColumn); } set { SetString(tableFoundSystem.ImportResultColumn, value); } }
+            public string Source { get { return GetString(tableFoundSystem.SourceColumn); } set { SetString(tableFoundSystem.SourceColumn, value); } }
             public bool Partner {
                 get {
                     if (this.IsNull(tableFoundSystem.PartnerColumn)) throw new StrongTypingException("The value for column 'Partner' in table 'FoundSystem' is DBNull.", null);
