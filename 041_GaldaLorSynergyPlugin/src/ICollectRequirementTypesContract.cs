@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 
 using GaldaLor.Synergy.Plugin.Interfaces;
+using GaldaLor.Synergy.RequirementsWorkbench.Interfaces;
 
 namespace GaldaLor.Synergy.Plugin
 {
@@ -13,18 +14,18 @@ namespace GaldaLor.Synergy.Plugin
     [ContractClassFor(typeof (ICollectRequirementTypes))]
     internal abstract class ICollectRequirementTypesContract : ICollectRequirementTypes
     {
-        public RequirementsType this[string requirementTypeIdentifier]
+        public IRequirementsType this[string requirementTypeIdentifier]
         {
 
             get
             {
-                return default(RequirementsType);
+                return default(IRequirementsType);
             }
         }
 
-        public IEnumerator<RequirementsType> GetEnumerator()
+        public IEnumerator<IRequirementsType> GetEnumerator()
         {
-            return default(IEnumerator<RequirementsType>);
+            return default(IEnumerator<IRequirementsType>);
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -35,12 +36,12 @@ namespace GaldaLor.Synergy.Plugin
         /// <summary>
         /// Contract placeholder for the fallback requirement type exposed by the interface.
         /// </summary>
-        public RequirementsType PluginOfLastResort
+        public IRequirementsType PluginOfLastResort
         {
 
             get
             {
-                return default(RequirementsType);
+                return default(IRequirementsType);
             }
         }
     }

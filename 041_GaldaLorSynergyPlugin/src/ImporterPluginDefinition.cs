@@ -13,10 +13,14 @@ namespace GaldaLor.Synergy.Plugin
         [Import(typeof(IAccessImporterPlugin))]
         public IAccessImporterPlugin Importer { get; set; }
 
-        [Import(typeof(IGetImporterPluginResultsSEA))]
+        /// <summary>
+        /// No part in the tree receives SEA or SDS4 results yet, so these two stay null rather
+        /// than failing the whole composition.
+        /// </summary>
+        [Import(typeof(IGetImporterPluginResultsSEA), AllowDefault = true)]
         public IGetImporterPluginResultsSEA ISEA { get; set; }
 
-        [Import(typeof(IGetImporterPluginResultsSDS4))]
+        [Import(typeof(IGetImporterPluginResultsSDS4), AllowDefault = true)]
         public IGetImporterPluginResultsSDS4 ISDS4 { get; set; }
 
         /// <summary>

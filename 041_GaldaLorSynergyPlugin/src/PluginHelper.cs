@@ -17,6 +17,8 @@ namespace GaldaLor.Synergy.Plugin
         public static readonly PluginCategory ExternalTools = new PluginCategory("ExternalTools", "External Tools",
             "CapacityTools");
 
+        public static readonly PluginCategory Efficiency = new PluginCategory("Efficiency", "Efficiency", "CapacityTools");
+
         public static readonly PluginCategory LegacyTools = new PluginCategory("LegacyTools", "Legacy", "LegacyTools");
 
 
@@ -39,7 +41,7 @@ namespace GaldaLor.Synergy.Plugin
         /// <summary>
         /// This array fixes the menu order of categories: VisiblePluginGroups follows it.
         /// </summary>
-        public static readonly PluginCategory[] AllCategories = { CapacityModeling, Import, ExternalTools, LegacyTools };
+        public static readonly PluginCategory[] AllCategories = { CapacityModeling, Efficiency, Import, ExternalTools, LegacyTools };
 
         public static bool IsPluginVersionSet(IPlugin plugin)
         {

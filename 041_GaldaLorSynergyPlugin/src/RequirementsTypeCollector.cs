@@ -4,16 +4,17 @@ using System.ComponentModel.Composition;
 using System.Linq;
 
 using GaldaLor.Synergy.Plugin.Interfaces;
+using GaldaLor.Synergy.RequirementsWorkbench.Interfaces;
 
 namespace GaldaLor.Synergy.Plugin
 {
     [Export(typeof(ICollectRequirementTypes))]
     public class RequirementsTypeCollector : ICollectRequirementTypes
     {
-        private Dictionary<string, RequirementsType> pluginsByIdentifier;
+        private Dictionary<string, IRequirementsType> pluginsByIdentifier;
 
         [ImportingConstructor]
-        public RequirementsTypeCollector([ImportMany] IEnumerable<RequirementsType> requirementsPlugins)
+        public RequirementsTypeCollector([ImportMany] IEnumerable<IRequirementsType> requirementsPlugins)
         {
             // ToDictionary throws if two requirement types share an identifier, which makes
             // composition fail.
@@ -21,7 +22,7 @@ namespace GaldaLor.Synergy.Plugin
         }
 
 
-        public RequirementsType this[string requirementTypeIdentifier]
+        public IRequirementsType this[string requirementTypeIdentifier]
         {
             // The indexer throws KeyNotFoundException for an unknown identifier;
             // PluginOfLastResort is the intended fallback, and callers must handle the miss
@@ -33,10 +34,10 @@ namespace GaldaLor.Synergy.Plugin
         /// The fallback comes from a separate export named "LastResort" and is not part of the
         /// enumeration unless it is also exported by type.
         /// </summary>
-        [Import("LastResort", typeof(RequirementsType))]
-        public RequirementsType PluginOfLastResort { get; private set; }
+        [Import("LastResort", typeof(IRequirementsType))]
+        public IRequirementsType PluginOfLastResort { get; private set; }
 
-        public IEnumerator<RequirementsType> GetEnumerator()
+        public IEnumerator<IRequirementsType> GetEnumerator()
         {
             return pluginsByIdentifier.Values.GetEnumerator();
         }

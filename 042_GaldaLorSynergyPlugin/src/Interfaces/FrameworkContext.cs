@@ -14,6 +14,15 @@ namespace GaldaLor.Synergy.Plugin.Interfaces
         [Obsolete("Deprecated")]
         Partner_DEPRECATED = External,
         [Obsolete("Deprecated")]
-        Customer_DEPRECATED = 3
+        Customer_DEPRECATED = 3,
+
+        // The names the host (015) and the plug-ins (005, 030) use for the same contexts: the
+        // sign-in's user and application contexts, and the internal context in which ASUP search
+        // over the web is open.
+        NotSet = Unknown,
+        UserContext = Internal,
+        AppContext = External,
+        Asup = Internal,
+        Web = Internal
     }
 }

@@ -26,6 +26,30 @@ namespace GaldaLor.Synergy.Plugin.Interfaces
         /// also requires new systems to replace the existing ones.)
         /// </summary>
         [Description("Close and Replace Systems (implies save)")]
-        CloseAndReplaceSystems = 0x4
+        CloseAndReplaceSystems = 0x4,
+
+        /// <summary>
+        /// A help button beside the close button.
+        /// </summary>
+        [Description("Help")]
+        Help = 0x8,
+
+        // The names the host (015) checks: the add and replace buttons above.
+        AddSystems = CloseAndAddSystems,
+        ReplaceSystems = CloseAndReplaceSystems,
+        AddReplaceSystems = AddSystems | ReplaceSystems,
+
+        // The names the plug-ins ask for. None of them adds systems through the host's buttons
+        // (the importer and QPS have their own), so each is the plain close button, with help
+        // where its name says so.
+        Always = Close,
+        SingleClose = Close,
+        CloseAll = Close,
+        CloseToolOnly = Close,
+        CloseCloseButton = Close,
+        CloseSubWindow = Close,
+        DblArrowCloseAndButton = Close,
+        Both = Close | Help,
+        CancelHelp = Close | Help
     }
 }
