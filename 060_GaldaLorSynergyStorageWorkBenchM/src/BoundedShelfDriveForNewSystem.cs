@@ -74,7 +74,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
                 foreach (DriveRow dr in compatibleDrives) {
                     // Cache-class drives are dropped only for the shelf with this exact name;
                     // every other shelf keeps them.
-                    if ((dr.GetDriveClass() == DriveType.Cache) && (shelfRow.ShelfName == "DS4246"))
+                    if ((dr.GetDriveClass() == DriveType.SSD) && (shelfRow.ShelfName == "DS4246"))
                     {
                         // do not add, bug 1143405 refers.
                     }

@@ -53,7 +53,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
                     var maxCount = RequiredTR3838SpareCount(system, SparesLevel.Maximum, group.Key);
 
                     var minCount = RequiredTR3838SpareCount(system, SparesLevel.Minimum, group.Key);
-                    var bestPracticeCount = RequiredTR3838SpareCount(system, SparesLevel.BestPractice, group.Key);
+                    var bestPracticeCount = RequiredTR3838SpareCount(system, SparesLevel.Balanced, group.Key);
 
                     // Only drives whose Role is "policyspare" or "spare" count as spares.
                     int ownedSpareDriveCount = group.Where(d => d.Role == "policyspare" || d.Role == "spare").Count();

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using GaldaLor.Synergy.Core.ModelSupport;
 
-using GaldaLor.Synergy.Model.Utilities;
 using DM = GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;

@@ -1,5 +1,4 @@
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.CommonMath.NACS.Settings;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using DM = GaldaLor.Synergy.Data.DM;

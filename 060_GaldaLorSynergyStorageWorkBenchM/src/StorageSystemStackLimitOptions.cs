@@ -1,11 +1,8 @@
 using System;
 
 using GaldaLor.Synergy.Model.Building;
-using GaldaLor.Synergy.Model.Utilities;
 using DM = GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.CommonMath.NACS;
-using GaldaLor.Synergy.CommonMath.NACS.Settings;
 using GaldaLor.Synergy.Model.Things;
 using System.Diagnostics.CodeAnalysis;
 
