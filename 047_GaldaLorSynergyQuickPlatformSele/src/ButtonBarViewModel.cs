@@ -61,7 +61,8 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
                 // Assumes DiskShelfAndOperatingSystemSelections and its SelectedDrive are non-null
                 // whenever Inputs is set.
                 return ( inputs != null ) && 
-                    ( CommonMath.DriveType.InternalStorage != inputs.DiskShelfAndOperatingSystemSelections.SelectedDrive.DriveType );
+                    // DriveType has no InternalStorage: LUN is its one class that is no disk of the system
+                    ( CommonMath.DriveType.LUN != inputs.DiskShelfAndOperatingSystemSelections.SelectedDrive.DriveType );
             }
         }
         #endregion

@@ -9,16 +9,16 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
 	/// update after ReCalculate.
 	/// </summary>
 	[AutoNotifyPropertyChanged]
-	public class DeterminesTheStoragePoolSize : IExposeTheStoragePoolRequirement 
+	public partial class DeterminesTheStoragePoolSize : IExposeTheStoragePoolRequirement 
 	{
 		private IExposeTheBasicCapacityRequirement basic;
 		private IExposeTheCapacityRequirementOptions options;
 
-		public TiB NASPoolRequirement { get; set; }
+		public TiB NASPoolRequirement { get { return nasPoolRequirement; } set { SetAndNotify(ref nasPoolRequirement, value, "NASPoolRequirement"); } }
 
-		public TiB SANPoolRequirement { get; set; }
+		public TiB SANPoolRequirement { get { return sanPoolRequirement; } set { SetAndNotify(ref sanPoolRequirement, value, "SANPoolRequirement"); } }
 
-        public TiB StoragePoolRequirement { get; set; }
+        public TiB StoragePoolRequirement { get { return storagePoolRequirement; } set { SetAndNotify(ref storagePoolRequirement, value, "StoragePoolRequirement"); } }
 
         /// <summary>
         /// Starts the total at zero so it can be read before BindEvents; the NAS and SAN parts stay

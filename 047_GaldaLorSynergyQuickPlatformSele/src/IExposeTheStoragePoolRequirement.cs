@@ -6,7 +6,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
   /// <summary>
   /// Calculate the storage pool size required to satisfy our needs.
   /// </summary>
-  public interface IExposeTheStoragePoolRequirement
+  public interface IExposeTheStoragePoolRequirement : System.ComponentModel.INotifyPropertyChanged
   {
     /// <summary>
     /// Size of the storage pool required to satisfy our needs.

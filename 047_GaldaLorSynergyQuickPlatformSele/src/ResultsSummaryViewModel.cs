@@ -165,7 +165,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
 
 		public int StackCount { get { return Results.Consumption == null ? 0 : Results.Consumption.ConsumedShelvesAndPorts.ExternalStackCount; } }
 
-		public int FCPortCount { get { return GetPortCount(ShelfConnectionType.FibreChannel); } }
+		public int FCPortCount { get { return GetPortCount(ShelfConnectionType.FC); } }
 
 		public int SASPortCount { get { return GetPortCount(ShelfConnectionType.SAS); } }
 

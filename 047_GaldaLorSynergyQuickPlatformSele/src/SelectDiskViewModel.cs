@@ -7,6 +7,7 @@ using GaldaLor.Synergy.CommonMath.Units;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.QuickPlatformSelector.Model;
 using GaldaLor.Synergy.QuickPlatformSelector.Util;
+using GaldaLor.Synergy.Common.Utility;
 
 namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
 {
@@ -59,7 +60,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
     {
       // Called only when the selected drive has a non-null FuzzyDrive. For HDD drives the shelf
       // named "DS4246" is removed from the choices.
-      if (selectedDrive.FuzzyDrive.DriveType == DriveType.Hdd) {
+      if (selectedDrive.FuzzyDrive.DriveType != DriveType.SSD) { // DriveType has no Hdd: every class but SSD is a spinning disk
         fuzzyShelfs = fuzzyShelfs.Where(s => s.Name != "DS4246");
       }
       var nullOption = new[] { new SelectableShelfOption(null) }.AsEnumerable();

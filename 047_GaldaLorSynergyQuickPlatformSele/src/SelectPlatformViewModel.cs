@@ -6,6 +6,7 @@ using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.QuickPlatformSelector.Model;
 using GaldaLor.Synergy.QuickPlatformSelector.Util;
+using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Plugin.Interfaces;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.QuickPlatformSelector.Resource;
