@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ionic.Zip;
 using System.IO;
-using GaldaLor.Synergy.ModelLibrary;
 using GaldaLor.Synergy.BootStrap;
 using System.Collections.ObjectModel;
 
