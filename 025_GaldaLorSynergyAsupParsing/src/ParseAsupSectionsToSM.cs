@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Things;
@@ -6,18 +7,21 @@ namespace GaldaLor.Synergy.Asup.Parsing
 {
     /// <summary>
     /// This is the base for section parsers that build the scenario model. The model, sending
-    /// controller and messenger all come from the owning AsupToSMParser; each section parser gets
-    /// its own ParserHelper over that model and the product database.
+    /// controller and messenger all come from the owning AsupToSMParser, and so does the
+    /// ParserHelper: one per AsupToSMParser, shared by all its section parsers, since drives one
+    /// section registers by serial number are looked up by the sections after it.
     /// </summary>
     public abstract class ParseAsupSectionsToSM : GenericLineParsingStateMachine
     {
+        private static readonly ConditionalWeakTable<AsupToSMParser, ParserHelper> helpers = new ConditionalWeakTable<AsupToSMParser, ParserHelper>();
+
         private readonly AsupToSMParser parser;
 
         protected ParseAsupSectionsToSM(AsupToSMParser parser, string content)
             : base(content)
         {
             this.parser = parser;
-            ParserHelper = new ParserHelper(parser.ScenarioModel, parser.DataManager);
+            ParserHelper = helpers.GetValue(parser, p => new ParserHelper(p.ScenarioModel, p.DataManager));
         }
 
         public AsupToSMParser Parser
