@@ -4,6 +4,7 @@ using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Interfaces;
 
@@ -286,7 +287,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         private void SetDiskQuantityBasedOnRequestedSize()
         {
             //input raid type/drive/snapreserve%/requested quantity
-            var recommended = this.SelectedDrive.FewestLiveDrivesSatisfyingCapacityRequirementBasedOnRaidType((Units.GiB)(Units.TiB)(decimal)requestedAggregateSize, this.System.BoundPlatformIfKnown,
+            var recommended = PerformsRAIDCalculations.FewestLiveDrivesSatisfyingCapacityRequirementBasedOnRaidType(this.SelectedDrive, (Units.GiB)(Units.TiB)(decimal)requestedAggregateSize, this.System.BoundPlatformIfKnown,
                                                                                              aggregateLimiter.SelectedRaidType, 1);
             // Spares are set to zero so that TotalCount covers only the drives the requested
             // capacity needs.
@@ -368,10 +369,10 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                         // The estimate uses the effective RAID size, not the selected one, and the
                         // count with both plexes included. Any failure in it gives null, so
                         // callers must handle a null summary.
-                        jSummary = SelectedDrive.GetAggregateCapacityEstimate(
+                        jSummary = PerformsRAIDCalculations.GetAggregateCapacityEstimate(SelectedDrive, 
                         aggregateLimiter.SelectedRaidType, EffectiveRaidSize,
                         SelectedDriveCount, (Units.Proportion)((decimal)SnapReservePercent/new decimal(100)), syncMirrored, Aggregate.IsHybrid,
-                        AggregateType.Aggregate64, null);
+                        AggregateType.Large64Bit, null);
                     }
                     catch
                     {
@@ -442,12 +443,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                return aggregateLimiter == null || aggregateLimiter.SelectedAggregateType == AggregateType.Aggregate32;
+                return aggregateLimiter == null || aggregateLimiter.SelectedAggregateType == AggregateType.Standard32Bit;
             }
             set
             {
                 // Changing the aggregate type resets the drive count to the maximum for that type.
-                aggregateLimiter.SelectedAggregateType = value ? AggregateType.Aggregate32 : AggregateType.Aggregate64;
+                aggregateLimiter.SelectedAggregateType = value ? AggregateType.Standard32Bit : AggregateType.Large64Bit;
                 this.aggregateLimiter.SelectedDriveCount = this.GetMaximumDrivesCountAvailable();
             }
         }
@@ -458,7 +459,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 // Hidden only when a limiter exists and rules out 64-bit. With no limiter the
                 // option stays visible.
-                return aggregateLimiter != null && aggregateLimiter.ValidAggregateTypes.Contains(AggregateType.Aggregate64) == false ? Visibility.Hidden : Visibility.Visible;
+                return aggregateLimiter != null && aggregateLimiter.ValidAggregateTypes.Contains(AggregateType.Large64Bit) == false ? Visibility.Hidden : Visibility.Visible;
             }
         }
 
@@ -499,7 +500,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // The plan gives the drives and policy spares. The type, mirroring, snap reserve and
             // name chosen in this dialog are then written over it.
             var plannedAggregate = BuildAggregatePlan().CreatePlannedAggregateAndPolicySpares("");
-            plannedAggregate.AggrType = Is32Bit ? AggregateType.Aggregate32 : AggregateType.Aggregate64;
+            plannedAggregate.AggrType = Is32Bit ? AggregateType.Standard32Bit : AggregateType.Large64Bit;
             plannedAggregate.RAIDType = aggregateLimiter.SelectedRaidType;
             plannedAggregate.IsSyncMirrored = Mirrored;
             plannedAggregate.SnapReserve = (Units.Proportion)((decimal)SnapReservePercent / new decimal(100));

@@ -18,7 +18,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     /// update without explicit calls.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class AddDriveConfirmDialogViewModel: IHaveOnPropertyChangedMethod
+    public partial class AddDriveConfirmDialogViewModel: IHaveOnPropertyChangedMethod
     {
         StorageSystem system;
         bool syncmirrored;
@@ -85,7 +85,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         void AddDriveButtonPressed()
         {
             CreateRequiredDrives();
-            Mediator.Instance.NotifyColleagues (ViewModelMessages.RedrawLogicalTopology, this);
+            Mediator.Instance.NotifyColleagues (ViewModelMessages.CloseDialySuccess, this);
         }
 
         private void CreateRequiredDrives()

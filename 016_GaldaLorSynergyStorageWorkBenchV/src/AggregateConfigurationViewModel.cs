@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     /// by the attribute, and ResetValues raises it by hand for values derived from the model.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class AggregateConfigurationViewModel : IWeakEventListener
+    public partial class AggregateConfigurationViewModel : IWeakEventListener
     {
         private ActionTimer delayAggregateRefreshTimer; 
         private StorageWorkbenchSettings aggregateAutoSetting;
@@ -72,12 +72,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // controller and the aggregate being edited.
             if (Aggregate.AggrType == AggregateType.VolumeGroup)
             {
-                Mediator.Instance.NotifyColleagues(ViewModelMessages.DoModalWindow,
+                Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowAggregateEditorDialog,
                     new VolumeGroupEditorViewModel(Aggregate.Controller, Aggregate));
             }
             else
             {
-                Mediator.Instance.NotifyColleagues(ViewModelMessages.DoModalWindow,
+                Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowAggregateEditorDialog,
                     new AddAggregateViewModel(Aggregate.Controller, Aggregate));
             }
         }
@@ -128,7 +128,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 // Only the first drive is inspected: a group whose first drive is External counts
                 // as imported, as does one flagged imported.
                 bool isImported = Aggregate.IsImported || 
-                    (Aggregate.Drives.Any() && Aggregate.Drives.First().DriveClass == DriveType.External);
+                    (Aggregate.Drives.Any() && Aggregate.Drives.First().DriveClass == DriveType.LUN);
 
                 if (isImported)
                     return Visibility.Hidden;

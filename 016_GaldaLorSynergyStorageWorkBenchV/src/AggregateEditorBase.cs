@@ -22,7 +22,7 @@ using GaldaLor.Synergy.Data;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public abstract class AggregateEditorBase : DependencyObject, IDataErrorInfo
+    public abstract partial class AggregateEditorBase : DependencyObject, IDataErrorInfo
     {
 
         protected enum ActionMode
@@ -465,7 +465,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         private void ShowAddDriveConfirmDialog(int askedDriveCount)
         {
             var viewModel = new AddDriveConfirmDialogViewModel(this.System, selectedDrive, askedDriveCount, Mirrored);
-            Mediator.Instance.NotifyColleagues(ViewModelMessages.DialogCreationRequested, viewModel);
+            Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowAddDriveDialog, viewModel);
         }
 
         private bool CheckAggregateNameExist(string aggregateName)
@@ -502,7 +502,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             Aggregate = BuildAggregate();
             Aggregate.Name = AggregateName;
-            Mediator.Instance.NotifyColleagues(ViewModelMessages.AddAggregateConfirmed, this);
+            Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseDialySuccess, this);
         }
 
         MatchedDriveGroup GetPoolsForMatchedDriveSize()
@@ -519,7 +519,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             MatchedDriveGroup pool = GetPoolsForMatchedDriveSize();
             // Mirrored RAID types request two plexes, others one.
-            return builder.BuildNewAggregatePlan(pool, aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, AggregateType.Data, 0, aggregateLimiter.SelectedRaidType.IsMirrored()?2:1);
+            return builder.BuildNewAggregatePlan(pool, aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, AggregateType.Large64Bit, 0, aggregateLimiter.SelectedRaidType.IsMirrored()?2:1);
         }
 
         protected void DestroyAggregateRaidGroupsAndDriveAssignments()
@@ -576,7 +576,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // Percent back to a fraction, e.g. 5 becomes 0.05.
             this.Aggregate.SnapReserve = SnapReservePercent / 100M;
             this.Aggregate.RaidSize = aggregateLimiter.SelectedRaidSize;
-            Mediator.Instance.NotifyColleagues(ViewModelMessages.AddAggregateConfirmed, this);
+            Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseDialySuccess, this);
 
         }
         #endregion Behavior

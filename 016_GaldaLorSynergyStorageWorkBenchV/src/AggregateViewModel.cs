@@ -17,7 +17,7 @@ using GaldaLor.Synergy.CommonMath.Units;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class AggregateViewModel : DependencyObject, IWeakEventListener
+    public partial class AggregateViewModel : DependencyObject, IWeakEventListener
     {
         #region ActionTimer
 
@@ -172,11 +172,11 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             if (ExtendsStorageSystem.IsESeries(StorageSystem))
             {
-                Mediator.Instance.NotifyColleagues(ViewModelMessages.RequestShowWindow, new VolumeGroupEditorViewModel(controller, null));
+                Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowAggregateEditorDialog, new VolumeGroupEditorViewModel(controller, null));
             }
             else
             {
-                Mediator.Instance.NotifyColleagues(ViewModelMessages.RequestShowWindow, new AddAggregateViewModel(controller, null));
+                Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowAggregateEditorDialog, new AddAggregateViewModel(controller, null));
             }
         }
 

@@ -11,7 +11,7 @@ using Environment = System.Environment;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class EditStorageSystemNameViewModel : IDataErrorInfo
+    public partial class EditStorageSystemNameViewModel : IDataErrorInfo
     {
         private readonly StorageViewModel storageViewModel;
 
@@ -150,13 +150,13 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 }
 
                 // The dialog closes only inside this branch; otherwise it stays open.
-                Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseSystemNameEdit, this);
+                Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseDialySuccess, this);
             }
         }
 
         private void CancelButtonPressed()
         {
-            Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseSystemNameEdit, this);
+            Mediator.Instance.NotifyColleagues(ViewModelMessages.CloseDialySuccess, this);
         }
     }
 }

@@ -171,7 +171,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 
         public int MaxSATARaidGroupSize
         {
-            get { return ExtendsDriveType.GetRAIDBounds(DriveType.SATA, RaidType.RAID4, StorageSystem.BoundPlatformIfKnown).HardMaximum; }
+            get { return ExtendsDriveType.GetRAIDBounds(DriveType.SATA, RaidType.RAID_4, StorageSystem.BoundPlatformIfKnown).HardMaximum; }
         }
 
         public int MinumumSpares
@@ -196,16 +196,16 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 // A stored value above the platform's hard maximum is replaced by the default; for
                 // example, a stored 40 against a maximum of 28 shows the default.
-                int originaValue = raidOptions.GetCustomLimitOnRaidSizeByDriveType(DriveType.SAS);
+                int originaValue = raidOptions.GetCustomLimitOnRaidSizeByDriveType(DriveType.FC_SAS);
 
                 // To prevent giant stack size problems, 
-                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.SAS, RaidType.RAID4, StorageSystem.BoundPlatformIfKnown);
+                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.FC_SAS, RaidType.RAID_4, StorageSystem.BoundPlatformIfKnown);
                 return (originaValue <= bounds.HardMaximum) ? originaValue : bounds.DefaultSetting;
 
             }
             // The setter writes to the system-specific policy, not to raidOptions, and does no
             // bounds check.
-            set { StorageSystem.GetSystemSpecificPolicy<RaidPolicy>().SetCustomLimitOnRaidSizeByDriveType(DriveType.SAS, value); }
+            set { StorageSystem.GetSystemSpecificPolicy<RaidPolicy>().SetCustomLimitOnRaidSizeByDriveType(DriveType.FC_SAS, value); }
         }
 
         // ++++++++  SATA Raid Size ++++++
@@ -217,7 +217,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 int originaValue = raidOptions.GetCustomLimitOnRaidSizeByDriveType(DriveType.SATA);
 
                 // To prevent giant stack size problems, 
-                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.SATA, RaidType.RAID4, StorageSystem.BoundPlatformIfKnown);
+                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.SATA, RaidType.RAID_4, StorageSystem.BoundPlatformIfKnown);
                 return (originaValue <= bounds.HardMaximum) ? originaValue : bounds.DefaultSetting;
             }
             set { StorageSystem.GetSystemSpecificPolicy<RaidPolicy>().SetCustomLimitOnRaidSizeByDriveType(DriveType.SATA, value); }
@@ -231,7 +231,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 int originaValue = raidOptions.GetCustomLimitOnRaidSizeByDriveType(DriveType.SSD);
                 // To prevent giant stack size problems, 
-                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.SSD, RaidType.RAID4, StorageSystem.BoundPlatformIfKnown);
+                RAIDBounds bounds = ExtendsDriveType.GetRAIDBounds(DriveType.SSD, RaidType.RAID_4, StorageSystem.BoundPlatformIfKnown);
                 return (originaValue <= bounds.HardMaximum) ? originaValue : bounds.DefaultSetting;
             }
             set { StorageSystem.GetSystemSpecificPolicy<RaidPolicy>().SetCustomLimitOnRaidSizeByDriveType(DriveType.SSD, value); }

@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     /// global settings for that system.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class OptionsViewModelBase
+    public partial class OptionsViewModelBase
     {
         public StorageWorkbenchSettings SWBGlobalSetting { get; private set; }
 

@@ -151,15 +151,15 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             // The aspect raises PropertyChanged for the name and the derived names declared on the
             // property.
-            AutoNotifyPropertyChangedAttribute.OnClrPropertyChanged(this, propertyName);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
         protected virtual void OnExtendedPropertyChanged(string propertyName, object originalValue)
         {
-            AutoNotifyPropertyChangedAttribute.OnExtendedPropertyChanged(this, propertyName, originalValue);
+            PropertyChanged?.Invoke(this, new ExtendedPropertyChangedEventArgs(propertyName, originalValue, null));
         }
         protected virtual void OnExtendedPropertyChanged(string propertyName, object originalValue, string alternativeDescription)
         {
-            AutoNotifyPropertyChangedAttribute.OnExtendedPropertyChanged(this, propertyName, originalValue, alternativeDescription);
+            PropertyChanged?.Invoke(this, new ExtendedPropertyChangedEventArgs(propertyName, originalValue, alternativeDescription));
         }
         #endregion
 

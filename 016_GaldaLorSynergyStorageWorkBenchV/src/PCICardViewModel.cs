@@ -17,7 +17,7 @@ using GaldaLor.Synergy.Core.ModelSupport;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class PCICardViewModel
+    public partial class PCICardViewModel
     {
         #region PrivateInstanceVariablesAndClassInit
 

@@ -12,7 +12,7 @@ using System;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class ResultSummaryViewModel
+    public partial class ResultSummaryViewModel
     {
         private const int base2Index = 0;
         private const int base10Index = 1;
@@ -133,7 +133,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 // Black only for the DisksNotAssigned status name; any other value, including an
                 // unexpected one, turns red. Throws if the summary's status is null.
-                if (Summary.DiskAssignmentStatus.Equals(Enum.GetName(typeof (DiskStatus), DiskStatus.DisksNotAssigned)))
+                if (Summary.DiskAssignmentStatus.Equals(Enum.GetName(typeof (DiskStatus), DiskStatus.Sufficient)))
                 {
                     return "Black";
                 }

@@ -23,7 +23,6 @@ using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageWorkBench.Model;
-using GaldaLor.Synergy.Util;
 using ExtendsModelObjectsToProvideBuildingBehavior = GaldaLor.Synergy.Model.Building.ExtendsModelObjectsToProvideBuildingBehavior;
 
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel

@@ -15,7 +15,7 @@ using GaldaLor.Synergy.StorageWorkBench.Model;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class ShelfGroupViewModel : IHaveOnPropertyChangedMethod
+    public partial class ShelfGroupViewModel : IHaveOnPropertyChangedMethod
     {
         private ShelfSummaryViewModel myShelfSummaryViewModel;
         private StorageSystem system;

@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     /// View Model for storage shelf management
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ShelfSummaryViewModel : IWeakEventListener
+    public partial class ShelfSummaryViewModel : IWeakEventListener
     {
         /// <summary>
         /// Gets or sets the selected storage system

@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     // ReSharper disable ClassNeverInstantiated.Global
 
     [AutoNotifyPropertyChanged]
-    public class StorageSummaryViewModel : IWeakEventListener
+    public partial class StorageSummaryViewModel : IWeakEventListener
     {
         #region Private variables
 

@@ -21,7 +21,6 @@ using GaldaLor.Synergy.StorageWorkBench.Util;
 using Aggr = GaldaLor.Synergy.Model.Things.Aggregate;
 using Ctlr = GaldaLor.Synergy.Model.Things.Controller;
 using D = GaldaLor.Synergy.Data.DM;
-using Port = GaldaLor.Synergy.Model.Things.Port;
 using Shelf = GaldaLor.Synergy.Model.Things.Shelf;
 using Disk = GaldaLor.Synergy.Model.Things.PhysicalDrive;
 using Bldg = GaldaLor.Synergy.Model.Building;
@@ -31,7 +30,7 @@ using Engine = GaldaLor.Synergy.CommonMath;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class StorageViewModel : IWeakEventListener
+    public partial class StorageViewModel : IWeakEventListener
     {
         #region Fields
         private DetermineReportSummary summaryReporter;
@@ -148,7 +147,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // Weak listeners are used so that the aggregate view model and the drive collection do
             // not keep this view model alive. Both events end up in ReceiveWeakEvent.
             PropertyChangedEventManager.AddListener((INotifyPropertyChanged)SelectedAggregates, this, string.Empty);
-            CollectionChangedEventManager.AddListener(SelectedSystem.AllDrives, this);
+            System.Collections.Specialized.CollectionChangedEventManager.AddListener(SelectedSystem.AllDrives, this);
 
             // The aggregate updater takes SelectedOptions, so it is created after the options view
             // model.
@@ -377,7 +376,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         public void EditNamePressed()
         {
             // Create the openEditStorageSystemNameViewModel and notify the mediator.
-            Mediator.Instance.NotifyColleagues(ViewModelMessages.EditStorageSystemName, new EditStorageSystemNameViewModel(this));
+            Mediator.Instance.NotifyColleagues(ViewModelMessages.ShowStorageNameEditDialog, new EditStorageSystemNameViewModel(this));
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("StorageSystemName");
         }
 
@@ -857,8 +856,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             var overLimit = CheckOverLimit();
             // Update "Overlimit property"
             SystemReportSummary.DiskAssignmentStatus = overLimit ?
-                Enum.GetName(typeof(DiskStatus), DiskStatus.NotEnough) :
-                Enum.GetName(typeof(DiskStatus), DiskStatus.Default);
+                Enum.GetName(typeof(DiskStatus), DiskStatus.Over_Drive_Limit) :
+                Enum.GetName(typeof(DiskStatus), DiskStatus.Sufficient);
 
             // The workspace totals are refreshed before the workspace result summary is rebuilt
             // from them.
@@ -911,7 +910,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 else
                 {
                     WorkSpaceViewMode.ResultSummary.Summary.SpareDiskStatus =
-                        DiskSpareStatus.OK.ToString();
+                        DiskSpareStatus.Mixed.ToString();
                 }
             }
             else if (systems.All(s => s.HasAggregatesDefined()))
@@ -927,7 +926,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 else
                 {
                     WorkSpaceViewMode.ResultSummary.Summary.SpareDiskStatus =
-                        DiskSpareStatus.OK.ToString();
+                        DiskSpareStatus.Mixed.ToString();
                 }
             }
             else
@@ -947,13 +946,13 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     else
                     {
                         WorkSpaceViewMode.ResultSummary.Summary.SpareDiskStatus =
-                      DiskSpareStatus.OK.ToString();
+                      DiskSpareStatus.Mixed.ToString();
                     }
                 }
                 else
                 {
                     WorkSpaceViewMode.ResultSummary.Summary.SpareDiskStatus =
-                        DiskSpareStatus.OK.ToString();
+                        DiskSpareStatus.Mixed.ToString();
                 }
             }
 
@@ -973,17 +972,17 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 systems = scenarioModel.StorageSystems.Where(s => s.HasAggregatesDefined());
                 // 3 cases
                 if (systems.All(s => DetermineDiskSpareStatus.DetermineDiskSpareStatusForSystem(s) ==
-                    DiskSpareStatus.BestPractice))
+                    DiskSpareStatus.Balanced))
                 {
                     return true;
                 }
                 else if (systems.All(s => DetermineDiskSpareStatus.DetermineDiskSpareStatusForSystem(s) ==
-                    DiskSpareStatus.Double))
+                    DiskSpareStatus.Maximum_Spares))
                 {
                     return true;
                 }
                 else if (systems.All(s => DetermineDiskSpareStatus.DetermineDiskSpareStatusForSystem(s) ==
-                    DiskSpareStatus.Minimal))
+                    DiskSpareStatus.Minimum_Spares))
                 {
                     return true;
                 }
@@ -995,17 +994,17 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     s => !s.SelectedSystem.HasAggregatesDefined());
                 //3 cases
                 if (deviceWithoutAggregates.All(s => s.SystemReportSummary.SpareDiskStatus
-                    == Engine.Spares.SparesLevel.Perf.ToString()))
+                    == Engine.Spares.SparesLevel.Minimum.ToString()))
                 {
                     return true;
                 }
                 else if (deviceWithoutAggregates.All(s => s.SystemReportSummary.SpareDiskStatus
-                    == Engine.Spares.SparesLevel.Safe.ToString()))
+                    == Engine.Spares.SparesLevel.Balanced.ToString()))
                 {
                     return true;
                 }
                 else if (deviceWithoutAggregates.All(s => s.SystemReportSummary.SpareDiskStatus
-                    == Engine.Spares.SparesLevel.Save.ToString()))
+                    == Engine.Spares.SparesLevel.Maximum.ToString()))
                 {
                     return true;
                 }

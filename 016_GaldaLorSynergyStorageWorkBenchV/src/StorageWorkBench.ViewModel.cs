@@ -6,7 +6,6 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
    using System.ComponentModel;
    using System.Diagnostics;
    using System.Linq;
-   using CommonResources;
    using Core.Aspects;
    using Core.Interfaces;
    using Core.ViewModelSupport;
@@ -28,7 +27,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
    /// "user" view model.
    /// </summary>
    [AutoNotifyPropertyChanged]
-   public class SWBWorkspaceViewModel : IHaveOnPropertyChangedMethod
+   public partial class SWBWorkspaceViewModel : IHaveOnPropertyChangedMethod
    {
       /// <summary>
       /// The platform used when a new storage system is added.
@@ -351,7 +350,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
          if (system.IsESeries())
          {
             RaidPolicy raidPlicy = (RaidPolicy)system.GetSystemSpecificPolicy<RaidPolicy>();
-            raidPlicy.DefaultRaidType = RaidType.RaidDp;
+            raidPlicy.DefaultRaidType = RaidType.RAID_DP;
          }
 
          return system;

@@ -11,7 +11,7 @@ using GaldaLor.Synergy.Model.Things;
 namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class SwitchDetailViewModel : IHaveOnPropertyChangedMethod
+    public partial class SwitchDetailViewModel : IHaveOnPropertyChangedMethod
     {
         public ScenarioModel Model { get; private set; }
       
@@ -66,7 +66,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         void AddSwitchButtonPressed()
         {
             // Create a new switch model and view model.
-            Switch newModelInstance = new Switch { Model = Model, Type = Switch.SwitchType.SwitchTypeBrocade24Port, Name = string.Format("switch{0}", Model.Switches.Count + 1) };
+            Switch newModelInstance = new Switch { Model = Model, Type = Switch.SwitchType.FIBER_CHANNEL, Name = string.Format("switch{0}", Model.Switches.Count + 1) };
             // The name above counts the scenario's existing switches, so three switches give
             // "switch4"; Model.Switches must not be null here.
             SwitchViewModel newViewModelInstance = new SwitchViewModel(newModelInstance, this);

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
     using GaldaLor.Synergy.Resources;
 
     [AutoNotifyPropertyChanged(CreateBaseMethods=true)]
-    public class SwitchViewModel
+    public partial class SwitchViewModel
     {
         #region Private Members
         private SwitchRow switchModel;
@@ -84,7 +84,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     this.Switch.Manufacturer = this.switchModel.Manufacturer;
                     // Any SwitchType other than "FC" is stored as Ethernet, so the two lists below
                     // must only offer "FC" and "Ethernet" rows.
-                    this.Switch.Type = this.switchModel.SwitchType == "FC" ? Switch.SwitchType.FC : Switch.SwitchType.Ethernet;
+                    this.Switch.Type = this.switchModel.SwitchType == "FC" ? Switch.SwitchType.FIBER_CHANNEL : Switch.SwitchType.ETHERNET;
                     this.UpdateImage();
                     ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("PortCount");
                 }

@@ -172,8 +172,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel {
 					// binding.
 					try {
 						bool isMirrored = aggregateLimiter.SelectedRaidType.IsMirrored();
-						int? ddpSpares = aggregateLimiter.SelectedRaidType == RaidType.RaidDDP ? DDPRaidSpares : (int?)null;
-						return SelectedDrive.GetAggregateCapacityEstimate(aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, (decimal)SnapReservePercent / 100, isMirrored, false,aggregateLimiter.SelectedAggregateType,ddpSpares);
+						int? ddpSpares = aggregateLimiter.SelectedRaidType == RaidType.DDP ? DDPRaidSpares : (int?)null;
+						return PerformsRAIDCalculations.GetAggregateCapacityEstimate(SelectedDrive, aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, (decimal)SnapReservePercent / 100, isMirrored, false,aggregateLimiter.SelectedAggregateType,ddpSpares);
 					}catch (Exception ex){
 						return null;
 					}
@@ -181,7 +181,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel {
 				else
 				{
 					// With no drive chosen, an all-zero summary is shown.
-					return new AggregateDriveCountAndCapacitySummary(){DriveCountSummary = new DriveCountSummary(0, 0),AggregateSize = 0, SnapReserveSize = 0};
+					return new AggregateDriveCountAndCapacitySummary(){DriveCountSummary = new DriveCountSummary(0, 0),AggregateSize = (CommonMath.Units.TiB)0m, SnapReserveSize = (CommonMath.Units.TiB)0m};
 				}
 			}
 		}
@@ -210,7 +210,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel {
 			var matchedDriveList = GetPoolsForMatchedDriveSize();
 			// Mirrored RAID types spread the plan over two controllers; all others use one.
 			var collectiveControllerCount = aggregateLimiter.SelectedRaidType.IsMirrored() ? 2 : 1;
-			var assignmentPlan = aggregateBuilder.BuildNewAggregatePlan(matchedDriveList, aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, AggregateType.Aggregate, 0, collectiveControllerCount);
+			var assignmentPlan = aggregateBuilder.BuildNewAggregatePlan(matchedDriveList, aggregateLimiter.SelectedRaidType, aggregateLimiter.SelectedRaidSize, SelectedDriveCount, AggregateType.VolumeGroup, 0, collectiveControllerCount);
 			var aggregate = assignmentPlan.CreatePlannedAggregateAndPolicySpares(AggregateName);
 			aggregate.RAIDType = aggregateLimiter.SelectedRaidType;
 			// Snap reserve is kept as a fraction, so 5 percent is stored as 0.05.

@@ -1,0 +1,20 @@
+/*
+ * The change notification that the AutoNotifyPropertyChanged aspect gives SwitchDetailViewModel when
+ * PostSharp weaves the assembly: the PropertyChanged event and the IHaveOnPropertyChangedMethod
+ * the class declares. Written out because this build does not weave.
+ */
+using System.ComponentModel;
+using GaldaLor.Synergy.Core.Interfaces;
+
+namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
+{
+    public partial class SwitchDetailViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
