@@ -373,7 +373,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             TiB result = tibUsableRequest * sanNasProportion;
             // The implicit TiB to TB conversion keeps the TB figure matched to the TiB value shown
             // beside it.
-            TB resultInTB = result;
+            TB resultInTB = (TB)result;
             decimal storageRequirementInTB = Math.Round((decimal)resultInTB, 2);
             // The TB figure is rounded to 2 decimals; the TiB part is shown as TiB formats it.
             string storageRequirementInTiB = result + " (" + storageRequirementInTB + " TB)";
@@ -385,7 +385,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             StorageRequirementSelections requirements = gatherer.Inputs.StorageRequirementSelections;           
             // TotalDataSize is taken as TiB whatever UserPreferredUnits says.
             decimal requestedCapacity = requirements.TotalDataSize;
-            TiB tibRequested = requestedCapacity;
+            TiB tibRequested = (TiB)requestedCapacity;
             return tibRequested;
         }
 

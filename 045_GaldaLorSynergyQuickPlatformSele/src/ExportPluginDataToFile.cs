@@ -85,7 +85,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             bool hasImportedPlatform   = systems.Any(s => s.IsImported);
             bool hasNonImportedPlatform= systems.Any(s => !s.IsImported);
 
-            return ReportGeneratedMetric.Log(reportType, hasCModePlatform, hasHwAssistPlatform, hasImportedPlatform, hasNonImportedPlatform, systems.GetProductLinesString(), myPlugin2.Id);
+            return ReportGeneratedMetric.Log(reportType, hasCModePlatform, hasHwAssistPlatform, hasImportedPlatform, hasNonImportedPlatform, ExtendsModel.GetProductLinesString(systems), myPlugin2.Id);
         }
  
     }

@@ -162,7 +162,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
 
 		private void RemoveDrivesForThisPool (StorageSystemBuilder sysref, int pool, int drivesToRemove)
 		{
-			Shelf shelf = null;
+			GaldaLor.Synergy.Model.Things.Shelf shelf = null;
 			int stackNumber;
 
 			if (resolvedModelInformation.InternalDrive != null)

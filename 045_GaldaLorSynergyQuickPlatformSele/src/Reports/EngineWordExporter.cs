@@ -175,8 +175,8 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Reports
 			int externalDisks = totalDisks - internalDisks;
 			int shelves = GatheredResults.Consumption.ConsumedShelvesAndPorts.ExternalShelfCount;
 			int stacks = GatheredResults.Consumption.ConsumedShelvesAndPorts.ExternalStackCount;
-			int fcPortCount = GetPortCount(ShelfConnectionType.FcPort);
-			int sasPortCount = GetPortCount(ShelfConnectionType.SasPort);
+			int fcPortCount = GetPortCount(ShelfConnectionType.FC);
+			int sasPortCount = GetPortCount(ShelfConnectionType.SAS);
 
 			util.SetDocumentProperty (doc, "_ControllerModel", controllerName);
 			util.SetDocumentProperty (doc, "_InternalDiskCount", internalDisks.ToString());
@@ -192,8 +192,8 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Reports
 		{
 			int shelves = GatheredResults.Consumption.ConsumedShelvesAndPorts.ExternalShelfCount;
 			int stacks = GatheredResults.Consumption.ConsumedShelvesAndPorts.ExternalStackCount;
-			int fcPortCount = GetPortCount(ShelfConnectionType.FcPort);
-			int sasPortCount = GetPortCount(ShelfConnectionType.SasPort);
+			int fcPortCount = GetPortCount(ShelfConnectionType.FC);
+			int sasPortCount = GetPortCount(ShelfConnectionType.SAS);
 			// Always zero here, so the PCI card row of the bill of materials is always removed
 			// below.
 			int cardQty = 0;
