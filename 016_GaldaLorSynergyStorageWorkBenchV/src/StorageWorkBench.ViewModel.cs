@@ -207,7 +207,13 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
       /// <summary>
       /// Get or set the "selected" string from the product line combobox.
       /// </summary>
-      public string SelectedProductLine { get; set; }
+      public string SelectedProductLine
+      {
+         get { return this.selectedProductLine; }
+         // The notice the woven aspect raises; the constructor's handler rebuilds the platforms on it.
+         set { this.selectedProductLine = value; this.OnPropertyChanged("SelectedProductLine"); }
+      }
+      private string selectedProductLine;
 
       /// <summary>
       /// Gets an observable collection of <see cref="PlatformModelRow"/>
@@ -224,7 +230,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
       /// is returned when the complete platform is selected.
       /// </summary>
       [AlsoNotifyForDerivedProperties(new[] { "Suffixes" })]
-      public IGrouping<string, PlatformModelRow> SelectedSupportedPlatform { get; set; }
+      public IGrouping<string, PlatformModelRow> SelectedSupportedPlatform
+      {
+         get { return this.selectedSupportedPlatform; }
+         set { this.selectedSupportedPlatform = value; this.OnPropertyChanged("SelectedSupportedPlatform"); }
+      }
+      private IGrouping<string, PlatformModelRow> selectedSupportedPlatform;
 
       public ObservableCollection<PlatformModelRow> Suffixes { get; private set; }
 
@@ -234,7 +245,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
       /// of the Webcrosser combobox; this is one of the suffixes
       /// available in the <see cref="Suffixes"/> property.
       /// </summary>
-      public PlatformModelRow SelectedSuffix { get; set; }
+      public PlatformModelRow SelectedSuffix
+      {
+         get { return this.selectedSuffix; }
+         set { this.selectedSuffix = value; this.OnPropertyChanged("SelectedSuffix"); }
+      }
+      private PlatformModelRow selectedSuffix;
 
       /// <summary>
       /// Gets an observable collection of <see cref="PlatformModelRow"/>
