@@ -98,6 +98,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     // size setter writes into it.
                     raidOptions = StorageSystem.GetSystemSpecificPolicy<RaidPolicy>();
                 }
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("UseRaidSizeBestPractice"); OnPropertyChanged("ShowRaidSizeManualSlider"); OnPropertyChanged("ShowRaidSizeGrid");
             }
         }
 
@@ -126,6 +128,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     // keeps following best practice.
                     spareOptions.IsFollowBestPractice = value;
                 }
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("UseSpareBestPractice"); OnPropertyChanged("IsHotSpareSliderEnabled"); OnPropertyChanged("MinumumSpares"); OnPropertyChanged("DriveLimitPerSpare");
             }
         }
 
@@ -138,6 +142,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 // detaches this page from the shared spare default.
                 spareOptions = StorageSystem.GetSystemSpecificPolicy<SpareDrivePolicy>();
                 spareOptions.SparesLevel = value;
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("BestPracticeSpareLevel");
             }
         }
 
@@ -164,6 +170,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 {
                     aggr.SnapReserve = p.ExpectedAggregateSnapReserve;
                 }
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("SnapReservedPercent");
             }
         }
 
@@ -177,13 +185,13 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         public int MinumumSpares
         {
             get { return StorageSystem.GetEffectivePolicy<SpareDrivePolicy>().CustomMinimumSparesPerDriveTypePerController; }
-            set { this.StorageSystem.GetSystemSpecificPolicy<SpareDrivePolicy>().CustomMinimumSparesPerDriveTypePerController = value; }
+            set { this.StorageSystem.GetSystemSpecificPolicy<SpareDrivePolicy>().CustomMinimumSparesPerDriveTypePerController = value; OnPropertyChanged("MinumumSpares"); }
         }
 
         public int DriveLimitPerSpare
         {
             get { return StorageSystem.GetEffectivePolicy<SpareDrivePolicy>().CustomLimitOnDrivesPerSpare; }
-            set { this.StorageSystem.GetSystemSpecificPolicy<SpareDrivePolicy>().CustomLimitOnDrivesPerSpare = value; }
+            set { this.StorageSystem.GetSystemSpecificPolicy<SpareDrivePolicy>().CustomLimitOnDrivesPerSpare = value; OnPropertyChanged("DriveLimitPerSpare"); }
         }
 
         //  ++++++ FC and SAS RAID SIZE +++++++
@@ -349,6 +357,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                         controller.Licenses.Remove("local_syncmirror");
                     }
                 }
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("IsSyncMirror");
             }
         }
 

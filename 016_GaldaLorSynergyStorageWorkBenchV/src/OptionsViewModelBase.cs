@@ -49,6 +49,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             set
             {
                 this.StorageSystem.GetSystemSpecificPolicy<RaidPolicy>().DefaultRaidType = value;
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("SelectedRaidType");
             }
         }
 
@@ -148,6 +150,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                         aggr.SnapReserve = policy.ExpectedAggregateSnapReserve;
                     }
                 }
+                // The notice the woven aspect raises after the setter.
+                OnPropertyChanged("SnapReservedPercent");
             }
         }
     }
