@@ -6,8 +6,6 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility {
     using Telerik.Windows.Data;
     using GaldaLor.Synergy.MyPortfolio.Model;
     using GaldaLor.Synergy.Model.Things;
-    using GaldaLor.Synergy.Model.Things.Building;
-    using GaldaLor.Synergy.Model.Things.Navigator;
 
 
     /// <summary>

@@ -131,7 +131,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility {
 
             restoreBackupViewModel.CloseDialogBox = new ComposableCommand(dialogBox.Close);
 
-            dialogBox.Show(restoreBackupView, "GaldaLor Synergy Scenario Recovery", Icons.GaldaLorIcon, Application.Current.MainWindow);
+            dialogBox.Show(restoreBackupView, "GaldaLor Synergy Scenario Recovery", Icons.GaldaLorIcon, Application.Current.MainWindow, false);
         }
 
         /// <summary>

@@ -334,7 +334,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility
                         ribbonViewModel.ParentViewModel.Scenario.LastUpdatedDate = DateTime.Now;
                         // Persist the project and scenarios if saved
                         ribbonViewModel.ProjectsListViewModel.PersistAll();
-                        ribbonViewModel.ParentViewModel.ScenarioView.OnPropertyChanged("ToolTipSummary");
+                        ((GaldaLor.Synergy.Core.Interfaces.IHaveOnPropertyChangedMethod)ribbonViewModel.ParentViewModel.ScenarioView).OnPropertyChanged("ToolTipSummary");
                     }
                     else
                     {

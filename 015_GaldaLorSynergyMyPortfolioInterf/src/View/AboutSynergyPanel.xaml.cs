@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using MyPortfolio.Model;
 using System.Windows.Controls;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;

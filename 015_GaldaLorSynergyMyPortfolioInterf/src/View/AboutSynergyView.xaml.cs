@@ -1,5 +1,4 @@
 using System.Windows;
-using MyPortfolio.Model;
 using System.Windows.Controls;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;

@@ -5,11 +5,7 @@ using GaldaLor.Synergy.MyPortfolio.Interface.ViewModel;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using Telerik.Windows.Controls.Charting;
 using Telerik.Windows.Controls;
-using GaldaLor.Synergy.MyPortfolio.Interface.ViewModel.T5_ViewModel;
-using T5 = GaldaLor.Synergy.MyPortfolio.Model.T5_Model;
-using GaldaLor.Synergy.MyPortfolio.Interface.View.Wpf;
 using GaldaLor.Synergy.Plugin.Interfaces;
-using GaldaLor.Synergy.Plugin.Common;
 using GaldaLor.Synergy.MyPortfolio.Interface.Utility;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.View

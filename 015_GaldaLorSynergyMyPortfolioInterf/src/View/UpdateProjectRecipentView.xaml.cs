@@ -1,5 +1,3 @@
-using CommonResources.DataDisplayGrid.Resources;
-using CommonResources.Common.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using GaldaLor.Synergy.MyPortfolio.Interface.ViewModel;

@@ -1,15 +1,11 @@
-using CommonResources.DataDisplayGrid.Resources;
-using CommonResources.Common.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using GaldaLor.Synergy.MyPortfolio.Interface.ViewModel;
 using GaldaLor.Synergy.Plugin.Interfaces;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver;
-using GaldaLor.Synergy.Plugin.Common;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using Ionic.Zip;
 using PostSharp.Extensibility;
-using GaldaLor.Synergy.Utility;
 using GaldaLor.Synergy.Metrics;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.View

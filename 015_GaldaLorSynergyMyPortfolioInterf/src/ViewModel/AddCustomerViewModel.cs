@@ -6,7 +6,6 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver;
-using GaldaLor.Synergy.Utility;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
@@ -40,7 +39,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             // A null contact means the dialog adds a new contact, and any existing contact means
             // update. This has to run before AssignValuesFromContact, which branches on the same
             // null check.
-            this.mode = Contact == null ? ProjectsListViewModel.Mode.Add : ProjectsListViewModel.Mode.Update;
+            this.mode = Contact == null ? ProjectsListViewModel.Mode.Add : ProjectsListViewModel.Mode.Edit;
             ShowHideControls();
             AssignValuesFromContact();
             AttachCommands();

@@ -11,11 +11,12 @@ using GaldaLor.Synergy.MyPortfolio.Model.Saver;
 using GaldaLor.Synergy.Plugin;
 using System.ComponentModel.DataAnnotations;
 using GaldaLor.Synergy.Metrics;
-using GaldaLor.Synergy.Core.Enum;
 using System.Text.RegularExpressions;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
     [AutoNotifyPropertyChangedAttribute]
     public class AddScenarioViewModel : BaseViewModel
     {

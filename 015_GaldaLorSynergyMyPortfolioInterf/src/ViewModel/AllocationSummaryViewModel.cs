@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.MyPortfolio.Model.Things;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {

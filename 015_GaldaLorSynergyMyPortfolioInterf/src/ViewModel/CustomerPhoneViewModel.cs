@@ -11,6 +11,8 @@ using GaldaLor.Synergy.MyPortfolio.Interface.Properties;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
     /// <summary>
     /// The user interface pieces for a customer phone number
     /// </summary>

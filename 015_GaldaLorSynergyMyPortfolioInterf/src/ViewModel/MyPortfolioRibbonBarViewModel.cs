@@ -8,18 +8,15 @@ using System.Windows.Media;
 using GaldaLor.Synergy.Metrics;
 using GaldaLor.Synergy.Common.Utility;
 using Ionic.Zip;
-using MyPortfolio.Model.Things;
 using Telerik.Windows.Controls;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.MyPortfolio.Interface.Utility;
 using GaldaLor.Synergy.MyPortfolio.Interface.View;
-using GaldaLor.Synergy.MyPortfolio.Interface.ViewModel.Services;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Plugin;
 using GaldaLor.Synergy.Plugin.Interfaces;
-using SynergyDatabaseInterface;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {

@@ -10,6 +10,8 @@ using System.ComponentModel.DataAnnotations;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
     /// <summary>
     /// View Model class for password entry dialog box.
     /// </summary>

@@ -10,6 +10,8 @@ using GaldaLor.Synergy.Plugin.Interfaces;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
    /// <summary>
    /// This class stores the information about the loaded plugins
    /// </summary>

@@ -23,9 +23,9 @@ using GaldaLor.Synergy.MyPortfolio.Model.Saver;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver.Util;
 using GaldaLor.Synergy.Plugin;
 using GaldaLor.Synergy.Resources;
-using GaldaLor.Synergy.Utility;
 using PostSharp;
 using Telerik.Windows.Controls.DragDrop;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {

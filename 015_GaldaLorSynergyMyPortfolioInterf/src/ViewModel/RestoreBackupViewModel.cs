@@ -14,6 +14,8 @@ using GaldaLor.Synergy.MyPortfolio.Interface.View;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
     /// <summary>
     /// This class is responsible for providing all the necessary datacontext for RestoreBackupView
     /// </summary>

@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Data;
 using System.Windows;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.CommonMath;
-using Core.ViewModelSupport;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
@@ -86,9 +86,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         // Physical drives with no known model are left out, because their drive type cannot be
         // read. Any drive that is not a PhysicalDrive is grouped under the key "LUN".
         var driveCounts = drives.OfType<Drive>().Where(d => !(d is PhysicalDrive) || ((PhysicalDrive)d).PhysicalModelIfKnown != null).GroupBy(
-            d => { return d is PhysicalDrive ? ((PhysicalDrive)d).PhysicalModelIfKnown.DriveType : "LUN"; },
+            d => { return d is PhysicalDrive ? ((PhysicalDrive)d).PhysicalModelIfKnown.DriveType : "LUN"; }).ToDictionary(
             group => group.Key,
-            group => group.SummarizeDriveCounts()).ToDictionary(p => p.Key, p => p.Value);
+            group => group.SummarizeDriveCounts());
         // Only these five type keys are read, so a drive type with any other name is dropped from
         // the per-type counts and from TotalDisks.
         if (driveCounts.ContainsKey("FC")) { disksCountsFC += driveCounts["FC"].TotalCount; }
@@ -105,9 +105,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
       Action<IEnumerable<Shelf>> calculateShelvesCount = shelves =>
       {
         var shelfCounts = shelves.Where(s => s.ShelfModelIfKnown != null).GroupBy(
-            s => { return s.ShelfModelIfKnown.ShelfName; },
+            s => { return s.ShelfModelIfKnown.ShelfName; }).ToDictionary(
             group => group.Key,
-            group => group.Count()).ToDictionary(p => p.Key, p => p.Value);
+            group => group.Count());
         foreach (KeyValuePair<string, int> entry in shelfCounts)
         {
           // DS14 uses Contains while the other models need an exact match, so any shelf name with
@@ -133,13 +133,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
           // Here the grouping key is DriveClass and not the physical model's DriveType, so drives
           // without a known model are still counted.
           var driveCounts = drives.GroupBy(
-            d => d.DriveClass.ToString(),
+            d => d.DriveClass.ToString()).ToDictionary(
             group => group.Key,
-            group => group.SummarizeDriveCounts()).ToDictionary(p => p.Key, p => p.Value);        
+            group => group.SummarizeDriveCounts());        
 
           // SAS has no call of its own. Any SAS drives are counted in the FC_SAS figures only if
           // their DriveClass is "FC".
-          CalculateDrivesCountByDriveType(driveCounts, DriveType.FC.ToString());
+          CalculateDrivesCountByDriveType(driveCounts, DriveType.FC_SAS.ToString());
           CalculateDrivesCountByDriveType(driveCounts, DriveType.SATA.ToString());
           CalculateDrivesCountByDriveType(driveCounts, DriveType.MSATA.ToString());
           CalculateDrivesCountByDriveType(driveCounts, DriveType.SSD.ToString());
@@ -156,7 +156,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     {
       if (driveCounts.ContainsKey(driveType))
       {
-        if (driveType == DriveType.FC.ToString())
+        if (driveType == DriveType.FC_SAS.ToString())
         {
           dataDisksCountFCAndSAS += driveCounts[driveType].DataCount;
           parityDisksCountFCAndSAS += driveCounts[driveType].ParityCount;

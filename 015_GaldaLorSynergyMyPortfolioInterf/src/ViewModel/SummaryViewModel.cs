@@ -1,6 +1,5 @@
 #region Using Directives
 
-using GaldaLor.Synergy.Common.Helper;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Reports.ViewModel;

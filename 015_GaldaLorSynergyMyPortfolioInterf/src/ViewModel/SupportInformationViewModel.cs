@@ -18,6 +18,8 @@ using System.Text;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
+    using Resources = GaldaLor.Synergy.MyPortfolio.Interface.Properties.Resources;
+
     /// <summary>
     /// Portfolio Support Information Dialog MVVM
     /// </summary>

@@ -1,4 +1,3 @@
-using MyPortfolio.Model.BusinessLogic;
 using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
@@ -11,7 +10,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using GaldaLor.Synergy.MyPortfolio.Model.Sender;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
