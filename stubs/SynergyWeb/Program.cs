@@ -13,6 +13,7 @@ namespace SynergyWeb
                 PostMetricsRoute.Register(server, args.Length > 0 ? args[0] : ".");
                 AuthenticationRoutes.Register(server, args.Length > 0 ? args[0] : ".");
                 TclipRoutes.Register(server, args.Length > 0 ? args[0] : ".");
+                PublishRoutes.Register(server, args.Length > 0 ? args[0] : ".");
                 server.Start();
                 Console.WriteLine("Serving {0} at http://{1}/", args.Length > 0 ? args[0] : ".", server.Address);
                 Console.ReadLine();
