@@ -27,14 +27,14 @@ namespace GaldaLor.Synergy.Tests.CommonMath
             Assert.DoesNotContain("7.3.1", releases);
 
             var resolved = FuzzyDriveShelfAndSystemSelectionForNewSystems.ResolveModelInformation(sata2TB, ds4246, "8.1.2 7-Mode").ToList();
-            var entry = resolved.Single(info => info.BoundPlatform.PlatformModel == "FAS2040 HA");
+            var entry = resolved.Single(info => info.BoundPlatform.PlatformModel == "FAS2040HA");
             Assert.Equal("X306A", entry.InternalDrive.PartNumber);
             Assert.Equal("X306A", entry.ExternalDrive.PartNumber);
             Assert.Equal("DS4246", entry.ExternalShelf.ShelfName);
             Assert.Null(resolved.Single(info => info.BoundPlatform.PlatformModel == "FAS3240 HA").InternalDrive);
 
             var noShelf = FuzzyDriveShelfAndSystemSelectionForNewSystems.ResolveModelInformation(sata2TB, null, "8.1.2 7-Mode")
-                .Single(info => info.BoundPlatform.PlatformModel == "FAS2040 HA");
+                .Single(info => info.BoundPlatform.PlatformModel == "FAS2040HA");
             Assert.Null(noShelf.ExternalShelf);
             Assert.Null(noShelf.ExternalDrive);
             Assert.NotNull(noShelf.InternalDrive);

@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.Tests.Data
             Assert.True(old.PlatformModelRow.IsPastKnownEndOfAvailability());
 
             // The embedded shelf of a FAS2040 takes only the drives its bindings mark as embeddable.
-            DM.BoundPlatformOSRow entry = Catalogue.PlatformModel["FAS2040 HA"].VersionedSelves["8.1.2 7-Mode"];
+            DM.BoundPlatformOSRow entry = Catalogue.PlatformModel["FAS2040HA"].VersionedSelves["8.1.2 7-Mode"];
             Assert.Equal(new[] { "DS12" }, entry.GetCompatiblEmbeddedShelves().Select(s => s.ShelfName));
             DM.ShelfRow ds12 = Catalogue.Shelf.FindByShelfName("DS12");
             DM.DriveRow sata = Catalogue.Drive.Single(d => d.PartNumber == "X306A");
