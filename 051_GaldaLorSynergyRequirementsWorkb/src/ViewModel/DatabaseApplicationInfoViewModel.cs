@@ -6,16 +6,17 @@ using System.Windows.Threading;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
 
 namespace GaldaLor.Synergy.RequirementsWorkbench.DatabaseApplication.ViewModel
 {
+    using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
+
     /// <summary>
     /// The aspect adds change notification to the properties and supplies the
     /// IHaveOnPropertyChangedMethod implementation used in the Application setter.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class DatabaseApplicationInfoViewModel
+    public partial class DatabaseApplicationInfoViewModel
     {
         /// <summary>
         /// Enum For Detailed Database Options

@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
     /// calls OnPropertyChanged through the interface the aspect adds.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ExchangeApplicationInfoViewModel
+    public partial class ExchangeApplicationInfoViewModel
     {
         private OptionDictionary applicationSpecificRequirements;
         private ExchangeViewModel exchangeViewModel;

@@ -9,7 +9,7 @@ using GaldaLor.Synergy.RequirementsWorkbench.VirtualDesktopApplication.ViewModel
 namespace GaldaLor.Synergy.RequirementsWorkbench.VirtualDesktopApplication.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class VirtualDesktopApplicationParamentersViewModel
+    public partial class VirtualDesktopApplicationParamentersViewModel
     {
         /// <summary>
         /// One dictionary is shared by all profiles. Every key ends with profileCount, so "Read"

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.VirtualDesktopApplication.ViewM
     /// plain; the interface gives the aspect a method to raise change events through.
     /// </summary>
     [AutoNotifyPropertyChangedAttribute]
-    public class VirtualDesktopViewModel : BaseViewModel, IHaveOnPropertyChangedMethod
+    public partial class VirtualDesktopViewModel : BaseViewModel, IHaveOnPropertyChangedMethod
     {
         public VirtualDesktopViewModel(Requirement requirement, ICheckRequirementName checkRequirementName)
             : base(requirement, checkRequirementName)

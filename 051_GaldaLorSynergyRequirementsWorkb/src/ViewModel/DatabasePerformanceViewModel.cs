@@ -1,8 +1,8 @@
 using System;
-using GaldaLor.Pelberia.Core.Aspects;
-using GaldaLor.Pelberia.Model.Things;
+using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.Model.Things;
 
-namespace GaldaLor.Pelberia.RequirementsWorkbench.DatabaseApplication.ViewModel
+namespace GaldaLor.Synergy.RequirementsWorkbench.DatabaseApplication.ViewModel
 {
     /// <summary>
     /// Property change notification comes from this aspect, so the setters raise no events
