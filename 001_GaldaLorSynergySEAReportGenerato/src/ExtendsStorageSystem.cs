@@ -7,6 +7,7 @@
  * labels by right-sized capacity and counted by role, and licence entries are classed as
  * permanent, temporary or expired.
  */
+using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Portability;
 using GaldaLor.Synergy.SEA.Model;
 using System;

@@ -25,6 +25,11 @@ namespace Aspose.Cells
             get { return Values.Count == 0 ? -1 : Values.Keys.Max(k => k.Column); }
         }
 
+        public Cell this[int row, int column]
+        {
+            get { return new Cell(this, row, column); }
+        }
+
         public Range CreateRange(string upperLeftCell, string lowerRightCell)
         {
             var first = ParseName(upperLeftCell);
@@ -123,6 +128,21 @@ namespace Aspose.Cells
         public object Value
         {
             get { return cells.GetValue(Row, column); }
+        }
+
+        /// <summary>Stores a value; numbers are kept as double so the file holds them as numbers, null empties the cell.</summary>
+        public void PutValue(object value)
+        {
+            if (value == null)
+            {
+                cells.Values.Remove((Row, column));
+                return;
+            }
+            if (value is int || value is long || value is float || value is decimal || value is short)
+            {
+                value = System.Convert.ToDouble(value);
+            }
+            cells.Values[(Row, column)] = value;
         }
     }
 }

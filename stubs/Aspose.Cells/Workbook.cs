@@ -68,6 +68,17 @@ namespace Aspose.Cells
 
         public int ActiveSheetIndex { get; set; }
 
+        public Worksheet this[int index]
+        {
+            get { return Sheets[index]; }
+        }
+
+        /// <summary>The sheet of that name, null if there is none.</summary>
+        public Worksheet this[string sheetName]
+        {
+            get { return Sheets.Find(s => s.Name == sheetName); }
+        }
+
         public IEnumerator GetEnumerator()
         {
             return Sheets.GetEnumerator();
