@@ -18,6 +18,20 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
         }
 
         /// <summary>
+        /// A form of the given plugin, filled from a copy of saved data when one is given.
+        /// </summary>
+        public SynergyForm(SynergyPlugin plugin, MyPortfolioDataRootNode data)
+        {
+            this.InitializeComponent();
+            this.myPlugin = plugin;
+            this.Load += this.SynergyForm_Load;
+            this.FormClosed += this.SynergyForm_FormClosed;
+            this.initializeForm();
+            if (data != null)
+                this.cloneFromData(data);
+        }
+
+        /// <summary>
         /// Lets the owning plugin know the form exists. Forms created without a plugin skip this
         /// step.
         /// </summary>

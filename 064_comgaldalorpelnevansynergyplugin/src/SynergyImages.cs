@@ -57,7 +57,11 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
             Note = 32,
             GreenCheck = 33,
             Tree = 34,
-            SDS = 35
+            SDS = 35,
+            // Names the later plug-ins (045, 030) use for the same images.
+            Cog0 = Cog,
+            Appliance = Server,
+            Dataset = Database
         };
 
         public SynergyImages()

@@ -1,11 +1,7 @@
 namespace com.galdalor.pelnevan.synergy.pluginAPI.My {
     
     
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator" +
-        "", "10.0.0.0")]
-    internal sealed partial class MySettings : global::System.Configuration.ApplicationSettingsBase {
-    }
+    // MySettings itself is declared once, in MySettings.Designer.cs.
 }
 
 namespace com.galdalor.pelnevan.synergy.pluginAPI.My {

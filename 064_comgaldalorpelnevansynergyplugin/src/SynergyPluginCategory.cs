@@ -1,0 +1,10 @@
+namespace com.galdalor.pelnevan.synergy.pluginAPI
+{
+    /// <summary>
+    /// The group of command links a plug-in is listed under.
+    /// </summary>
+    public enum SynergyPluginCategory
+    {
+        BeforeUsingPelnevan
+    }
+}
