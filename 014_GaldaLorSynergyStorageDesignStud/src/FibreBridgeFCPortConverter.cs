@@ -20,7 +20,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface
             var bridgeSelected = value as Bridge;
             // A value that is not a Bridge throws here; the result is a lazy query over all cards.
             return bridgeSelected.Cards.SelectMany(c => c.Ports)
-                                 .Where(p => p.Type == PortType.FC);
+                                 .Where(p => p.Type == PortType.FibreChannel);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

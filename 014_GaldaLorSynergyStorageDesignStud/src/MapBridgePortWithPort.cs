@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Building;
 using Telerik.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface
 {
@@ -63,7 +64,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface
         {
             // Both ends must carry the FC flag; a port whose type combines FC with other flags
             // still passes.
-            return bridgePort.Type.HasFlag(CommonMath.PortType.FC) && PortStackMappingDetails.MappedPort.Type.HasFlag(CommonMath.PortType.FC);
+            return bridgePort.Type.HasFlag(CommonMath.PortType.FibreChannel) && PortStackMappingDetails.MappedPort.Type.HasFlag(CommonMath.PortType.FibreChannel);
         }
     }
 }

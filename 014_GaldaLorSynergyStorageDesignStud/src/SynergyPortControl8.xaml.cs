@@ -6,6 +6,7 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface
 {

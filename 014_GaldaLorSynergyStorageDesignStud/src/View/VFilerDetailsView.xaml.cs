@@ -2,7 +2,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
     using System.Windows.Controls;
 
-    using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Util;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;

@@ -1,7 +1,6 @@
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
     using System.Windows.Controls;
-    using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Util;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
     using Telerik.Windows.Controls;

@@ -3,7 +3,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
     using System.Windows;
     using System.Windows.Controls;
 
-    using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Util;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;

@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
     /// Base class for representing the root of a tree of navigation panels.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public abstract class BaseNavigationViewModel : ICreateView, IDisposable, INavigateToEditor
+    public abstract partial class BaseNavigationViewModel : ICreateView, IDisposable, INavigateToEditor
     {
         private readonly IControlOverallNavigation mainViewModel;
         private readonly Lazy<UserControl> myView;

@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class BreadCrumb : IHaveOnPropertyChangedMethod
+    public partial class BreadCrumb : IHaveOnPropertyChangedMethod
     {
         public BreadCrumb Parent { get; set; }
         public string Text { get; set; }

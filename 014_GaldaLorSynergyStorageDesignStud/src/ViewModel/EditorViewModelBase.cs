@@ -3,7 +3,6 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using System.ComponentModel;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Controls;
 using System;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Text;
@@ -20,7 +19,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
     /// which is used to display the overall tree node of the editor on a tree or list. Additional parameters and properties can be used to put the object
     /// in the context of a scenario.
     /// </summary>
-    public abstract class EditorViewModelBase : IEditModelObjects, ICreateView, IEditableObject, IDataErrorInfo
+    public abstract partial class EditorViewModelBase : IEditModelObjects, ICreateView, IEditableObject, IDataErrorInfo
     {
         private System.Windows.Controls.UserControl myView;
 

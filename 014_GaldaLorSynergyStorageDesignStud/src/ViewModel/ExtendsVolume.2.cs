@@ -1,9 +1,7 @@
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.CommonResources;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Messaging;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {

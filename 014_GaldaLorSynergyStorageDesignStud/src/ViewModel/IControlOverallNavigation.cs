@@ -8,10 +8,6 @@ using GaldaLor.Synergy.Plugin;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Navigation;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Storage;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Reports.StackArchitecture;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Server;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Utilities;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {

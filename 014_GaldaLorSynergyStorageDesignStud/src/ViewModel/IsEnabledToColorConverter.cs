@@ -6,9 +6,6 @@ using System.Globalization;
 using System.Windows.Data;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Things.Ethernet;
-using GaldaLor.Synergy.Model.Things.Fcp;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ResourceLibrary.Stencils;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {

@@ -6,10 +6,8 @@
  * mapping and then fall back to another.
  */
 using System;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ResourceLibrary.UI;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
-using ScenarioDotDB = GaldaLor.Synergy.Model.Things.Scenario;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {
@@ -163,7 +161,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 		/// </summary>
 		internal static BelongsToScenario ConvertToControllerOrStorageSystem(object foreign)
 		{
-			var ret = ConvertToController(foreign);
+			BelongsToScenario ret = ConvertToController(foreign);
 			if (ret == null)
 			{
 				ret = foreign as StorageSystem;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AggregateScreen;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel

@@ -6,7 +6,6 @@ using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers;
 using System.Collections.Generic;
 using System.Linq;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.PhysicalStorage;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {

@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {
     [Export(typeof(IGetImporterPluginResultsSDS))]
     [AutoNotifyPropertyChanged]
-    public class SDSMainViewModel : IControlOverallNavigation, INavigateToEditor, IWeakEventListener, IGetImporterPluginResultsSDS
+    public partial class SDSMainViewModel : IControlOverallNavigation, INavigateToEditor, IWeakEventListener, IGetImporterPluginResultsSDS
     {
         private readonly ScenarioModel model;
         private readonly CommandBindingCollection commandBindings;
@@ -313,7 +313,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
         private void CreateFilteredMessageSummary()
         {
-            var collection = CollectionViewSource.GetDefaultView(messages.ScenarioValidator.Summary);
+            var collection = CollectionViewSource.GetDefaultView(((ScenarioModelValidationEngine)messages.ScenarioValidator).Summary);
             collection.Filter = ShowMessageSummary;
             FilteredMessageSummary = collection;
         }
@@ -326,9 +326,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             {
                 case Message.Level.Debug:
                     return false;
-                case Message.Level.Info:
-                    return false;
-                case Message.Level.Ok:
+                case Message.Level.Success:
                     return true;
                 case Message.Level.Warning:
                     // Warnings and errors show only when there is at least one, while Ok always

@@ -56,10 +56,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                 int FCPortCount = switchModel.FCPortCount;
                 int EthPortCount = switchModel.EthPortCount;
 
-                UpdateEmbeddedPorts( embdedModule, startIdx, FCPortCount, PortType.FC );
+                UpdateEmbeddedPorts( embdedModule, startIdx, FCPortCount, PortType.FibreChannel );
                 // Ethernet ports are kept as FCOE type, on the same card and with the same start
                 // index as the FC ports.
-                UpdateEmbeddedPorts( embdedModule, startIdx, EthPortCount, PortType.FCOE );
+                UpdateEmbeddedPorts( embdedModule, startIdx, EthPortCount, PortType.CNAPort );
             }
             UpdateSwitchModule();
         }
@@ -92,14 +92,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                 // are.
                 if( ! card.Ports.Where( p => p.Type == porttype && p.PortIdentifier == idx.ToString() ).Any() )
                 {
-                    if( porttype == PortType.FC )
+                    if( porttype == PortType.FibreChannel )
                     {
                         var p = new PhysicalBlockPort();
                         p.Card = card;
                         p.Type = porttype;
                         p.PortIdentifier = idx.ToString();
                     }
-                    else if( porttype == PortType.FCOE )
+                    else if( porttype == PortType.CNAPort )
                     {
                         var p = new PhysicalNetworkPort();
                         p.Card = card;

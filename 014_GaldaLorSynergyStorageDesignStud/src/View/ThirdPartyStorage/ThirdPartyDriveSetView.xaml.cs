@@ -2,7 +2,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.ThirdPartyStorage
 {
     using System.Windows.Controls;
 
-    using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Util;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
     /// <summary>

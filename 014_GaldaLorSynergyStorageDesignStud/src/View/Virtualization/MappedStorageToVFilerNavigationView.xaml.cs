@@ -3,7 +3,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Virtualization
     using System.Windows;
     using System.Windows.Controls;
 
-    using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Util;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
     /// <summary>

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls
 {
-    [AutoNotifyPropertyChanged('v')]
-    public class ACLEditorViewModel : IHaveOnPropertyChangedMethod
+    [AutoNotifyPropertyChanged]
+    public partial class ACLEditorViewModel : IHaveOnPropertyChangedMethod
     {
         private readonly ACLEntry aclEntry;
         private readonly CIFSShare cifs;

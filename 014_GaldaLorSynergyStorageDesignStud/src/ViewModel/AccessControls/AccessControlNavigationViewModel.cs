@@ -7,7 +7,7 @@ using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls
 {
-    [AutoNotifyPropertyChanged('v')]
+    [AutoNotifyPropertyChanged]
     public class AccessControlNavigationViewModel : BaseNavigationViewModel
     {
         public AccessControlNavigationViewModel(IControlOverallNavigation parentViewModel)

@@ -5,7 +5,6 @@ using System.Linq;
 using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Core.Support;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;

@@ -3,9 +3,9 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls
 {
     /// <summary>

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using GaldaLor.Synergy.Model.Things;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls
 {
     /// <summary>

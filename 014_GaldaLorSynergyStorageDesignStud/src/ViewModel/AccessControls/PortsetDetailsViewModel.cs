@@ -95,13 +95,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 				// ToList copies the matches first, because Delete changes LifMappings while it is
 				// being walked. FC sets drop iSCSI ports and iSCSI sets drop FC ports. Other types
 				// keep every link.
-				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.Iscsi))
+				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.ISCSI))
 					.ToList()
 					.ForEach((LIFBelongsToPortset lifMapping) => lifMapping.Delete());
 			}
 			else if (Portset.Type == PortsetType.Iscsi)
 			{
-				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.FC))
+				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.FibreChannel))
 					.ToList()
 					.ForEach((LIFBelongsToPortset lifMapping) => lifMapping.Delete());
 			}

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageController;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using Telerik.Windows.Controls;
 

@@ -220,9 +220,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             switch(portsetType)
             {
                 case PortsetType.SAN:
-                    return PortType.FC; 
+                    return PortType.FibreChannel; 
                 case PortsetType.NAS:
-                    return PortType.ETHERNET;
+                    return PortType.Ethernet;
                 default:
                     return PortType.FLEXPORT;
             }

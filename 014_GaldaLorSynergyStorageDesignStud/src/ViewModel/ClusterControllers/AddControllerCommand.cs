@@ -8,8 +8,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 	using static GaldaLor.Synergy.Data.DM;
 	using GaldaLor.Synergy.Model.Building;
 	using GaldaLor.Synergy.Model.Things;
-	using GaldaLor.Synergy.StorageDesignStudio.Interface.CMode;
-	using GaldaLor.Synergy.StorageDesignStudio.Interface.MetroCluster;
 
 	using global::System.Windows;
 

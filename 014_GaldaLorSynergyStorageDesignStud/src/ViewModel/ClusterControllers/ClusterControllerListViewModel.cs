@@ -11,8 +11,6 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Services;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Messages;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using Telerik.Windows.Controls.DragDrop;

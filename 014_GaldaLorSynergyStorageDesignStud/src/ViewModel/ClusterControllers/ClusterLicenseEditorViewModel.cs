@@ -12,13 +12,9 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.ClusterControllers;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.NotCurrentlyUsed;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.PhysicalHost;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Validation;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Util;
+using GaldaLor.Synergy.QuickPlatformSelector.Model;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
@@ -72,7 +68,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 
             // Uses the caller's original key, not the remapped one, so the feature name for
             // "snapmirror" is looked up under "snapmirror".
-            this.Feature = Licenses.License[key];
+            this.Feature = new DefaultLicenseOptionFactory().LicenseOptions.First(option => option.LicenseIdentifier == key).LicenseDescription;
 
             // A weak listener keeps the cluster's license collection from holding this view model
             // alive; any add, remove or replace reloads the key.

@@ -12,6 +12,7 @@ using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 using GaldaLor.Synergy.CommonMath;
 using System.Collections.Specialized;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using GaldaLor.Synergy.QuickPlatformSelector.Model;
 
 #endregion Using Directives
 
@@ -39,7 +40,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             this.key = key;
             UpdateLicenseKeyFromController();
             // Throws if key has no entry in Licenses.License.
-            Feature = Licenses.License[key];
+            Feature = new DefaultLicenseOptionFactory().LicenseOptions.First(option => option.LicenseIdentifier == key).LicenseDescription;
 
             // Weak listeners keep the controller and storage system from holding this view model
             // alive after the editor closes.

@@ -9,9 +9,10 @@ using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ViewModelSupport;
-using GaldaLor.Synergy.CommonMath.Licenses;
 using GaldaLor.Synergy.Model.Things;
 using Telerik.Windows.Controls;
+using GaldaLor.Synergy.QuickPlatformSelector.Model;
+using System.Linq;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
@@ -49,7 +50,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         {
             // One row per entry in License.Keys in that order, so every known licence is listed
             // whether or not the controller holds it.
-            foreach (string key in License.Keys)
+            foreach (string key in new DefaultLicenseOptionFactory().LicenseOptions.Select(option => option.LicenseIdentifier))
             {
                 Licenses.Add(new ControllerLicenseEditorViewModel(controller, key));
             }

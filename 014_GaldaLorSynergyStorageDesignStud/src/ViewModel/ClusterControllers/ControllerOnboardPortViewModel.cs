@@ -63,7 +63,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // A port counts as onboard only if its card sits in slot 0. A CNA-typed port must also
             // pass IsCNAPort.
             return (port is PhysicalPortBase) && ((PhysicalPortBase)port).Card.Slot == 0 && 
-                (!port.Type.HasFlag(PortType.CNA) || ((PhysicalPortBase)port).IsCNAPort());
+                (!port.Type.HasFlag(PortType.CNAPort) || ((PhysicalPortBase)port).IsCNAPort());
         }
 
         public Controller PrimaryController

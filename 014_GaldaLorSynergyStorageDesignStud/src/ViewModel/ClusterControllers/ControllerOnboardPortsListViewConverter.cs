@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // Onboard ports are networking ports on the card in slot 0, sorted by name; the query
             // is lazy and runs when enumerated.
             var onBoardPorts = ports.OfType<PhysicalBlockPort>()
-                .Where(p => p.Card.Slot == 0 && p.Type.HasFlag(PortType.Networking))
+                .Where(p => p.Card.Slot == 0 && p.Type.HasFlag(PortType.Network))
                 .OrderBy(p => p.Name);
 
             return onBoardPorts;

@@ -3,15 +3,9 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.ClusterControllers;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Model;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Model;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Model.Builder;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.PhysicalHost;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Validation;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Util;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.View.ClusterControllers;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {

@@ -6,7 +6,6 @@ using System.Windows.Data;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {

@@ -1,8 +1,6 @@
-using GaldaLor.Synergy.Core.CommandSupport;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {

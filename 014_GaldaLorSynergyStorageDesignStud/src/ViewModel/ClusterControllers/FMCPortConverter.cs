@@ -9,6 +9,7 @@ using System.Windows.Data;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {

@@ -15,6 +15,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 
     using Telerik.Windows.Controls;
 using GaldaLor.Synergy.CommonMath;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
     [AutoNotifyPropertyChanged]
     public class FMCSwitchPortMappingSubViewModel : IWeakEventListener
@@ -70,7 +71,7 @@ using GaldaLor.Synergy.CommonMath;
                 if (this.FCSwitch1 != null)
                 {
                     // Let's filter for just the FC ports, and let's sort them them, to make searching easier for the user.
-                    List<IPort> listPorts = new List<IPort>(this.FCSwitch1.Ports.DeriveIndex(p => p.Type.HasFlag(PortType.FCInterconnect), this));
+                    List<IPort> listPorts = new List<IPort>(this.FCSwitch1.Ports.DeriveIndex(p => p.Type.HasFlag(PortType.FCVI), this));
                     // The list is a fresh copy each read, so sorting it leaves the switch's own
                     // port collection untouched.
                     listPorts.Sort(new SwitchPortComparator());
@@ -89,7 +90,7 @@ using GaldaLor.Synergy.CommonMath;
                 if (this.FCSwitch2 != null)
                 {
                     // Let's filter for just the FC ports, and let's sort them.
-                    List<IPort> listPorts = new List<IPort>(this.FCSwitch2.Ports.DeriveIndex(p => p.Type.HasFlag(PortType.FCInterconnect), this));
+                    List<IPort> listPorts = new List<IPort>(this.FCSwitch2.Ports.DeriveIndex(p => p.Type.HasFlag(PortType.FCVI), this));
                     listPorts.Sort(new SwitchPortComparator());
                     return listPorts;
                 }
@@ -129,8 +130,8 @@ using GaldaLor.Synergy.CommonMath;
                 // Let's filter for just the FC ports and ones that are currently configured as an initiator, or
                 // can assume an initiator configuration and let's sorted the list
                 return from PhysicalBlockPort p in this.Controller.Ports.OfType<PhysicalBlockPort>()
-                       where p.Type.HasFlag(PortType.FCInterconnect) && 
-                                (p.IsCurrentlyConfiguredAsAnInitiator() || p.Type.HasFlag(PortType.Converged))
+                       where p.Type.HasFlag(PortType.FCVI) && 
+                                (p.IsCurrentlyConfiguredAsAnInitiator() || p.Type.HasFlag(PortType.CNAPort))
                        orderby p.Name   
                        select p;
             }

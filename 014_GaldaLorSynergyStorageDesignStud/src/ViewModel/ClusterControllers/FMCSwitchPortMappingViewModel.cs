@@ -5,20 +5,11 @@ using GaldaLor.Synergy.Core.Aspects;
 
 using System.ComponentModel;
 using System.Windows;
-using GaldaLor.Synergy.BusinessLogic.ActionImplementations.BrownfieldCaptureProcess;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Editing;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Unified;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Controls;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.CommonResources.Hardware;
-using GaldaLor.CommonResources.Hardware.HardwareLogic;
-using GaldaLor.CommonResources.Hardware.Util;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Options;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 
 #endregion

@@ -6,10 +6,10 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.CommonMath.Licenses;
 using System.Windows;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls;
+using GaldaLor.Synergy.QuickPlatformSelector.Model;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
@@ -62,7 +62,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // First, handle the case where the object we were given was a controller
             if (controller != null && controller.StorageSystem != null)
             {
-                foreach (string licenseKey in License.Keys)
+                foreach (string licenseKey in new DefaultLicenseOptionFactory().LicenseOptions.Select(option => option.LicenseIdentifier))
                 {
                     // The vstorageattach entry is hidden only when the platform doesn't support it
                     // and the controller has no such licence already.
@@ -77,7 +77,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 // Otherwise, we were given a cluster.
             else if (cluster != null)
             {
-                foreach (string licenseKey in License.Keys)
+                foreach (string licenseKey in new DefaultLicenseOptionFactory().LicenseOptions.Select(option => option.LicenseIdentifier))
                 {
                     // For a cluster, vstorageattach is listed if any member system supports it or
                     // the cluster already holds that licence, so an existing key never disappears

@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 					(type, result) => port.Type.HasFlag(type) ? result : null;
 
 				var portType =
-					testFlag(GaldaLorPortType.FC, "FC")
+					testFlag(GaldaLorPortType.FibreChannel, "FC")
 					?? testFlag(GaldaLorPortType.SAS, "SAS")
 					?? "---";
 
@@ -53,7 +53,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 		/// </summary>
 		protected override string ConvertFromStringInOptionDictionary(string value)
 		{
-			if ((value == "IN") || (value == "Target") || port.Type.HasFlag(GaldaLorPortType.Stack))
+			if ((value == "IN") || (value == "Target") || port.Type.HasFlag(GaldaLorPortType.SAS))
 				return "Target";
 
 			return (ExtendsPhysicalPortBase.IsCNAPort(Port) && value == "Ethernet")
@@ -92,10 +92,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 				}
 				else
 				{
-					if ((Port is PhysicalBlockPort) && Port.Type.HasFlag(GaldaLorPortType.FC))
+					if ((Port is PhysicalBlockPort) && Port.Type.HasFlag(GaldaLorPortType.FibreChannel))
 						return;
 
-					ReplacePortAndPartnerControllerPortWithType(GaldaLorPortType.FC, portMode);
+					ReplacePortAndPartnerControllerPortWithType(GaldaLorPortType.FibreChannel, portMode);
 				}
 			}
 		}
@@ -142,7 +142,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 		{
 			get
 			{
-				if (!port.Type.HasFlag(GaldaLorPortType.FC))
+				if (!port.Type.HasFlag(GaldaLorPortType.FibreChannel))
 					return false;
 
 				return true;
@@ -158,7 +158,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 				// group or rebuilding ports.
 				if (!IsSyncing)
 				{
-					var undoProvider = port.Model.UndoProvider;
+					var undoProvider = ((ScenarioModel)port.Model).UndoProvider;
 					var controllerName = port.Controller.Name;
 
 					if ((CopyChangeOnPartnerPort) && (MatchedPortOnPartnerController != null))
@@ -240,7 +240,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 		{
 			if (port is PhysicalBlockPort)
 			{
-				var system = port.Controller.StorageSystem;
+				var system = ((Controller)port.Controller).StorageSystem;
 
 				if (system.Cluster != null)
 				{

@@ -182,7 +182,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         {
             if (e.PropertyName == "Name")
             {
-                StorageSystem.OnPropertyChanged("StorageSystemName");
+                ((IHaveOnPropertyChangedMethod)StorageSystem).OnPropertyChanged("StorageSystemName");
             }
         }
 
@@ -439,7 +439,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // current set. Controllers that were already watched get a second listener, which
             // re-raises the StorageSystemName notification.
             StorageSystem.Controllers.ToList().ForEach(controller => PropertyChangedEventManager.AddListener(controller, this, "Name"));
-            StorageSystem.OnPropertyChanged("StorageSystemName");
+            ((IHaveOnPropertyChangedMethod)StorageSystem).OnPropertyChanged("StorageSystemName");
         }
         #endregion
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Commands;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers {
     /// <summary>

@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     /// Storage System Summary View Model
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class StorageSystemSummaryViewModel : IHaveOnPropertyChangedMethod
+    public partial class StorageSystemSummaryViewModel : IHaveOnPropertyChangedMethod
     {
         /// <summary>
         /// Model
@@ -82,10 +82,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                         StorageSystemName = system.DisplayName(),
 
                         // Set SAS (FC) 10K RPM
-                        SASFC10KRPM = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.SAS) && (drive.ImportedDriveSpeed == 10.0M)).Count(),
+                        SASFC10KRPM = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.FC_SAS) && (drive.ImportedDriveSpeed == 10.0M)).Count(),
 
                         // Set SAS (FC) 15K RPM
-                        SASFC15KRPM = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.SAS) && (drive.ImportedDriveSpeed == 15.0M)).Count(),
+                        SASFC15KRPM = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.FC_SAS) && (drive.ImportedDriveSpeed == 15.0M)).Count(),
 
                         // Set SSD
                         SSD = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.SSD)).Count(),
@@ -94,7 +94,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                         SATA = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.SATA)).Count(),
 
                         // Set MSATA
-                        MSATA = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.MSata)).Count(),
+                        MSATA = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.MSATA)).Count(),
 
                         // Set RackUnits
                         RackUnits = system.BoundPlatformIfKnown.PlatformModelRow.RackUnits,

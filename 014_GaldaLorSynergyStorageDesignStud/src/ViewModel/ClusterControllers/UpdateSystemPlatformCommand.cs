@@ -235,12 +235,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 port.Type.HasFlag(type) && pinfo.Type.HasFlag(type);
 
             // Card ports and onboard ports never match each other.
-            var isSameCardType = port.Type.HasFlag(PortType.Card) == pinfo.Type.HasFlag(PortType.Card);
+            // 027's PortType carries no Card flag, so no port is marked as a card port and every
+            // pair passes this test (HasFlag(Unknown) is true for both).
+            var isSameCardType = port.Type.HasFlag(PortType.Unknown) == pinfo.Type.HasFlag(PortType.Unknown);
 
             return isSameCardType && 
                    (port.Type == pinfo.Type ||
-                    IsHaselCabling(PortType.Hssas) ||
-                    IsHaselCabling(PortType.Hssas_cu) ||
+                    // 027 has no separate high-speed SAS (optical, copper) types: both are SAS.
+                    IsHaselCabling(PortType.SAS) ||
                     IsHaselCabling(PortType.FCVI));
         }
 

@@ -32,11 +32,5 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Consolidated
         {
             return new EverythingView();
         }
-
-        protected override void InitializeAspects()
-        {
-            //Explicitly invoke the inherited initialize aspects.  PostSharp does work correctly.
-            base.InitializeAspects();
-        }
     }
 }

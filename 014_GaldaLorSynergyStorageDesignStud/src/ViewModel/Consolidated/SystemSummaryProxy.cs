@@ -6,8 +6,6 @@ using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Building;
-using GaldaLor.Synergy.StorageDesignStudio.Plugin;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using System;
 

@@ -10,7 +10,7 @@ using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Clone;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Enums;
+using static GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Enums;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
@@ -24,7 +24,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
     /// interpreted through that type.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class DataProtectionRelationshipViewModel : IHaveOnPropertyChangedMethod
+    public partial class DataProtectionRelationshipViewModel : IHaveOnPropertyChangedMethod
     {
         #region Private Fields
         private readonly ScenarioModel model;

@@ -5,13 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;
-using GaldaLor.Synergy.Core.ViewModelSupport.SimpleInit;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.DataProtection;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Layout;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Layout.UISections;
-using GaldaLor.Synergy.StorageDesignStudio.Plugin;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View.Layout;
 using Telerik.Windows.Controls.Legacy;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtection

@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Navigation;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Enums;
+using static GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Enums;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtection
 {

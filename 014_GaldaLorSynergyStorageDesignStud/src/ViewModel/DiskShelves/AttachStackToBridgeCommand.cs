@@ -7,7 +7,6 @@ using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ResourceLibrary.UI;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {

@@ -1,15 +1,9 @@
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.HostsAndMaps;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Utility;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Abstract;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Ubiquitous;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Navigation;
 using System.Windows;
 using System.Windows.Controls;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Views.HostsAndMaps;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Views;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves

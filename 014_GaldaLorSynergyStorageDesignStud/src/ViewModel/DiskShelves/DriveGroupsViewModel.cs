@@ -6,11 +6,9 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Model.Adjustment;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskModels;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.Model.Clone;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Things.Core;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 
@@ -49,8 +48,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             // Hybrid aggregates count full drives when the spec is not solid-state, and only cache
             // drives when it is, so one hybrid aggregate never counts twice for one spec.
             Demand =  aggregates.Where(a => !a.IsHybrid).Sum(aggr => Fetch(aggr, a => a.IntendedDriveCount)) +
-                      aggregates.Where(a => a.IsHybrid && !spec.Type.Equals(DriveType.Ssd)).Sum(aggr => Fetch(aggr, a => a.IntendedDriveCount)) +
-                      aggregates.Where(a => a.IsHybrid &&  spec.Type.Equals(DriveType.Ssd)).Sum(aggr => Fetch(aggr, a => a.IntendedCacheDriveCount));
+                      aggregates.Where(a => a.IsHybrid && !spec.Type.Equals(DriveType.SSD)).Sum(aggr => Fetch(aggr, a => a.IntendedDriveCount)) +
+                      aggregates.Where(a => a.IsHybrid &&  spec.Type.Equals(DriveType.SSD)).Sum(aggr => Fetch(aggr, a => a.IntendedCacheDriveCount));
             Allocated = drives.Count(d => d.Aggregate != null);
             // Demand minus drives already assigned to an aggregate; it can go negative when more
             // drives are assigned than demanded.

@@ -45,8 +45,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         /// </summary>
         public static bool CheckIfStackAndPortAreCompatible(Stack stack, PhysicalBlockPort port)
         {
-            if (stack.Type == ShelfConnectionType.SFP && port.Type.HasFlag(PortType.Copper) ||
-            stack.Type == ShelfConnectionType.MiniSAS && port.Type.HasFlag(PortType.Optical))
+            // 013 names the optical (SFP) stacks FC and the MiniSAS stacks SAS.
+            if (stack.Type == ShelfConnectionType.FC && port.Type.HasFlag(PortType.Copper) ||
+            stack.Type == ShelfConnectionType.SAS && port.Type.HasFlag(PortType.Optical))
             {
                 return false;
             }

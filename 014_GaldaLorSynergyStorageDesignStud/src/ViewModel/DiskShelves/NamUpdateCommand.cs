@@ -27,7 +27,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             var stack = new Stack
             {
                 StorageSystem = StackCommandHelper.AsStorageSystem(parameter),
-                Type = ShelfConnectionType.Sas
+                Type = ShelfConnectionType.SAS
             };
 
             //set the name here so it won't conflict with the automatic naming - if we wait to set it until after it is added

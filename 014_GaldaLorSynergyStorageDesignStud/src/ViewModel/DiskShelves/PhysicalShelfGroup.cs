@@ -5,22 +5,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Core.Validation;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Data.Validation.Drive;
-using GaldaLor.Synergy.Data.Validation.Shelf;
-using GaldaLor.Synergy.Data.Validation.Slot;
-using GaldaLor.Synergy.Data.Validation.System;
-using GaldaLor.Synergy.GlobalResources.Enumerations;
-using GaldaLor.Synergy.GlobalResources.Validation;
 using GaldaLor.Synergy.Model.Building;
-using GaldaLor.Synergy.Model.Repository;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Model.Validation.Drive;
-using GaldaLor.Synergy.Model.Validation.Shelf;
-using GaldaLor.Synergy.Model.Validation.Slot;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.OperatingSystems;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
@@ -56,10 +57,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
         #region Aspects
 
-        protected override void InitializeAspects()
-        {
-            base.InitializeAspects();
-        }
 
         #endregion
     }

@@ -4,6 +4,7 @@ using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.OperatingSystems;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {

@@ -17,7 +17,7 @@ using GaldaLor.Synergy.Model.Things;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
     [AutoNotifyPropertyChanged()]
-    public class ShelfAndSupportedDrives : IHaveOnPropertyChangedMethod, IHaveOnExtendedPropertyChangedMethod 
+    public partial class ShelfAndSupportedDrives : IHaveOnPropertyChangedMethod, IHaveOnExtendedPropertyChangedMethod 
     {
         #region Constructors
         public ShelfAndSupportedDrives(string shelfName, ShelfSubNavigator shelfSubNavigator)

@@ -20,7 +20,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         {
             // Only changes to these properties trigger a rebuild of the description.
             yield return nameof(Shelf.ShelfModelIfKnown);
-            yield return PropertyName<Shelf>.For(shelf => shelf.Number);
+            yield return nameof(Shelf.Number);
 
         }
 

@@ -9,7 +9,6 @@ using Telerik.Windows.Controls.DragDrop;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.ViewType;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {

@@ -11,7 +11,7 @@ using GaldaLor.Synergy.Core.Aspects;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
     [AutoNotifyPropertyChanged]
-    public class ShelfModuleDetails : IWeakEventListener, IHaveOnPropertyChangedMethod
+    public partial class ShelfModuleDetails : IWeakEventListener, IHaveOnPropertyChangedMethod
     {
         #region Properties
         
@@ -100,7 +100,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                     var controller = GetStackChannelDetails().Controller as Bridge;
                     var portResults = from card in controller.Cards
                         from port in card.Ports
-                        where port.Type == CommonMath.PortType.FC
+                        where port.Type == CommonMath.PortType.FibreChannel
                         select port;
 
                     // Sorted by name so the ports appear in a fixed order whatever order the cards

@@ -9,6 +9,7 @@ using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using Telerik.Windows.Controls.DragDrop;
+using Stack = GaldaLor.Synergy.Model.Things.Stack;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
@@ -145,7 +146,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         static int GetNewShelfId(Stack stack, Shelf shelf)
         {
             if (shelf.ShelfModelIfKnown != null)
-                if (shelf.ShelfModelIfKnown.GetClass() == ShelfClass.Fc)
+                if (shelf.ShelfModelIfKnown.GetClass() == ShelfClass.DS14)
                    return GetNewFCShelfId(stack);
             return GetNewSASShelfId(stack);
         }
@@ -245,7 +246,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 .Where(type => type.HasValue)
                 .Select(type => type.Value)
                 .Distinct()
-                .DefaultIfEmpty(ShelfConnectionType.Sas)
+                .DefaultIfEmpty(ShelfConnectionType.SAS)
                 .First();
         }
 

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Data;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
+using Stack = GaldaLor.Synergy.Model.Things.Stack;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {

@@ -9,7 +9,6 @@ using GaldaLor.Synergy.Core.Aspects;
 using System.Collections.Generic;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageSystems;
 using System.Collections.ObjectModel;
 using GaldaLor.Synergy.Core.Interfaces;
 using System.Windows.Threading;
@@ -186,7 +185,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             // the scenario.
             get { return shelf == null
                              ? scenarioModel.UndoProvider
-                             : shelf.StorageSystem.Model.UndoProvider; }
+                             : ((ScenarioModel)shelf.StorageSystem.Model).UndoProvider; }
         }
 
         #region shelf drive configuration methods

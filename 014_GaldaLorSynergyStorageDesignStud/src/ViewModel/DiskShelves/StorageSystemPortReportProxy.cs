@@ -266,9 +266,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             GetInstancesRequiredForStackType =
                 connType => stacksByType.ContainsKey(connType) ? stacksByType[connType].Count() : 0;
             int fcStackInstances;
-            fcStackInstances = GetInstancesRequiredForStackType(global::GaldaLor.Synergy.Data.ShelfConnectionType.Fc);
+            fcStackInstances = GetInstancesRequiredForStackType(global::GaldaLor.Synergy.Data.ShelfConnectionType.FC);
             int sasStackInstances;
-            sasStackInstances = GetInstancesRequiredForStackType(global::GaldaLor.Synergy.Data.ShelfConnectionType.Sas);
+            sasStackInstances = GetInstancesRequiredForStackType(global::GaldaLor.Synergy.Data.ShelfConnectionType.SAS);
             // Worked example: 2 controllers and 3 FC stacks with shelves give 3 * 4 = 12 FC ports
             // required. With no controllers, the result is 0 whatever the stack count.
             this.FCPortsRequired = fcStackInstances * instancePortCount;
@@ -277,17 +277,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             // This query is lazy and is enumerated once by each Count below. Each pass fetches the
             // controllers, their ports and the port types again. Only ports whose type has the
             // Physical flag are counted.
-            physicalPorts = this.FetchPorts().Where(port => this.FetchPortType(port).HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.Physical));
+            physicalPorts = this.FetchPorts().Where(port => !this.FetchPortType(port).HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.IsVirtual));
             // An FC port counts as configured only when it is physical, carries the Fc flag and is
             // currently configured as an initiator. FC target ports are left out.
             this.FCPortsConfigured =
                 physicalPorts.Count(
                     port =>
-                    port.Type.HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.Fc) &&
+                    port.Type.HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.FibreChannel) &&
                     port.IsCurrentlyConfiguredAsAnInitiator());
             // Every physical SAS port counts, with no role check.
             this.SASPortsConfigured =
-                physicalPorts.Count(port => port.Type.HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.Sas));
+                physicalPorts.Count(port => port.Type.HasFlag(global::GaldaLor.Synergy.CommonMath.PortType.SAS));
             // Bridges are required only for a fabric MetroCluster system, two for each SAS stack
             // instance. For example, 3 SAS stacks give 6 bridges. Any other system requires 0
             // bridges, so its bridge color is never red.
@@ -506,9 +506,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         
         // The base initialization runs first, and then the notify aspect is rebuilt. The field is
         // not serialized, so it has to be recreated whenever the aspects are initialized again.
-        protected override void InitializeAspects()
+        protected void InitializeAspects()
         {
-            base.InitializeAspects();
             this.InitializeAutoNotifyAspect();
         }
         
@@ -519,7 +518,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             /// A single shared aspect prototype is used for the class, and each instance gets its
             /// own copy through CreateInstance.
             /// </summary>
-            internal static readonly global::GaldaLor.Synergy.Core.Aspects.AutoNotifyPropertyChangedAttribute AutoNotifyAspect = (global::GaldaLor.Synergy.Core.Aspects.AutoNotifyPropertyChangedAttribute)ajc.aspects1[161];
+            internal static readonly global::GaldaLor.Synergy.Core.Aspects.AutoNotifyPropertyChangedAttribute AutoNotifyAspect = new global::GaldaLor.Synergy.Core.Aspects.AutoNotifyPropertyChangedAttribute();
         }
         
         // This binding is how the aspect reads and writes the private field for StorageSystem. The
@@ -535,6 +534,8 @@ Binding_StorageSystem()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_StorageSystem Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_StorageSystem();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override void SetValue(ref object instance, global::PostSharp.Aspects.Arguments index, string value, object aspectArgs)
@@ -559,10 +560,7 @@ Binding_StorageSystem()
             
             static LocationInfo_StorageSystem()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("StorageSystem", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("StorageSystem"));
             }
         }
 
@@ -577,6 +575,8 @@ Binding_FCPortsConfigured()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCPortsConfigured Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCPortsConfigured();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override int GetValue(ref object instance, global::PostSharp.Aspects.Arguments index, object aspectArgs)
@@ -599,10 +599,7 @@ Binding_FCPortsConfigured()
             
             static LocationInfo_FCPortsConfigured()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("FCPortsConfigured", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("FCPortsConfigured"));
             }
         }
 
@@ -617,6 +614,8 @@ Binding_FCPortsRequired()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCPortsRequired Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCPortsRequired();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override void SetValue(ref object instance, global::PostSharp.Aspects.Arguments index, int value, object aspectArgs)
@@ -639,10 +638,7 @@ Binding_FCPortsRequired()
             
             static LocationInfo_FCPortsRequired()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("FCPortsRequired", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("FCPortsRequired"));
             }
         }
 
@@ -657,6 +653,8 @@ Binding_SASPortsConfigured()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_SASPortsConfigured Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_SASPortsConfigured();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override void SetValue(ref object instance, global::PostSharp.Aspects.Arguments index, int value, object aspectArgs)
@@ -679,10 +677,7 @@ Binding_SASPortsConfigured()
             
             static LocationInfo_SASPortsConfigured()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("SASPortsConfigured", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("SASPortsConfigured"));
             }
         }
 
@@ -697,6 +692,8 @@ Binding_SASPortsRequired()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_SASPortsRequired Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_SASPortsRequired();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override void SetValue(ref object instance, global::PostSharp.Aspects.Arguments index, int value, object aspectArgs)
@@ -719,10 +716,7 @@ Binding_SASPortsRequired()
             
             static LocationInfo_SASPortsRequired()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("SASPortsRequired", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("SASPortsRequired"));
             }
         }
 
@@ -737,6 +731,8 @@ Binding_FCBridgeRequired()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCBridgeRequired Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCBridgeRequired();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override void SetValue(ref object instance, global::PostSharp.Aspects.Arguments index, int value, object aspectArgs)
@@ -759,10 +755,7 @@ Binding_FCBridgeRequired()
             
             static LocationInfo_FCBridgeRequired()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("FCBridgeRequired", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("FCBridgeRequired"));
             }
         }
 
@@ -777,6 +770,8 @@ Binding_FCBridgeConfigured()
             }
             
             public static readonly global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCBridgeConfigured Value = new global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy.Binding_FCBridgeConfigured();
+
+            public override global::PostSharp.Reflection.DeclarationIdentifier DeclarationIdentifier { get { return default(global::PostSharp.Reflection.DeclarationIdentifier); } }
             
             [DebuggerNonUserCode()]
             public override int GetValue(ref object instance, global::PostSharp.Aspects.Arguments index, object aspectArgs)
@@ -799,10 +794,7 @@ Binding_FCBridgeConfigured()
             
             static LocationInfo_FCBridgeConfigured()
             {
-                LocationInfo = PostSharp.Reflection.ReflectionHelper.GetLocation(
-                    typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy), 
-                    new PostSharp.Reflection.MemberName("FCBridgeConfigured", null), 
-                    PostSharp.Reflection.LocationKind.Property);
+                LocationInfo = new global::PostSharp.Reflection.LocationInfo(typeof(global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy).GetProperty("FCBridgeConfigured"));
             }
         }
     }

@@ -116,7 +116,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
         // One editor each for pools A and B; Int32.MinValue is passed as the pool for the third
         // editor.
-        PoolEditors = new[] {new PoolShelfGroupsEditor(system, (int)Pool.A), new PoolShelfGroupsEditor(system, (int)Pool.B), new PoolShelfGroupsEditor(system, Int32.MinValue)};
+        // Pools A and B are numbered 0 and 1 on the model's drives (no Pool enum exists).
+        PoolEditors = new[] {new PoolShelfGroupsEditor(system, 0), new PoolShelfGroupsEditor(system, 1), new PoolShelfGroupsEditor(system, Int32.MinValue)};
 
         UpdateMirrorState();
 
@@ -176,11 +177,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
       // Returning true tells the weak event manager that the event was handled.
       return true;
-    }
-
-    protected override void InitializeAspects()
-    {
-      base.InitializeAspects();
     }
   }
 }

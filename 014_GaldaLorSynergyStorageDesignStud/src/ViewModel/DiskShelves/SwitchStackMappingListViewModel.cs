@@ -11,6 +11,7 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {

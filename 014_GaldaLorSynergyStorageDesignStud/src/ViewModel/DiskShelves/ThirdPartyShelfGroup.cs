@@ -11,7 +11,6 @@ using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Resources;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Controls;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves {
 	/// <summary>
@@ -58,7 +57,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves {
 			// none, an "empty" entry plus a placeholder summary gives the user something to pick.
 			switch (count) {
 				case 0:
-					return new object[] { "empty", new DriveSummary(DriveType.Ssd, 50m, 1000, 938.77m, 938.77m) };
+					return new object[] { "empty", new DriveSummary(DriveType.SSD, 50m, 1000m, 938.77m, 938.77m) };
 				case 1:
 					return driveSelections;
 				default:

@@ -1,7 +1,4 @@
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Helpers.Types;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.BindingValidationSupport;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location

@@ -8,7 +8,6 @@ using System;
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Building;
-using GaldaLor.Synergy.UILibrary.Events;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network

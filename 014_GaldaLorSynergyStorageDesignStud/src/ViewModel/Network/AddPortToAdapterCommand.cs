@@ -31,7 +31,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             var port = (PhysicalPortBase)parameter;
             // The new port is always Fibre Channel and takes the clicked port's text as its
             // identifier.
-            var newPort = new PhysicalBlockPort { Card = port.Card, Type = PortType.Fc, PortIdentifier = port.ToString() };
+            var newPort = new PhysicalBlockPort { Card = port.Card, Type = PortType.FibreChannel, PortIdentifier = port.ToString() };
             AttachInitiatorToPort(port.Card, newPort, "fcp");
         }
 

@@ -33,7 +33,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 () =>
                 {
                     var sw = new Switch() { Model = scenarioModel };
-                    sw.Type = Switch.SwitchType.Standard;
+                    sw.Type = Switch.SwitchType.ETHERNET;
                     sw.Name = string.Format("switch{0}", ++count);
                     return sw;
                 },
@@ -52,7 +52,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         /// </summary>
         private void ConnectPart(Switch swtch)
         {
-            swtch.Type = Switch.SwitchType.Standard;
+            swtch.Type = Switch.SwitchType.ETHERNET;
             swtch.RackNumber = 0;
             swtch.PositionInRack = 0;
         }

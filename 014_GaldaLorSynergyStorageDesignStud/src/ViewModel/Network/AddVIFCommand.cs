@@ -7,7 +7,6 @@ using System;
 using System.Windows.Input;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Building;
-using GaldaLor.Synergy.UILibrary.Events;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 using System.Linq;

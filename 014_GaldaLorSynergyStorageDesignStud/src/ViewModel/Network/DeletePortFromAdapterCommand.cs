@@ -1,7 +1,5 @@
 using System.Linq;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Helpers.Types;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.BindingValidationSupport;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network

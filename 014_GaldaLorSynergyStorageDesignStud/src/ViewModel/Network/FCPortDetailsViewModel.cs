@@ -75,10 +75,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             // FC is tested before SAS, so a type carrying both flags is titled as FC; with neither
             // flag the generic title is used.
-            if (Port.Type.HasFlag(PortType.Fc))
+            if (Port.Type.HasFlag(PortType.FibreChannel))
                 return "FC Port Details";
 
-            if (Port.Type.HasFlag(PortType.Sas))
+            if (Port.Type.HasFlag(PortType.SAS))
                 return "SAS Port Details";
 
             return "Port Details";
@@ -90,10 +90,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // The header uses the same precedence as the title: FC first, then SAS, then the
                 // generic text.
-                if (Port.Type.HasFlag(PortType.Fc))
+                if (Port.Type.HasFlag(PortType.FibreChannel))
                     return "FC Port Identity";
 
-                if (Port.Type.HasFlag(PortType.Sas))
+                if (Port.Type.HasFlag(PortType.SAS))
                     return "SAS Port Identity";
 
                 return "Port Identity";

@@ -1,5 +1,4 @@
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.IViewModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network;

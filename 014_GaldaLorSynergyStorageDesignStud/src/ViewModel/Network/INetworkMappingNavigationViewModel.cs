@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Model.Providers;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;

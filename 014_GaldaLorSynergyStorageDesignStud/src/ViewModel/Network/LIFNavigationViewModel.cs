@@ -7,7 +7,6 @@
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {
     using GaldaLor.Synergy.Core.Aspects;
-    using GaldaLor.Synergy.Core.Interfaces.ViewModelSupport;
     using GaldaLor.Synergy.Core.ViewModelSupport;
     using GaldaLor.Synergy.Model.Things;
     using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network;
@@ -141,11 +140,5 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                     ((INavigateToEditor)MainViewModel).SwitchToEditor(null, false, null);
                 }
             }
-        }
-        protected override void InitializeAspects()
-        {
-            // Nothing is added here; the base class sets up the aspects.
-            base.InitializeAspects();
-        }
-    }
+        }    }
 }

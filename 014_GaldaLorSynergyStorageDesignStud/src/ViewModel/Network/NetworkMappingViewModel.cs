@@ -8,13 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using System.Windows.Controls;
-using GaldaLor.Synergy.Core.Interfaces.View;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Loc;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel.Editor;
 using Telerik.Windows.Controls;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModel.Editor;
-using GaldaLor.Synergy.StorageDesignStudio.View.Editor;
-using GaldaLor.Synergy.StorageDesignStudio.View.Support;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {

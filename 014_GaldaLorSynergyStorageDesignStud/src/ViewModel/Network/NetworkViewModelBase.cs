@@ -58,9 +58,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 			_aspect.BaseOnExtendedPropertyChanged = OnExtendedPropertyChanged;
 			_aspect.RuntimeInitializeInstance();
 		}
-		protected override void InitializeAspects()
+		protected virtual void InitializeAspects()
 		{
-			base.InitializeAspects();
 			_aspect = new AutoNotifyPropertyChangedAttribute();
 			_aspect.BaseOnPropertyChanged = OnPropertyChanged;
 			_aspect.BaseOnExtendedPropertyChanged = OnExtendedPropertyChanged;

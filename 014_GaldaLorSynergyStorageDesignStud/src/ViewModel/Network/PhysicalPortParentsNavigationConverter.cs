@@ -50,7 +50,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     valuesCollection.Add(new CollectionContainer()
                     {
-                        Collection = phsyicalPorts ? switches.Where(s => this.HasPorts(s, PortType.Ethernet)) : switches.Where(s => this.HasPorts(s, PortType.Fibre))
+                        Collection = phsyicalPorts ? switches.Where(s => this.HasPorts(s, PortType.Ethernet)) : switches.Where(s => this.HasPorts(s, PortType.FibreChannel))
                     });
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows;
 using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.Aspects;
@@ -143,15 +144,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 switch(switchType)
                 {
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.Ethernet:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.ETHERNET:
                     return (from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
                             where s.SwitchType == "Ethernet"
                             select s.Manufacturer).Distinct();
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.FC:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.FIBER_CHANNEL:
                     return (from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
                             where s.SwitchType == "FC"
                             select s.Manufacturer).Distinct();
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.All:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.BOTH:
 					return (from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
 							where s.SwitchType == "FC" || s.SwitchType == "Ethernet"
 							select s.Manufacturer).Distinct();
@@ -171,15 +172,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 switch(switchType)
                 {
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.Ethernet:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.ETHERNET:
                     return from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
                            where s.Manufacturer == manufacturer && s.SwitchType == "Ethernet"
                            select s;
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.FC:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.FIBER_CHANNEL:
                     return from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
                            where s.Manufacturer == manufacturer && s.SwitchType == "FC"
                            select s;
-				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.All:
+				case GaldaLor.Synergy.Model.Things.Switch.SwitchType.BOTH:
 					return from s in GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.Switch
 						   where s.Manufacturer == manufacturer && (s.SwitchType == "FC" || s.SwitchType == "Ethernet")
 						   select s;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Core.LogManager;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;

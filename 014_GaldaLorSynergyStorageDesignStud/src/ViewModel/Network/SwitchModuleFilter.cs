@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                     showIficon = (bool)value;
             }
 
-            PortType type = showIficon ? PortType.IWARP : PortType.FCOE;
+            PortType type = showIficon ? PortType.IWARP : PortType.CNAPort;
 
             if (cards != null)
             {

@@ -32,7 +32,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             if (switches != null)
             {
                 if (!showIficon)
-                    return switches.Where(s => HasPorts(s, PortType.FCOE));
+                    return switches.Where(s => HasPorts(s, PortType.CNAPort));
                 else
                     return switches.Where(s => HasPorts(s, PortType.IWARP));
             }

@@ -9,7 +9,7 @@ using Aspects = GaldaLor.Synergy.Core.Aspects;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {
-    [Aspects.AutoNotifyPropertyChanged()]
+    [Core.Aspects.AutoNotifyPropertyChanged()]
     public class SwitchPortDetailsViewModel : NetworkViewModelBase
     {
         ScenarioModel scenarioModel;

@@ -5,6 +5,7 @@ using Microsoft.Practices.EnterpriseLibrary.Validation;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
+using Switch = GaldaLor.Synergy.Model.Things.Switch;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {

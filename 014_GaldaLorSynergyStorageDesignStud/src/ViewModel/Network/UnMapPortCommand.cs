@@ -1,5 +1,5 @@
 using System.Linq;
-using Model.Building;
+using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 

@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
-using GaldaLor.Synergy.Model.Validation.Message;
+using static GaldaLor.Synergy.Model.Validation.Message;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {
@@ -209,11 +209,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
 
         #region Other things
-
-        protected override void InitializeAspects()
-        {
-            base.InitializeAspects();
-        }
 
         #endregion
     }

@@ -1,9 +1,7 @@
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Model.Adjustment;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.Data.DS;
 using System.Diagnostics.Contracts;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.OperatingSystems

@@ -7,7 +7,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Extensions;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.Data;

@@ -2,8 +2,6 @@ using System;
 
 using GaldaLor.Synergy;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Presentation.UILibrary;
-using GaldaLor.Synergy.Presentation.Validation;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {

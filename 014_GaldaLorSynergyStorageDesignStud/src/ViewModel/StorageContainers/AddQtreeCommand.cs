@@ -1,7 +1,6 @@
 using System;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
-using GaldaLor.Synergy.Presentation.Validation;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {

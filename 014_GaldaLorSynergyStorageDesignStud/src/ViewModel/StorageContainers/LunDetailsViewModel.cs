@@ -55,11 +55,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 			this.LunMountPoint = new LunMountPointProxy(lun);
 		}
 
-		[NotifyPropertyChanged]
 		private long lunSize;
 
 		[NotNull]
-		[NotifyPropertyChanged]
 		private string selectedUnit;
 
 		public string SelectedUnit

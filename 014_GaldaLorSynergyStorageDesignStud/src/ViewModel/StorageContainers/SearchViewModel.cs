@@ -9,7 +9,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
   using GaldaLor.Synergy.Core.ViewModelSupport;
   using GaldaLor.Synergy.CommonMath;
   using System.Collections.Generic;
-  using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Core.ViewModelSupport;
   using StorageDesignStudio.ViewModelSupport;
 
   public class VolumeRemoveSnapshotScheduleCommand : CommandWithUndoSupport

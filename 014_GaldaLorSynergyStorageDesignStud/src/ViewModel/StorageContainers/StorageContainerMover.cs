@@ -289,7 +289,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             luns.Where(lun => lun.LunMappings.Count > 0).ToList().ForEach(
                 lun =>
                 {
-                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warn, "LUN Mapping deleted for {0}", lun.RelativePath);
+                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warning, "LUN Mapping deleted for {0}", lun.RelativePath);
                     lun.LunMappings.DeleteAll();
                 });
         }
@@ -301,7 +301,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             nfsExports.ToList().ForEach(
                 nfsExport =>
                 {
-                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warn, "Deleted NFSExport {0} for volume {1}", nfsExport.FullPath, nfsExport.Volume.Name);
+                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warning, "Deleted NFSExport {0} for volume {1}", nfsExport.FullPath, nfsExport.Volume.Name);
                     nfsExport.Delete();
                 });
         }
@@ -311,7 +311,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             cifsShares.ToList().ForEach(
                 cifs =>
                 {
-                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warn, "Deleted CIFSShare {0} for volume {1}", cifs.FullPath, cifs.Volume.Name);
+                    Notifier.Current.NotifyUser(Model.Validation.Message.Level.Warning, "Deleted CIFSShare {0} for volume {1}", cifs.FullPath, cifs.Volume.Name);
                     cifs.Delete();
                 });
         }

@@ -13,9 +13,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.VolumeGuarantees;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {

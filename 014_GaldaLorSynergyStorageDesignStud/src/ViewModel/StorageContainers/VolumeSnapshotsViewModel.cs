@@ -4,7 +4,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 {
     using System;
     using System.Linq;
-    using System.ComponentModel.DataAnnotations;
     
     using GaldaLor.Synergy.Model.Things;
     using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;

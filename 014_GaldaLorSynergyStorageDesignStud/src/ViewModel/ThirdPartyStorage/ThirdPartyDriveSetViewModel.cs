@@ -1,6 +1,5 @@
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Model.Support;
 using System;
 using System.Linq;
 using System.Collections.Generic;

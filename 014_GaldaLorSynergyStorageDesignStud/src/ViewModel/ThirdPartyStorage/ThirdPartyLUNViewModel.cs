@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Model.Support;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Core.Aspects;

@@ -1,14 +1,11 @@
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.Communication;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.ThirdPartyStorage;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Log;
 using System.Windows;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartyStorage

@@ -2,9 +2,7 @@ using System;
 
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.Interfaces;
-using GaldaLor.Synergy.Core.Interfaces.Clone;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.Core.Services;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Clone;
@@ -15,7 +13,6 @@ using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespace;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Filter.NAS;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -6,7 +6,6 @@ using GaldaLor.Synergy.Model.Validation;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Templates;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -9,10 +9,8 @@ using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Validation;
-using GaldaLor.Synergy.Model.Units;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Templates;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

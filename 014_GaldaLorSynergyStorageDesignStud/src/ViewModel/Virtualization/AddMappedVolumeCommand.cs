@@ -12,7 +12,6 @@ using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespace;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Templates;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

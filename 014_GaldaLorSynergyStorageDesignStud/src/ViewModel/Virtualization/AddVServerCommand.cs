@@ -7,7 +7,6 @@ using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Templates;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

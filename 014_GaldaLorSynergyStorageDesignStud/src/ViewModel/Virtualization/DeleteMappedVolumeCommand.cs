@@ -1,7 +1,6 @@
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespace;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Core.ModelSupport;
-using GaldaLor.Synergy.CommonResources;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization

@@ -11,7 +11,6 @@ using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Validation;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Clone;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Managers;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using PostSharp.Extensibility;
 

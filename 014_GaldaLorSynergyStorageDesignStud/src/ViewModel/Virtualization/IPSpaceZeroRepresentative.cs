@@ -2,7 +2,6 @@ using System.Windows.Data;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageController;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using System;
 

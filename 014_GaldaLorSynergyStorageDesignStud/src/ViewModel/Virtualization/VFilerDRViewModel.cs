@@ -2,17 +2,12 @@ using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.ClipboardHandler;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Virtualization;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
-using FlagOptions = GaldaLor.Synergy.Model.Things.FlagOptions;
-using GaldaLor.Synergy.Core.Communication;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.Model.Validation;
-using GaldaLor.Synergy.Model.Things.Validation;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -1,7 +1,6 @@
 using Core = GaldaLor.Synergy.Core;
 using SynModels = GaldaLor.Synergy.Model.Things;
 using SynInterface = GaldaLor.Synergy.Model.Things.Interfaces;
-using SynCollections = GaldaLor.Synergy.Model.Collections;
 using SynUIUtils = GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 

@@ -2,19 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
-using GaldaLor.Synergy.Core.Preferences.Types;
-using GaldaLor.Synergy.Core.Communication;
 using GaldaLor.Synergy.Core.ViewModelSupport;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.Properties;
-using GaldaLor.Synergy.StorageDesignStudio.Interface.View.Log;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
-using GaldaLor.Synergy.StorageDesignStudio.UILibrary.ClipboardHandler;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 using Telerik.Windows.Controls.DragDrop;
-using GaldaLor.Synergy.Model.Things.Validation;
 using GaldaLor.Synergy.Core.ModelSupport;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization

@@ -6,7 +6,6 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespace;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
-using IExtendedNotifyPropertyChanged = GaldaLor.Synergy.Core.ModelSupport.IExtendedNotifyPropertyChanged;
 using GaldaLor.Synergy.Model.Validation;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
