@@ -1,4 +1,3 @@
-using System;
 using GaldaLor.Synergy.Common;
 using GaldaLor.Synergy.Plugin;
 using GaldaLor.Synergy.Plugin.Interfaces;
@@ -12,8 +11,8 @@ namespace GaldaLor.Synergy.Tests.Plugin
         [Fact]
         public void SettingsAreKeptPerPluginInPluginSettingsXml()
         {
-            string pluginA = "TestPluginA" + Guid.NewGuid().ToString("N");
-            string pluginB = "TestPluginB" + Guid.NewGuid().ToString("N");
+            string pluginA = "Tests.PluginA";
+            string pluginB = "Tests.PluginB";
             var factory = new PluginSettingsFactory();
             ((INeedInitializationAtLaunch)factory).Initialize();
 
