@@ -124,7 +124,7 @@ namespace Aspose.Cells
             }
             if (value is bool)
             {
-                return new X.Cell(new X.CellValue((bool)value)) { CellReference = reference, DataType = X.CellValues.Boolean };
+                return new X.Cell(new X.CellValue((bool)value ? "1" : "0")) { CellReference = reference, DataType = X.CellValues.Boolean };
             }
             return new X.Cell(new X.InlineString(new X.Text(value.ToString()))) { CellReference = reference, DataType = X.CellValues.InlineString };
         }
