@@ -98,7 +98,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                return PluginIcons.QBW128x128;
+                return PluginIcons.QBW128x128 as BitmapImage;
             }
         }
 
@@ -106,7 +106,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                return PluginIcons.QBW64x64;
+                return PluginIcons.QBW64x64 as BitmapImage;
             }
         }
 
@@ -114,7 +114,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                return PluginIcons.QBW48x48;
+                return PluginIcons.QBW48x48 as BitmapImage;
             }
         }
 
@@ -122,7 +122,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                return PluginIcons.QBW32x32;
+                return PluginIcons.QBW32x32 as BitmapImage;
             }
         }
 
@@ -130,7 +130,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                return PluginIcons.QBW16x16;
+                return PluginIcons.QBW16x16 as BitmapImage;
             }
         }
 

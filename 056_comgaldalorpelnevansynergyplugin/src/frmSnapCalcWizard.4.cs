@@ -12,7 +12,6 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
 	using GaldaLor.Synergy.Plugin.Interfaces;
 	using GaldaLor.Synergy.Plugin;
 	using GaldaLor.Synergy.Model.Things;
-	using CommonResources;
 	
 	public partial class frmSnapCalcWizard: System.Windows.Forms.UserControl {
 		/// <summary>
