@@ -20,7 +20,6 @@ using Table = Aspose.Words.Tables.Table;
 using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Common;
 using GaldaLor.Synergy.Metrics;
-using GaldaLor.Synergy.Model.Things.Base;
 using System.Security.Principal;
 
 

@@ -4,7 +4,6 @@ using System.Windows;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.RequirementsWorkbench.Plugin.PluginBehavior;
-using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
 using com.galdalor.pelnevan.synergy.plugin.util.aspose;
 using com.galdalor.pelnevan.synergy.plugin.util;
 using Aspose.Words.Saving;
@@ -13,6 +12,8 @@ using GaldaLor.Synergy.Metrics;
 
 namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.Reports
 {
+    using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
+
     /// <summary>
     /// Export requirement data to a file
     /// </summary>

@@ -51,8 +51,8 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 
 		private void AttachCommands() {
 
-			DeleteCommand = new ComposableCommand(Execute: DeleteRequirements);
-			DuplicateCommand = new ComposableCommand(Execute: DuplicateRequirement);
+			DeleteCommand = new ComposableCommand(DeleteRequirements);
+			DuplicateCommand = new ComposableCommand(DuplicateRequirement);
 		}
 
 		#endregion

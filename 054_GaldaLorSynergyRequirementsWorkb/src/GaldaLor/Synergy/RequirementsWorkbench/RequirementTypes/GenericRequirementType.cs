@@ -5,11 +5,12 @@ using System.Windows.Controls;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.RequirementsWorkbench.Interfaces;
 using GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel;
-using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
 using GaldaLor.Synergy.RequirementsWorkbench.Plugin.View;
 
 namespace GaldaLor.Synergy.RequirementsWorkbench.RequirementTypes
 {
+    using GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties;
+
     /// <summary>
     /// The "LastResort" contract lets a caller pick this type when no other requirement type claims
     /// a requirement.
