@@ -440,7 +440,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
         public Visibility AddContactButtonVisiblity { get; set; }
 
-        public Visibility IsApplyRevertButtonVisible { get; set; }
+        private Visibility isApplyRevertButtonVisible;
+
+        public Visibility IsApplyRevertButtonVisible
+        {
+            get { return isApplyRevertButtonVisible; }
+            set { isApplyRevertButtonVisible = value; OnPropertyChanged("IsApplyRevertButtonVisible"); }
+        }
 
         public Visibility IsEmployeeOrContractor { get; set; }
 
@@ -497,6 +503,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             // Hidden rather than Collapsed keeps the layout space when neither a project nor add
             // mode is active.
             this.IsProjectViewVisible = (this.projectViewModel != null || this.IsAddProject) ? Visibility.Visible : Visibility.Hidden;
+            // Every field of the form may have changed; the unwoven aspect raises nothing for them.
+            OnPropertyChanged(string.Empty);
         }
         
         private void CanAddProject()

@@ -1,5 +1,5 @@
+using System.ComponentModel;
 using System.Windows;
-using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.MyPortfolio.Model;
 
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
@@ -9,8 +9,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// into the wrapped Address (a clone of the saved one until Apply) and reported to the project
     /// form, which then offers Apply and Revert.
     /// </summary>
-    [AutoNotifyPropertyChanged]
-    public class AddressViewModel
+    public class AddressViewModel : INotifyPropertyChanged
     {
         private readonly Address address;
         private bool isSameAsBilling;
@@ -83,8 +82,19 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             set { address.PostalCode = value; MarkChanged("PostalCode", value); }
         }
 
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Tells the view (a copied billing address shows in the shipping fields) and the project
+        /// form (which offers Apply and Revert).
+        /// </summary>
         private void MarkChanged(string field, string value)
         {
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(string.Empty));
+            }
             if (AddProjectViewModel != null)
             {
                 AddProjectViewModel.MarkProjectAsChanged(address.Type + field, value);

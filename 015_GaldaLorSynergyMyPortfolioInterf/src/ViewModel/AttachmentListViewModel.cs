@@ -12,7 +12,7 @@ using GaldaLor.Synergy.Core.Aspects;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class AttachmentListViewModel
+    public partial class AttachmentListViewModel
     {
         private ProjectViewModel projectViewModel;
 

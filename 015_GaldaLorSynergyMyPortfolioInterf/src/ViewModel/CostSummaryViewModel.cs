@@ -18,7 +18,7 @@ using GaldaLor.Synergy.MyPortfolio.Model;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class CostSummaryViewModel : IWeakEventListener
+    public partial class CostSummaryViewModel : IWeakEventListener
     {
         #region Private Fields
 

@@ -15,7 +15,7 @@ using GaldaLor.Synergy.Data;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class EnvironmentalSummaryViewModel : IWeakEventListener
+    public partial class EnvironmentalSummaryViewModel : IWeakEventListener
     {
         public EnvironmentalCalculator EnvironmentCalculator { get; private set; }
 

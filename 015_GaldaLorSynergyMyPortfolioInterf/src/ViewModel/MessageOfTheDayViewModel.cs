@@ -11,7 +11,7 @@ using GaldaLor.Synergy.BootStrap;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class MessageOfTheDayViewModel
+    public partial class MessageOfTheDayViewModel
     {
         /// <summary>
         /// The "never set" value for the saved ids. It is distinct from NullInt, which means shown

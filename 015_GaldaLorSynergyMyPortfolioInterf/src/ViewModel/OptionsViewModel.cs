@@ -16,7 +16,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// interface into this class; the cast in NotifyPropertyChanged depends on it being applied.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class OptionsViewModel
+    public partial class OptionsViewModel
     {
         public OptionsViewModel()
         {

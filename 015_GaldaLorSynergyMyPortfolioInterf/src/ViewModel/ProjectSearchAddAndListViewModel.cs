@@ -11,7 +11,7 @@ using System.Windows;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class ProjectSearchAddAndListViewModel
+    public partial class ProjectSearchAddAndListViewModel
     {
       
         private ProjectsListViewModel projectListViewModel;

@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// </summary>
     [Export]
     [AutoNotifyPropertyChanged]
-    public class ProjectsListViewModel
+    public partial class ProjectsListViewModel
     {
         #region private fields
         private ProjectViewModel selectedProjectView;

@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
   /// The aspect raises PropertyChanged for these properties, which the ribbon bindings rely on.
   /// </summary>
   [AutoNotifyPropertyChanged]
-  public class ScenarioRibbonBarViewModel
+  public partial class ScenarioRibbonBarViewModel
   {
     private readonly ICollectPlugins pluginCollector;
     private readonly IManageScenarioWindows manageScenarioWindow;

@@ -23,7 +23,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     #pragma warning disable 108
 
     [AutoNotifyPropertyChanged]
-    public class ScenarioWindowViewModel : IClosePlugins
+    public partial class ScenarioWindowViewModel : IClosePlugins
     {
         readonly ICollectPlugins pluginCollector;
 
@@ -100,7 +100,17 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             }
         }
 
-        public UserControl CurrentView { get; set; }
+        private UserControl currentView;
+
+        public UserControl CurrentView
+        {
+            get { return currentView; }
+            set
+            {
+                currentView = value;
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CurrentView");
+            }
+        }
 
         public ModelAndSaver ModelAndSaver { get; private set; }
         

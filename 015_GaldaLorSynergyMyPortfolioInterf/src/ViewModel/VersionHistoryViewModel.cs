@@ -18,7 +18,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// Defines the <see cref="VersionHistoryViewModel" />
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class VersionHistoryViewModel
+    public partial class VersionHistoryViewModel
     {
         /// <summary>
         /// Defines the uri

@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     using GaldaLor.Synergy.MyPortfolio.Interface.Utility;
 
     [AutoNotifyPropertyChanged]
-    public class WelcomeViewModel
+    public partial class WelcomeViewModel
     {
         Visibility isWelcomeVisible;
 
@@ -20,6 +20,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             private set
             {
                 isWelcomeVisible = value;
+                ((GaldaLor.Synergy.Core.Interfaces.IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsWelcomeVisible");
             }
         }
 
