@@ -97,7 +97,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer
 		{
 			get
 			{
-                return PluginIcons.GreenVisualizer128x128;
+                return PluginIcons.GreenVisualizer128x128 as System.Windows.Media.Imaging.BitmapImage;
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer
 		{
 			get
 			{
-                return PluginIcons.GreenVisualizer64x64;
+                return PluginIcons.GreenVisualizer64x64 as System.Windows.Media.Imaging.BitmapImage;
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer
 		{
 			get
 			{
-				return PluginIcons.GreenVisualizer48x48; 
+				return PluginIcons.GreenVisualizer48x48 as System.Windows.Media.Imaging.BitmapImage; 
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer
 		{
 			get
 			{
-				return PluginIcons.GreenVisualizer32x32;
+				return PluginIcons.GreenVisualizer32x32 as System.Windows.Media.Imaging.BitmapImage;
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer
 		{
 			get
 			{
-                return PluginIcons.GreenVisualizer16x16;
+                return PluginIcons.GreenVisualizer16x16 as System.Windows.Media.Imaging.BitmapImage;
 			}
 		}
 
