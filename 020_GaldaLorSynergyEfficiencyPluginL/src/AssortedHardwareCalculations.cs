@@ -7,9 +7,9 @@
 using System;
 using System.Collections.Generic;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Synergy.Data.Support;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.CommonMath;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.CommonMath.RAID;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 			BoundPlatformOSRow boundModel)
 		{
 			// Only the A_la_DP RAID type is handled; any other throws NotImplementedException.
-			if (pool.RaidType != RaidType.A_la_DP)
+			if (pool.RaidType != RaidType.RAID_DP)
 			{
 				throw new NotImplementedException();
 			}
@@ -38,7 +38,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 			decimal poolMediaDrives = pool.CalculateTotalMediaRequirement_GiB();
 
 			DriveCountSummary aggregateHardware = PerformsRAIDCalculations.FewestLiveDrivesSatisfyingCapacityRequirementBasedOnRaidType(
-				driveForPool, (Units.GiB)poolMediaDrives, boundModel, RaidType.A_la_DP, 1);
+				driveForPool, (Units.GiB)poolMediaDrives, boundModel, RaidType.RAID_DP, 1);
 
 			// Only data and parity counts are carried over; spares are not set here.
 			return new DriveInformation(driveForPool, aggregateHardware.DataCount, aggregateHardware.ParityCount);

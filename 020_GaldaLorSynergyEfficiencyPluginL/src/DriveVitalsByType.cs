@@ -1,5 +1,5 @@
 /*
- * Picks two representative drives for a platform model, one for DriveType.Fast and one for
+ * Picks two representative drives for a platform model, one for DriveType.FC_SAS and one for
  * DriveType.SATA, and records their speed and capacities. The constructor filters the model's
  * bound drives through GetPotentialDrives, which keeps only drives that fit the embedded platform
  * and the requested shelf or slot count. It then orders them by right-sized capacity, largest
@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
 
@@ -46,8 +47,8 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 			// describe the same drive.
 			DriveRow biggestDrive = sortedPotentialModelDrivesSmallestToBiggest.First(d => d.DriveSpeed.Equals(speedsFastestFirst.Last()));
 
-			this.map[DriveType.Fast] = new DriveSummary(
-				DriveType.Fast,
+			this.map[DriveType.FC_SAS] = new DriveSummary(
+				DriveType.FC_SAS,
 				fastestDrive.DriveSpeed,
 				fastestDrive.MarketingCapacity_GB,
 				(decimal)(Units.WrappedDecimal)(Units.GiB)(Units.KiB)fastestDrive.RightSizedCapacity_KiB,
@@ -94,7 +95,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 				{
 					// On an embedded platform, a bound drive is kept only if it matches the specs
 					// of a drive in one of the platform's embedded drive-shelf bindings.
-					bool theDriveInPlatform = ExtendsBoundPlatformOSRow.GetEmbeddedDriveShelfBindings(boundModel).Select(dr => dr.DriveRow).Where(driveShelf => this.driveSpecsMatch(driveShelf, potentiallyEmbeddedDrive)).Count() > 0;
+					bool theDriveInPlatform = GaldaLor.Synergy.Data.ExtendsBoundPlatformOSRow.GetEmbeddedDriveShelfBindings(boundModel).Select(dr => dr.DriveRow).Where(driveShelf => this.driveSpecsMatch(driveShelf, potentiallyEmbeddedDrive)).Count() > 0;
 					if (!theDriveInPlatform)
 					{
 						continue;
@@ -105,7 +106,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 				{
 					BoundShelfDriveRow[] boundShelvesToDrive = potentiallyEmbeddedDrive.GetBoundShelfDriveRows();
 					bool isValidDriveOfShelfType =
-						(boundShelvesToDrive.Select(sr => sr.ShelfRow).Where(s => s.ShelfName.StartsWith(shelfType)).Count() > 0);
+						(boundShelvesToDrive.Select(sr => sr.ShelfRow).Where(s => StorEffCompatibilityTracker.ShelfMatchesShelfClass(s, shelf)).Count() > 0);
 					if (isValidDriveOfShelfType)
 					{
 						yield return potentiallyEmbeddedDrive;

@@ -483,7 +483,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
                     return new PlatformModelRequest
                     {
                         SiteBasis = null,
-                        ShelfClass = ShelfClass.DS2246,
+                        ShelfClass = ShelfClass.MSATA,
                         RequestedRelease = maxModel.OperatingSystemReleaseRow,
                         RequestedModel = maxModel.PlatformModelRow
                     };
@@ -513,7 +513,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             {
                 RequestedRelease = null,
                 RequestedModel = null,
-                ShelfClass = ShelfClass.DS2246
+                ShelfClass = ShelfClass.MSATA
             };
             return siteBasisedRequest ?? anyBasisRequest ?? defaultRequest;
         }

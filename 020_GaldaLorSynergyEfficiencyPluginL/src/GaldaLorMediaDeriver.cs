@@ -311,7 +311,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             {
                 return DriveType.SATA;
             }
-            return DriveType.FC;
+            return DriveType.FC_SAS;
         }
 
         public DriveType DetermineRoughDriveTypeBySiteBasisFromOurUseCaseDiskChoice(IUseCase useCase, SiteBasis siteBasis)

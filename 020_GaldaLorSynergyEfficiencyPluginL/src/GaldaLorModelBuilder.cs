@@ -211,7 +211,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
                 // That changes the shelf model chosen for 24- and 48-drive shelves and is also
                 // handed to DriveVitalsByType.
                 if (CurrentSiteSolution.Site.Name.StartsWith("Backup")) {
-                    shelfType = ShelfClass.None;
+                    shelfType = ShelfClass.Unspecified;
                 }
 
                 if (poolHardware.PoolDedicatedStorageSystemInformation != null) {
@@ -293,7 +293,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
 
                     case 14:
                         switch (driveType) {
-                            case DriveType.FC:
+                            case DriveType.FC_SAS:
                                 ShelfIdentifier = "DS14-Mk4-FC";
                                 break;
 
@@ -311,9 +311,9 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
                         break;
 
                     case 24:
-                        if (shelfType == ShelfClass.DS2246) {
+                        if (shelfType == ShelfClass.MSATA) {
                             ShelfIdentifier = "DS2246";
-                        } else if (shelfType == ShelfClass.DS4246) {
+                        } else if (shelfType == ShelfClass.MSAS_12G) {
                             ShelfIdentifier = "DS4246";
                         } else {
                             ShelfIdentifier = "DS4243";
@@ -321,9 +321,9 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
                         break;
 
                     case 48:
-                        if (shelfType == ShelfClass.DS4483) {
+                        if (shelfType == ShelfClass.MSAS_48_DRIVE) {
                             ShelfIdentifier = "DS4483";
-                        } else if (shelfType == ShelfClass.DS4486) {
+                        } else if (shelfType == ShelfClass.MSAS_48_DRIVE_12G) {
                             ShelfIdentifier = "DS4486";
                         }
                         break;
@@ -387,7 +387,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
 
             void ConfigureForDSxx_ESAS(DriveType driveType) {
                 switch (driveType) {
-                    case DriveType.FC: DiskIdentifier = "X289A"; break;
+                    case DriveType.FC_SAS: DiskIdentifier = "X289A"; break;
                     case DriveType.SATA: DiskIdentifier = "X298A"; break;
                 }
             }
@@ -457,7 +457,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
         /// </summary>
         public static string NameDriveType(DriveType type) {
             switch (type) {
-                case DriveType.FC:
+                case DriveType.FC_SAS:
                     return "SAS/FC";
                 case DriveType.SATA:
                     return "SATA";

@@ -90,7 +90,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic {
         /// replaces the support check but must still support the shelf class.
         /// </summary>
         IEnumerable<BoundPlatformOSRow> DetermineBoundPlatformsMatchingConstraints() {
-            var boundModels = effectivePlatformConstraints.EffectiveRelease.GetBoundPlatformOSRows();
+            IEnumerable<BoundPlatformOSRow> boundModels = effectivePlatformConstraints.EffectiveRelease.GetBoundPlatformOSRows();
 
             if (effectivePlatformConstraints.RequestedModel != null) {
                 boundModels = boundModels.Where(bm => bm.PlatformModelId == effectivePlatformConstraints.RequestedModel.PlatformModelId);

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using GaldaLor.Synergy.Data;
-using GaldaLor.Synergy.Data.Utility;
 using GaldaLor.Synergy.CommonMath;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic

@@ -6,7 +6,6 @@
  * currency. Rack, cooling-overhead and OS-version values are stored exactly as given, with no
  * range checks.
  */
-using GaldaLor.PartNumbers;
 using System;
 using System.ComponentModel;
 using GaldaLor.Synergy.EfficiencyPlugin.Logic.Localization;
@@ -64,7 +63,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
                     currency = value;
                     // Only these two values swap the basis; for any other currency the previous
                     // basis stays and its defaults are reapplied below.
-                    if (value == CostCurrency.USDollar) costBasis = new DollarCostBasis();
+                    if (value == CostCurrency.USD) costBasis = new DollarCostBasis();
                     else if (value == CostCurrency.EUR) costBasis = new EuroCostBasis();
                     // Both prices are reset even if the user had changed them, and only the
                     // Currency name is raised, so listeners bound to the price properties get no

@@ -147,6 +147,8 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             // prefixes, so one shelf can match several classes.
             switch (shelfClass)
             {
+                case ShelfClass.Unspecified:
+                    return false;
                 case ShelfClass.MixedSAS:
                     return LooksLikeDS14(shelfRow) || LooksLikeDS4243(shelfRow);
                 case ShelfClass.ESAS_ONLY:

@@ -59,7 +59,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             {
                 return DriveType.SATA;
             }
-            return DriveType.FC;
+            return DriveType.FC_SAS;
         }
     }
 }

@@ -16,8 +16,6 @@ using GaldaLor.Synergy.EfficiencyPlugin.Reporting;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Core;
 using Dundas.Charting.Utilities;
-using GaldaLor.Synergy.EfficiencyPlugin.Reporting.Chart;
-using GaldaLor.Synergy.EfficiencyPlugin.Reporting.Bullets;
 using GaldaLor.Synergy.EfficiencyPlugin.Logic.Properties;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
@@ -162,7 +160,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
             // Only rows with exactly two cells become bullets; for example, the row ["Nominal
             // size", "10"] gives "Nominal size: 10", while one-cell or three-cell rows are
             // dropped.
-            return table.Where(row => row.Count == 2).Select(row => string.Format("{0}: {1}", row[0], row[1]));
+            return table.Where(row => row.Length == 2).Select(row => string.Format("{0}: {1}", row[0], row[1]));
         }
 
         /// <summary>

@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using System.Reflection;
-using GaldaLor.Synergy.EfficiencyPlugin.Reporting.Bullets;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
 {

@@ -55,7 +55,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
                 case 12: return 2;
                 case 14: return 3;
                 case 20: return 4;
-                case 24: return shelf.Equals(ShelfClass.GaldaLorDS60) ? 2 : 4;
+                case 24: return shelf.Equals(ShelfClass.MSATA) ? 2 : 4;
             }
             throw new System.NotImplementedException(string.Format("Unknown shelf slot count {0} for RU computation.", driveSlotCount));
         }
