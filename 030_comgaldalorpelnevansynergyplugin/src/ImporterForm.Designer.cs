@@ -31,7 +31,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
             this.plugin = plugin;
             this.scenarioModel = scenarioModel;
             this.owner = owner;
-            TypeOfParser = ParserType.PortableParser;
+            TypeOfParser = ParserType.ParseToPortableModel;
             this.owner.AddSystems += (s, e) => e.Failed = AddSystemToModel();
         }
 
@@ -40,7 +40,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
             pluginForSDS5 = plugin;
             this.scenarioModel = scenarioModel;
             this.owner = owner;
-            TypeOfParser = ParserType.ScenarioModelParser;
+            TypeOfParser = ParserType.ParseToScenarioModel;
             this.owner.AddSystems += (s, e) => e.Failed = AddSystemToModel();
         }
 
@@ -57,7 +57,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
             owner.PluginUsed(scenarioModel.GetMetricsSystemsCompositionDataString());
             if (canSaveResult)
             {
-                if (TypeOfParser.Equals(ParserType.PortableParser))
+                if (TypeOfParser.Equals(ParserType.ParseToPortableModel))
                     AddSystemToModelFromPortableModel();
                 else
                     AddSystemToModelFromScenarioModel();
@@ -95,7 +95,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
 
         void AsupSearchAndParseControl_ResultsAccepted(object sender, AsupSearchAndParseControl.ResultsAcceptedEventArgs e)
         {
-            if (TypeOfParser.Equals(ParserType.PortableParser))
+            if (TypeOfParser.Equals(ParserType.ParseToPortableModel))
                 portableModel = e.Model;
             else
                 parsedScenarioModel = e.ScenarioModel;
@@ -125,7 +125,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
 
         void UpdateControllersNameBasedOnParserType()
         {
-            if (TypeOfParser.Equals(ParserType.PortableParser))
+            if (TypeOfParser.Equals(ParserType.ParseToPortableModel))
                 foreach (PortableModel.StorageSystemRow row in portableModel.StorageSystem)
                     foreach (PortableModel.ControllerRow controllerRow in row.GetControllerRows())
                         controllerRow.Name = controllerRow.Name + " (" + scenarioModel.StorageSystems.Count() + ")";
@@ -137,7 +137,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
         string GetParsedSystemNameBasedOnParserType()
         {
             string systemName = string.Empty;
-            if (TypeOfParser.Equals(ParserType.PortableParser))
+            if (TypeOfParser.Equals(ParserType.ParseToPortableModel))
                 foreach (PortableModel.StorageSystemRow row in portableModel.StorageSystem)
                     systemName = row.GetControllerRows().Count() == 1 ? row.GetControllerRows()[0].Name : row.GetControllerRows()[0].Name + @"\" + row.GetControllerRows()[1].Name;
             else
