@@ -28,7 +28,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         /// </summary>
         private void RefreshControllerboxEnabledProperty()
         {
-            BindingExpression mb = BindingOperations.GetMultiBindingExpression(this.PortsetOwnerComboBox, ComboBox.IsEnabledProperty);
+            BindingExpressionBase mb = BindingOperations.GetMultiBindingExpression(this.PortsetOwnerComboBox, ComboBox.IsEnabledProperty);
             // UpdateTarget reads every source of the multi-binding again and reruns its converter,
             // so IsEnabled reflects the current check states.
             mb.UpdateTarget();

@@ -33,11 +33,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                 {
                     // FlexVol volumes from the share volume's VServer are preferred. The
                     // controller behind the aggregate is used only when there is no VServer.
-                    return CIFSShare.Volume.VServer.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.FlexVol);
+                    return CIFSShare.Volume.VServer.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.NotConstituent);
                 }
                 else if (CIFSShare.Volume != null && CIFSShare.Volume.Aggregate != null && CIFSShare.Volume.Aggregate.Controller != null)
                 {
-                    return CIFSShare.Volume.Aggregate.Controller.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.FlexVol);
+                    return CIFSShare.Volume.Aggregate.Controller.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.NotConstituent);
                 }
                 // An empty sequence is returned rather than null when the share has no volume, so
                 // a binding always has something to enumerate.

@@ -22,7 +22,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         {
             // The sequence is lazy and is enumerated here by DeleteAll.
             GetPortsetsUnderCommandParameter(parameter).DeleteAll();
-            Navigator.SwitchToEditor();
+            Navigator.SwitchToEditor(null);
         }
 
         protected override string GetOperationDescription(object parameter)

@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                 // Keeps port sets that are Common or whose type name matches the protocol,
                 // ignoring case. Sets without mappings are dropped: LIF mappings in cluster mode,
                 // port mappings otherwise.
-                return portsetList.Where(portset => ((portset.Type.HasFlag(PortsetType.Common)) ||
+                return portsetList.Where(portset => ((portset.Type.HasFlag(PortsetType.Mixed)) ||
                         string.Compare(IGroup.Protocol, portset.Type.ToString(), true) == 0) && (isCMode
                         ? portset.LifMappings.Count > 0 : portset.PortMappings.Count > 0));
             }

@@ -145,7 +145,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 			{
 				Name     = DetermineNewIGroupName.DetermineIGroupName( model ),
 				Protocol = "fcp",
-				OSType   = IGroupOSTypes.Solaris.ToString(),
+				OSType   = IGroupOSTypes.solaris.ToString(),
 				Controller = parameter as Controller,
 				Model = this.model,
 			};

@@ -173,17 +173,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             switch (operatingSystem)
             {
                 case Host.OperatingSystemType.AIX:
-                case Host.OperatingSystemType.Linux:
-                case Host.OperatingSystemType.VMware:
+                case Host.OperatingSystemType.Redhat_Linux:
+                case Host.OperatingSystemType.VMWare:
                     return IGroupOSTypes.linux;
-                case Host.OperatingSystemType.Solaris:
+                case Host.OperatingSystemType.Solaris_10:
                     return IGroupOSTypes.solaris;
-                case Host.OperatingSystemType.HPUX:
-                    return IGroupOSTypes.hpux;
-                case Host.OperatingSystemType.Windows:
-                    return IGroupOSTypes.windows_2008;
-                case Host.OperatingSystemType.NonDisruptiveUpgrade:
-                case Host.OperatingSystemType.Other:
+                // 017's OperatingSystemType has no HPUX or NonDisruptiveUpgrade member.
+                // case Host.OperatingSystemType.HPUX:
+                //     return IGroupOSTypes.hpux;
+                case Host.OperatingSystemType.Windows_2008:
+                    return IGroupOSTypes.windows;
+                // case Host.OperatingSystemType.NonDisruptiveUpgrade:
+                case Host.OperatingSystemType.unspecified:
                     return IGroupOSTypes.netware;
             }
             // Reached only for enum values not listed above; such hosts default to linux.

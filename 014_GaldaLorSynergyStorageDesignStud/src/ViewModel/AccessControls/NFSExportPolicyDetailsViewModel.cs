@@ -60,7 +60,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         {
             // Only flexvol constituents are listed; volumes of any other role cannot be given an
             // export rule here. Throws if the policy has no VServer.
-            this.ExportPolicy.VServer.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.flexvol).ToList().ForEach(vol =>
+            this.ExportPolicy.VServer.Volumes.Where(vol => vol.ConstituentRole == ConstituentRoleType.NotConstituent).ToList().ForEach(vol =>
             {
                 this.NFSExportVolumes.Add(new NFSExportVolumeViewModel(vol, this.ExportPolicy));
             });

@@ -11,6 +11,7 @@ using GaldaLor.Synergy.StorageDesignStudio.UILibrary.View;
 using GaldaLor.Synergy.Common.Utility;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.ViewModel;
+using DialogBox = GaldaLor.Synergy.BootStrap.Utility.DialogBox;
 
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls

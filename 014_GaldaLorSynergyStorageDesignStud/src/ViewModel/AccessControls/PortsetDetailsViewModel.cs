@@ -90,7 +90,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 			// Begin and End must stay paired.
 			model.UndoProvider.BeginUndoGroup("Remove ports that unmatch portset type");
 
-			if (Portset.Type == PortsetType.FC)
+			if (Portset.Type == PortsetType.FCP)
 			{
 				// ToList copies the matches first, because Delete changes LifMappings while it is
 				// being walked. FC sets drop iSCSI ports and iSCSI sets drop FC ports. Other types
@@ -99,7 +99,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 					.ToList()
 					.ForEach((LIFBelongsToPortset lifMapping) => lifMapping.Delete());
 			}
-			else if (Portset.Type == PortsetType.Iscsi)
+			else if (Portset.Type == PortsetType.iSCSI)
 			{
 				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.FibreChannel))
 					.ToList()

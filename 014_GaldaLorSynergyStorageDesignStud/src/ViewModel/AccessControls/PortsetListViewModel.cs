@@ -35,7 +35,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 			else
 			{
 				// Anything that is not a Portset, null included, opens the default editor.
-				SwitchToEditor();
+				SwitchToEditor(null);
 			}
 			
 			selectedItem = value;

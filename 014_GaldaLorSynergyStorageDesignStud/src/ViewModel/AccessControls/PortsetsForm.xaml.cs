@@ -168,7 +168,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             // SAN wins when both flags are set. Neither gives MIXED.
             var portsetType = sanProtocolIsSelected ?
                 PortsetType.SAN : 
-                nfsProtocolIsSelected ? PortsetType.NAS : PortsetType.MIXED;
+                nfsProtocolIsSelected ? PortsetType.NAS : PortsetType.Mixed;
 
             if(values[0] is Controller)
             {

@@ -109,7 +109,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                     // A volume under snapmirror is accepted on any platform, while a volume under
                     // snapvault is handled only when its storage system is clustered (IsCMode); a
                     // 7-mode volume under snapvault falls through and nothing is changed.
-                    if ((source is Volume) && (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror))
+                    if ((source is Volume) && (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror))
                     {
                         // Each branch wraps its changes in an undo group so that the created
                         // volume or qtree and the new relationship undo together in a single step.
@@ -118,7 +118,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                         model.UndoProvider.EndUndoGroup();
                         return;
                     }
-                    else if ((source is Volume) && (source as Volume).Aggregate.Controller.StorageSystem.IsCMode && (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapvault))
+                    else if ((source is Volume) && (source as Volume).Aggregate.Controller.StorageSystem.IsCMode && (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapVault))
                     {
                         model.UndoProvider.BeginUndoGroup("clustered ONTAP snapvault relationship created");
                         AddRelationship(source as Volume, target);
@@ -129,7 +129,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                     {
                         // For a qtree the undo label comes from the protection type, because both
                         // types take the same path.
-                        string msgDetail = dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror ? "snapmirror" : "snapvault";
+                        string msgDetail = dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror ? "snapmirror" : "snapvault";
                         model.UndoProvider.BeginUndoGroup(string.Format("{0} relationship created", msgDetail));
                         AddRelationship(source as Qtree, target);
                         model.UndoProvider.EndUndoGroup();
@@ -211,7 +211,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             // volume "vol1" becomes "vol1_vault" for a vault and "vol1_mirror" otherwise.
             string relationshipType = "DP";
             string targetVolumeName = sourceVolume.Name + "_mirror";
-            if (sourceVolume.VServer != null && dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapvault)
+            if (sourceVolume.VServer != null && dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapVault)
             {
                 relationshipType = "XDP";
                 targetVolumeName = sourceVolume.Name + "_vault";
@@ -230,7 +230,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                     return;
                 }
 
-                var overlappedVolume = targetVserver.Volumes.Any(v => v is InfiniteVolume) || targetVserver.Volumes.Any(v => v.Type == Volume.VolumeType.Flex && v != v.VServer.RootVolume);
+                var overlappedVolume = targetVserver.Volumes.Any(v => v is InfiniteVolume) || targetVserver.Volumes.Any(v => v.Type == Volume.VolumeType.FlexVol && v != v.VServer.RootVolume);
 
                 if (overlappedVolume)
                 {
@@ -264,7 +264,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // volume's scenario.
                 using (var undoGroup = UndoGroupWrapperFactory.GetUndoGroupWrapper(sourceVolume, "creating destination volume in SnapVault relationship"))
                 {
-                    targetVolume = ExtendsVolume.Clone(sourceVolume);
+                    targetVolume = GaldaLor.Synergy.Model.Clone.ExtendsVolume.Clone(sourceVolume);
                     targetVolume.Name = targetVolumeName;
                     targetVolume.VServer = targetVserver;
 
@@ -297,7 +297,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                                  RelationshipType = relationshipType,
                                  Source = sourceVolume,
                                  Destination = targetVolume,
-                                 Type = SnapMirror.SnapMirrorType.Asynchronous
+                                 Type = SnapMirror.SnapMirrorType.VSM
                              };
         }
 
@@ -331,7 +331,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 return;
             }
 
-            var targetVolume = ExtendsVolume.Clone(sourceVolume);
+            var targetVolume = GaldaLor.Synergy.Model.Clone.ExtendsVolume.Clone(sourceVolume);
             targetVolume.Aggregate = targetAggregate;
             targetVolume.Name = targetVolumeName;
             // The clone keeps none of the source's qtrees. ToList takes a snapshot first so that
@@ -353,7 +353,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                              {
                                  Source = sourceVolume,
                                  Destination = targetVolume,
-                                 Type = SnapMirror.SnapMirrorType.Asynchronous,
+                                 Type = SnapMirror.SnapMirrorType.VSM,
                                  RelationshipType = "DP"
                              };
         }
@@ -392,7 +392,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             {
                 //Remove snapvault relationships 
                 var snapvaultRelationships = new List<SnapMirror>(
-                    targetVolume.Model.OfType<SnapMirror>().Where(s => s.Destination == targetVolume && s.Type == SnapMirror.SnapMirrorType.Synchronous)
+                    targetVolume.Model.OfType<SnapMirror>().Where(s => s.Destination == targetVolume && s.Type == SnapMirror.SnapMirrorType.QSM)
                     );
                 foreach (var snapvaultRelationship in snapvaultRelationships)
                 {
@@ -400,7 +400,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 }
 
                 //To check whether a volume is being used as destination in another relationship
-                if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapvault &&
+                if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapVault &&
                     targetVolume.Model.OfType<SnapMirror>().
                     Where(s => s.Destination == targetVolume && "XDP".Equals(s.RelationshipType)).Any())
                 {
@@ -411,7 +411,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // is created.
                 targetVolume.Options["guarantee"] = "none";
 
-                if (sourceVolume.VServer != null && dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapvault)
+                if (sourceVolume.VServer != null && dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapVault)
                 {
                     relationshipType = "XDP";
                 }
@@ -421,7 +421,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                                      RelationshipType = relationshipType,
                                      Source = sourceVolume,
                                      Destination = targetVolume,
-                                     Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.Asynchronous
+                                     Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.VSM
                                  };
             }
         }
@@ -439,7 +439,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             string targetQtreeName = sourceQTree.Name + "_mirror";
 
             //qtree name will be updated as per destination volume
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapvault)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapVault)
             {
                 targetQtreeName = sourceQTree.Name + "_vault";
             }
@@ -456,14 +456,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
 
             // Qtree snapmirror is modelled as a synchronous SnapMirror, and qtree snapvault as a
             // SnapVault object.
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror)
             {
                 //create snapmirror relationship between qtrees
                 var snapmirror = new SnapMirror
                 {
                     Source = sourceQTree,
                     Destination = targetQtree,
-                    Type = SnapMirror.SnapMirrorType.Synchronous
+                    Type = SnapMirror.SnapMirrorType.QSM
                 };
             }
             else
@@ -486,14 +486,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         {
             // No duplicate or type check is made here beyond CanAddRelationship; the dropped qtree
             // is used directly as the destination.
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror)
             {
                 //create snapmirror relationship between qtrees
                 var snapmirror = new SnapMirror
                                  {
                                      Source = sourceQTree,
                                      Destination = targetQtree,
-                                     Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.Synchronous
+                                     Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.QSM
                                  };
             }
             else
@@ -519,14 +519,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             // relationship is made.
             var targetQtree = new Qtree { Volume = targetVolume, Name = "qtree_" + sourceVolume.Name + "_mirror" };
 
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror)
             {
                 //create snapmirror relationship between volume and qtree
                 var snapmirror = new SnapMirror
                 {
                     Source = sourceVolume,
                     Destination = targetQtree,
-                    Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.Synchronous
+                    Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.QSM
                 };
             }
         }
@@ -540,11 +540,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         {
             // Only snapmirror acts here. Synchronous relationships from this source to this qtree
             // are deleted first, and then one synchronous SnapMirror is created.
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror)
             {
                 //remove snapvault relationship if volume is switching from snapvault to snap mirror
                 var snapvaultRelationships = new List<SnapMirror>(
-                    targetQtree.Model.OfType<SnapMirror>().Where(s => s.Destination == targetQtree && s.Source == sourceVolume && s.Type == SnapMirror.SnapMirrorType.Synchronous)
+                    targetQtree.Model.OfType<SnapMirror>().Where(s => s.Destination == targetQtree && s.Source == sourceVolume && s.Type == SnapMirror.SnapMirrorType.QSM)
                     );
                 foreach (var snapvaultRelationship in snapvaultRelationships)
                 {
@@ -556,7 +556,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 {
                     Source = sourceVolume,
                     Destination = targetQtree,
-                    Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.Synchronous
+                    Type = GaldaLor.Synergy.Model.Things.SnapMirror.SnapMirrorType.QSM
                 };
             }
         }
@@ -605,7 +605,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         /// </summary>
         private bool CanAddRelationship(object source, object target)
         {
-            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.Snapmirror)
+            if (dataProtectionType == ViewModelSupport.Enums.DataProtectionType.SnapMirror)
             {
                 return CanAddSnapMirrorRelationship(source, target);
             }

@@ -73,7 +73,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 return false;
             }
 
-            if (volume.Aggregate != null && volume.Aggregate.AggrType == AggregateType.Unmirrored && volume.ConstituentRole == ConstituentRoleType.Data)
+            if (volume.Aggregate != null && !volume.Aggregate.IsSyncMirrored && volume.ConstituentRole == ConstituentRoleType.Data)
             {
                 var version = volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown.Version;
                 return OntapVersion.FromVersionString(version) >= OntapVersion.FromVersionString("8.2");

@@ -12,6 +12,7 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Navigation;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using System.Diagnostics.CodeAnalysis;
+using System.Collections.Specialized;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtection
 {
@@ -60,7 +61,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // volumes are always excluded, and so are sources on clustered systems. A source
                 // that is neither a volume nor an infinite volume is cast to Qtree, so any other
                 // source type would throw here.
-                return model.OfType<SnapMirror>().Where(s => s.Source.Model == model)
+                return model.OfType<SnapMirror>().Where(s => ((BelongsToModel)s.Source).Model == model)
                     .Where(s =>
                         s.Source is InfiniteVolume ?
                         false :
@@ -86,7 +87,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // left out. The string comparison is case sensitive, so "xdp" would still be
                 // listed. The sort key falls back to an empty string, which sorts before any
                 // cluster name.
-                return model.OfType<SnapMirror>().Where(s => s.Source.Model == model)
+                return model.OfType<SnapMirror>().Where(s => ((BelongsToModel)s.Source).Model == model)
                     .Where(s => s.Source is Volume && (s.Source as Volume).VServer != null && !"XDP".Equals(s.RelationshipType))
                     .OrderBy(s => s.Source is Volume ? ((Volume)s.Source).VServer.Cluster.Name : string.Empty);
             }
@@ -216,17 +217,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 SelectedSnapMirror.RelationshipType = value;
                 // Both controllers get a notice so that their relationship lists pick up the new
                 // type.
-                SelectedSnapMirror.Source.Controller.OnPropertyChanged("SnapshotReplicationRelationships");
-                SelectedSnapMirror.Destination.Controller.OnPropertyChanged("SnapshotReplicationRelationships");
+                ((IHaveOnPropertyChangedMethod)SelectedSnapMirror.Source.Controller).OnPropertyChanged("SnapshotReplicationRelationships");
+                ((IHaveOnPropertyChangedMethod)SelectedSnapMirror.Destination.Controller).OnPropertyChanged("SnapshotReplicationRelationships");
                 if (selectedSnapMirror.Source.Controller.StorageSystem.IsCMode)
                 {
                     // Licence notices are raised only on the side that runs on a clustered system.
                     // The type can change which licences that cluster needs.
-                    SelectedSnapMirror.Source.Controller.StorageSystem.Cluster.OnPropertyChanged("Licenses");
+                    ((IHaveOnPropertyChangedMethod)SelectedSnapMirror.Source.Controller.StorageSystem.Cluster).OnPropertyChanged("Licenses");
                 }
                 if (selectedSnapMirror.Destination.Controller.StorageSystem.IsCMode)
                 {
-                    SelectedSnapMirror.Destination.Controller.StorageSystem.Cluster.OnPropertyChanged("Licenses");
+                    ((IHaveOnPropertyChangedMethod)SelectedSnapMirror.Destination.Controller.StorageSystem.Cluster).OnPropertyChanged("Licenses");
                 }
             }
         }

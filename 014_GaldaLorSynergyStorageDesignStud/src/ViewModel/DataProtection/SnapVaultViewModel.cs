@@ -9,6 +9,7 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Navigation;
 using static GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport.Enums;
+using GaldaLor.Synergy.Core.ModelSupport;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtection
 {
@@ -42,7 +43,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         {
         }
 
-        public SnapVaultViewModel(SnapVault snapVault, IControlOverallNavigation nav) : this(snapVault.Model, nav)
+        public SnapVaultViewModel(SnapVault snapVault, IControlOverallNavigation nav) : this((ScenarioModel)snapVault.Model, nav)
         {
         }
 
@@ -94,7 +95,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // fails. Ordering is by the owning controller's name, and any other source type
                 // sorts under an empty name.
                 return model.OfType<SnapVault>()
-                            .Where(s => s.Source.Model == model)
+                            .Where(s => ((BelongsToModel)s.Source).Model == model)
                             .Where(s => s.Source is Volume ? !(s.Source as Volume).Aggregate.Controller.StorageSystem.IsCMode : !(s.Source as Qtree).Volume.Aggregate.Controller.StorageSystem.IsCMode)
                             .OrderBy(s => s.Source is Controller ? (s.Source as Controller).Name : s.Source is Volume ? (s.Source as Volume).Aggregate.Controller.Name : s.Source is Qtree ? (s.Source as Qtree).Volume.Aggregate.Controller.Name : string.Empty);
             }
@@ -108,7 +109,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // "XDP" whose source volume sits in an SVM; every other SnapMirror is left out, so
                 // this list and SnapVaults do not overlap.
                 return model.OfType<SnapMirror>()
-                            .Where(s => s.Source.Model == model)
+                            .Where(s => ((BelongsToModel)s.Source).Model == model)
                             .Where(s => s.Source is Volume && (s.Source as Volume).VServer != null && "XDP".Equals(s.RelationshipType))
                             .OrderBy(s => s.Source is Volume ? (s.Source as Volume).VServer.Cluster.Name : string.Empty);
             }

@@ -34,9 +34,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
             // A deferred query that re-runs on every enumeration, so it reflects later changes to
             // scenario hosts, types and operating systems. The edited host is excluded so it
             // cannot be chosen as its own parent.
-            virtualizationHosts = scenarioModel.Hosts.Where(h => h.IsVirtualizationOperatingSystem() && h.Type == Host.HostType.Physical && !h.Equals(this.host));
+            virtualizationHosts = scenarioModel.Hosts.Where(h => h.IsVirtualizationOperatingSystem() && h.Type == Host.HostType.PHYSICAL && !h.Equals(this.host));
 
-            IsParentHostEnabled = (this.host.Type == Host.HostType.Virtualized);
+            IsParentHostEnabled = (this.host.Type == Host.HostType.VIRTUAL);
             // SingleOrDefault gives null when the host has no "iscsi" initiator and throws if it
             // has more than one. The protocol comparison is case-sensitive.
             ISCSI = this.host.Initiators.Where(initiator => initiator.Protocol == "iscsi").SingleOrDefault();
@@ -94,14 +94,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         /// </summary>
         public bool PhysicalHost
         {
-            get { return host.Type == Host.HostType.Physical; }
+            get { return host.Type == Host.HostType.PHYSICAL; }
             set
             {
                 // Only true is acted on. PhysicalHost and VirtualHost work as a pair, and the
                 // other setter performs the switch.
                 if (value == true)
                 {
-                    host.Type = Host.HostType.Physical;
+                    host.Type = Host.HostType.PHYSICAL;
                     IsParentHostEnabled = false;
                     // A physical host runs on nothing, so any previous parent is cleared.
                     ParentHost = null;
@@ -114,12 +114,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         /// </summary>
         public bool VirtualHost
         {
-            get { return host.Type == Host.HostType.Virtualized; }
+            get { return host.Type == Host.HostType.VIRTUAL; }
             set
             {
                 if (value == true)
                 {
-                    host.Type = Host.HostType.Virtualized;
+                    host.Type = Host.HostType.VIRTUAL;
                     // Clearing ParentHost on each child may alter VirtualHosts, so the loop below
                     // iterates over a copy made by ToList.
                     IsParentHostEnabled = true;

@@ -64,7 +64,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         {
             DragDropParameter dragDropParameter = param as DragDropParameter;
             IEnumerable<object> draggedData = dragDropParameter.DraggedItem as IEnumerable<object>;
-            if (dragDropParameter.DragStatus == DragStatus.DragDropComplete)
+            if (dragDropParameter.DragStatus == DragStatus.DragComplete)
             {
                 if (draggedData != null)
                 {
@@ -93,23 +93,23 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
             object dropItem = dragDropParameter.DroppedItem;
 
             // Parent --> Child
-            if (dragDropParameter.DragStatus == DragStatus.DragDropComplete && draggedData != null)
+            if (dragDropParameter.DragStatus == DragStatus.DropComplete && draggedData != null)
             {
                 Host namedParent = dropItem as Host;
                 Host child = draggedData.FirstOrDefault() as Host;
 
                 // The target must not itself be a virtual host and must run a virtualization
                 // system, so virtual hosts cannot hold other hosts.
-                if (namedParent != null && child != null && namedParent.Type != Host.HostType.VirtualHost && namedParent.IsVirtualizationOperatingSystem())
+                if (namedParent != null && child != null && namedParent.Type != Host.HostType.VIRTUAL && namedParent.IsVirtualizationOperatingSystem())
                 {
                     // A child that runs a virtualization system is refused, so only plain virtual
                     // hosts are nested.
-                    if (child.Type == Host.HostType.VirtualHost && !child.IsVirtualizationOperatingSystem())
+                    if (child.Type == Host.HostType.VIRTUAL && !child.IsVirtualizationOperatingSystem())
                     {
                         // Setting ParentHost raises a change that OnHostPropertyChange turns into
                         // a rebuild, taking the child off the top level.
                         child.ParentHost = namedParent;
-                        child.Type = Host.HostType.VirtualHost;
+                        child.Type = Host.HostType.VIRTUAL;
                     }
                 }
             }
@@ -133,7 +133,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         /// </summary>
         private void InitializeHosts()
         {
-            IEnumerable<Host> hosts = this.ScenarioModel.Hosts.Where(host => host.Type == Host.HostType.PhysicalHost || (host.Type == Host.HostType.VirtualHost && host.ParentHost == null));
+            IEnumerable<Host> hosts = this.ScenarioModel.Hosts.Where(host => host.Type == Host.HostType.PHYSICAL || (host.Type == Host.HostType.VIRTUAL && host.ParentHost == null));
             // Builds a new collection each time rather than editing the old one.
             this.Hosts = new Collection<Host>(hosts.ToList());
         }

@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             var host = parameter as Host;
             // The slot is computed once, before the factory runs, and the factory captures it, so
             // Slot and Description agree: with slot 3 the card is described as "cna3".
-            int slot = Model.Building.DetermineNewCardSlot.DetermineSlot(host);
+            int slot = Model.Things.DetermineNewCardSlot.DetermineSlot(host);
             Navigator.SwitchToEditorWithNew<Card, HostAdapterDetailsViewModel>(
                 card => new HostAdapterDetailsViewModel(card, host.Model as ScenarioModel),
                 () => new Card { Controller = host, Slot = slot, Description = string.Format("{0}{1}", "cna", slot) },
@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             for (int i = 1; i <= 2; i++)
             {
                 // Initiator port
-                PhysicalBlockPort blockPort = new PhysicalBlockPort { Card = card, Type = CommonMath.PortType.Fcp, PortIdentifier = i.ToString() };
+                PhysicalBlockPort blockPort = new PhysicalBlockPort { Card = card, Type = CommonMath.PortType.FibreChannel, PortIdentifier = i.ToString() };
                 AttachInitiatorToPort(card, blockPort, "fcp");
 
                 // Network port

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         protected override void ExecuteInsideUndoGroup(object parameter)
         {
             var host = parameter as Host;
-            int slot = Model.Building.DetermineNewCardSlot.DetermineSlot(host);
+            int slot = Model.Things.DetermineNewCardSlot.DetermineSlot(host);
             Navigator.SwitchToEditorWithNew<Card, HostAdapterDetailsViewModel>(
                 card => new HostAdapterDetailsViewModel(card, host.Model as ScenarioModel),
                 () => new Card { Controller = host, Slot = slot, Description = string.Format("{0}{1}", "hba", slot) },
@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             for (int i = 1; i <= 2; i++)
             {
                 // Initiator port
-                PhysicalBlockPort blockPort = new PhysicalBlockPort { Card = card, Type = CommonMath.PortType.Fcp, PortIdentifier = i.ToString() };
+                PhysicalBlockPort blockPort = new PhysicalBlockPort { Card = card, Type = CommonMath.PortType.FibreChannel, PortIdentifier = i.ToString() };
                 AttachInitiatorToPort(card, blockPort, "fcp");
             }
         }

@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             if (parameter is IPort)
                 Navigator.SwitchToEditorWithNew(
                     (lif) => { return lifDetailsViewModel = new LIFDetailsViewModel(lif); },
-                    () => new LIF { LIFRole = LIF.LIFRoleType.Data, Port = parameter as IPort, Name = this.GetDefaultLifName(parameter as IPort) });
+                    () => new LIF { LIFRole = LIF.LIFRoleType.data, Port = parameter as IPort, Name = this.GetDefaultLifName(parameter as IPort) });
 
             if (parameter is VServer)
                 Navigator.SwitchToEditorWithNew(
@@ -54,19 +54,19 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
         private LIF.LIFRoleType GetDefaultLifRole(VServer vserver)
         {
-            if (vserver.VserverType == VServerType.AdminSVM)
-                return LIF.LIFRoleType.Cluster;
+            if (vserver.VserverType == VServerType.admin)
+                return LIF.LIFRoleType.cluster;
 
-            if (vserver.VserverType == VServerType.NodeSVM)
+            if (vserver.VserverType == VServerType.node)
             {
                 // On a node SVM the first LIF defaults to NodeMgmt; once a NodeMgmt LIF exists,
                 // later ones default to InterClusterOrPeering.
-                if (vserver.LogicalInterfaces.Where(l => l.LIFRole == LIF.LIFRoleType.NodeMgmt).Any())
-                    return LIF.LIFRoleType.InterClusterOrPeering;
-                return LIF.LIFRoleType.NodeMgmt;
+                if (vserver.LogicalInterfaces.Where(l => l.LIFRole == LIF.LIFRoleType.nodeManagement).Any())
+                    return LIF.LIFRoleType.intercluster;
+                return LIF.LIFRoleType.nodeManagement;
             }
 
-            return LIF.LIFRoleType.None;
+            return LIF.LIFRoleType.data;
         }
 
         private LIF MakeLif(VServer vserver)
@@ -74,7 +74,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             var defaultRole = GetDefaultLifRole(vserver);
             IPort defaultHomePort = null;
 
-            if (vserver.VserverType == VServerType.NodeSVM)
+            if (vserver.VserverType == VServerType.node)
             {
                 // The node is matched to the VServer by identical name; if none matches, the LIF
                 // is created with no home port.

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         protected override void ExecuteInsideUndoGroup(object parameter)
         {
             var host = parameter as Host;
-            int slot = Model.Building.DetermineNewCardSlot.DetermineSlot(host);
+            int slot = Model.Things.DetermineNewCardSlot.DetermineSlot(host);
             Navigator.SwitchToEditorWithNew<Card, HostAdapterDetailsViewModel>(
                 card => new HostAdapterDetailsViewModel(card, host.Model as ScenarioModel),
                 () => new Card { Controller = host, Slot = slot, Description = string.Format("{0}{1}", "nic", slot) },

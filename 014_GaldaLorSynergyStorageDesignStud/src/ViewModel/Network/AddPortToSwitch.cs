@@ -62,7 +62,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
         private static void AddPortsToCard(Card card, int ethPortCount, int fcportCount)
         {
-            AddPorts(card, ethPortCount, PortType.Physical);
+            AddPorts(card, ethPortCount, PortType.Ethernet);
             AddPorts(card, fcportCount, PortType.Block);
         }
 
@@ -72,14 +72,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         /// </summary>
         private static void AddPorts(Card card, int count, PortType type)
         {
-            if (type == PortType.Physical)
+            if (type == PortType.Ethernet)
             {
                 // For example, a count of 3 gives identifiers "1", "2" and "3".
                 for (int i = 1; i <= count; i++)
                 {
                     PhysicalNetworkPort physicalPort = new PhysicalNetworkPort();
                     physicalPort.Card = card;
-                    physicalPort.Type = PortType.Physical;
+                    physicalPort.Type = PortType.Ethernet;
                     physicalPort.PortIdentifier = i.ToString();
 
                 }

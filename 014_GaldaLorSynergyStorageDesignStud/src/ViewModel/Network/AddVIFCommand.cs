@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // and no LIFs, so a port already feeding one of these cannot seed another.
             return Navigator != null && 
                 parameter is IDerivableNetworkPort && 
-                !((parameter as IPort).Type).HasFlag(PortType.Lif) && // Not an 'if' port
+                !((parameter as IPort).Type).HasFlag(PortType.IsVirtual) && // Not an 'if' port
                 (parameter as IPort).Controller is Controller &&
                 (parameter as IDerivableNetworkPort).DerivedPorts.OfType<IDerivedNetworkPort>().Count() == 0 && // Has no derived ports (VIF or ifgroupe)
                 (parameter as IPort as INetworkPort).LIFs.Count() == 0; // Has no LIFs

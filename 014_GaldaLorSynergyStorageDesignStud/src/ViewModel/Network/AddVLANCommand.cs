@@ -23,7 +23,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // types do not.
             return Navigator != null &&
                 parameter is IDerivableNetworkPort &&
-                !((parameter as IPort).Type).HasFlag(PortType.Lif) && // Not an 'if' port
+                !((parameter as IPort).Type).HasFlag(PortType.IsVirtual) && // Not an 'if' port
                 (parameter as IDerivableNetworkPort).DerivedPorts.OfType<VIF>().Count() == 0 &&
                 (parameter as IDerivableNetworkPort).DerivedPorts.OfType<InterfaceGroup>().Count() == 0;
         }

@@ -194,7 +194,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                     // Ports flagged LOOP cannot carry normal traffic, so a selection holding any
                     // of them is rejected as a whole.
                     if((from p in interfaceDragList.OfType<IPort>()
-                     where p.Type.HasFlag(PortType.LOOP) 
+                     where p.Type.HasFlag(PortType.FibreChannel) 
                      select p).Count() > 0){
 
                          allowDrag = false;
@@ -355,7 +355,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // The dragged VIF must be free of derived ports. It also may not be dropped on a VIF
             // it is built on, which would make a cycle.
             return (((droppedItem as VIF) != null) && ((from p in port.DerivedPorts.OfType<IDerivedNetworkPort>()
-                                                     select p).Count() == 0)  && !port.BasePorts.Contains((droppedItem as VIF)));
+                                                     select p).Count() == 0)  && !port.BasePorts.Contains((droppedItem as IDerivableNetworkPort)));
         }
 
         private static bool CanDragInterfaceGroupToAppropriateDroppedItem(PortBase port, Object droppedItem)
@@ -370,7 +370,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // Same rule for interface groups, which prevents nesting a group under one of its own
             // members.
             return ((droppedItem as InterfaceGroup) != null) && ((from p in port.DerivedPorts.OfType<IDerivedNetworkPort>()
-                                                                  select p).Count() == 0  && !port.BasePorts.Contains((droppedItem as InterfaceGroup)));
+                                                                  select p).Count() == 0  && !port.BasePorts.Contains((droppedItem as IDerivableNetworkPort)));
         }
 
         private static void AddPort(PortBase port,Object droppedItem)

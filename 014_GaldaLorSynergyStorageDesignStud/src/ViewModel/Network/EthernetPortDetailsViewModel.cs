@@ -30,7 +30,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // HasFlag tests only the ReservedPort bit, so a type that combines it with other flags
             // still gets the reserved title and message; for any other port ReservedPortMessage
             // stays null.
-            if (port.Type.HasFlag(PortType.ReservedPort))
+            if (port.Type.HasFlag(PortType.Reserved))
             {
                 ObjectTitle = "Reserved Ethernet Port Details";
                 ReservedPortMessage = String.Format("Port {0} cannot be used for normal traffic.", port.Name);
@@ -38,7 +38,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
             EditingObject = Port = port;
             LIF7ViewModel = new LIF7ViewModel(port);
-            PortProxy = new OnboardPortIsConfiguredForSANProxy(port.Controller.OnboardPortConfiguration, port, suppressHint: false);
+            PortProxy = new OnboardPortIsConfiguredForSANProxy(((Controller)port.Controller).OnboardPortConfiguration, port, false);
         }
         #endregion
 

@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // Port.Type; swapping these lines would dereference a null Port.
             EditingObject = Port = port;
             ObjectTitle = GetEditorTitle();
-            PortProxy = new OnboardPortIsConfiguredForSANProxy(port.Controller.OnboardPortConfiguration, port, suppressHint: false);
+            PortProxy = new OnboardPortIsConfiguredForSANProxy(((Controller)port.Controller).OnboardPortConfiguration, port, false);
         }
         #endregion
 

@@ -123,16 +123,16 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         /// </summary>
         private bool InterClusterLIFNotDraggable(LIF draggedLif, IPort droppedPort)
         {
-            return ((draggedLif.LIFRole == LIF.LIFRoleType.IntercluterRole) &&
-                ((droppedPort.Role != PortRole.Network_Port &&
-                droppedPort.Role != PortRole.IntercluserPhysicalPort) || (!droppedPort.Controller.Equals(draggedLif.Port.Controller))));
+            return ((draggedLif.LIFRole == LIF.LIFRoleType.intercluster) &&
+                ((droppedPort.Role != PortRole.Data &&
+                droppedPort.Role != PortRole.InterCluster) || (!droppedPort.Controller.Equals(draggedLif.Port.Controller))));
         }
         /// <summary>
         /// A data LIF may only go to a network port.
         /// </summary>
         private bool DataLIFNotDraggable(LIF draggedLif, IPort droppedPort)
         {
-            return ((draggedLif.LIFRole == LIF.LIFRoleType.Data) && (droppedPort.Role != PortRole.Network_Port));
+            return ((draggedLif.LIFRole == LIF.LIFRoleType.data) && (droppedPort.Role != PortRole.Data));
         }
         /// <summary>
         /// A cluster LIF may only go to a cluster port on the controller it already uses.
@@ -140,8 +140,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         private bool ClusterLIFNotDraggable(LIF draggedLif, IPort droppedPort)
         {
             //A Cluster LIF cannot be moved off it its port
-            return ((draggedLif.LIFRole == LIF.LIFRoleType.Cluster) && (
-                (droppedPort.Role != PortRole.ClusterPort) ||
+            return ((draggedLif.LIFRole == LIF.LIFRoleType.cluster) && (
+                (droppedPort.Role != PortRole.Cluster) ||
                 (!droppedPort.Controller.Equals(draggedLif.Port.Controller)))
                 );
 
@@ -151,7 +151,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         /// </summary>
         private bool ClusterMgmtLIFNotDraggable(LIF draggedLif, IPort droppedPort)
         {
-            return ((draggedLif.LIFRole == LIF.LIFRoleType.ClusterMgmt) && (droppedPort.Role != PortRole.Network_Port));
+            return ((draggedLif.LIFRole == LIF.LIFRoleType.clusterManagement) && (droppedPort.Role != PortRole.Data));
         }
         /// <summary>
         /// A node management LIF is refused for every target port.
@@ -159,7 +159,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         private bool NodeMgmtLIFNotDraggable(LIF draggedLif)
         {
             //A Mgmt LIF cannot be moved off its port
-            return ((draggedLif.LIFRole == LIF.LIFRoleType.NodeMgmt));
+            return ((draggedLif.LIFRole == LIF.LIFRoleType.nodeManagement));
         }
     }
 

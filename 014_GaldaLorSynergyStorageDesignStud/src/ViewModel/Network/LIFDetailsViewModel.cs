@@ -221,7 +221,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 // For roles other than Data and ClusterMgmt the SVM follows the node: the SVM
                 // whose name equals the node name is picked, or null. A null value here would
                 // throw on selectedController.Name.
-                if (this.Lif.LIFRole != LIF.LIFRoleType.Data && this.Lif.LIFRole != LIF.LIFRoleType.ClusterMgmt)
+                if (this.Lif.LIFRole != LIF.LIFRoleType.data && this.Lif.LIFRole != LIF.LIFRoleType.clusterManagement)
                 {
                     this.Lif.VServer = this.cluster.VServers.Where(v => v.Name == this.selectedController.Name).FirstOrDefault();
                 }
@@ -236,7 +236,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data;
+                return this.Lif.LIFRole == LIF.LIFRoleType.data;
             }
 
             set
@@ -245,15 +245,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     if (value)
                     {
-                        this.Lif.LIFRole = LIF.LIFRoleType.Data;
+                        this.Lif.LIFRole = LIF.LIFRoleType.data;
 
                         // The Data role needs a Data SVM; when the current one is missing or of
                         // another type the first Data SVM of the cluster is taken, or null if the
                         // cluster has none. This dereferences cluster, so it must have been
                         // resolved by a constructor.
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.Data)
+                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.data)
                         {
-                            this.SetVServer(this.cluster.VServers.Where(v => v.VserverType == VServerType.Data).FirstOrDefault());
+                            this.SetVServer(this.cluster.VServers.Where(v => v.VserverType == VServerType.data).FirstOrDefault());
                         }
                     }
                 }
@@ -268,7 +268,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.Cluster;
+                return this.Lif.LIFRole == LIF.LIFRoleType.cluster;
             }
 
             set
@@ -277,12 +277,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     if (value)
                     {
-                        this.Lif.LIFRole = LIF.LIFRoleType.Cluster;
+                        this.Lif.LIFRole = LIF.LIFRoleType.cluster;
 
                         // For Cluster, NodeMgmt and InterCluster roles the SVM is looked up by the
                         // node name of the port, so nothing changes while no port is set; a
                         // missing match sets the SVM to null.
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.Cluster)
+                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.cluster)
                         {
                             if (this.Lif.Port != null)
                             {
@@ -306,7 +306,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.NodeMgmt;
+                return this.Lif.LIFRole == LIF.LIFRoleType.nodeManagement;
             }
 
             set
@@ -315,9 +315,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     if (value)
                     {
-                        this.Lif.LIFRole = LIF.LIFRoleType.NodeMgmt;
+                        this.Lif.LIFRole = LIF.LIFRoleType.nodeManagement;
 
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.Cluster)
+                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.cluster)
                         {
                             if (this.Lif.Port != null)
                             {
@@ -339,7 +339,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.ClusterMgmt;
+                return this.Lif.LIFRole == LIF.LIFRoleType.clusterManagement;
             }
 
             set
@@ -348,9 +348,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     if (value)
                     {
-                        this.Lif.LIFRole = LIF.LIFRoleType.ClusterMgmt;
+                        this.Lif.LIFRole = LIF.LIFRoleType.clusterManagement;
 
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.Admin)
+                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.admin)
                         {
                             if (this.Lif.Port != null)
                             {
@@ -377,7 +377,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.InterCluster;
+                return this.Lif.LIFRole == LIF.LIFRoleType.intercluster;
             }
 
             set
@@ -386,9 +386,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 {
                     if (value)
                     {
-                        this.Lif.LIFRole = LIF.LIFRoleType.InterCluster;
+                        this.Lif.LIFRole = LIF.LIFRoleType.intercluster;
 
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.Cluster)
+                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.cluster)
                         {
                             if (this.Lif.Port != null)
                             {
@@ -574,7 +574,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // CIFS, NFS, FlexCache and None are offered only for the Data role on a port that
                 // is not a PhysicalBlockPort, and are greyed out while iSCSI or None is chosen.
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort == null &&
                 !this.AllowIscsiProtocol && !this.AllowNone;
             }
@@ -589,7 +589,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // iSCSI excludes file protocols: it is offered only while CIFS, NFS and None are
                 // all off.
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort == null &&
                 !this.AllowCifsProtocol && !this.AllowNfsProtocol && !this.AllowNone;
             }
@@ -602,7 +602,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort == null &&
                 !this.AllowIscsiProtocol && !this.AllowNone;
             }
@@ -615,7 +615,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
         {
             get
             {
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort == null &&
                 !this.AllowIscsiProtocol && !this.AllowNone;
             }
@@ -630,7 +630,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // FCP is the only protocol offered on a PhysicalBlockPort, and only for the Data
                 // role.
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort != null;
             }
         }
@@ -644,7 +644,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // None is offered only while no CIFS, NFS or iSCSI choice is set; FlexCache and
                 // FCP do not block it.
-                return this.Lif.LIFRole == LIF.LIFRoleType.Data &&
+                return this.Lif.LIFRole == LIF.LIFRoleType.data &&
                 this.Lif.Port as PhysicalBlockPort == null &&
                 !this.AllowCifsProtocol && !this.AllowNfsProtocol && !this.AllowIscsiProtocol;
             }

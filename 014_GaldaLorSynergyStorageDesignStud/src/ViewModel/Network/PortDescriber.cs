@@ -129,7 +129,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 return "ISL";
             }
             // FC-VI
-            if ( tail.Type.HasFlag( GaldaLor.Synergy.CommonMath.PortType.FCAssisted ) || head.Type.HasFlag( GaldaLor.Synergy.CommonMath.PortType.FCAssisted ) )
+            if ( tail.Type.HasFlag( GaldaLor.Synergy.CommonMath.PortType.FCVI ) || head.Type.HasFlag( GaldaLor.Synergy.CommonMath.PortType.FCVI ) )
             {
                 return "FCVI";
             }

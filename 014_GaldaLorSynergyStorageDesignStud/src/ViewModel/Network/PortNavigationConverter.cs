@@ -104,7 +104,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
                 // List array side host bus adapter ports that are available as symmetrix vmax ports.
                 else (from port in controller.Ports.OfType<PhysicalBlockPort>()
-                      where port.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.VMaxControllerPort)
+                      where port.Type.HasFlag(GaldaLor.Synergy.CommonMath.PortType.FCInitiator)
                       orderby port.Name
                       select port).ToList().ForEach(port => collection.Add(port));
             }

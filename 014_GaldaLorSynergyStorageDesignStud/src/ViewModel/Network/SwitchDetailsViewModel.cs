@@ -98,7 +98,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 }
 				// Raised on the first card so views bound to its ports rebuild for the new model;
 				// First() throws if the switch has no cards.
-				Switch.Cards.First().OnPropertyChanged("Ports");
+				((IHaveOnPropertyChangedMethod)Switch.Cards.First()).OnPropertyChanged("Ports");
             }
         }
         

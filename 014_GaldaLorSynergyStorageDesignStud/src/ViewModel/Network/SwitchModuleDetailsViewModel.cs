@@ -13,6 +13,7 @@ using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using Switch = GaldaLor.Synergy.Model.Things.Switch;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 {

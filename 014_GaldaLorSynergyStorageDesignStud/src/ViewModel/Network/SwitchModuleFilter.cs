@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                     showIficon = (bool)value;
             }
 
-            PortType type = showIficon ? PortType.IWARP : PortType.CNAPort;
+            PortType type = showIficon ? PortType.Ethernet : PortType.CNAPort;
 
             if (cards != null)
             {

@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 if (!showIficon)
                     return switches.Where(s => HasPorts(s, PortType.CNAPort));
                 else
-                    return switches.Where(s => HasPorts(s, PortType.IWARP));
+                    return switches.Where(s => HasPorts(s, PortType.Ethernet));
             }
 
             // Null rather than an empty list when no switch collection was bound.

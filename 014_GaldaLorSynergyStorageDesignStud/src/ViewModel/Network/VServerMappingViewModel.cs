@@ -175,7 +175,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 //drag and drop should only be allowed when:
                 //	the LIF has a port, the port is in the same cluster as the destination vserver
                 //	the LIF has no port and is not related to any vserver
-                if (lif.Port == null || lif.Port.Controller.StorageSystem.Cluster != destVserver.Cluster)
+                if (lif.Port == null || ((Controller)lif.Port.Controller).StorageSystem.Cluster != destVserver.Cluster)
                 {
                     // Reached when the port is missing or in another cluster: only a fully
                     // unassigned LIF may still be dropped.

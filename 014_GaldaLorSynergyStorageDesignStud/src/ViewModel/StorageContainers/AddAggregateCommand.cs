@@ -66,12 +66,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             var platform = controller.StorageSystem.BoundPlatformIfKnown;
             if(platform == null)
             {
-                return AggregateType.Aggr;
+                return AggregateType.Standard32Bit;
             }
 
             // Only platform versions starting with "8." get the newer aggregate type; all others,
             // and an unknown platform, get Aggr.
-            return platform.Version.StartsWith("8.") ? AggregateType.Aggregate : AggregateType.Aggr;
+            return platform.Version.StartsWith("8.") ? AggregateType.Large64Bit : AggregateType.Standard32Bit;
         }
         protected DriveSummary PickDefaultDriveSize(Controller controller)
         {
@@ -140,7 +140,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                     Name = name,
                     Controller = controller,
                     IntendedDriveCapacityInfo = PickDefaultDriveSize(controller),
-                    RAIDType = RaidType.RAID4,
+                    RAIDType = RaidType.RAID_4,
                     RaidSize = 3,
                     IntendedDriveCount = 3,
                     AggrType = GetDefaultAggregateType(controller)

@@ -9,6 +9,7 @@ using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {
@@ -50,7 +51,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // the volume on, and no infinite volume in the vserver.
             return
                 vserver.Cluster != null &&
-                vserver.VserverType == VServerType.DataVServer &&
+                vserver.VserverType == VServerType.data &&
                 vserver.GetVServerAggregateList().Count() > 0 &&
                 !vserver.Volumes.Where(v => v is InfiniteVolume).Any();
         }
@@ -100,7 +101,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 Name = volName,
                 VServer = vserver,
                 ProvisionedSize_Bytes = SizeConverter.ConvertSizeToByte(20, "MiB"),
-                SecurityStyle = SecurityStyles.Mixed.ToString()
+                SecurityStyle = SecurityStyles.mixed.ToString()
             };
 
             return volume;
@@ -176,12 +177,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 vserver.RootVolume = volume;
                 // A vserver root volume defaults to Unix style, while an aggregate-based root
                 // keeps mixed.
-                volume.SecurityStyle = SecurityStyles.Unix.ToString();
+                volume.SecurityStyle = SecurityStyles.unix.ToString();
             }
             else
             {
                 // by default it is a 7-mode system or perhaps a Vserver with unspecified root volume
-                volume.SecurityStyle = SecurityStyles.Mixed.ToString();
+                volume.SecurityStyle = SecurityStyles.mixed.ToString();
             }
             return volume;
         }

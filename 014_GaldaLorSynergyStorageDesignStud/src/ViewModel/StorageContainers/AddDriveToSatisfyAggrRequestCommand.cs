@@ -211,7 +211,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         static bool RequiredDriveIsNotThirdPartyDrive(DriveSummary driveInfo)
         {
-            return driveInfo.DriveType != DriveType.Thirdparty; 
+            return driveInfo.DriveType != DriveType.LUN; 
         }
 
         static void FixPoolAssignment(int pool, IEnumerable<Shelf> shelves)

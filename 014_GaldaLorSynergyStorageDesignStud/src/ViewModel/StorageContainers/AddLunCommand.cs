@@ -25,7 +25,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // Root volumes, infinite volumes and their constituents cannot host a LUN here.
             bool isInfiniteConstituent = volume != null && volume.IsInfiniVolConstituent;
             bool isRootVolume = volume != null && volume.IsRootVolume();
-            bool infiniteVol = volume != null && volume.Type == Volume.VolumeType.InfiniteVolume;
+            bool infiniteVol = volume != null && volume.Type == Volume.VolumeType.InfiniVol;
             return volume != null && !isRootVolume && !infiniteVol && !isInfiniteConstituent;
         }
         protected override void ExecuteInsideUndoGroup(object parameter)

@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         public override bool CanExecute(object parameter)
         {
             var vol = parameter as Volume;
-            var canExecute = Navigator != null && vol != null && vol.Type != Volume.VolumeType.InfiniteVolume &&
+            var canExecute = Navigator != null && vol != null && vol.Type != Volume.VolumeType.InfiniVol &&
                              !vol.IsInfiniVolConstituent;
             return canExecute;
         }

@@ -338,7 +338,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             get
             {
                 // Every aggregate type other than Bit32 uses the 64-bit platform limit, in TB.
-                return this.SelectedAggregateType != AggregateType.Bit32
+                return this.SelectedAggregateType != AggregateType.Standard32Bit
                     ? system.BoundPlatformIfKnown.MaxAggrSize64bit_TB
                     : system.BoundPlatformIfKnown.MaxAggrSize32bit_TB;
             }
@@ -368,7 +368,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         /// </summary>
         private int SetDiskQuantityBasedOnRequestedSize(DriveSummary driveSummary)
         {
-            var driveCounts = driveSummary.FewestLiveDrivesSatisfyingCapacityRequirementBasedOnRaidType((GiB)(TiB)requestedSize, Aggregate.Controller.StorageSystem.BoundPlatformIfKnown, AggregateLimiter.SelectedRaidType, 1);
+            var driveCounts = PerformsRAIDCalculations.FewestLiveDrivesSatisfyingCapacityRequirementBasedOnRaidType(driveSummary, (GiB)(TiB)requestedSize, Aggregate.Controller.StorageSystem.BoundPlatformIfKnown, AggregateLimiter.SelectedRaidType, 1);
             driveCounts.PolicyBasedSpareCount = 0;
 
             return driveCounts.TotalCount;
@@ -747,9 +747,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             var ordering = new Dictionary<GaldaLor.Synergy.CommonMath.RAID.RaidType, int>
                     {
                         // In order of desirability
-                        { RaidType.TripleParity, 1 },
-                        { RaidType.DoubleParity, 2 },
-                        { RaidType.SingleParity, 3 }
+                        // 027's RaidType has no triple-parity member.
+                        // { RaidType.TripleParity, 1 },
+                        { RaidType.RAID_DP, 2 },
+                        { RaidType.RAID_4, 3 }
                     };
 
             return ordering[x] - ordering[y];
@@ -794,7 +795,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         public bool Support64bit
         {
-            get { return Aggregate.Controller.StorageSystem.BoundPlatformIfKnown.OperatingSystemReleaseRow.GetSupportedAggregateTypes().Contains(AggregateType.Bit64); }
+            get { return Aggregate.Controller.StorageSystem.BoundPlatformIfKnown.OperatingSystemReleaseRow.GetSupportedAggregateTypes().Contains(AggregateType.Large64Bit); }
         }
 
         private void RestoreRequestedSize()

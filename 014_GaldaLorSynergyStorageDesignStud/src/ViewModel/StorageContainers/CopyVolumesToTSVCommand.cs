@@ -36,17 +36,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 			{
 				// The order of checks only matters if a model type derives from another; each
 				// branch passes true to ConvertToTSV for every container type.
-				str = ((Aggregate)parameter).Volumes.ConvertToTSV(true);
+				str = AutoTabulate.ConvertToTSV(((Aggregate)parameter).Volumes, true);
 			}
 			else if (parameter is Controller)
 			{
-				str = ((Controller)parameter).Volumes.ConvertToTSV(true);
+				str = AutoTabulate.ConvertToTSV(((Controller)parameter).Volumes, true);
 			}
 			else if (parameter is StorageSystem)
 			{
 				// A storage system has no volume list of its own, so its controllers' volumes are
 				// flattened into one sequence, in controller order.
-				str = ((StorageSystem)parameter).Controllers.SelectMany(c => c.Volumes).ConvertToTSV(true);
+				str = AutoTabulate.ConvertToTSV(((StorageSystem)parameter).Controllers.SelectMany(c => c.Volumes), true);
 			}
 
 			Clipboard.SetText(str);

@@ -166,8 +166,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         private long GetNamespaceConstituentTotalSize()
         {
             // Only namespace-only and namespace-mirror constituents count toward namespace size.
-            IEnumerable<long> ss = infiniteVol.Constituents.Where(v => v.ConstituentRole == ConstituentRoleType.NamespaceOnly
-                                                                    || v.ConstituentRole == ConstituentRoleType.NamespaceMirror)
+            IEnumerable<long> ss = infiniteVol.Constituents.Where(v => v.ConstituentRole == ConstituentRoleType.Namespace
+                                                                    || v.ConstituentRole == ConstituentRoleType.NameSpaceMirror)
                                                          .Select(c => c.ProvisionedSize_Bytes);
             var nsSum = ss.Sum();
             return nsSum;

@@ -12,11 +12,12 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using GaldaLor.Synergy.Core.Interfaces;
 using System.ComponentModel;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {
 	[NotifyPropertyChanged]
-	public class LunDetailsViewModel : StorageContainersViewModelBase, IDisposable
+	public partial class LunDetailsViewModel : StorageContainersViewModelBase, IDisposable
 	{
 		public Lun Lun { get; private set; }
 		public decimal LunSize_GiB { get; private set; }
@@ -129,7 +130,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 		public void RefreshLunSizeSummary()
 		{
 			GiB convertedValue = (GiB)(KiB)(Lun.Size_Bytes / 1024m);
-			LunSize_GiB = convertedValue;
+			LunSize_GiB = (decimal)convertedValue;
 			// For example, 100 GiB with a 50% fractional reserve gives 50, and 20% space planning
 			// gives 20, so the effective size is 170. With space reservation off, the reserve is
 			// 0.

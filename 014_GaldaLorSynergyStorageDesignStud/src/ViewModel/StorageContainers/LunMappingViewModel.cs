@@ -92,8 +92,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // Addresses already in any group on the controller; an initiator whose address is in
             // this set gets no proposed group, and an address listed by several groups counts
             // once.
-            var groupedInitiatorAddresses = lun.Volume.Aggregate.Controller.IGroups.SelectMany(igroup => igroup.Members)
-                .ToHashSet();
+            var groupedInitiatorAddresses = ExtendsIEnumerableOfT.ToHashSet(lun.Volume.Aggregate.Controller.IGroups.SelectMany(igroup => igroup.Members)
+                );
             foreach (Host host in model.OfType<Host>())
             {
                 var uniqueInitiators = host.Initiators.Where(initiator => !groupedInitiatorAddresses.Contains(initiator.Address));

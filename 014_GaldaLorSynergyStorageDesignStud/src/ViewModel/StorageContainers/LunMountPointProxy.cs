@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 var names = Hosts.Select(h => h.Name).ToList();
                 // Windows mapping style narrows the list to hosts whose OS starts with "Windows";
                 // other styles offer every host in the model.
-                if (lun.MappingStyle == Lun.LunMappingStyle.Windows)
+                if (lun.MappingStyle == Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS)
                 {
                     names = Hosts.Where(h => h.OS.StartsWith("Windows")).Select(h => h.Name).ToList();
                 }

@@ -250,7 +250,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         if (vservers != null)
         {
           // Only Data vservers are listed in the cluster tree.
-          collections.Add(new System.Windows.Data.CollectionContainer { Collection = vservers.DeriveIndex(v => v.VserverType == VServerType.Data, this) });
+          collections.Add(new System.Windows.Data.CollectionContainer { Collection = vservers.DeriveIndex(v => v.VserverType == VServerType.data, this) });
         }
         else if (volumes != null)
         {

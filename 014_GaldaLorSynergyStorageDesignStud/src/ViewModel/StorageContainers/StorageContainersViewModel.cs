@@ -128,7 +128,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 var dragItem = dragItems.FirstOrDefault();
                 // The callback lets the mover turn the drop into a cancel by writing back to the
                 // drag parameter when it rejects the move.
-                mover.AttemptMove(dropItem, dragItem, () => { parameter.DragStatus = DragStatus.DropCancel; });
+                mover.AttemptMove(dropItem, dragItem, () => { parameter.DragStatus = DragStatus.DropCancel; }, null);
             }
             else
             {

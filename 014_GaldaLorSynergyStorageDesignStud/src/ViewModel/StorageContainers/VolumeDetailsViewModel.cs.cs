@@ -14,6 +14,7 @@ using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {
@@ -192,7 +193,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             get
             {
-                return SizeConverter.ConvertByteToSizeInUnit(ExtendsVolume.GetProvisionedLunSize_Bytes(Volume), gunit);
+                return SizeConverter.ConvertByteToSizeInUnit(GaldaLor.Synergy.Model.Things.ExtendsVolume.GetProvisionedLunSize_Bytes(Volume), gunit);
             }
         }
         // Percentage
@@ -205,7 +206,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 {
                     // For example, 30 G of LUNs in a 120 G volume gives 25. The casts to decimal
                     // keep the fraction that integer division would drop.
-                    return (decimal)ExtendsVolume.GetProvisionedLunSize_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
+                    return (decimal)GaldaLor.Synergy.Model.Things.ExtendsVolume.GetProvisionedLunSize_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
                 }
                 return 0M;
             }
@@ -215,7 +216,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             get
             {
-                return SizeConverter.ConvertByteToSizeInUnit(ExtendsVolume.GetReservedLunSize_Bytes(Volume), gunit);
+                return SizeConverter.ConvertByteToSizeInUnit(GaldaLor.Synergy.Model.Things.ExtendsVolume.GetReservedLunSize_Bytes(Volume), gunit);
             }
         }
         // Percentage
@@ -225,7 +226,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             {
                 if (Volume.ProvisionedSize_Bytes > 0)
                 {
-                    return (decimal)ExtendsVolume.GetReservedLunSize_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
+                    return (decimal)GaldaLor.Synergy.Model.Things.ExtendsVolume.GetReservedLunSize_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
                 }
                 return 0M;
             }
@@ -245,7 +246,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             get
             {
-                return SizeConverter.ConvertByteToSizeInUnit(ExtendsVolume.GetSpaceReservedByLun_Bytes(Volume), gunit);
+                return SizeConverter.ConvertByteToSizeInUnit(GaldaLor.Synergy.Model.Things.ExtendsVolume.GetSpaceReservedByLun_Bytes(Volume), gunit);
             }
         }
         // Percentage
@@ -255,7 +256,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             {
                 if (Volume.ProvisionedSize_Bytes > 0)
                 {
-                    return (decimal)ExtendsVolume.GetSpaceReservedByLun_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
+                    return (decimal)GaldaLor.Synergy.Model.Things.ExtendsVolume.GetSpaceReservedByLun_Bytes(Volume) / (decimal)Volume.ProvisionedSize_Bytes * 100;
                 }
                 return 0M;
             }
@@ -370,7 +371,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         /// </summary>
         private void CopyOrignalValueForUndo()
         {
-            volGuarateeBeforeEditing = ExtendsVolume.GetVolumeGuaranteType(Volume);
+            volGuarateeBeforeEditing = GaldaLor.Synergy.Model.Things.ExtendsVolume.GetVolumeGuaranteType(Volume);
             if (isAutomaticMode)
             {
                 selectedUnitBeforeEditing = gunit;

@@ -56,7 +56,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 {
                     // The root key is matched before the BooleanOptions check, so it always gets
                     // the boolean shim built with the extra string argument.
-                    case "root": return new OptionDictionaryBoolShim(Volume.Options, key, "\0REMOVE\0");
+                    case "root": return new OptionDictionaryBoolShim(Volume.Options, key, "\0REMOVE\0", "on");
                     case "language": return new OptionDictionarySelectionShim(Volume.Options, key, "en_US", VolumeConstants.Languages);
                     case "read_realloc": return new OptionDictionarySelectionShim(Volume.Options, key, "off", VolumeConstants.ReadReallocAndExtentValues);
                     case "extent": return new OptionDictionarySelectionShim(Volume.Options, key, "off", VolumeConstants.ReadReallocAndExtentValues);

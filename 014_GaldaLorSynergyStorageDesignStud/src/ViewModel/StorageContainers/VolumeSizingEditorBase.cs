@@ -98,12 +98,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 if (Aggregate != null)
                 {
                     var aggrType = Aggregate.AggrType;
-                    return aggrType == AggregateType.Aggr64Bit ? psid_row.MaxAggrSize64bit_TB : psid_row.MaxAggrSize32bit_TB;
+                    return (TiB)(aggrType == AggregateType.Large64Bit ? psid_row.MaxAggrSize64bit_TB : psid_row.MaxAggrSize32bit_TB);
                 }
                 // Reached only if Aggregate reads null here after the check above passed.
-                return psid_row.MaxAggrSize32bit_TB;
+                return (TiB)psid_row.MaxAggrSize32bit_TB;
             }
-            return 16M;
+            return (TiB)16M;
         }
 
         /// <summary>

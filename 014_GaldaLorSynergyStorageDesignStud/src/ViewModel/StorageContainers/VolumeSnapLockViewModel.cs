@@ -178,7 +178,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             if (!volume.SnapLockSettings.ContainsKey("default_period_type"))
             {
-                return Periods.none.ToString();
+                return "none";
             }
             
             return volume.SnapLockSettings["default_period_type"];
@@ -199,7 +199,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             if (!volume.SnapLockSettings.ContainsKey("max_period_type"))
             {
-                return Periods.none.ToString();
+                return "none";
             }
             
             return volume.SnapLockSettings["max_period_type"];
@@ -266,9 +266,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 if ((IsNone && IsTradVol) || (!IsTradVol && IsParentAggrSnapLockOptionNone))
                 {
                     DefaultPeriod = 0;
-                    SelectedDefaultPeriod = Periods.none.ToString();
+                    SelectedDefaultPeriod = "none";
                     MaximumPeriod = 0;
-                    SelectedMaximumPeriod = Periods.none.ToString();
+                    SelectedMaximumPeriod = "none";
                     IsInfiniteDefaultPeriod = false;
                     IsInfiniteMaximumPeriod = false;
                 }
@@ -382,7 +382,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 if (IsInfiniteMaximumPeriod)
                 {
                     MaximumPeriod = 0;
-                    SelectedMaximumPeriod = Periods.none.ToString();
+                    SelectedMaximumPeriod = "none";
                 }
                 
                 return !IsInfiniteMaximumPeriod;
@@ -400,7 +400,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 if (IsInfiniteDefaultPeriod)
                 {
                     DefaultPeriod = 0;
-                    SelectedDefaultPeriod = Periods.none.ToString();
+                    SelectedDefaultPeriod = "none";
                 }
                 return !IsInfiniteDefaultPeriod;
             }
@@ -420,7 +420,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             /// </summary>
             public bool IsParentAggrSnapLockOptionNone
             {
-                get { return volume.Aggregate != null && (volume.Aggregate.SnapLock == SnapLockType.none); }
+                get { return volume.Aggregate != null && (volume.Aggregate.SnapLock == SnapLockType.None); }
             }
 
         #endregion

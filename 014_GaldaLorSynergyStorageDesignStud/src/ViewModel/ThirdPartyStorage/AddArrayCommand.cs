@@ -23,7 +23,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartySto
             // as one step. Vendor and model start as null until the user picks them in the editor.
             Navigator.SwitchToEditorWithNew<ThirdPartyArray, ThirdPartyArrayViewModel>(
                 thirdPartyArray => new ThirdPartyArrayViewModel(thirdPartyArray),
-                () => new ThirdPartyArray() { Model = scenarioModel, Name = GaldaLor.Synergy.Model.Building.DetermineNewThirdPartyArrayName.DetermineArrayName(scenarioModel) , ThirdPartyModel = null, ThirdPartyVendor = null });
+                () => new ThirdPartyArray() { Model = scenarioModel, Name = GaldaLor.Synergy.Model.Things.DetermineNewThirdPartyArrayName.DetermineArrayName(scenarioModel) , ThirdPartyModel = null, ThirdPartyVendor = null });
         }
 
         protected override string GetOperationDescription(object parameter)

@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartySto
             newDrive.Name = DetermineNewThirdPartyLunName.DetermineLunName(driveset);
             newDrive.DriveSet = driveset;
             newDrive.Size_Bytes = size;
-            newDrive.CapacitySummary = new DriveSummary(DriveType.VSeriesThirdPartyLUN, 0, 1, 0.938M, 0);
+            newDrive.CapacitySummary = new DriveSummary(DriveType.LUN, 0, 1, 0.938M, 0);
 
             newDrive.StorageSystem = driveset.StorageSystem;
 

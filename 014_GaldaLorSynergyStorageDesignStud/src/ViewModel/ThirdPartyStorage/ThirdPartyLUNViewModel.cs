@@ -101,7 +101,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartySto
             var lunSizeinGB = ConvertByteToSizeInUnit(Drive.Size_Bytes, "GB");
             // The summary is built from the GB value re-derived from the stored bytes, not from
             // the raw input.
-            Drive.CapacitySummary = new DriveSummary(DriveType.Lun, 0M, lunSizeinGB, 0.938M * lunSizeinGB, 0M);
+            Drive.CapacitySummary = new DriveSummary(DriveType.LUN, 0M, lunSizeinGB, 0.938M * lunSizeinGB, 0M);
             updating = false;
         }
 

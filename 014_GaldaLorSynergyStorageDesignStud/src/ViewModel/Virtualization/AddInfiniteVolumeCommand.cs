@@ -31,14 +31,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             return (vserver != null
                 && vserver.Cluster != null
-                && !vserver.Volumes.Any(v => v is InfiniteVolume || (v.Type == Volume.VolumeType.ReadWrite && v != v.VServer.RootVolume))
+                && !vserver.Volumes.Any(v => v is InfiniteVolume || (v.Type == Volume.VolumeType.FlexVol && v != v.VServer.RootVolume))
                 && VServerSupportInfiniteVolume(vserver) );
         }
 
 
         private static bool VServerSupportInfiniteVolume(VServer vserver)
         {
-            if ( vserver.VserverType == VServerType.Cluster )
+            if ( vserver.VserverType == VServerType.cluster )
             {
                 // The smallest node limit decides, so a single node with zero capacity blocks the
                 // command; with no nodes it is blocked as well.
@@ -122,7 +122,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
 
         private static TiB DetermineMaxSize(VServer vserver)
         {
-            TiB maxSize = new InfiniteVolumeBuilder(vserver).DetermineVServerMaxInfiniteVolumeSize();
+            TiB maxSize = new InfiniteVolumeBuilder(vserver).DetermineVServerMaxInfiniteVolumeSize(null);
             return new TiB(Math.Floor(maxSize.Value));
         }
     }

@@ -7,6 +7,7 @@ using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.Aspects;
 using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         public override bool CanExecute(object parameter)
         {
             // Only data virtual servers can be deleted; every other type is refused.
-            return parameter is VServer && ((VServer)parameter).VserverType == VServerType.Data;
+            return parameter is VServer && ((VServer)parameter).VserverType == VServerType.data;
         }
 
         protected override void ExecuteInsideUndoGroup(object parameter)

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Data;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -4,6 +4,7 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.View;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 using System;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

@@ -4,6 +4,7 @@ using System.Text;
 
 using SynStorage = GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
+using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization
 {

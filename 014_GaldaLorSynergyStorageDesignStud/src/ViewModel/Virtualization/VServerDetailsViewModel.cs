@@ -51,7 +51,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             PropertyChangedEventManager.AddListener(VServer, this, "Name");
             // Only data content providers show the root volume and infinite volume controls, so
             // only they need these listeners.
-            if (VServer.VserverType == VServerType.DataContentProvider)
+            if (VServer.VserverType == VServerType.data)
             {
                 PropertyChangedEventManager.AddListener(VServer, this, "SpaceDelimitedMappedAggregatesList");
                 // This subscribes to the root volume that exists now. A root volume assigned later
@@ -68,7 +68,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             get
             {
-                if (VServer.VserverType != VServerType.DataContentProvider)
+                if (VServer.VserverType != VServerType.data)
                     return System.Windows.Visibility.Collapsed;
                 return System.Windows.Visibility.Visible;
             }
@@ -119,7 +119,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             aggregateContexts = new ObservableCollection<AggregateContext>(
                    aggregates.Select(a => new AggregateContext(a)));
             AggregateContextsBelongToCluster =
-                aggregateContexts.DeriveIndex((ac) => ac.Cluster == VServer.Cluster, this);
+                aggregateContexts.DeriveIndex<AggregateContext>((ac) => ac.Cluster == VServer.Cluster, this);
         }
 
         bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
@@ -165,7 +165,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             // Validation errors for the root aggregate picker are reported against the root
             // volume's Aggregate property.
-            if ((VServer.VserverType == VServerType.DataContentProvider) && (propertyName == "RootVolumeAggregateContext"))
+            if ((VServer.VserverType == VServerType.data) && (propertyName == "RootVolumeAggregateContext"))
             {
                 targetChanger.SetNewTarget(VServer.RootVolume, "Aggregate");
             }

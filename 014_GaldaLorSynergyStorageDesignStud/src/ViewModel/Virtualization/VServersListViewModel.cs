@@ -156,7 +156,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                 this.mover.AttemptMove(
                     dropItem,
                     dragItem,
-                    () => parameter.DragStatus = DragStatus.DropCancel);
+                    () => parameter.DragStatus = DragStatus.DropCancel,
+                    null);
             }
         }
         
