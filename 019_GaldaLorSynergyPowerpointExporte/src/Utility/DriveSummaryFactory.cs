@@ -4,6 +4,7 @@ using GaldaLor.Synergy.Model.Things;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 
 namespace GaldaLor.Synergy.PowerpointExporter.Utility
 {
@@ -48,7 +49,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
                    {
                        // Groups with no positive right-sized capacity are left out of both their
                        // own row and the totals.
-                       if (group.Key.RightSizedCapacity > 0)
+                       if (group.Key.RightSizedCapacity.Value > 0)
                        {
                            var dcandcs = SelectedStorageSystem.DetermineEstimatedDriveCountSummary(group.Key, group.Count());
                            var dtbrpm = new DriveTypeByRPM(group.Key.DriveType.ToString(), group.Key.RotationalSpeed_kRPM);

@@ -488,7 +488,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
             // This is true whenever any system is not imported, so a mixed scenario sets both this
             // flag and hasImported.
             var hasExisting = sl.Any(s => !s.IsImported);
-            return ReportGeneratedMetric.Log(ReportGeneratedMetric.ReportType.FLIP_CHART, hasFAS, hasAFF, hasImported, hasExisting, sl.GetProductLinesString(), "com.galdalor.pelnevan.synergy.SynergyApp");
+            return ReportGeneratedMetric.Log(ReportGeneratedMetric.ReportType.FLIP_CHART, hasFAS, hasAFF, hasImported, hasExisting, ExtendsModel.GetProductLinesString(sl), "com.galdalor.pelnevan.synergy.SynergyApp");
         }
     }
 }

@@ -20,6 +20,7 @@ using System.Linq;
 using GaldaLor.Synergy.BootStrap;
 using Aspose.Slides;
 using GaldaLor.Synergy.Model.Building;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 
 namespace GaldaLor.Synergy.PowerpointExporter.Utility {
     public class PPTDrawingConceptFactory {

@@ -5,7 +5,6 @@ using System.Windows;
 using GaldaLor.Synergy.PowerpointExporter.Utility;
 using System.Linq;
 using System.Collections.Generic;
-using GaldaLor.Synergy.PowerpointExporter.ExportingLogic;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Metrics;
 

@@ -4,7 +4,6 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
     using System.Windows;
 
     using GaldaLor.Synergy.Common;
-    using GaldaLor.Synergy.Common.BusinessLogic.DataAccess;
     using GaldaLor.Synergy.Common.Utility;
     using GaldaLor.Synergy.Core.Aspects;
     using GaldaLor.Synergy.Core.ViewModelSupport;
