@@ -1,6 +1,8 @@
 namespace GaldaLor.Synergy.Importer.View
 {
+    using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Input;
 
     /// <summary>
     /// Interaction logic for SearchASUPView.xaml
@@ -16,6 +18,20 @@ namespace GaldaLor.Synergy.Importer.View
             // Assigns the search boxes, grid and buttons; MultipleSearch stays private to this
             // view.
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Hands the focused box's field name (its Tag) to the view model's SearchFieldGotFocus
+        /// command, which picks the field the search runs on.
+        /// </summary>
+        private void SearchField_GotFocus(object sender, RoutedEventArgs e)
+        {
+            var field = (FrameworkElement)sender;
+            var command = field.DataContext.GetType().GetProperty("SearchFieldGotFocus").GetValue(field.DataContext, null) as ICommand;
+            if (command != null)
+            {
+                command.Execute(field.Tag);
+            }
         }
 
         #endregion
