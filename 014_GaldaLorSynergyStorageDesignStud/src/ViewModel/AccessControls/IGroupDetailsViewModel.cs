@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
     /// Listens weakly for the group's Protocol changes, so the group does not keep this view model
     /// alive.
     /// </summary>
-    public class IGroupDetailsViewModel : IWeakEventListener
+    public partial class IGroupDetailsViewModel : IWeakEventListener
     {
         public IGroupDetailsViewModel(Model.Things.IGroup igroup)
         {

@@ -9,7 +9,7 @@ using System.ComponentModel;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
     [AutoNotifyPropertyChanged]
-    public class ControllerCabinetPositionViewModel : IWeakEventListener
+    public partial class ControllerCabinetPositionViewModel : IWeakEventListener
     {
         public StorageSystem StorageSystem { get; private set; }
         public IProvideUndo UndoProvider { get; private set; }

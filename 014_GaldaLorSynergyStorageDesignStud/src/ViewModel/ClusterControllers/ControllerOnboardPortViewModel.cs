@@ -14,7 +14,7 @@ using GaldaLor.Synergy.Core.ModelSupport;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
     [AutoNotifyPropertyChanged]
-    public class ControllerOnboardPortViewModel : IWeakEventListener
+    public partial class ControllerOnboardPortViewModel : IWeakEventListener
     {
         public StorageSystem StorageSystem { get; private set; }
         private bool isApplyingChangeToPartner;

@@ -18,7 +18,7 @@ using PostSharp;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
     [AutoNotifyPropertyChanged]
-    public class FMCSwitchConfigurationViewModel : IWeakEventListener, INeedIndirectValidation
+    public partial class FMCSwitchConfigurationViewModel : IWeakEventListener, INeedIndirectValidation
     {
         readonly IProvideUndo undoProvider;
         readonly ActionTimer switchRefreshDelayTimer;

@@ -18,7 +18,7 @@ using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.StorageDesignStudio.UILibrary;
 
     [AutoNotifyPropertyChanged]
-    public class FMCSwitchPortMappingSubViewModel : IWeakEventListener
+    public partial class FMCSwitchPortMappingSubViewModel : IWeakEventListener
     {
         // actiontimer exists to prevent a flurry of refreshes due to swithc and port changes
         private readonly ActionTimer switchRefreshDelayTimer;

@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
     /// Base class for the port stack mapping list view models
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public abstract class StackMappingListViewModeBase : IWeakEventListener
+    public abstract partial class StackMappingListViewModeBase : IWeakEventListener
     {
         #region Class Members
 

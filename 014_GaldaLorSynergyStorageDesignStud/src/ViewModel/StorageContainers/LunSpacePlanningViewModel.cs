@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
     /// must be called to detach from the Lun's PropertyChanged event.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class LunSpacePlanningViewModel: IDisposable
+    public partial class LunSpacePlanningViewModel: IDisposable
     {
         bool clearing = false;
         bool isSpacePlanningEnabled;

@@ -9,7 +9,7 @@ using PostSharp;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {
     [AutoNotifyPropertyChanged]
-    public class VolumeDeduplicationViewModel : IWeakEventListener
+    public partial class VolumeDeduplicationViewModel : IWeakEventListener
     {
         private readonly Volume volume;
 

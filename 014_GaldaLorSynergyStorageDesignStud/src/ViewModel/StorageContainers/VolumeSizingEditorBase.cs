@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
     /// from it. Dispose must be called to unhook from the Volume's PropertyChanged event.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class VolumeSizingEditorBase : IDisposable
+    public partial class VolumeSizingEditorBase : IDisposable
     {
 
         public Volume Volume { get; private set; }

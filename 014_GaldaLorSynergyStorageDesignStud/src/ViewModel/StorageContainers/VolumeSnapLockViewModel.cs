@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
     /// This is the view model for the Start Snaplock tab.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class VolumeSnapLockViewModel : IWeakEventListener
+    public partial class VolumeSnapLockViewModel : IWeakEventListener
     {
         /// <summary>
         /// Settings are stored as strings in the volume's SnapLockSettings dictionary; every

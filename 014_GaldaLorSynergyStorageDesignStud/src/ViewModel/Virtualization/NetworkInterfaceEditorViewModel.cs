@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
     /// View Model for a <see cref="GaldaLor.Synergy.Model.Things.INetworkPort"/> selection in network interface editor.
     /// </summary>
     [AutoNotifyPropertyChangedAttribute]
-    public class NetworkInterfaceEditorViewModel
+    public partial class NetworkInterfaceEditorViewModel
     {
         #region Fields
 
