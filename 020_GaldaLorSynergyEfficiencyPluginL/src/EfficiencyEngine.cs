@@ -640,7 +640,8 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
         private void SetReadonlyAttributeOfProperty(PropertyDescriptor propertyDescriptor, GenericUseCase useCase, bool useCompression)
         {
             var readonlyAttribute = (ReadOnlyAttribute)propertyDescriptor.Attributes[typeof(ReadOnlyAttribute)];
-            FieldInfo fieldInfo = readonlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo fieldInfo = readonlyAttribute.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance)
+                ?? readonlyAttribute.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance); // Mono's name for the field
             fieldInfo.SetValue(readonlyAttribute, !useCompression);
         }
 

@@ -481,7 +481,8 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
                 ReadOnlyAttribute attribute = (ReadOnlyAttribute)galdaLor_UseCompressionPd.Attributes[typeof(ReadOnlyAttribute)];
                 // ReadOnlyAttribute has no public setter, so its non-public instance field is
                 // located by name.
-                var fld = attribute.GetType().GetField("isReadOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var fld = attribute.GetType().GetField("isReadOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    ?? attribute.GetType().GetField("<IsReadOnly>k__BackingField", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); // Mono's name for the field
                 // Worked example: with value false, isReadOnly becomes true and the compression
                 // option is shown read-only. With value true, isReadOnly becomes false and the
                 // option is editable again.
