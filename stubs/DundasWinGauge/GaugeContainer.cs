@@ -1,12 +1,13 @@
 // Stand-in for Dundas.Gauges.WinControl.GaugeContainer (Dundas Gauge for Windows Forms): a Windows
 // Forms control that keeps its gauges, numeric indicators and input values and draws its back frame
 // and each numeric indicator's value as text.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Dundas.Gauges.WinControl
 {
-    public class GaugeContainer : Control
+    public class GaugeContainer : Control, ISupportInitialize
     {
         public GaugeContainer()
         {
@@ -26,6 +27,16 @@ namespace Dundas.Gauges.WinControl
         public NamedCollection<NumericIndicator> NumericIndicators { get; private set; }
 
         public NamedCollection<InputValue> Values { get; private set; }
+
+        public void BeginInit()
+        {
+        }
+
+        /// <summary>Draws the gauges as set up.</summary>
+        public void EndInit()
+        {
+            Invalidate();
+        }
 
         protected override void OnPaint(PaintEventArgs e)
         {
