@@ -45,5 +45,39 @@ namespace GaldaLor.Synergy.Tests.Efficiency
             Assert.True(Drives(optimized) < Drives(unOptimized), Drives(optimized) + " vs " + Drives(unOptimized));
             Assert.NotEmpty(optimized.SummarizeStorageSystemInformation());
         }
+    
+        [Fact]
+        public void CompressionIsOfferedFromOntap801OrAutoOnly()
+        {
+            var engine = NewEngine();
+            engine.Options.DataONTAPVersion = "7.3.1";
+            var old = engine.AddUseCase(new FileSharingUseCase("old"));
+            Assert.False(old.WorkloadProvisioningOptions.CompressionOptionAvailable);
+            Assert.False(old.WorkloadProvisioningOptions.GaldaLor_UseCompression);
+
+            engine.Options.DataONTAPVersion = "Auto";
+            var auto = engine.AddUseCase(new FileSharingUseCase("auto"));
+            Assert.True(auto.WorkloadProvisioningOptions.CompressionOptionAvailable);
+            engine.SetDefaultDedupAndCompressionOptions(auto);
+            Assert.True(auto.WorkloadProvisioningOptions.GaldaLor_UseCompression);
+        }
+
+        [Fact]
+        public void ModelBuilderTurnsASiteSolutionIntoSystemsShelvesAndDisks()
+        {
+            var engine = EngineWithTwoWorkloads();
+            var site = (GaldaLorSiteSolution)engine.GetResultsForYearForGaldaLor(1).SiteHardwareForAllSites.Single();
+
+            var builder = new GaldaLorModelBuilder();
+            builder.AddSolution(site.GaldaLorSolutionDetails);
+
+            Assert.Equal(1, builder.Model.StorageSystem.Rows.Count);
+            var system = (GaldaLor.Synergy.Model.Portability.PortableModel.StorageSystemRow)builder.Model.StorageSystem.Rows[0];
+            Assert.Equal(((Data.DM.BoundPlatformOSRow)site.SiteSharedStorageSystemInformation.Tag).PlatformModelRow.Name, system.ImportedModel);
+            int shelves = site.SummarizeShelfInformation().Sum(s => s.TotalShelfCount);
+            Assert.Equal(shelves, builder.Model.Shelf.Rows.Count);
+            Assert.True(builder.Model.DiskDrive.Rows.Count >= shelves);
+            Assert.Throws<ArgumentOutOfRangeException>(() => builder.AddSolution(site.GaldaLorSolutionDetails));
+        }
     }
 }
