@@ -14,10 +14,7 @@ using static GaldaLor.Synergy.Data.DM;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
-using GaldaLor.Synergy.Networks;
-using GaldaLor.Appliance.FeatureRules;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Appliance;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.Common;
 

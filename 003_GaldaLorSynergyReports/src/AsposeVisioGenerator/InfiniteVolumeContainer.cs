@@ -3,10 +3,7 @@ using System.Windows;
 using Aspose.Diagram;
 
 
-using GaldaLor.Synergy.Networks;
-using GaldaLor.Appliance.FeatureRules;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Appliance;
 using GaldaLor.Synergy.CommonMath.Units;
 
 

@@ -1,12 +1,8 @@
 using Aspose.Diagram;
 
 
-using GaldaLor.Synergy.Networks;
-using GaldaLor.Appliance.FeatureRules;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Appliance;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Appliance.Type;
 using System.Windows;
 
 namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator

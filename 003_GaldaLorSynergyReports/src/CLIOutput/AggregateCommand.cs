@@ -180,7 +180,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         	// 32.
         	var ontapVer = OntapVersion.FromVersionString(aggr.Controller.StorageSystem.BoundPlatformIfKnown.OperatingSystemReleaseRow.Version);
             
-        	if (ontapVer < "8.0")
+        	if (ontapVer < (OntapVersion)"8.0")
             {
                 return string.Format("aggr create {0}{1} -T {2} -r {3} -t {4}{5} {6}@{7}{8}", 
                                                 aggr.Name, 
@@ -202,7 +202,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                                                 aggr.RaidSize, 
                                                 raidType, 
                                                 rpm,
-                                                aggrType == AggregateType.Has64BitsBlockNumber ? " -B 64" : " -B 32", 
+                                                aggrType == AggregateType.Large64Bit ? " -B 64" : " -B 32", 
                                                 diskCount, 
                                                 driveSize,
 												snapLock);
@@ -256,7 +256,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 	                    // written in this mode.
 	                    sb.AppendLine(string.Format("aggregate create -aggregate {0} -nodes {1} -diskcount {2} -disktype {3} -disksize {4} -raidtype {5} -maxraidsize {6} -block-type {7}",
 	                        aggr.Name, controller.Name, driveCount, driveType.Item1, driveSize,
-	                        raidType, aggr.RaidSize, aggr.AggrType == AggregateType.Has64BitsBlockNumber ? "64-bit" : "32-bit"));
+	                        raidType, aggr.RaidSize, aggr.AggrType == AggregateType.Large64Bit ? "64-bit" : "32-bit"));
 						   
 	                    AggregateSnapReserveCommandCMode(sb, aggr);
 	

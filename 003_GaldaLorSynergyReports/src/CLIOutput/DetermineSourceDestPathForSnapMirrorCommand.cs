@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 		{
 		  // Volume-type SnapMirror addresses the source as "controller:relativePath", e.g.
 		  // "ctrl1:vol1", not as its full path.
-		  if((snapMirror is SnapMirror) && ((SnapMirror)snapMirror).Type == SnapMirror.SnapMirrorType.Volume)
+		  if((snapMirror is SnapMirror) && ((SnapMirror)snapMirror).Type == SnapMirror.SnapMirrorType.VSM)
 		    return string.Format("{0}:{1}", snapMirror.Source.Controller.Name, snapMirror.Source.RelativePath);
 
 		    // Any other relationship type, or a SnapMirror of another type, uses the endpoint's
@@ -19,7 +19,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 		{
 			// Volume-type SnapMirror uses the same "controller:relativePath" form as the source
 			// side.
-			if ((snapMirror is SnapMirror) && ((SnapMirror)snapMirror).Type == SnapMirror.SnapMirrorType.Volume)
+			if ((snapMirror is SnapMirror) && ((SnapMirror)snapMirror).Type == SnapMirror.SnapMirrorType.VSM)
 				return string.Format("{0}:{1}", snapMirror.Destination.Controller.Name, snapMirror.Destination.RelativePath);
 
 			return snapMirror.Destination.FullPath;

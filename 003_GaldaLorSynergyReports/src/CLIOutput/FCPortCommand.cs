@@ -63,7 +63,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
             bool isOnboardFCPort =
                 port is PhysicalPortBase &&
                 ((PhysicalPortBase)port).Card.Slot == 0 &&
-                port.Type.HasFlag(PortType.FC);
+                port.Type.HasFlag(PortType.FibreChannel);
 
             return isOnboardFCPort;
         }

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using GaldaLor.Synergy.Helpers;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
 

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using AppsSupport;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
-using GaldaLor.Synergy.Helpers;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Reports.CLIOutput

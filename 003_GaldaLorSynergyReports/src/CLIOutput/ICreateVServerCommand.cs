@@ -1,4 +1,3 @@
-using GaldaLor.Synergy.Helpers;
 using GaldaLor.Synergy.Model.Things;
 
 namespace GaldaLor.Synergy.Reports.CLIOutput

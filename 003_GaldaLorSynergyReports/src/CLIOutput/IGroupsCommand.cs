@@ -28,7 +28,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         {
             // Keeps igroups with no mappings, or with at least one mapping to a Seven-style LUN.
             return controller.IGroups.Where(ig => ig.LunMappings.Count == 0 || 
-                ig.LunMappings.Any(lm => lm.Lun.MappingStyle == Lun.LunMappingStyle.Seven));
+                ig.LunMappings.Any(lm => lm.Lun.MappingStyle == Lun.LunMappingStyle.IGROUP_MAPPED_LUN));
         }
 
         private IEnumerable<IGroup> GetCModeIGroups()
@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 			// This filter is identical to the Seven-mode one, so both modes select the same
 			// igroups.
 			return controller.IGroups.Where(ig => ig.LunMappings.Count == 0 ||
-				ig.LunMappings.Any(lm => lm.Lun.MappingStyle == Lun.LunMappingStyle.Seven));
+				ig.LunMappings.Any(lm => lm.Lun.MappingStyle == Lun.LunMappingStyle.IGROUP_MAPPED_LUN));
         }
 
         private void CreateIGroupSevenMode()

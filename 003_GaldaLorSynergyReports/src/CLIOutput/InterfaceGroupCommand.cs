@@ -43,12 +43,12 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 
                 // Any distribution type other than IP, MAC or PORT is written as "sequential".
                 string distrFunc = port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.IP ? "ip" :
-                                   port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.MAC ? "mac" :
-                                   port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.PORT ? "port" : "sequential";
+                                   port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.Mac ? "mac" :
+                                   port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.Port ? "port" : "sequential";
 
                 // Any mode other than single or multi is written as "multimode_lacp".
-                string mode = port.Mode == InterfaceGroup.InterfaceGroupMode.SINGLEMODE ? "singlemode" :
-                              port.Mode == InterfaceGroup.InterfaceGroupMode.MULTIMODE ? "multimode" : "multimode_lacp";
+                string mode = port.Mode == InterfaceGroup.InterfaceGroupMode.SingleMode ? "singlemode" :
+                              port.Mode == InterfaceGroup.InterfaceGroupMode.MultiMode ? "multimode" : "multimode_lacp";
 
                 sb.AppendFormat("network port ifgrp create -node {0} -ifgrp {1} -distr-func {2} -mode {3}", this.controller.Name, port.Name, distrFunc, mode);
                 sb.AppendLine();
@@ -70,7 +70,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                 }
 
                 // In 7-mode the VIF modes map to single, multi or lacp, with lacp as the fallback.
-                mode = port.Mode == VIF.VIFMode.SINGLEMODE ? "single" : port.Mode == VIF.VIFMode.MULTIMODE ? "multi" : "lacp";
+                mode = port.Mode == VIF.VIFMode.SingleMode ? "single" : port.Mode == VIF.VIFMode.MultiMode ? "multi" : "lacp";
                 // Member ports are joined by spaces, e.g. "e0a e0b" gives "ifgrp create lacp vif1
                 // e0a e0b".
                 sb.AppendFormat("ifgrp create {0} {1} {2}", mode, port.Name, linksBuilder.ToString().Trim());

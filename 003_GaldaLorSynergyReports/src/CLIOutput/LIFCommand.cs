@@ -82,19 +82,19 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         {
             switch (lif.LIFRole)
             {
-                case LIF.LIFRoleType.Intracluster:
+                case LIF.LIFRoleType.cluster:
                     return "cluster";
 
-                case LIF.LIFRoleType.Data:
+                case LIF.LIFRoleType.data:
                     return "data";
 
-                case LIF.LIFRoleType.NodeMgmt:
+                case LIF.LIFRoleType.nodeManagement:
                     return "node-mgmt";
 
-                case LIF.LIFRoleType.ClusterMgmt:
+                case LIF.LIFRoleType.clusterManagement:
                     return "cluster-mgmt";
 
-                case LIF.LIFRoleType.Intercluster:
+                case LIF.LIFRoleType.intercluster:
                     return "intercluster";
 
                 // An unmapped role gives an empty string, which leaves "-role" with no value in

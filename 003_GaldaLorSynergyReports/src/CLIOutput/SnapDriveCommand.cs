@@ -45,7 +45,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
             string resourceGroup;
             switch (lun.MappingStyle)
             {
-                case Lun.LunMappingStyle.SINGLE_HOST:
+                case Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS:
                     // The size is given in MiB. Every iSCSI initiator of the host is appended
                     // after -I as a name/address pair.
                     sb.AppendFormat("sdcli disk create -p {0} -d {1} -z {2} -dtype dedicated -I ", lun.FullPath, ConvertDriveLetter(lun.MountPoint), SizeConverter.ConvertByteToSizeInUnit(lun.Size_Bytes, "MiB"));
@@ -58,7 +58,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                     sb.AppendLine();
                     break;
 
-                case Lun.LunMappingStyle.SHARED:
+                case Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS_MSCS:
                     sb.AppendFormat("sdcli disk create -p {0} -d {1} -z {2} -dtype shared -I ", lun.FullPath, ConvertDriveLetter(lun.MountPoint), SizeConverter.ConvertByteToSizeInUnit(lun.Size_Bytes, "MiB"));
                     host.Initiators.Where(i => i.Protocol == "iscsi").ToList().ForEach(
                         hba =>

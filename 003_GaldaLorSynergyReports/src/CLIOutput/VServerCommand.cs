@@ -1,7 +1,5 @@
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Model.Things;
-using GaldaLor.Synergy.Reports.Command;
-using GaldaLor.Synergy.Reports.CommandHandling;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +19,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
             this.cluster = cluster;
             // Only data vservers are scripted. The filter is deferred, so each section below
             // re-enumerates cluster.VServers in the same order.
-            this.vservers = this.cluster.VServers.Where(v => v.VserverType == VServerType.Data);
+            this.vservers = this.cluster.VServers.Where(v => v.VserverType == VServerType.data);
             // Order matters: vservers must exist before their export policies, and shares before
             // their access-control entries.
             this.CreateVServer(som);

@@ -262,7 +262,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                                                 volume.Aggregate.RaidSize,
                                                 volume.Aggregate.RAIDType.ToString().ToLower(),
                                                 volume.Aggregate.Drives.Count,
-                                                firstDrive.GetDriveSizeForAggregateCommands(),
+                                                Util.Util.GetDriveSizeForAggregateCommands(firstDrive),
                                                 SnapLockLicense(volume),
                                                 GetLanguageSetting(volume)));
 
@@ -405,7 +405,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                 }
             }
 
-            if (IsEnterprise(volume) || IsCompliance(volume) || (!volume.Aggregate.IsTradVolume && volume.Aggregate.SnapLock != SnapLockType.NONE)) {
+            if (IsEnterprise(volume) || IsCompliance(volume) || (!volume.Aggregate.IsTradVolume && volume.Aggregate.SnapLock != SnapLockType.None)) {
                 sb.AppendLine(string.Format("vol options {0} snaplock_default_period {1}", volume.Name, GetSnapLockDefaultPeriod(volume)));
                 sb.AppendLine(string.Format("vol options {0} snaplock_maximum_period {1}", volume.Name, GetSnapLockMaximumPeriod(volume)));
             }

@@ -9,7 +9,6 @@ using GaldaLor.Synergy.CommonMath.Units;
 using static GaldaLor.Synergy.Data.DM;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
-using GaldaLor.Synergy.Plugin.EnergyExport;
 using GaldaLor.Synergy.Reports.Util;
 
 namespace GaldaLor.Synergy.Reports.DocumentGenerator
@@ -397,7 +396,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                         row["expController"] = aggregate.Controller.Name;
                         row["Name"] = aggregate.Name;
                         // Any aggregate type other than Agg64Bit is reported as "32 bit".
-                        row["BlockFormat"] = aggregate.AggrType == AggregateType.Agg64Bit ? "64 bit" : "32 bit";
+                        row["BlockFormat"] = aggregate.AggrType == AggregateType.Large64Bit ? "64 bit" : "32 bit";
                         row["RGSize"] = aggregate.RaidSize;
 
                         row["RAIDType"] = aggregate.RAIDType.ToString();
@@ -437,7 +436,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                         row["expController"] = aggregate.Controller.Name;
                         row["Cluster"] = aggregate.Controller.StorageSystem.Cluster.GetValue(c => c.Name, string.Empty);
                         row["Name"] = aggregate.Name;
-                        row["BlockFormat"] = aggregate.AggrType == AggregateType.Agg64Bit ? "64 bit" : "32 bit";
+                        row["BlockFormat"] = aggregate.AggrType == AggregateType.Large64Bit ? "64 bit" : "32 bit";
                         row["RGSize"] = aggregate.RaidSize;
 
                         row["RAIDType"] = aggregate.RAIDType.ToString();
@@ -458,7 +457,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         private void ESeriesVolumeGroupTable()
         {
             DataTable volumeGroups = AddTable("VolumeGroupView", new[] { "expController", "Name", "RAIDType", "MaxDrive", "MinDrives", "Protection" });
-            var collectionToLoad = model.OfType<Aggregate>().Where(aggr => aggr.AggrType == AggregateType.EseriesAggregate);
+            var collectionToLoad = model.OfType<Aggregate>().Where(aggr => aggr.AggrType == AggregateType.VolumeGroup);
             var volumeGroupCollection = isSorted
                                             ? collectionToLoad.OrderBy(vg => vg.Controller.Name).ThenBy(vg => vg.Name)
                                             : collectionToLoad;
@@ -472,7 +471,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                         row["RAIDType"] = raidtype.ToString();
                         // DDP and DDP18 volume groups show a fixed maximum of 30 drives. Other
                         // RAID types take the platform's maximum drive count.
-                        row["MaxDrive"] = raidtype == RaidType.DDP || raidtype == RaidType.DDP18 ? 30 : volGroup.Controller.StorageSystem.BoundPlatformIfKnown.MaxDriveCount;
+                        row["MaxDrive"] = raidtype == RaidType.DDP ? 30 : volGroup.Controller.StorageSystem.BoundPlatformIfKnown.MaxDriveCount;
                         row["MinDrives"] = raidtype.GetMinimumRaidSizePerGroup();
                         // Protection is always empty here.
                         row["Protection"] = string.Empty;
@@ -534,7 +533,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // keeps only standalone volumes, so infinite-volume constituents are left out.
             var collectionToLoad = model.OfType<Volume>().Where(vol => vol.VServer != null
                 && vol.Aggregate != null
-                && vol.ConstituentRole == ConstituentRoleType._undef);
+                && vol.ConstituentRole == ConstituentRoleType.NotConstituent);
             var volumeCollection = isSorted
                                        ? collectionToLoad.OrderBy(vol => vol.VServer.Cluster.Name).ThenBy(vol => vol.Aggregate.Name).ThenBy(vol => vol.Name)
                                        : collectionToLoad;
@@ -575,7 +574,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                 && vol.Aggregate.Controller.StorageSystem.IsCMode == false
                 && vol.Aggregate.Controller.StorageSystem.IsESeries() == false
                 && vol.Aggregate.IsTradVolume == false
-                && vol.ConstituentRole == ConstituentRoleType._undef);
+                && vol.ConstituentRole == ConstituentRoleType.NotConstituent);
             var volumeCollection = isSorted
                                        ? collectionToLoad.OrderBy(vol => vol.Aggregate.Controller.Name).ThenBy(vol => vol.Aggregate.Name).ThenBy(vol => vol.Name)
                                        : collectionToLoad;
@@ -1274,7 +1273,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // table only.
             DataTable igroupMappedLuns = TemplateDataset.Tables["iGroup_LUN"];
             igroupMappedLuns.Columns.Add("ID");
-            var lunCollection = model.OfType<Lun>().Where(lun => lun.MappingStyle == Lun.LunMappingStyle.IGroup
+            var lunCollection = model.OfType<Lun>().Where(lun => lun.MappingStyle == Lun.LunMappingStyle.IGROUP_MAPPED_LUN
                 && (lun.Volume != null ? lun.Volume.Aggregate != null && lun.Volume.Aggregate.Controller != null : lun.Qtree != null && lun.Qtree.Volume != null && lun.Qtree.Volume.Aggregate != null && lun.Qtree.Volume.Aggregate.Controller != null));
             lunCollection = isSorted ?
                                 lunCollection.OrderBy(lun => lun.Volume != null ? lun.Volume.Aggregate.Controller.Name : lun.Qtree.Volume.Aggregate.Controller.Name)
@@ -1354,7 +1353,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // already taken.
             DataTable sdwMappedLuns = TemplateDataset.Tables["SDW_LUN"];
 
-            var lunCollection = model.OfType<Lun>().Where(lun => lun.MappingStyle == Lun.LunMappingStyle.NativeDiskInterface);
+            var lunCollection = model.OfType<Lun>().Where(lun => lun.MappingStyle == Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS);
             lunCollection = isSorted ?
                                 lunCollection.OrderBy(lun => lun.Volume.Aggregate.Controller.Name).ThenBy(lun => lun.Volume.Name).ThenBy(lun => lun.RelativePath)
                                       :

@@ -34,6 +34,7 @@ using com.galdalor.pelnevan.synergy.plugin.util.aspose;
 
 namespace GaldaLor.Synergy.Reports.DocumentGenerator
 {
+    using Util = GaldaLor.Synergy.Common.Utility.Util;
     /// <summary>
     /// Each instance holds one calculator and one resolved template path; the static helpers take
     /// the calculator as a parameter instead of reading the field.
@@ -474,12 +475,12 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             GeneratePieChart(builder, chartSeriesData.BuildWeightAllocationsChartSeries(), "Weight Allocations", "WeightAllocationsChart");
 
             //bar chart
-            if (calculator.Timeframe != EnvironmentalCalculator.CostSummaryTimeFrame.None)
+            if (calculator.Timeframe != EnvironmentalCalculator.CostSummaryTimeFrame.Nothing)
             {
                 string costUnit = "Operating Cost " + calculator.GetCurrency();
-                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Days), costUnit, "OperatingCostsInDaysChart");
-                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Months), costUnit, "OperatingCostsInMonthsChart");
-                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Years), costUnit, "OperatingCostsInYearsChart");
+                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Daily), costUnit, "OperatingCostsInDaysChart");
+                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Monthly), costUnit, "OperatingCostsInMonthsChart");
+                GenerateBarChart(builder, chartSeriesData.BuildCostSummaryChartSeries(EnvironmentalCalculator.CostSummaryTimeFrame.Yearly), costUnit, "OperatingCostsInYearsChart");
             }            
         }
 
@@ -689,7 +690,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         /// </summary>
         private static void SetCostInformation(EnvironmentalCalculator calculator, Document doc, AsposeWordsUtil util)
         {
-            if (calculator.Timeframe == EnvironmentalCalculator.CostSummaryTimeFrame.None)
+            if (calculator.Timeframe == EnvironmentalCalculator.CostSummaryTimeFrame.Nothing)
                 return;
 
             string currencyType = calculator.CurrencyType;

@@ -4,11 +4,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Model.Event;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Common;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver;
-using GaldaLor.Synergy.CommonResources;
 
 namespace GaldaLor.Synergy.Reports.Util
 {

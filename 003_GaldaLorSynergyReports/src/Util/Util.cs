@@ -9,11 +9,10 @@ using System.Windows.Controls;
 using System.Collections;
 using System.Runtime.InteropServices;
 using GaldaLor.Synergy.CommonMath;
-using GaldaLor.Synergy.Model.Event;
+using Units = GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Common;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver;
-using GaldaLor.Synergy.CommonResources;
 using System.Text.RegularExpressions;
 
 namespace GaldaLor.Synergy.Reports.Util
@@ -149,7 +148,7 @@ namespace GaldaLor.Synergy.Reports.Util
                 Boolean isSevenMode = storageSystems.Any(s => !s.IsCMode);
                 Boolean isImport = storageSystems.Any(s => s.IsImported);
                 Boolean isNonImport = storageSystems.Any(s => !s.IsImported);
-                String lineups = storageSystems.GetProductLinesString();
+                String lineups = ExtendsModel.GetProductLinesString(storageSystems);
 
                 return ReportGeneratedMetric.Log(reportType, isClusterMode, isSevenMode, isImport, isNonImport, lineups, pluginId);
             }

@@ -85,17 +85,17 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 				{
 					var preset = new DocumentPreset
 					{
-						ID = presetNode.GetChildElementText("ID"),
-						Name = presetNode.GetChildElementText("Name"),
-						Mode = presetNode.GetChildElementText("Mode")
+						ID = XmlUtil.GetChildElementText(presetNode, "ID"),
+						Name = XmlUtil.GetChildElementText(presetNode, "Name"),
+						Mode = XmlUtil.GetChildElementText(presetNode, "Mode")
 					};
 
 					foreach (XmlNode presetMember in presetNode.SelectSingleNode("Members").ChildNodes)
 					{
 						var member = new PresetMember
 						{
-							ModuleID = presetMember.GetElementAttribute("ModuleID"),
-							DocumentID = presetMember.GetElementAttribute("DocumentID")
+							ModuleID = XmlUtil.GetElementAttribute(presetMember, "ModuleID"),
+							DocumentID = XmlUtil.GetElementAttribute(presetMember, "DocumentID")
 						};
 						preset.Members.Add(member);
 					}
@@ -143,25 +143,25 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 				{
 					// A module from the resource is listed only if a folder of that name exists
 					// under the language folder, one or two levels deep.
-					if (allLanguageSubFolders.Contains(moduleNode.GetChildElementText("Name")))
+					if (allLanguageSubFolders.Contains(XmlUtil.GetChildElementText(moduleNode, "Name")))
 					{
 						var documentModule = new DocumentModule
 						{
-							ID = moduleNode.GetChildElementText("ID"),
-							Name = moduleNode.GetChildElementText("Name"),
-							Mode = moduleNode.GetChildElementText("Mode")
+							ID = XmlUtil.GetChildElementText(moduleNode, "ID"),
+							Name = XmlUtil.GetChildElementText(moduleNode, "Name"),
+							Mode = XmlUtil.GetChildElementText(moduleNode, "Mode")
 						};
 
 						foreach (XmlNode childNode in moduleNode.SelectSingleNode("Documents").ChildNodes)
 						{
-							string documentModuleId = childNode.GetElementAttribute("ID");
+							string documentModuleId = XmlUtil.GetElementAttribute(childNode, "ID");
 
 							var member = new DocumentMember
 							{
 								ModuleID = documentModule.ID,
 								ID = documentModuleId,
-								Name = childNode.GetElementAttribute("Name"),
-								Type = childNode.GetElementAttribute("Type")
+								Name = XmlUtil.GetElementAttribute(childNode, "Name"),
+								Type = XmlUtil.GetElementAttribute(childNode, "Type")
 							};
 							documentModule.Documents.Add(member);
 						}

@@ -250,7 +250,6 @@ namespace GaldaLor.Synergy.Reports.ViewModel
         }
         #region "INotifyProperyChanged Support"
         [SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes")]
-        [AutoNotifyPropertyChanged]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
@@ -262,7 +261,7 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 
         protected virtual void OnPropertyChanged(String propertyName)
         {
-            AutoNotifyPropertyChangedAttribute.OnPropertyChanged(this, propertyName);
+            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             return;
         }
         event PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
@@ -274,13 +273,13 @@ namespace GaldaLor.Synergy.Reports.ViewModel
         { }
         protected virtual void OnExtendedPropertyChanged(string propertyName, Object originalValue)
         {
-            AutoNotifyPropertyChangedAttribute.OnExtendedPropertyChanged(this, propertyName, originalValue);
+            OnExtendedPropertyChanged(propertyName, originalValue, null);
         }
         void IHaveOnExtendedPropertyChangedMethod.OnExtendedPropertyChanged(string propertyName, Object originalValue, string alternativeDescription)
         { }
         protected virtual void OnExtendedPropertyChanged(string propertyName, Object originalValue, string alternativeDescription)
         {
-            AutoNotifyPropertyChangedAttribute.OnExtendedPropertyChanged(this, propertyName, originalValue, alternativeDescription);
+            if (PropertyChanged != null) PropertyChanged(this, new ExtendedPropertyChangedEventArgs(propertyName, originalValue, alternativeDescription));
         }
         #endregion
     }

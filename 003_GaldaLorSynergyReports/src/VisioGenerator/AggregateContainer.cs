@@ -165,7 +165,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 						starty = 192;
 					}
 					volumeContainer = new VolumeContainer(volume, volume.Luns, false);
-					volumeContainer.SetAggrCoords(row, col, curHeight: curHeight);
+					volumeContainer.SetAggrCoords(row, col, curHeight);
 					aggregateSubContainer.VolumeList.Add(volumeContainer);
 					count = count + 1;
 				}
@@ -201,8 +201,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 						}
 						else
 						{
-							volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), partial:true);
-							volumeContainer.SetAggrCoords(row, col, curHeight: curHeight);
+							volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), isContinue: true);
+							volumeContainer.SetAggrCoords(row, col, curHeight);
 							aggregateSubContainer.VolumeList.Add(volumeContainer);
 							count = count + 1;
 						}
@@ -243,7 +243,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 							{
 								numOfLun = volume.Luns.Count - tmpNumOfLun;
 							}
-							volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), partial: true);
+							volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), isContinue: true);
 							volumeContainer.SetAggrCoords(row, col, 0);
 							aggregateSubContainer.VolumeList.Add(volumeContainer);
 							count = count + 1;

@@ -5,7 +5,6 @@ using GaldaLor.Synergy.MyPortfolio.Model;
 using Microsoft.Office.Interop.Visio;
 using GaldaLor.Synergy.Model.Things;
 using static GaldaLor.Synergy.Data.DM;
-using GaldaLor.Common.Versions;
 using Microsoft.VisualBasic;
 namespace GaldaLor.Synergy.Reports.VisioGenerator
 {

@@ -302,5 +302,19 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             }
             return new Tuple<int, int>(1, 18 + rackHight);
         }
+
+        /// <summary>
+        /// One rack elevation map per storage system, keyed by the system's name (the cluster name
+        /// for clustered systems). Racks are TotalRUPerRack high; callers pass that same height.
+        /// </summary>
+        public static Dictionary<string, Dictionary<int, List<Tuple<IHaveRackPosition, int>>>> BuildRackMaps(IEnumerable<StorageSystem> systems, int rackUnitsPerRack = TotalRUPerRack)
+        {
+            var maps = new Dictionary<string, Dictionary<int, List<Tuple<IHaveRackPosition, int>>>>();
+            foreach (var system in systems)
+            {
+                maps[system.GetStorageSystemName()] = new DetermineRackPosition(system).BuildRackElevationMap();
+            }
+            return maps;
+        }
     }
 }

@@ -104,7 +104,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             if (lun.SpaceReservationIsEnabled)
             {
-                if (ReservedLunSize_GiB > 0.0M)
+                if (ReservedLunSize_GiB.Value > 0.0M)
                 {
                     overwriteShape = VisioUtils.DrawContainer(parentshape, lunW, Y1, lunW + overw, Y2, string.Format("({0:F2})", VisioUtils.ConvertDisplayValueToAppropriateUnit(ReservedLunSize_GiB)), "RGB(51,153,102)", "1.0 in", "4pt", "1");
                 }

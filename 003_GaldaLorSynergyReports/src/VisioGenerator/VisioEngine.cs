@@ -6,7 +6,6 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.Reports.Util;
 using GaldaLor.Synergy.Metrics;
-using Util = GaldaLor.Synergy.Reports.Util.Util;
 using System.Collections.ObjectModel;
 using Microsoft.VisualBasic;
 using Microsoft.Office.Interop.Visio;
@@ -18,6 +17,7 @@ using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 
 namespace GaldaLor.Synergy.Reports.VisioGenerator
 {
+    using Util = GaldaLor.Synergy.Reports.Util.Util;
 
     /// <summary>
     /// Holds the shared Visio application, document and stencils used by every drawer, and runs the

@@ -6,14 +6,12 @@ using System.Windows;
 
 using Microsoft.Office.Interop.Visio;
 using GaldaLor.Synergy.MyPortfolio.Model;
-using GaldaLor.Synergy.Common.Utils;
 
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
 
-using GaldaLor.Synergy.Common.Info;
 
 namespace GaldaLor.Synergy.Reports.VisioGenerator
 {

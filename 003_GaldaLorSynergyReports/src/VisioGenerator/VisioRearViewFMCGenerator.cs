@@ -649,7 +649,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         private bool IsSASShelf(Shelf shelf)
         {
-            return (shelf.Stack.Type == ShelfConnectionType.Sas);
+            return (shelf.Stack.Type == ShelfConnectionType.SAS);
         }
         /// <summary>
         /// Draws the shelf on the rear view

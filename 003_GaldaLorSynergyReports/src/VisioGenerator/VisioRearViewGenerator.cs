@@ -583,7 +583,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             Microsoft.Office.Interop.Visio.Shape loopBox = null;
             // The tall box (72.25 below the anchor) is used if any stack in the whole project is
             // bridge-attached, not only stacks in this system.
-            if (Is10Shelves || Project.Systems.SelectMany(s => s.Stacks).Any(stack => stack.IsStackAttachedToBridge()))
+            if (Is10Shelves || this.System.Stacks.Any(stack => stack.IsStackAttachedToBridge()))
             {
                 loopBox = VisioEngine.CurrentPageObj.DrawRectangle(x - 9.5, y + 7.0 + 0.5, x + 16.3, y - 72.25);
             }

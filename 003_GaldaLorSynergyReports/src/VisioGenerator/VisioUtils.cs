@@ -586,7 +586,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             return stencil;
         }
 
-        public static string ConvertToVisioStencilRearShelf(string shelfName, object driveType)
+        public static string ConvertToVisioStencilRearShelf(string shelfName, object driveType = null)
         {
             // default DS14mk2 FC
             string stencil = "DS14mk2 FC empty rear";
@@ -610,11 +610,11 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 if (driveType != null)
                 {
                     DriveType type = (DriveType)driveType;
-                    if (type == DriveType.SAS)
+                    if (type == DriveType.FC_SAS)
                     {
                         stencil = "DS4243 SAS empty";
                     }
-                    else if (type == DriveType.NSATA)
+                    else if (type == DriveType.MSATA)
                     {
                         stencil = "DS4243 SATA empty";
                     }
