@@ -73,6 +73,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
         }
         private void AddSystemToModelFromScenarioModel()
         {
+            CheckSystemNameAlreadyExists();
             // get only model objects that need to re related to the new scenario
             // (exclude the scenario root objects that already correctly hold reference to the new scenario)
             var filteredObjects = parsedScenarioModel.OfType<BelongsToModel>()
