@@ -22,5 +22,16 @@ namespace GaldaLor.Synergy.Tests.StorageDesignStudio
 
             Assert.Equal(new object[] { "empty", "mixed", drives[0], drives[1] }, choices);
         }
+
+        // Shelf groups are split by pool (PoolShelfGroupsEditor): a shelf whose drives all sit in
+        // pool 0 or all in pool 1 belongs to that pool; anything else counts as mixed.
+        [Fact]
+        public void AShelfsPoolIsItsDrivesOnlyPoolElseMixed()
+        {
+            Assert.Equal(1, new[] { 1, 1 }.GetEffectivePool());
+            Assert.Equal(0, new int[0].GetEffectivePool());
+            Assert.Equal(int.MinValue, new[] { 0, 1 }.GetEffectivePool());
+            Assert.Equal(int.MinValue, new[] { 2, 2 }.GetEffectivePool());
+        }
     }
 }
