@@ -4,7 +4,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using Model.Translation;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
 {

@@ -5,7 +5,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using Model.Translation;
 using GaldaLor.Synergy.EfficiencyPlugin.Logic;
 
 namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
