@@ -65,7 +65,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             // Labels sit below the container's bottom edge: the name at height, the drive line 2
             // below, usable size 4 below.
             VisioUtils.LabelContainer(this.xcordinate, ycordinate - height, this.width / 2, 2, "left", labelAggregate, labelAggregate_Name, "5");
-            VisioUtils.LabelContainer(this.xcordinate, ycordinate - height - 2 - 2, this.width / 3, 2, "left", "Usable Size: ", string.Format("{0:F2}", VisioUtils.ConvertDisplayValueToAppropriateUnit(Model.Things.ExtendsModelObjectsToProvideCapacitySummaries.SummarizeDriveCountsAndCapacities(this.aggregate).UsableSize)), "5");
+            VisioUtils.LabelContainer(this.xcordinate, ycordinate - height - 2 - 2, this.width / 3, 2, "left", "Usable Size: ", string.Format("{0:F2}", VisioUtils.ConvertDisplayValueToAppropriateUnit(GaldaLor.Synergy.Model.Things.ExtendsModelObjectsToProvideCapacitySummaries.SummarizeDriveCountsAndCapacities(this.aggregate).UsableSize)), "5");
             string driveLabel = this.aggregate.IsHybrid
                 ? string.Format("HDD: {0}; Cached Drive: {1}", GetShortDescriptionOfDriveForAggregateLabel(this.aggregate), GetDescriptionOfCachedDriveOfFlashPool(this.aggregate))
                 : GetShortDescriptionOfDriveForAggregateLabel(this.aggregate);
@@ -85,7 +85,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
         {
             // For a Flash Pool the SATA SSD cache drives are excluded so only the HDD tier is
             // described; the cache is reported separately.
-            var drivesForDescription = aggr.IsHybrid ? aggr.Drives.Where(d => d.DriveClass != GaldaLor.Synergy.CommonMath.DriveType.SATA_SSD) : aggr.Drives;
+            var drivesForDescription = aggr.IsHybrid ? aggr.Drives.Where(d => d.DriveClass != GaldaLor.Synergy.CommonMath.DriveType.SSD) : aggr.Drives;
             return drivesForDescription.Any()
                        ? GaldaLor.Synergy.Core.ViewModelSupport.ListJoiningHelper.ToWellFormedEnglishListOfThisManyOfThat(drivesForDescription, GetShortDescriptionOfDrive)
                        : "not defined";

@@ -254,7 +254,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 
                 // The method returns rather than continuing, so an RDMA port ends cabling for all
                 // of this controller's remaining ports.
-                if (nodePort.Type.HasFlag(PortType.Rdma))
+                if (nodePort.Type.HasFlag(PortType.FCVI))
                     return;
 
                 if (cableToNodePort != null && nodePort.GetPortCabledWithMe().Controller is Switch)

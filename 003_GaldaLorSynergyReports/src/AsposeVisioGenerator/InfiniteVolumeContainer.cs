@@ -5,6 +5,7 @@ using Aspose.Diagram;
 
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath.Units;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 
 namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator

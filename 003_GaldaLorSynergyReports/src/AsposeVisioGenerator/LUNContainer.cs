@@ -4,6 +4,7 @@ using Aspose.Diagram;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath.Units;
 using System.Windows;
+using SizeConverter = GaldaLor.Synergy.CommonMath.Units.SizeConverter;
 
 namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 {

@@ -59,7 +59,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             this.vserver.Volumes.Where(vol => !vol.IsInfiniVolConstituent).ToList().ForEach(volume =>
             {
                 var numOfLuns = volume is GaldaLor.Synergy.Model.Things.InfiniteVolume ?
-                    ((volume as GaldaLor.Synergy.Model.Things.InfiniteVolume).Constituents.Where(vol => vol.ConstituentRole == ConstituentRoleType.DataConstituent)).Count() : volume.Luns.Count;
+                    ((volume as GaldaLor.Synergy.Model.Things.InfiniteVolume).Constituents.Where(vol => vol.ConstituentRole == ConstituentRoleType.Data)).Count() : volume.Luns.Count;
                 volheight = VisioUtils.GetVolumeHeight(numOfLuns);
                 // Volumes fill three columns per row; the fifth volume (count 4) goes to row 1,
                 // column 1.
@@ -98,7 +98,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                     if (volume is GaldaLor.Synergy.Model.Things.InfiniteVolume)
                     {
                         volumeContainer = (new VolumeContainer(volume, (volume as GaldaLor.Synergy.Model.Things.InfiniteVolume).Constituents.Where(
-                        vol => vol.ConstituentRole == ConstituentRoleType.DataConstituent), false,true));
+                        vol => vol.ConstituentRole == ConstituentRoleType.Data), false,true));
                     }
                     else
                     {

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Aspose.Diagram;
 using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.Reports.VisioGenerator;
 
 namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 {

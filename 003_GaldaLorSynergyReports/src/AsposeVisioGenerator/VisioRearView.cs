@@ -793,7 +793,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 			VisioUtils.LabelString(bridgeShape, ": " + bridgeName, true);
 		}
 
-		public void DrawFCLine(Aspose.Diagram.Shape moduleShape, string shelfModuleConnectionPoint, Aspose.Diagram.Shape controllerShape, string controllerConnectionPoint, string color, long row, long col, long shelfID = 1, string moduleName = null)
+		public void DrawFCLine(Aspose.Diagram.Shape moduleShape, string shelfModuleConnectionPoint, Aspose.Diagram.Shape controllerShape, string controllerConnectionPoint, string color, long row = 0, long col = 0, long shelfID = 1, string moduleName = null)
 		{
 			// If either end of the connection is missing, no line is drawn and nothing is added to
 			// the page.

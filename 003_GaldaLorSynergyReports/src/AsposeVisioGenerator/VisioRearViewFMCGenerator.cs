@@ -45,7 +45,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             // site-B query returns the site-A items.
             siteA = ((BelongsToScenario)System.Controllers.First()).GetSite();
             siteB = ((BelongsToScenario)System.Controllers.Last()).GetSite();
-            containsSASStack = System.Stacks.ToList().Where(stack => stack.Type == State.SAS_DS4243).Any();
+            containsSASStack = System.Stacks.ToList().Where(stack => stack.Type == State.SAS).Any();
             CreateListItemsBasedOnLocation();
             CreateNewCablingDiagramPage(currentPageNumber);
         }
@@ -323,7 +323,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 }
 
                 Master aMasterObj = new Master();
-                foreach (Master mastObj in this.VisioEngine.SwitchesStencil.Masters)
+                foreach (Master mastObj in VisioEngine.SwitchesStencil.Masters)
                 {
                     if (mastObj.Name == switchVisioStencilShapeName)
                     {
@@ -335,7 +335,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 // A master can only be used on the page after it has been copied from the stencil
                 // into the document. Adding it twice would throw, so the code checks for it first.
                 Boolean masterExists = false;
-                foreach (Master mastObj in this.VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
+                foreach (Master mastObj in VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
                 {
                     if (mastObj.Name == switchVisioStencilShapeName)
                     {
@@ -349,7 +349,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 if (masterExists == false)
                 {
                     masterObj2 = VisioEngine.SwitchesStencil.Masters.GetMaster(aMasterObj.ID);
-                    this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                    VisioEngine.DocObj.Masters.Add(masterObj2);
                 }
 
                 long idShape = VisioEngine.CurrentPageObj.AddShape(x, y, aMasterObj.Name);
@@ -573,7 +573,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
         
         private bool IsSASShelf(Shelf shelf)
         {
-            return shelf.Stack.Type == ShelfConnectionType.SAS_DS4243;
+            return shelf.Stack.Type == ShelfConnectionType.SAS;
         }
 
         public override void DrawShelf(Shelf shelf, int shelfSequence)
@@ -832,7 +832,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 	        y2 = IsSASShelf(shelf) ? (y1 + 65) : (y1 + 17);
 
 	        Master aMasterObj = new Master();
-	        foreach (Master mastObj in this.VisioEngine.BasicStencil.Masters)
+	        foreach (Master mastObj in VisioEngine.BasicStencil.Masters)
 	        {
 		        if (mastObj.Name == "Rectangle")
 		        {
@@ -854,7 +854,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 	        if (masterExists == false)
 	        {
                 aMastObj = VisioEngine.BasicStencil.Masters.GetMaster(aMasterObj.ID);
-		        this.VisioEngine.DocObj.Masters.Add(aMastObj);
+		        VisioEngine.DocObj.Masters.Add(aMastObj);
 	        }
 
             long ii = VisioEngine.CurrentPageObj.AddShape(x1, y1, x2, y2, aMasterObj.Name);
@@ -884,7 +884,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                         aMasterObj = m;
                         // The connector shape is placed at a fixed position (1, 5). The two end
                         // shapes and connection point names passed in are not used to move it.
-                        fcr2JogObj = this.VisioEngine.CurrentPageObj.Shapes.GetShape(this.VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
+                        fcr2JogObj = VisioEngine.CurrentPageObj.Shapes.GetShape(VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
                         break;
                     }
                 }
@@ -893,21 +893,21 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                     if (m.Name == "Red.Flexi Interconn")
                     {
                         aMasterObj = m;
-                        fcr2JogObj = this.VisioEngine.CurrentPageObj.Shapes.GetShape(this.VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
+                        fcr2JogObj = VisioEngine.CurrentPageObj.Shapes.GetShape(VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
                         break;
                     }                        
                 }
                 else if (m.Name == "OrangeJog Interconn")
                 {
                     aMasterObj = m;
-                    fcr2JogObj = this.VisioEngine.CurrentPageObj.Shapes.GetShape(this.VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
+                    fcr2JogObj = VisioEngine.CurrentPageObj.Shapes.GetShape(VisioEngine.CurrentPageObj.AddShape(1, 5, aMasterObj.Name));
                     break;
                 }
             }
             Boolean masterExistsBlue = false;
             Boolean masterExistsRed = false;
             Boolean masterExistsOrange = false;
-            foreach (Master mastObj in this.VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
+            foreach (Master mastObj in VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
             {
                 if (color == "Blue" || color == "Purple" || color == "Green")
                 {
@@ -939,19 +939,19 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             if (masterExistsBlue == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(aMasterObj.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
             masterObj2 = new Master();
             if (masterExistsRed == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(aMasterObj.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
             masterObj2 = new Master();
             if (masterExistsOrange == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(aMasterObj.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
 
             if (fcr2JogObj != null)
@@ -973,7 +973,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             Master flexiBlue = new Master();
             Master flexiRed = new Master();
             Master flexiGreen = new Master();
-            foreach (Master m in this.VisioEngine.EssStencil.Masters)
+            foreach (Master m in VisioEngine.EssStencil.Masters)
             {
                 if (m.Name == "OrangeFlexi Interconn")
                 {
@@ -997,7 +997,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             Boolean masterExistsRed = false;
             Boolean masterExistsGreen = false;
 
-            foreach (Master mastObj in this.VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
+            foreach (Master mastObj in VisioEngine.DocObj.Masters) //ADDED TO MAKE SURE MASTER OBJECT EXISTS BEFORE ADDING IT.  OTHERWISE CAUSES EXCEPTION
             {
                 if (mastObj.Name == "OrangeFlexi Interconn")
                 {
@@ -1022,25 +1022,25 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             if (masterExistsOrange == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(flexiOrange.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
             masterObj2 = new Master();
             if (masterExistsBlue == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(flexiBlue.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
             masterObj2 = new Master();
             if (masterExistsRed == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(flexiRed.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
             masterObj2 = new Master();
             if (masterExistsGreen == false)
             {
                 masterObj2 = VisioEngine.EssStencil.Masters.GetMaster(flexiGreen.ID);
-                this.VisioEngine.DocObj.Masters.Add(masterObj2);
+                VisioEngine.DocObj.Masters.Add(masterObj2);
             }
 
             Shape textObj = null;

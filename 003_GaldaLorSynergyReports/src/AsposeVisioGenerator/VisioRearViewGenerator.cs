@@ -449,7 +449,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             {
                 // Every cable in the model is checked against each bridge port. When more than one
                 // cable matches, only the first is drawn.
-                var cables = ((GaldaLor.Synergy.Core.ModelSupport.Model)System.Model).OfType<Cable>().Where(c => IsValidControllerToBridgeCable(c, port));
+                var cables = System.Model.OfType<Cable>().Where(c => IsValidControllerToBridgeCable(c, port));
 
                 if (cables.Count() > 0)
                 {
@@ -510,7 +510,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
         private bool IsSASShelf(Shelf shelf)
         {
             // A stack of type Sas counts as a SAS shelf.
-            return shelf.Stack.Type == ShelfConnectionType.Sas;
+            return shelf.Stack.Type == ShelfConnectionType.SAS;
         }
 
         #endregion
