@@ -66,6 +66,11 @@ namespace GaldaLor.Synergy.Tests.LegacyPlugins
                 void Next() { Find<Button>("clNextStep").PerformClick(); }
 
                 Assert.True(Find<GroupBox>("gbStep1").Visible);
+                // The data set (step 5) is given first: each step entered up to step 4 and each network input recalculates,
+                // and step 6, which recalculates last, reports the use with the scenario's systems (no
+                // scenario model runs under Mono).
+                Find<ComboBox>("cbDataSetSizeUnitOfMeasure").SelectedItem = "GB";
+                Find<NumericUpDown>("nudDatasetSize").Value = 100;
                 Next();
                 Find<RadioButton>("rbCustomBandwidthType").Checked = true;
                 Find<NumericUpDown>("nudStartingBandwidthMbps").Value = 100;
@@ -76,9 +81,7 @@ namespace GaldaLor.Synergy.Tests.LegacyPlugins
                 Find<NumericUpDown>("nudNetworkLatencymsec").Value = 50;
                 Find<NumericUpDown>("nudPacketLossPercent").Value = 1;
                 Next();
-                Find<ComboBox>("cbDataSetSizeUnitOfMeasure").SelectedItem = "GB";
-                Find<NumericUpDown>("nudNetTransferSize").Value = 100;
-                Next();
+                Assert.Equal(100m, Find<NumericUpDown>("nudNetTransferSize").Value);
                 Assert.True(Find<GroupBox>("gbStep5").Visible);
 
                 // 100 Mbps at 80 % = 10 MB/s; a 2 MB window (1,994,752 bytes) over 50 ms allows 39.9 MB/s,
