@@ -66,9 +66,9 @@ namespace GaldaLor.Synergy.Tests.LegacyPlugins
                 void Next() { Find<Button>("clNextStep").PerformClick(); }
 
                 Assert.True(Find<GroupBox>("gbStep1").Visible);
-                // The data set (step 5) is given first: each step entered up to step 4 and each network input recalculates,
-                // and step 6, which recalculates last, reports the use with the scenario's systems (no
-                // scenario model runs under Mono).
+                // The data set (step 5) is given first: entering steps 1-4 and each network input
+                // recalculate, while step 6, which recalculates last, reports the use with the
+                // scenario's systems (no scenario model runs under Mono).
                 Find<ComboBox>("cbDataSetSizeUnitOfMeasure").SelectedItem = "GB";
                 Find<NumericUpDown>("nudDatasetSize").Value = 100;
                 Next();
