@@ -17,6 +17,7 @@ namespace Microsoft.Office.Interop.Visio
         void EndUndoScope(int nScopeID, bool bCommit);
     }
 
+    [System.Runtime.InteropServices.ProgId("Visio.Application")]
     public class ApplicationClass : Application
     {
         private int undoScopes;
