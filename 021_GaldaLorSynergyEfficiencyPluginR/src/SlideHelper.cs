@@ -14,7 +14,10 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Reporting {
             // The shape size is divided by 572 and multiplied by the dpi, so a width of 1144 at 96
             // dpi gives 192 pixels.
             Func<int, float, int> convert = (pptsize, resolution) => (int)Math.Round((float)pptsize / 572.0d * resolution);
-            return new Size(convert(shape.Width, bitmap.HorizontalResolution), convert(shape.Height, bitmap.VerticalResolution));
+            // Read through a Graphics: the same dpi on Windows, and Mono's libgdiplus gives a new bitmap 0.
+            using (var graphics = Graphics.FromImage(bitmap)) {
+                return new Size(convert(shape.Width, graphics.DpiX), convert(shape.Height, graphics.DpiY));
+            }
         }
     }
 }

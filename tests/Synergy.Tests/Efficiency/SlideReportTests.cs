@@ -1,0 +1,29 @@
+using System.IO;
+using GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific;
+using Xunit;
+
+namespace GaldaLor.Synergy.Tests.Efficiency
+{
+    public class SlideReportTests
+    {
+        [Fact]
+        public void ReportFillsTheTemplatesTagsFromTheEngine()
+        {
+            var engine = EfficiencyEngineTests.EngineWithTwoWorkloads();
+            var exporter = new EngineSlideExporter(engine, "StorEffTemplate.ppt", null);
+            string path = Path.Combine(Path.GetTempPath(), "storeff-report-test.ppt");
+
+            exporter.ExportToPowerPoint(path);
+            exporter.ExportToPDF(path + ".pdf");
+
+            string text = File.ReadAllText(path);
+            Assert.Contains("Storage Efficiency Proposer Report", text);
+            Assert.Contains("GaldaLor Hardware (EOY3)", text);
+            Assert.Contains("database", text);
+            Assert.Contains("file sharing", text);
+            Assert.Contains("Storage systems", text);
+            Assert.DoesNotContain("&lt;_", text);
+            Assert.True(new FileInfo(path + ".pdf").Length > 0);
+        }
+    }
+}
