@@ -18,7 +18,7 @@ using GaldaLor.Synergy.Reports.Model;
 namespace GaldaLor.Synergy.Reports.ViewModel
 {
 	[AutoNotifyPropertyChanged]
-	public class ModularDocumentEngineViewModel
+	public partial class ModularDocumentEngineViewModel
 	{
 		#region Private Fields
 

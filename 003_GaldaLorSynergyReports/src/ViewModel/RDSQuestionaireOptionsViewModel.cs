@@ -23,7 +23,7 @@ using System.Windows.Forms;
 namespace GaldaLor.Synergy.Reports.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class RDSQuestionaireOptionsViewModel
+    public partial class RDSQuestionaireOptionsViewModel
     {
         private const string RDS_DISCOVERY_QUESTIONAIRRE_FILE_NAME = "RDS+ Discovery Questionnaire.xls";
         private const string RDS_QUESTIONAIRE_SUGGESTED_FILE_NAME = "RDS+ Discovery Questionnaire";

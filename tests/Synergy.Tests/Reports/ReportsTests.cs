@@ -1,0 +1,66 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using GaldaLor.Synergy.Reports.ViewModel;
+using GaldaLor.Synergy.Reports.VisioGenerator;
+using Xunit;
+using ReportsUtil = GaldaLor.Synergy.Reports.Util.Util;
+
+namespace GaldaLor.Synergy.Tests.Reports
+{
+    /// <summary>
+    /// 003's reports as far as they run without model objects (a ScenarioModel can't be made
+    /// under Mono): the RDS questionnaire read from the shipped workbook, and the version and
+    /// size rules the CLI scripts are written with.
+    /// </summary>
+    public class ReportsTests
+    {
+        [Fact]
+        public void RdsQuestionnaireListsEachPackageSheetWithItsQualifications()
+        {
+            var viewModel = new RDSQuestionaireOptionsViewModel(null, null, null);
+
+            var packages = viewModel.Packages.ToList();
+
+            // "Title" and "Site Info" are no packages; "Basic+Advanced" names two qualifications
+            // already listed, and the "Qualification" header is none.
+            Assert.Equal(new[] { "Storage Setup", "Data Protection" }, packages.Select(p => p.Name));
+            Assert.Equal(new[] { "Basic", "Advanced" }, packages[0].Qualifications.Select(q => q.Name));
+        }
+
+        [Fact]
+        public void SellingAPackageSelectsItAndTellsTheView()
+        {
+            var viewModel = new RDSQuestionaireOptionsViewModel(null, null, null);
+            var packages = viewModel.Packages.ToList();
+            packages[1].Qualifications.First().IsChecked = true;
+            string changed = null;
+            ((INotifyPropertyChanged)viewModel).PropertyChanged += (sender, e) => changed = e.PropertyName;
+
+            packages[1].IsSold = true;
+
+            Assert.Equal("SelectedPackages", changed);
+            Assert.Equal(new[] { "Data Protection" }, viewModel.SelectedPackages.Select(p => p.Name));
+            Assert.False(packages[1].Qualifications.First().IsChecked);
+        }
+
+        [Fact]
+        public void OntapVersionsCompareByPartWithLettersReadAsZero()
+        {
+            Assert.True(ReportsUtil.IsHigherONTAPVersion("8.1P1", "8.1"));
+            Assert.False(ReportsUtil.IsHigherONTAPVersion("8", "8.1"));
+            Assert.True(ReportsUtil.IsHigherONTAPVersion("8.1", "8.1"));
+            Assert.False(ReportsUtil.IsHigherONTAPVersion("8.1", "8.1", false));
+        }
+
+        [Fact]
+        public void ByteSizesConvertToBinaryAndDecimalUnits()
+        {
+            long threeGiB = 3L * 1024 * 1024 * 1024;
+
+            Assert.Equal(3072m, SizeConverter.ConvertByteToSizeInUnit(threeGiB, "MiB"));
+            Assert.Equal(3.221225472m, SizeConverter.ConvertByteToSizeInUnit(threeGiB, "GB"));
+            Assert.Throws<NotImplementedException>(() => SizeConverter.ConvertByteToSizeInUnit(threeGiB, "PiB"));
+        }
+    }
+}
