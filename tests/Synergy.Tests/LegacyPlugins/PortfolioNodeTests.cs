@@ -108,6 +108,20 @@ namespace GaldaLor.Synergy.Tests.LegacyPlugins
         }
 
         [Fact]
+        public void OpenNewForm_OpensThePluginsFormOnTheData_AndClosingItFreesThePlugin()
+        {
+            var plugin = new CapacityWizardPlugin();
+            MyPortfolioDataRootNode data = NewDataRoot(MyPortfolioNodeFactory.Instance.createNewPortfolio());
+
+            SynergyForm form = plugin.openNewForm(data, " - cloned");
+
+            Assert.Equal("Capacity Wizard - cloned", form.Text);
+            Assert.Same(form, plugin.singleFormInstance);
+            form.Close();
+            Assert.Null(plugin.singleFormInstance);
+        }
+
+        [Fact]
         public void ExportToXmlFile_WritesAnXmlDocumentTheFactoryReadsBack()
         {
             MyPortfolioDataRootNode data = NewDataRoot(MyPortfolioNodeFactory.Instance.createNewPortfolio());
