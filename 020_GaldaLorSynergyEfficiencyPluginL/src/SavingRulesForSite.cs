@@ -2,8 +2,11 @@
  * Which space savings a workload's options allow at a site. Dedup and compression together are
  * counted through their combined percentage only, so the three savings never overlap.
  */
+using System;
+
 namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 {
+    [Serializable]
     public class SavingRulesForSite
     {
         private readonly IUseCase useCase;

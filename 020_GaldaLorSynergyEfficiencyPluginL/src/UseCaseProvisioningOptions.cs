@@ -23,6 +23,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
         /// <summary>
         /// Define the event.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
