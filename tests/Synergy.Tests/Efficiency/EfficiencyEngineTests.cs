@@ -73,7 +73,7 @@ namespace GaldaLor.Synergy.Tests.Efficiency
 
             Assert.Equal(1, builder.Model.StorageSystem.Rows.Count);
             var system = (GaldaLor.Synergy.Model.Portability.PortableModel.StorageSystemRow)builder.Model.StorageSystem.Rows[0];
-            Assert.Equal(((Data.DM.BoundPlatformOSRow)site.SiteSharedStorageSystemInformation.Tag).PlatformModelRow.Name, system.ImportedModel);
+            Assert.Equal(((GaldaLor.Synergy.Data.DM.BoundPlatformOSRow)site.SiteSharedStorageSystemInformation.Tag).PlatformModelRow.Name, system.ImportedModel);
             int shelves = site.SummarizeShelfInformation().Sum(s => s.TotalShelfCount);
             Assert.Equal(shelves, builder.Model.Shelf.Rows.Count);
             Assert.True(builder.Model.DiskDrive.Rows.Count >= shelves);

@@ -1,0 +1,23 @@
+using System;
+using GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific;
+using Xunit;
+
+namespace GaldaLor.Synergy.Tests.Efficiency
+{
+    public class SeriesTests
+    {
+        [Fact]
+        public void ClipboardTextForExcelHasTheYearsAndOneRowPerVendor()
+        {
+            var engine = EfficiencyEngineTests.EngineWithTwoWorkloads();
+
+            string[] lines = new FourYearShelfCount().GetClipboardTextForExcel(engine).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Equal("Name:\tShelves", lines[0]);
+            Assert.Equal("\t\tNow\tEOY1\tEOY2\tEOY3", lines[2]);
+            Assert.StartsWith("Shelves GaldaLor\tGaldaLor\t", lines[3]);
+            Assert.StartsWith("Shelves GaldaLor (un-opt)\tGaldaLor (un-opt)\t", lines[4]);
+            Assert.Equal(5, lines.Length);
+        }
+    }
+}
