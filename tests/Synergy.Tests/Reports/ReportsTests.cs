@@ -1,8 +1,12 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using Aspose.Diagram;
+using GaldaLor.Synergy.Reports.AsposeVisioGenerator;
 using GaldaLor.Synergy.Reports.ViewModel;
-using GaldaLor.Synergy.Reports.VisioGenerator;
+using SizeConverter = GaldaLor.Synergy.Reports.VisioGenerator.SizeConverter;
+using AsposeEngine = GaldaLor.Synergy.Reports.AsposeVisioGenerator.VisioEngine;
 using Xunit;
 using ReportsUtil = GaldaLor.Synergy.Reports.Util.Util;
 
@@ -10,8 +14,9 @@ namespace GaldaLor.Synergy.Tests.Reports
 {
     /// <summary>
     /// 003's reports as far as they run without model objects (a ScenarioModel can't be made
-    /// under Mono): the RDS questionnaire read from the shipped workbook, and the version and
-    /// size rules the CLI scripts are written with.
+    /// under Mono): the RDS questionnaire read from the shipped workbook, the logical diagram's
+    /// legend as the Aspose.Diagram stand-in saves it, and the version and size rules the CLI
+    /// scripts are written with.
     /// </summary>
     public class ReportsTests
     {
@@ -42,6 +47,26 @@ namespace GaldaLor.Synergy.Tests.Reports
             Assert.Equal("SelectedPackages", changed);
             Assert.Equal(new[] { "Data Protection" }, viewModel.SelectedPackages.Select(p => p.Name));
             Assert.False(packages[1].Qualifications.First().IsChecked);
+        }
+
+        [Fact]
+        public void LogicalViewLegendIsDrawnOnTheCurrentPage()
+        {
+            string stencils = Path.Combine(Path.GetDirectoryName(new Uri(typeof(AsposeEngine).Assembly.EscapedCodeBase).LocalPath), "AsposeVisioStencils");
+            var diagram = new Diagram(Path.Combine(stencils, "Drawing1.vst"), new LoadOptions(LoadFileFormat.VST));
+            AsposeEngine.DocObj = diagram;
+            AsposeEngine.CurrentPageObj = new Page { Name = "Logical Storage View" };
+            diagram.Pages.Add(AsposeEngine.CurrentPageObj);
+
+            new VisioLogicalViewGenerator().LogicalLegend();
+
+            string file = Path.GetTempFileName();
+            diagram.Save(file, SaveFileFormat.VDX);
+            string drawing = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.Equal(9, AsposeEngine.CurrentPageObj.Shapes.Cast<Shape>().Count());
+            Assert.Contains(">Volume Snap Reserve</text>", drawing);
+            Assert.Contains(">All Shapes are NOT Drawn to Scale</text>", drawing);
         }
 
         [Fact]
