@@ -155,6 +155,10 @@ namespace Aspose.Slides
 
         private static Point Site(Shape shape, int site)
         {
+            if (shape == null || site < 0)
+            {
+                throw new PptEditException("A connector can only be glued to a connection site of a shape.");
+            }
             switch (site % 4)
             {
                 case 0: return new Point(shape.X + shape.Width / 2, shape.Y);
@@ -225,6 +229,14 @@ namespace Aspose.Slides
                     Rows[r][c].ColSpan = Rows[r][c].RowSpan = 0;
             first.ColSpan = System.Math.Abs(c2 - c1) + 1;
             first.RowSpan = System.Math.Abs(r2 - r1) + 1;
+        }
+    }
+
+    /// <summary>Stand-in for Aspose.Slides.PptEditException: an edit the presentation cannot take.</summary>
+    public class PptEditException : System.Exception
+    {
+        public PptEditException(string message) : base(message)
+        {
         }
     }
 }
