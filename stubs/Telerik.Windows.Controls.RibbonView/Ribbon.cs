@@ -10,6 +10,15 @@ namespace Telerik.Windows.Controls
 {
     public class RadRibbonWindow : Window
     {
+        public static readonly DependencyProperty IconVisibilityProperty =
+            DependencyProperty.Register("IconVisibility", typeof(Visibility), typeof(RadRibbonWindow), new PropertyMetadata(Visibility.Visible));
+
+        /// <summary>Whether the title bar shows the window's icon.</summary>
+        public Visibility IconVisibility
+        {
+            get { return (Visibility)GetValue(IconVisibilityProperty); }
+            set { SetValue(IconVisibilityProperty, value); }
+        }
     }
 
     public class RadRibbonView : TabControl
