@@ -116,6 +116,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             private DataColumn columnOS;
             private DataColumn columnClient;
             private DataColumn columnPartner;
+            private DataColumn columnSelected;
             private DataColumn columnLastSeen;
             private DataColumn columnImportResult;
             private DataColumn columnSource;
@@ -136,6 +137,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             public DataColumn OSColumn { get { return this.columnOS; } }
             public DataColumn ClientColumn { get { return this.columnClient; } }
             public DataColumn PartnerColumn { get { return this.columnPartner; } }
+            public DataColumn SelectedColumn { get { return this.columnSelected; } }
             public DataColumn LastSeenColumn { get { return this.columnLastSeen; } }
             public DataColumn ImportResultColumn { get { return this.columnImportResult; } }
             public DataColumn SourceColumn { get { return this.columnSource; } }
@@ -161,6 +163,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
                 this.columnOS = base.Columns["OS"];
                 this.columnClient = base.Columns["Client"];
                 this.columnPartner = base.Columns["Partner"];
+                this.columnSelected = base.Columns["Selected"];
                 this.columnLastSeen = base.Columns["LastSeen"];
                 this.columnImportResult = base.Columns["ImportResult"];
                 this.columnSource = base.Columns["Source"];
@@ -177,6 +180,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
                 this.columnOS = Add("OS", typeof(string));
                 this.columnClient = Add("Client", typeof(string));
                 this.columnPartner = Add("Partner", typeof(bool));
+                this.columnSelected = Add("Selected", typeof(bool));
+                this.columnSelected.DefaultValue = false;
                 this.columnLastSeen = Add("LastSeen", typeof(DateTime));
                 this.columnImportResult = Add("ImportResult", typeof(string));
                 this.columnSource = Add("Source", typeof(string));
@@ -334,6 +339,10 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
             public string Client { get { return GetString(tableFoundSystem.ClientColumn); } set { SetString(tableFoundSystem.ClientColumn, value); } }
             public string ImportResult { get { return GetString(tableFoundSystem.ImportResultColumn); } set { SetString(tableFoundSystem.ImportResultColumn, value); } }
             public string Source { get { return GetString(tableFoundSystem.SourceColumn); } set { SetString(tableFoundSystem.SourceColumn, value); } }
+            public bool Selected {
+                get { return ((bool)(this[this.tableFoundSystem.SelectedColumn])); }
+                set { this[this.tableFoundSystem.SelectedColumn] = value; }
+            }
             public bool Partner {
                 get {
                     if (this.IsNull(tableFoundSystem.PartnerColumn)) throw new StrongTypingException("The value for column 'Partner' in table 'FoundSystem' is DBNull.", null);
