@@ -105,8 +105,8 @@ namespace GaldaLor.Synergy.Model.Translation
             }
             foreach (PortInformation portInfo in DecodesCardPortInformation.GetPortInformation(cardRow))
             {
-                // A card row whose IsTarget field holds exactly "yes" gives target ports by
-                // default. A missing value or any other text gives initiator ports.
+                // A card row whose IsTarget flag is set gives target ports by
+                // default. A missing or unset flag gives initiator ports.
                 bool isTarget = !cardRow.IsIsTargetNull() && cardRow.IsTarget ? true : false;
 
                 if (card.Controller is Controller)

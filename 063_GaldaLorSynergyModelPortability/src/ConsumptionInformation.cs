@@ -104,7 +104,7 @@ namespace GaldaLor.Synergy.Model.Portability
 
         public void WriteXml(System.Xml.XmlWriter writer)
         {
-            // Element names must match the names ReadXml looks up. Derived totals are not written
+            // Attribute names must match the names ReadXml looks up. Derived totals are not written
             // because they are recomputed from the stored parts.
             writer.WriteAttributeString("SizeAfterSnapshotReserve", this.SizeAfterSnapshotReserve.ToString());
             writer.WriteAttributeString("UsedByData", this.UsedByData.ToString());
