@@ -26,6 +26,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
 
         private ScenarioModel model;
         private SnapMirror selectedSnapMirror;
+        private bool isTextEnabled;
 
         #endregion Private Fields
 
@@ -155,7 +156,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         /// <value>
         /// The IsTextEnabled.
         /// </value>
-        public bool IsTextEnabled { get; private set; }
+        public bool IsTextEnabled
+        {
+            get { return isTextEnabled; }
+            // The unwoven aspect raises nothing; the details fields follow this flag.
+            private set { isTextEnabled = value; OnPropertyChanged("IsTextEnabled"); }
+        }
 
         /// <summary>
         /// Gets or sets the selected snapMirror.
@@ -174,7 +180,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             {
                 selectedSnapMirror = value;
                 // Any assignment enables the text fields, including setting the selection to null.
-                // The flag raises no change notice of its own.
                 IsTextEnabled = true;
                 // The cron job list and the type both depend on the selection, so the view is told
                 // to re-read them.

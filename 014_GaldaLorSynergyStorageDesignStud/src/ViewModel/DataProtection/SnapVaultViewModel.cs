@@ -149,7 +149,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
         public bool IsTextEnabled
         {
             get { return isTextEnabled; }
-            private set { isTextEnabled = value; }
+            // The unwoven aspect raises nothing; the details fields follow this flag.
+            private set { isTextEnabled = value; OnPropertyChanged("IsTextEnabled"); }
         }
 
         public SnapVault SelectedSnapVault
@@ -177,6 +178,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
 
         private void AttachCommand()
         {
+            // A double-clicked row enables its fields, as in SnapMirrorViewModel.
+            GridRowDoubleClickCommand = new ComposableCommand(() => IsTextEnabled = true);
             DeleteCommand = new ComposableCommand(Delete);
             OpenCronJobsCommand = new ComposableCommand(OpenCronJobs);
         }
