@@ -1,6 +1,7 @@
 /*
- * Supports the NFS export list screen; the class defines no handlers or state of its own, so what
- * it shows comes from the markup its constructor loads.
+ * Supports the NFS export list screen; the class defines no state of its own, so what it shows
+ * comes from the markup its constructor loads, and its one handler hands the trees' selection to
+ * the view model.
  */
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -21,6 +22,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public NFSExportsListView()
         {
             InitializeComponent();
+        }
+
+        // Either tree's selection is read-only, so it is handed over here; the view model opens the editor.
+        private void Tree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.AccessControls.NFSExportsListViewModel)DataContext).SelectedItem = ((RadTreeView)sender).SelectedItem;
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Backs the port set list screen; the class defines no handlers or state, and its constructor only
- * loads the XAML-defined layout.
+ * Backs the port set list screen; the class defines no state, and its one handler hands the
+ * trees' selection to the view model.
  */
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -20,6 +20,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public PortSetListView()
         {
             InitializeComponent();
+        }
+
+        // Either tree's selection is read-only, so it is handed over here; the view model opens the editor.
+        private void Tree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.AccessControls.PortsetListViewModel)DataContext).SelectedItem = ((RadTreeView)sender).SelectedItem;
         }
     }
 }

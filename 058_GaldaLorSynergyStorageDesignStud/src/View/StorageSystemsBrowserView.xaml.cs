@@ -14,5 +14,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.View
             // call.
             InitializeComponent();
         }
+
+        // The tree's selection is read-only, so it is handed to the view model, which enables OK.
+        private void StorageTree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.StorageSystemsBrowserViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
+        }
     }
 }

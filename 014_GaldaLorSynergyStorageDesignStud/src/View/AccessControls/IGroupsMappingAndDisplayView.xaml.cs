@@ -1,8 +1,9 @@
 /*
  * IGroupsMappingAndDisplayView: the code creates this view but the first commit holds neither its markup nor its
- * code-behind; this is its plainest working form (an empty layout bound to the view model).
+ * code-behind; this is its plainest working form: the controller tree hands its selection to the view model.
  */
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls
 {
@@ -11,6 +12,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.AccessControls
         public IGroupsMappingAndDisplayView()
         {
             InitializeComponent();
+        }
+
+        // The tree's selection is read-only, so it is handed over here; an iGroup opens its details.
+        private void ControllersTree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((IGroupsMappingAndDisplayViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
         }
     }
 }

@@ -94,16 +94,34 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             }
         }
 
-        [AlsoNotifyForDerivedProperties(new string[] { "AddACLEntryEnabled" })]
-        public string UserGroup { get; set; }
+        // The setters below raise what the unwoven aspects would: the property and the derived
+        // enabled flag that the view's buttons follow.
+        private string userGroup;
+        private string selectedAccessLevel;
+        private ACLEditorViewModel selectedACLEntry;
 
         [AlsoNotifyForDerivedProperties(new string[] { "AddACLEntryEnabled" })]
-        public string SelectedAccessLevel { get; set; }
+        public string UserGroup
+        {
+            get { return userGroup; }
+            set { userGroup = value; OnPropertyChanged("UserGroup"); OnPropertyChanged("AddACLEntryEnabled"); }
+        }
+
+        [AlsoNotifyForDerivedProperties(new string[] { "AddACLEntryEnabled" })]
+        public string SelectedAccessLevel
+        {
+            get { return selectedAccessLevel; }
+            set { selectedAccessLevel = value; OnPropertyChanged("SelectedAccessLevel"); OnPropertyChanged("AddACLEntryEnabled"); }
+        }
 
         public ObservableCollection<ACLEditorViewModel> SortedACLEntries { get; private set; }
 
         [AlsoNotifyForDerivedProperties(new string[] { "DeleteACLEntryEnabled" })]
-        public ACLEditorViewModel SelectedACLEntry { get; set; }
+        public ACLEditorViewModel SelectedACLEntry
+        {
+            get { return selectedACLEntry; }
+            set { selectedACLEntry = value; OnPropertyChanged("SelectedACLEntry"); OnPropertyChanged("DeleteACLEntryEnabled"); }
+        }
 
         public bool AddACLEntryEnabled
         {

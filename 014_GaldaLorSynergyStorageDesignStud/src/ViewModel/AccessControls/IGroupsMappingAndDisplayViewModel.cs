@@ -81,6 +81,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 				{
 					this.selectedItem = value;
 				}
+
+				// Raised by hand: the unwoven aspects announce neither the details nor the derived flags.
+				OnPropertyChanged( "SelectedItem" );
+				OnPropertyChanged( "IGroupDetailsViewModel" );
+				OnPropertyChanged( "IsController" );
+				OnPropertyChanged( "ShowWelcomeView" );
 			}
 		}
 
