@@ -14,5 +14,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         {
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// The tree's selection is read-only, so it is handed to the view model, which opens the editor.
+        /// </summary>
+        private void HostsTree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.Hosts.HostListViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
+        }
     }
 }

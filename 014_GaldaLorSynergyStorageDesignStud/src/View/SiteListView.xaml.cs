@@ -1,8 +1,9 @@
 /*
  * SiteListView: the code creates this view but the first commit holds neither its markup nor its
- * code-behind; this is its plainest working form (an empty layout bound to the view model).
+ * code-behind; this is its plainest working form: the site tree hands its selection to the view model.
  */
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -11,6 +12,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public SiteListView()
         {
             InitializeComponent();
+        }
+
+        // The tree's selection is read-only, so it is handed over here; the view model opens the editor.
+        private void SitesTree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((SiteListViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
         }
     }
 }

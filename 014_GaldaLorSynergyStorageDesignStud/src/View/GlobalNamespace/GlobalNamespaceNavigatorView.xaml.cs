@@ -14,5 +14,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.GlobalNamespace
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The tree's selection is read-only, so it is handed to the view model; a vserver opens its namespace.
+        /// </summary>
+        private void Tree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.GlobalNamespace.GlobalNamespaceNavigatorViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
+        }
     }
 }

@@ -19,5 +19,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.ThirdPartyStorage
             // elements before this.
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// The tree's selection is read-only, so it is handed to the view model, which opens the editor.
+        /// </summary>
+        private void ArraysTree_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((ViewModel.ThirdPartyStorage.ThirdPartyStorageNavigationViewModel)DataContext).SelectedItem = ((Telerik.Windows.Controls.RadTreeView)sender).SelectedItem;
+        }
     } //end-class
 }

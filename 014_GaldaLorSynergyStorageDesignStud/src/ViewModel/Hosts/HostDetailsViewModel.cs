@@ -139,7 +139,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         public bool IsParentHostEnabled
         {
             get { return isParentHostEnabled; }
-            set { isParentHostEnabled = value; }
+            // Raised by hand: the unwoven aspect announces nothing, and the parent host box follows it.
+            set { isParentHostEnabled = value; OnPropertyChanged("IsParentHostEnabled"); }
         }
 
         public bool IsVirtualHostEnabled
@@ -203,7 +204,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         public Initiator ISCSI
         {
             get { return iSCSI; }
-            private set { iSCSI = value; }
+            // Raised by hand, so the initiator fields follow the IncludeInitiator box.
+            private set { iSCSI = value; OnPropertyChanged("ISCSI"); }
         }
 
         public bool IsSnapDriveIstalled

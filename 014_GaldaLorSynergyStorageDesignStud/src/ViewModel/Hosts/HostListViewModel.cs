@@ -136,6 +136,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
             IEnumerable<Host> hosts = this.ScenarioModel.Hosts.Where(host => host.Type == Host.HostType.PHYSICAL || (host.Type == Host.HostType.VIRTUAL && host.ParentHost == null));
             // Builds a new collection each time rather than editing the old one.
             this.Hosts = new Collection<Host>(hosts.ToList());
+            // The list is a new one each time; the unwoven aspect would announce it.
+            OnPropertyChanged("Hosts");
         }
         #endregion
 

@@ -67,12 +67,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
         }
 
         /// <summary>
-        /// RackGroups has no change notification of its own, so the weaving attribute is relied on
-        /// to announce the new value.
+        /// RackGroups has no change notification of its own, and the weaving attribute that would
+        /// announce it is not woven, so the new lists are announced here.
         /// </summary>
         public void UpdateProxies()
         {
             RackGroups = CreateProxies();
+            OnPropertyChanged("SortedMembers");
+            OnPropertyChanged("RackGroups");
         }
         
         public IEnumerable<RackGroup> RackGroups

@@ -68,8 +68,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartySto
         {
             get { return lunSize;  }
             // The backing field keeps the typed value. The drive gets the converted byte size and
-            // a new capacity summary.
-            set { lunSize = value; SetLunSize(lunSize); }
+            // a new capacity summary. The derived size is announced by hand (the aspect is unwoven).
+            set { lunSize = value; SetLunSize(lunSize); OnPropertyChanged("ONTAPLunSize"); }
         }
 
         public bool BlockChecksum
@@ -77,13 +77,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartySto
             get { return Drive.Checksum == ThirdPartyDrive.ChecksumType.Block; }
             // Setting false is ignored. The checksum only changes when the other option is set to
             // true.
-            set { if (value) Drive.Checksum = ThirdPartyDrive.ChecksumType.Block; }
+            set { if (value) Drive.Checksum = ThirdPartyDrive.ChecksumType.Block; OnPropertyChanged("ONTAPLunSize"); }
         }
 
         public bool ZoneChecksum
         {
             get { return Drive.Checksum == ThirdPartyDrive.ChecksumType.Zone; }
-            set { if (value) Drive.Checksum = ThirdPartyDrive.ChecksumType.Zone; }
+            set { if (value) Drive.Checksum = ThirdPartyDrive.ChecksumType.Zone; OnPropertyChanged("ONTAPLunSize"); }
         }
 
         public string ONTAPLunSize
