@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
     }
 
     [AutoNotifyPropertyChanged]
-    public class RWBApplicationDetailsViewModel
+    public partial class RWBApplicationDetailsViewModel
     {
         #region events
         public event ApplyRevertChangesDelegate ApplyRevertChanges;
@@ -48,6 +48,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
         private bool isNewRequirement;
         private int applyButtonClickedCount;
         private Requirement appliedRequirement;
+        private Visibility isVisible, applyButtonVisibility, cancelButtonVisibility, revertButtonVisibility;
 
         public RWBApplicationDetailsViewModel(Requirement requirement, bool isNewRequirement)
         {
@@ -79,18 +80,34 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
         /// <summary>
         /// IsVisible
         /// </summary>
-        public Visibility IsVisible { get; set; }
+        public Visibility IsVisible
+        {
+            get { return isVisible; }
+            set { isVisible = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsVisible"); }
+        }
 
         /// <summary>
         /// CurrentApplicationView
         /// </summary>
         public System.Windows.Controls.UserControl CurrentApplicationView { get; set; }
 
-        public Visibility ApplyButtonVisibility { get; private set; }
+        public Visibility ApplyButtonVisibility
+        {
+            get { return applyButtonVisibility; }
+            private set { applyButtonVisibility = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("ApplyButtonVisibility"); }
+        }
 
-        public Visibility CancelButtonVisibility { get; private set; }
+        public Visibility CancelButtonVisibility
+        {
+            get { return cancelButtonVisibility; }
+            private set { cancelButtonVisibility = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CancelButtonVisibility"); }
+        }
 
-        public Visibility RevertButtonVisibility { get; private set; }
+        public Visibility RevertButtonVisibility
+        {
+            get { return revertButtonVisibility; }
+            private set { revertButtonVisibility = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("RevertButtonVisibility"); }
+        }
 
         public ComposableCommand ApplyCommand { get; private set; }
 

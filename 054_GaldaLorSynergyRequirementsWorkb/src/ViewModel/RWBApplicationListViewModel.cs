@@ -72,6 +72,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
             this.ApplicationTypes = new ObservableCollection<string>(RWBBehaviorFactory.GetValidApplicationTypes());
             this.Requirements = new ObservableCollection<RequirementViewModel>();
             this.AddRequirementCommand = new ComposableCommand(this.AddRequirementView);
+            this.EditRequirementCommand = new ComposableCommand(this.EditRequirementView);
             if (this.model.Requirements.Count > 0)
             {
                 List<Requirement> requirementGroups = this.model.Requirements.ToList();
@@ -117,6 +118,21 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
                 newReqViewModel.IsNewRequirement = true;
 
                 this.AddRequirement(newRequirement, newReqViewModel);
+            }
+        }
+
+        /// <summary>
+        /// Edits the requirement whose list entry the command came from: as with an add, uncommitted
+        /// changes are offered for saving first (Cancel changes nothing), then the selection moves to
+        /// the entry, and selecting it shows its details.
+        /// </summary>
+        /// <param name="requirementViewModel">The entry's RequirementViewModel.</param>
+        public void EditRequirementView(Object requirementViewModel)
+        {
+            if (this.PromptTheUserToSaveTheChangesIfUncommittedChangesExists())
+            {
+                this.Requirements.Where(r => r != requirementViewModel).ToList().ForEach(r => r.IsSelected = false);
+                ((RequirementViewModel)requirementViewModel).IsSelected = true;
             }
         }
 

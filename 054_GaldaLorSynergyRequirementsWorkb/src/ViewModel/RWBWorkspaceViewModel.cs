@@ -15,7 +15,8 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
 {
     /// <summary>
     /// The aspect weaves property change notification into this class through the OnPropertyChanged
-    /// hooks below, which are left empty here so that derived classes can override them.
+    /// hooks below, which stay virtual so that derived classes can override them; this build does
+    /// not weave, so OnPropertyChanged raises PropertyChanged itself.
     /// </summary>
     [AutoNotifyPropertyChanged]
     public class RWBWorkspaceViewModel : IHaveOnPropertyChangedMethod, INotifyPropertyChanged, IHaveOnExtendedPropertyChangedMethod
@@ -35,7 +36,14 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
         /// <summary>
         /// RWBApplicationDetailsViewModel is to manage different view models based on different application categories
         /// </summary>
-        public RWBApplicationDetailsViewModel RWBApplicationDetailsViewModel { get; set; }
+        public RWBApplicationDetailsViewModel RWBApplicationDetailsViewModel
+        {
+            get { return rwbApplicationDetailsViewModel; }
+            // Each selection hands in a new details view model, which the workspace view shows.
+            set { rwbApplicationDetailsViewModel = value; OnPropertyChanged("RWBApplicationDetailsViewModel"); }
+        }
+
+        private RWBApplicationDetailsViewModel rwbApplicationDetailsViewModel;
 
         /// <summary>
         /// WelcomeViewModel contains contents on Welcome screen. 
@@ -254,6 +262,8 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
 
         protected virtual void OnPropertyChanged(string propertyName)
         {
+            // What the aspect weaves in, written out because this build does not weave.
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #endregion INotifyPropertyChanged Members

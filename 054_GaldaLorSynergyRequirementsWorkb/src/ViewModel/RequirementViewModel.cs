@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 	/// this view model too.
 	/// </summary>
 	[AutoNotifyPropertyChanged(Hierarchical = true)]
-	public class RequirementViewModel : ICheckRequirementName {
+	public partial class RequirementViewModel : ICheckRequirementName {
 
 		#region Member variables
 
@@ -27,6 +27,8 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 		private string uniqueApplicationName;
 		private string applicationName;
 		private bool askForSave;
+		private System.Windows.Visibility notesIcon;
+		private System.Windows.Visibility visible;
 
 
 
@@ -84,9 +86,15 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 			}
 		}
 
-		public System.Windows.Visibility NotesIcon { get; set; }
+		public System.Windows.Visibility NotesIcon {
+			get { return notesIcon; }
+			set { notesIcon = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("NotesIcon"); }
+		}
 
-		public System.Windows.Visibility Visible { get; set; }
+		public System.Windows.Visibility Visible {
+			get { return visible; }
+			set { visible = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("Visible"); }
+		}
 
 		public bool IsSelected {
 			get { return isSelected; }
@@ -112,6 +120,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 				// same value again does nothing.
 				if (isSelected != value) {
 					isSelected = value;
+					((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsSelected");
 					IsEnabled = true;
 					if (value) {
 						ShowRequirementDetailView();
@@ -136,7 +145,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 			// name becomes 32 characters. The full text stays available through
 			// UniqueApplicationNameToolTip.
 			get { return uniqueApplicationName = GetUniqueApplicationName().Length < 30 ? GetUniqueApplicationName() : GetUniqueApplicationName().Substring(0, 29) + "..."; }
-			set { uniqueApplicationName = value; }
+			set { uniqueApplicationName = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("UniqueApplicationName"); }
 
 		}
 

@@ -1,14 +1,15 @@
 using System.Windows;
 using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.Core.Interfaces;
 
 namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
 {
     /// <summary>
-    /// The aspect adds change notification, so setting IsVisible, an auto-property, raises
-    /// PropertyChanged without hand-written code.
+    /// The aspect adds change notification; this build does not weave, so IsVisible's setter
+    /// raises it through WelcomeViewModel.Notification.cs.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class WelcomeViewModel
+    public partial class WelcomeViewModel
     {
         #region Public properties
         public string WelcomeText { get { return welcomeText; } }
@@ -16,10 +17,16 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
         /// Default is Visibility.Visible, the enum's zero value, so the panel shows until something
         /// sets it otherwise.
         /// </summary>
-        public Visibility IsVisible { get; set; }
+        public Visibility IsVisible
+        {
+            get { return isVisible; }
+            set { isVisible = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsVisible"); }
+        }
         #endregion // Public properties
 
         #region Private vars
+        private Visibility isVisible;
+
         /// <summary>
         /// Environment.NewLine twice puts a blank line between the two paragraphs.
         /// </summary>
