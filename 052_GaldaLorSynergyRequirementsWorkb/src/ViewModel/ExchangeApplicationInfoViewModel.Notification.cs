@@ -1,6 +1,6 @@
 /*
  * The change notification that the AutoNotifyPropertyChanged aspect gives ExchangeApplicationInfoViewModel when PostSharp
- * weaves the assembly: the PropertyChanged event and the IHaveOnPropertyChangedMethod that the Application setter's revert casts itself to.
+ * weaves the assembly: the PropertyChanged event and the IHaveOnPropertyChangedMethod that the Application setter's revert and the basic/advanced switch (IsAdvanced) cast themselves to.
  * Written out because this build does not weave.
  */
 using System.ComponentModel;

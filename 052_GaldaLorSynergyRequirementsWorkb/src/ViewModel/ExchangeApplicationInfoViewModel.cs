@@ -291,6 +291,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
             // A missing "ExchangeDetails" key counts as basic mode.
             this.isBasicMode = this.applicationSpecificRequirements.ContainsKey("ExchangeDetails") ? this.applicationSpecificRequirements["ExchangeDetails"].Equals(ExchangeDetails.Basic.ToString()) : true;
             this.IsAdvanced = this.isBasicMode ? Visibility.Collapsed : Visibility.Visible;
+            ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("IsAdvanced");
         }
 
         private void ShowBasicOrAdvancedView()

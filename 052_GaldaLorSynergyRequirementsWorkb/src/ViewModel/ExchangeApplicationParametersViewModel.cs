@@ -1,4 +1,5 @@
 using GaldaLor.Synergy.Core.Aspects;
+using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Model.Things;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
     /// ApplicationParameterHeading refresh bound views when ShowHideControls assigns them.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ExchangeApplicationParametersViewModel
+    public partial class ExchangeApplicationParametersViewModel
     {
         private OptionDictionary applicationSpecificRequirements;
         private int profileCount;
@@ -222,6 +223,11 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
             // ignored.
             ApplicationParameterHeading = "Application Parameters (" + exchangeVersion + " - " + (isAdvanced ? 
                 "Profile " + profileNumber : "Basic") + ")";
+            // Raised by hand because this build does not weave the aspect: a switch between basic
+            // and advanced changes the panels already shown.
+            ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("IsAdvanced");
+            ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("IsBasic");
+            ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("ApplicationParameterHeading");
         }
     }
 }
