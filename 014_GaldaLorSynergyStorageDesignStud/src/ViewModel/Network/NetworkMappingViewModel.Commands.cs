@@ -32,6 +32,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             DropCommand = new ComposableCommand((Action<object>)((param) => {
                 Drop(param);
             }));
+            // Unmapping runs through UnMapPortCommand, in one undo group on the scenario's provider.
+            var unMapPort = new UnMapPortCommand { UndoProvider = UndoProvider };
+            UnMapPortCommand = new Telerik.Windows.Controls.DelegateCommand(unMapPort.Execute, unMapPort.CanExecute);
         }
 
         void Drop(object param)
