@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
 {
@@ -14,6 +16,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
         public ControllerPortsNavigationView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection opens the editor of the selected port, as the view model's
+        /// SelectedItem does.
+        /// </summary>
+        private void Ports_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((ControllerPortsNavigationViewModel)DataContext).SelectedItem = e.NewValue;
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
 {
@@ -13,6 +15,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
 		public HomePortMappingView()
 		{
             this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// The tree's selection goes to the view model, which opens the selected item's editor.
+		/// </summary>
+		private void HomePorts_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+		{
+			((HomePortMappingViewModel)DataContext).SelectedItem = e.NewValue;
 		}
     }
 }

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
 using Telerik.Windows.Controls;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
@@ -15,6 +17,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
         public HostNetworkAdapters()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection goes to the view model, which opens the selected item's editor.
+        /// </summary>
+        private void Adapters_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((HostNetworkAdaptersViewModel)DataContext).SelectedItem = e.NewValue;
         }
     }
 }

@@ -1,8 +1,10 @@
 /*
  * SwitchesView: the code creates this view but the first commit holds neither its markup nor its
- * code-behind; this is its plainest working form (an empty layout bound to the view model).
+ * code-behind; this is its plainest working form.
  */
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
 {
@@ -11,6 +13,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View.Network
         public SwitchesView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection goes to the view model, which opens the selected item's editor.
+        /// </summary>
+        private void Switches_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((SwitchesViewModel)DataContext).SwitchToEditorWindow(e.NewValue);
         }
     }
 }
