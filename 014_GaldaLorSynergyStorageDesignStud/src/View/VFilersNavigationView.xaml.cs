@@ -2,6 +2,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
     using System.Windows;
     using System.Windows.Controls;
+    using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization;
     using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 
     /// <summary>
@@ -16,6 +17,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         {
             // Loads the filer navigation markup; named elements exist only once this call has run.
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection goes to the view model, which opens the selected item's editor.
+        /// </summary>
+        private void VFilers_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((VFilersNavigationViewModel)DataContext).SelectedItem = e.NewValue;
         }
     }
 }
