@@ -79,6 +79,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     this.PCICardViews.Add(new PCICardDetailViewModel(this, i + 1));
             }
             this.SupportedNetworkAdapters = FetchBoundedPCICardsForSystem.FetchBoundedNetWorkCards(this.SelectedSystem.BoundPlatformIfKnown);
+            this.SupportedDiskShelfAdapters = FetchBoundedPCICardsForSystem.FetchBoundedDiskAdapters(this.SelectedSystem.BoundPlatformIfKnown);
+            this.SupportedOtherAdapters = FetchBoundedPCICardsForSystem.FetchBoundedOtherCards(this.SelectedSystem.BoundPlatformIfKnown);
         }
         #endregion
 

@@ -78,6 +78,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             SelectedAggregates = new AggregateViewModel
                                      (SelectedSystem, WorkSpaceViewMode.MySWBSetting);
             StorageSummary = new StorageSummaryViewModel(SelectedSystem);
+            SelectedPCICards = new PCICardViewModel(SelectedSystem);
 
             //// Populate the Platform ComboBox using the specified Storage System
            
