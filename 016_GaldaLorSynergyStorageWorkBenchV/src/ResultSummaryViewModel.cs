@@ -205,6 +205,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // True when the scenario holds at least one storage system that is not E-Series.
             bool hasAccessTier = model.OfType<StorageSystem>().Where(s => !s.IsESeries()).Any();
             DiskCountChartSeries = ChartSeriesBuilder.BuildDiskCountChartSeries(Summary.DriveCountSummary, hasAccessTier);
+            // The notices the woven aspect raises after the two series setters.
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CapacityChartSeries");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("DiskCountChartSeries");
         }
     }
 }

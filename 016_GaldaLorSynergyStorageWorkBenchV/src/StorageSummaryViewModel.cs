@@ -131,6 +131,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             // The flag is true for systems that are not E-Series, matching
             // DedicatedDriveVisibility.
             DiskCountChartSeries = ChartSeriesBuilder.BuildDiskCountChartSeries(Summary.DriveCountSummary, !StorageSystem.IsESeries());
+            // The notices the woven aspect raises after the two series setters.
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CapacityChartSeries");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("DiskCountChartSeries");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("UsableSize_TB");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("UsableSize_TiB");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("YieldLabel");

@@ -16,6 +16,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.View
 			// Needed so the chart doesn't mess up the layout
 			( DiskAllocationChart.DefaultView.ChartLegend as System.Windows.Controls.HeaderedItemsControl ).Header = " ";
 			( CapacityChart.DefaultView.ChartLegend as System.Windows.Controls.HeaderedItemsControl ).Header = " ";
+			// Each chart's DataContext is its series, bound in the XAML.
+			SummaryChart.ShowDataContext(DiskAllocationChart, () => new Telerik.Windows.Controls.Charting.PieSeriesDefinition());
+			SummaryChart.ShowDataContext(CapacityChart, () => new Telerik.Windows.Controls.Charting.BarSeriesDefinition());
 		}
 	}
 }
