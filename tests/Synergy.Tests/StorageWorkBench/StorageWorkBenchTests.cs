@@ -81,6 +81,21 @@ namespace GaldaLor.Synergy.Tests.StorageWorkBench
         }
 
         [Fact]
+        public void TheESeriesPlatformOffersAnExpansionShelfInTheWorkbenchShelfMap()
+        {
+            // The E-Series platform the workbench lists, and the shelves and drives its own fetch
+            // offers a system on it: the embedded DE6600 and the DE1600 expansion shelf.
+            var eSeries = GaldaLorSupportedPlatform.GetSupportedESeriesSystems().Single().GetBoundPlatformOSRows().Single();
+
+            var map = BoundedShelfDriveForNewSystem.CreateShelfSWBDriveMapForStorageSystem(eSeries);
+
+            Assert.Equal(new[] { "DE1600", "DE6600" }, map.Keys.OrderBy(k => k));
+            Assert.Equal("E-X4041A", Assert.Single(map["DE1600"]).DriveRow.PartNumber);
+            // The Shelves tab's map (ShelfSummaryViewModel) holds only the expansion shelf.
+            Assert.Equal("DE1600", Assert.Single(eSeries.CreateShelfConfigProxyMapping()).Key);
+        }
+
+        [Fact]
         public void DiskCountSeriesListsTheRolesInOrderAndMergesTheSpares()
         {
             var counts = new DriveCountSummary(20, 4) { ShelfRoundingSpareCount = 1, PolicyBasedSpareCount = 2 };
