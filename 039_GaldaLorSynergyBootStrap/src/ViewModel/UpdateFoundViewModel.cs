@@ -111,7 +111,7 @@ namespace GaldaLor.Synergy.BootStrap.ViewModel
 
         private void AssignTitleAndText()
         {
-            string strNotes = notesURL.Length <= 0
+            string strNotes = String.IsNullOrEmpty(notesURL)
                 ? string.Empty
                 : string.Format(Resources.MSG_NOTES_URL, notesURL);
             string[] arrPlaceholders = { newVersion, component, oldVersion, strNotes };
