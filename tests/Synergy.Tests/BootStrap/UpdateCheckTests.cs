@@ -52,6 +52,16 @@ namespace GaldaLor.Synergy.Tests.BootStrap
             Assert.True(Compare("<Patch><Version>0.0.0.0</Version>" + CompareFile + "</Patch>") >= 0);
         }
 
+        /// <summary>The program's assemblies carry its version, so an installer of that version is no update and the next one is.</summary>
+        [Fact]
+        public void InstallerOfTheBuiltVersionIsNoUpdate()
+        {
+            Version built = AssemblyUtil.Instance.GetAssemblyVersion(typeof(UpdateUtil).Assembly);
+            Assert.NotEqual(new Version(0, 0, 0, 0), built);
+            Assert.Equal(0, Compare("<Installer><Version>" + built + "</Version>" + CompareFile + "</Installer>"));
+            Assert.True(Compare("<Installer><Version>" + new Version(built.Major, built.Minor, built.Build, built.Revision + 1) + "</Version>" + CompareFile + "</Installer>") < 0);
+        }
+
         [Fact]
         public void MissingFileIsAnUpdateOnlyWhenItIsToBeInstalledIfMissing()
         {
