@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace GaldaLor.Synergy
 {
@@ -43,7 +44,7 @@ namespace GaldaLor.Synergy
         }
 
         /// <summary>
-        /// Returns the first argument that matches none of the known switches (case-insensitive),
+        /// Returns the first argument that is none of the known switches (BootCommon.IsCommandLineParam),
         /// or an empty string when there are no arguments or all are switches.
         /// </summary>
         private string GetFilenameToImportFromCommandLine(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs eventArgs)
@@ -51,15 +52,7 @@ namespace GaldaLor.Synergy
             string fileName = string.Empty;
             foreach (string filename in eventArgs.CommandLine)
             {
-                bool isAValidParam = true;
-                foreach (string param in BootStrap.BootCommon.CommandLineParams)
-                {
-                    if (StringComparer.InvariantCultureIgnoreCase.Compare(filename, param) == 0)
-                    {
-                        isAValidParam = false;
-                        break;
-                    }
-                }
+                bool isAValidParam = !BootStrap.BootCommon.IsCommandLineParam(filename);
 
                 if (isAValidParam)
                 {
@@ -79,11 +72,11 @@ namespace GaldaLor.Synergy
             // Brings the running instance forward before any file from the new launch is imported.
             this.eventHandler.Activate();
 
-            if (eventArgs.CommandLine.Count > 0)
+            string fileName = eventArgs.CommandLine.LastOrDefault(arg => !BootStrap.BootCommon.IsCommandLineParam(arg));
+            if (fileName != null)
             {
-                // Only the last argument is imported, and it is not filtered against the known
-                // switches.
-                GaldaLor.Synergy.BootStrap.FrameworkUtil.Instance.Framework.ImportFile(eventArgs.CommandLine[eventArgs.CommandLine.Count - 1]);
+                // Only the last argument that is not a known switch is imported.
+                GaldaLor.Synergy.BootStrap.FrameworkUtil.Instance.Framework.ImportFile(fileName);
             }
         }
 

@@ -34,10 +34,19 @@ namespace GaldaLor.Synergy.BootStrap
         /// </summary>
         private static Version developmentVersion = new Version("2.0.0.5");
 
-        static string[] commandLineParams = { "-dev", "-nodev", "-trace" };
+        static string[] commandLineParams = { "-dev", "-nodev", "-trace", "-testupdates", "-stageSynergyWeb" };
         public static string[] CommandLineParams
         {
             get { return commandLineParams; }
+        }
+
+        /// <summary>
+        /// True for a switch the code reads, not a file: one of CommandLineParams, ignoring case, at
+        /// the start of the argument, since "-stageSynergyWeb" carries its address appended.
+        /// </summary>
+        public static bool IsCommandLineParam(string arg)
+        {
+            return commandLineParams.Any(param => arg.StartsWith(param, StringComparison.InvariantCultureIgnoreCase));
         }
 
         public bool HaveAdminRights()
