@@ -39,11 +39,11 @@ namespace GaldaLor.Synergy.Plugin.Interfaces
         ReplaceSystems = CloseAndReplaceSystems,
         AddReplaceSystems = AddSystems | ReplaceSystems,
 
-        // The names the plug-ins ask for. None of them adds systems through the host's buttons
-        // (the importer and QPS have their own), so each is the plain close button, with help
-        // where its name says so.
+        // The names the plug-ins ask for. Importer Beta (032) closes through its single button,
+        // the host's Add Systems, which raises IPluginContext.AddSystems for its ImporterModel; the
+        // others add no systems, so each is the plain close button, with help where its name says so.
         Always = Close,
-        SingleClose = Close,
+        SingleClose = CloseAndAddSystems,
         CloseAll = Close,
         CloseToolOnly = Close,
         CloseCloseButton = Close,
