@@ -1,6 +1,3 @@
-// Waits for 064 (com.galdalor.pelnevan.synergy.pluginAPI), without which 045 does not build: once it
-// does, add 045's ProjectReference to Synergy.Tests.csproj and drop this #if and the #endif at the end.
-#if QPS_PLUGIN_BUILT
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -74,4 +71,3 @@ namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
         }
     }
 }
-#endif

@@ -8,7 +8,7 @@ using GaldaLor.Synergy.Tests.Common;
 using SynergyWeb;
 using Xunit;
 
-namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
+namespace GaldaLor.Synergy.Tests.SendToTclip
 {
     /// <summary>
     /// Send to Tclip as 009 does it (stored-credential sign-in, then SendTo with TclipSendToProvider)
