@@ -1,7 +1,8 @@
 // Stand-in for the sign-in service (WebServices/AuthenticationEndpoint, AnodeCredentialProvider):
 // under /auth/ it answers the reachability GET, issues a bearer token on POST token for a user name
 // and password listed in <folder>/auth/users.xml, and returns that user's attributes on GET verify
-// with the token. Unknown users, wrong passwords and unknown or expired tokens are refused.
+// with the token. Unknown users, wrong passwords and unknown or expired tokens are refused. The
+// other routes of the same server (Tclip) accept only the tokens it issued (SignedIn).
 // users.xml: <Users><User login="..." password="..."><Att name="type">Employee</Att>...</User></Users>
 using System;
 using System.Collections.Concurrent;
@@ -9,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Xml.Linq;
 
@@ -17,6 +19,10 @@ namespace SynergyWeb
     public static class AuthenticationRoutes
     {
         private const int TokenLifetimeSeconds = 3600;
+
+        /// <summary>The tokens each server's sign-in has issued.</summary>
+        private static readonly ConditionalWeakTable<SynergyWebServer, ConcurrentDictionary<string, Token>> issued =
+            new ConditionalWeakTable<SynergyWebServer, ConcurrentDictionary<string, Token>>();
 
         private class Token
         {
@@ -27,7 +33,7 @@ namespace SynergyWeb
         public static void Register(SynergyWebServer server, string folder)
         {
             string usersFile = Path.Combine(Path.GetFullPath(folder), "auth", "users.xml");
-            var tokens = new ConcurrentDictionary<string, Token>();
+            var tokens = issued.GetValue(server, s => new ConcurrentDictionary<string, Token>());
             server.Routes["/auth/"] = context => Reply(context, 200, "{}");
             server.Routes["/auth/token"] = context => IssueToken(context, usersFile, tokens);
             server.Routes["/auth/verify"] = context => Verify(context, usersFile, tokens);
@@ -56,16 +62,25 @@ namespace SynergyWeb
             }
         }
 
-        private static void Verify(HttpListenerContext context, string usersFile, ConcurrentDictionary<string, Token> tokens)
+        /// <summary>The login whose bearer token the request carries, when this server's sign-in issued it and it has not expired; else null.</summary>
+        public static string SignedIn(SynergyWebServer server, HttpListenerRequest request)
         {
-            string header = context.Request.Headers["Authorization"] ?? string.Empty;
+            ConcurrentDictionary<string, Token> tokens;
+            return issued.TryGetValue(server, out tokens) ? SignedIn(tokens, request) : null;
+        }
+
+        private static string SignedIn(ConcurrentDictionary<string, Token> tokens, HttpListenerRequest request)
+        {
+            string header = request.Headers["Authorization"] ?? string.Empty;
             string presented = header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring(7).Trim() : string.Empty;
             Token token;
-            XElement user = null;
-            if (tokens.TryGetValue(presented, out token) && token.ExpiresAt > DateTime.UtcNow)
-            {
-                user = FindUser(usersFile, token.Login);
-            }
+            return tokens.TryGetValue(presented, out token) && token.ExpiresAt > DateTime.UtcNow ? token.Login : null;
+        }
+
+        private static void Verify(HttpListenerContext context, string usersFile, ConcurrentDictionary<string, Token> tokens)
+        {
+            string login = SignedIn(tokens, context.Request);
+            XElement user = login == null ? null : FindUser(usersFile, login);
 
             if (user == null)
             {

@@ -3,7 +3,8 @@
 // record, whose id is computed from that first content; a POST to d/{id}/{version} stores the next
 // version of the record. Each POST answers 201 Created with the new version's location (Location
 // header and "_sendto"); a GET of a location returns the stored JSON. Stored under
-// <folder>/tclip/received/{id}/{version}.json. A request without a bearer token is refused.
+// <folder>/tclip/received/{id}/{version}.json. A request whose bearer token this server's sign-in
+// routes (AuthenticationRoutes) did not issue, or that has expired, is refused.
 using System;
 using System.IO;
 using System.Net;
@@ -28,10 +29,9 @@ namespace SynergyWeb
                 return;
             }
 
-            string header = context.Request.Headers["Authorization"] ?? string.Empty;
-            if (!header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) || header.Substring(7).Trim().Length == 0)
+            if (AuthenticationRoutes.SignedIn(server, context.Request) == null)
             {
-                Reply(context, 401, "{\"error\":\"A bearer token is required.\"}");
+                Reply(context, 401, "{\"error\":\"A bearer token issued by this server's sign-in is required.\"}");
                 return;
             }
 
