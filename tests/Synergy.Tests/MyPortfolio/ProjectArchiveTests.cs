@@ -13,7 +13,8 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
     /// <summary>
     /// A project exported to .spz (037 ZipUnzip) and read back, as 015's export and import do. The
     /// export's locked-attachment check (018 Util.IsFileLocked) names a WPF MessageBox, which Mono
-    /// can't load, so the projects exported here carry no attachments.
+    /// can't load, so the projects exported here list no attachments; an attachment goes into the
+    /// archive as the export's AddAttachmentToZip puts it (its file name, the archive's password).
     /// </summary>
     public class ProjectArchiveTests : IDisposable
     {
@@ -41,6 +42,12 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
         public void AProjectExportedWithAPasswordComesBackWithItsScenarioAndAttachment()
         {
             new ZipUnzip(archive, "s3cret").Zip(project, storage);
+            using (var zip = ZipFile.Read(archive))
+            {
+                zip.Password = "s3cret";
+                zip.AddEntry("notes.txt", "rack plan");
+                zip.Save();
+            }
 
             var reader = new ZipUnzip(archive);
             Assert.True(reader.CheckZipFileIsPasswordProtected());
@@ -48,8 +55,17 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
 
             Assert.Equal(project.GUID, imported.GUID);
             Assert.Equal("Stage 1", imported.Scenarios.Single().Name);
-            Assert.Equal(new[] { scenario.GUID }, reader.Plugins.Keys);
-            Assert.Empty(reader.AttachmentEntries);
+            // Read after UnZip as 015's AddProjectScenario and AddProjectAttachments read them.
+            using (var br = new BinaryReader(reader.Plugins[scenario.GUID].OpenReader("s3cret")))
+            {
+                Assert.Equal(new byte[] { 7, 8, 9 }, br.ReadBytes((int)br.BaseStream.Length));
+            }
+            var attachment = reader.AttachmentEntries.Single();
+            Assert.Equal("notes.txt", attachment.FileName);
+            using (var text = new StreamReader(attachment.OpenReader("s3cret")))
+            {
+                Assert.Equal("rack plan", text.ReadToEnd());
+            }
         }
 
         [Fact]
