@@ -19,6 +19,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         public ProjectSearchAddAndListViewModel(ProjectsListViewModel projectListViewModel)
         {
             this.projectListViewModel = projectListViewModel;
+            SearchAndAddProjectViewModel = new SearchAndAddProjectViewModel(projectListViewModel);
             AttachCommands();
 
             // Registered once per instance; the handlers ignore the message payload and only
@@ -26,6 +27,11 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             Mediator.Instance.Register(x => RefreshProjectSize(), ViewModelMessages.ProjectSizeUpdated);
             Mediator.Instance.Register(x => UpdateProjectCount(), ViewModelMessages.ProjectCountChanged);
         }
+
+        /// <summary>
+        /// The search box above the project list.
+        /// </summary>
+        public SearchAndAddProjectViewModel SearchAndAddProjectViewModel { get; private set; }
 
         public ComposableCommand OpenAddProjectDialog { get; private set; }
 
