@@ -117,9 +117,10 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             if (!Scenarios.Contains(scenarioViewModel))
             {
                 Scenarios.Add(scenarioViewModel);
-                // A new scenario becomes the project's one selected scenario, so an import that
-                // adds a scenario and then reads SelectedScenarioView goes into the new one.
-                Scenarios.Where(s => s != scenarioViewModel).ToList().ForEach(s => s.Scenario.IsSelected = false);
+                // A new scenario becomes the project's one selected scenario (a copy may come in
+                // flagged selected, so every flag is cleared first and the setter runs), so an
+                // import that adds a scenario and then reads SelectedScenarioView goes into it.
+                Scenarios.ToList().ForEach(s => s.Scenario.IsSelected = false);
                 scenarioViewModel.IsSelected = true;
             }
         }
