@@ -108,6 +108,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             // Every subscribed property leads to the same full rebuild, and managerType, sender
             // and e are never inspected.
             CostChartSeries = BuildChart();
+            // Raised by hand: the aspect that would raise it from the setter is not woven here.
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CostChartSeries");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CurrencyLabel");
             // Returning true tells the event manager that the event was handled.
             return true;
