@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -14,6 +16,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public StackMappingSubNavigatorView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection is read-only in WPF, so the selected system, stack, module or port is
+        /// handed to the view model here.
+        /// </summary>
+        private void StackMapping_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((ShelfMappingListViewModel)DataContext).SelectedItem = e.NewValue;
         }
     }
 }

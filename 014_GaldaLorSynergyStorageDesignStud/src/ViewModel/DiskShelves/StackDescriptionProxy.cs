@@ -9,7 +9,7 @@ using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
     [AutoNotifyPropertyChanged]
-    public class StackDescriptionProxy : DescriptionProxyOfNotifiable<Stack>, INeedIndirectValidation
+    public partial class StackDescriptionProxy : DescriptionProxyOfNotifiable<Stack>, INeedIndirectValidation
     {
         public string Description
         {
