@@ -1,8 +1,10 @@
 /*
  * StorageContainersView: the code creates this view but the first commit holds neither its markup nor its
- * code-behind; this is its plainest working form (an empty layout bound to the view model).
+ * code-behind; this is its plainest working form: the containers trees bound to the view model.
  */
+using System.Windows;
 using System.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -11,6 +13,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public StorageContainersView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The tree's selection is read-only in WPF, so the selected container is handed to the view
+        /// model here, which opens its editor.
+        /// </summary>
+        private void Containers_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((StorageContainersViewModel)DataContext).SelectedItem = e.NewValue;
         }
     }
 }

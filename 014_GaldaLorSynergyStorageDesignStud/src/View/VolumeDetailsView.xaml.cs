@@ -73,5 +73,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
             this.CheckIfSnapLockTabAllowed();
             this.CheckSizingEditor();
         }
+
+        /// <summary>
+        /// The junction tree's selection is read-only in WPF, so the selected path is handed to the
+        /// junction path view model here, which gives it to the volume.
+        /// </summary>
+        private void JunctionPaths_SelectedItemChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((VolumeJunctionPathViewModel)((System.Windows.FrameworkElement)sender).DataContext).SelectedItem = e.NewValue;
+        }
     } //// End of class
 }

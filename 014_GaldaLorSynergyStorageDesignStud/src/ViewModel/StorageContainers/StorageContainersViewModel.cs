@@ -23,6 +23,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         public ComposableCommand DragCommand { get; private set; }
 
         public ComposableCommand DropCommand { get; private set; }
+
+        // Copies the volumes of the storage system, controller or aggregate given as parameter.
+        public CopyVolumesToTSVCommand CopyVolumesToTSVCommand { get; private set; }
         
 
         public StorageContainersViewModel(IControlOverallNavigation parentViewModel, StorageContainerMover mover = null)
@@ -111,6 +114,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                     DropSystem(param);
                 }
             );
+
+            CopyVolumesToTSVCommand = new CopyVolumesToTSVCommand();
         }
 
         private  void DropSystem(object param)
