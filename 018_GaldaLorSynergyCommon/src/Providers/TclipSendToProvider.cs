@@ -91,6 +91,7 @@ namespace GaldaLor.Synergy.Common.Providers
             Exception ex = null;
 
             // Get valid http response
+            HttpWebResponse response = null;
             try
             {
                 // Launch request to end point and get response
@@ -100,7 +101,7 @@ namespace GaldaLor.Synergy.Common.Providers
                 InjectAuthorizationHeaderIntoRequest(request, credentials);
 
                 // response headers 'location' determines auth/new paths
-                HttpWebResponse response = internetUtil.PostHttpData(request, dataToPost, ref responseText);
+                response = internetUtil.PostHttpData(request, dataToPost, ref responseText);
 
                 // Only 201 Created counts as success; any other status, including 200, is turned
                 // into an error carrying the server's body text.
@@ -160,6 +161,12 @@ namespace GaldaLor.Synergy.Common.Providers
                 {
                     exceptionError = string.Format("Issue was a general exception, {0}, please restart the application and try again. {1}",e.GetType(),e.Message);
                 }
+            }
+            finally
+            {
+                // PostHttpData leaves the reply open; an open reply holds one of the host's two connections.
+                if (response != null)
+                    response.Close();
             }
             // did we have an exception previously set?
             if (!string.IsNullOrEmpty(exceptionError))

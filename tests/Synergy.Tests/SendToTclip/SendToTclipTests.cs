@@ -48,7 +48,7 @@ namespace GaldaLor.Synergy.Tests.SendToTclip
         }
 
         [Fact]
-        public void PushStoresTheModelAndTheNextPushUpdatesTheSameRecord()
+        public void PushStoresTheModelAndEachNextPushUpdatesTheSameRecord()
         {
             ApplicationCredentials credentials = new Authenticator(new AnodeCredentialProvider()).AuthenticateWithSynergyStoredCredentials();
             Assert.True(credentials.Authenticated);
@@ -64,6 +64,9 @@ namespace GaldaLor.Synergy.Tests.SendToTclip
             Assert.Equal(first.UUID, second.UUID);
             Assert.Equal(2, second.Version);
             Assert.Contains("\"systems\":2", File.ReadAllText(Path.Combine(folder, "tclip", "received", first.UUID, "2.json")));
+
+            // Each reply is closed: a third push in one session still gets a connection.
+            Assert.Equal(3, sender.Push(new { name = "scenario", systems = 3 }, credentials, second).Version);
 
             Assert.False(sender.Push(new { }, new ApplicationCredentials(false, "signed out"), null).Posted);
         }
