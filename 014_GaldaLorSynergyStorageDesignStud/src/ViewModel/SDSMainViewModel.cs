@@ -224,8 +224,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
             ImporterPluginDefinition plugin = new ImporterPluginDefinition();
             // The order of these arguments is what SDSResult reads back: index 1 must be the
-            // window and index 2 this view model.
-            object[] pluginArgs = new object[] { "SDS", param, this };
+            // window and index 2 this view model. The parameter is the element that raised the
+            // command; the importer and SDSResult cast index 1 to Window, so its window goes there.
+            object[] pluginArgs = new object[] { "SDS", dialogParentWindow, this };
             plugin.Importer.ShowDialog(model, pluginArgs);
         }
 
