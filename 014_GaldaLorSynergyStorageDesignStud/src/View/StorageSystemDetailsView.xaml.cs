@@ -1,6 +1,8 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
 {
@@ -15,6 +17,33 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
         public StorageSystemDetailsView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The editor's view is cached and reused for each system, so the tabs get view models
+        /// made for the new system each time the editor changes; the ones they had are disposed.
+        /// </summary>
+        private void StorageSystemDetailsView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            var viewModel = e.NewValue as StorageSystemDetailsViewModel;
+            if (viewModel == null)
+                return;
+
+            FrameworkElement[] tabs = { PCICardsView, OnboardPortView, LicensesTabControl, FMCSwitchPanel, FMCSwitchCablingPanel, OptionsView, CabinetPositionView };
+            foreach (var tab in tabs)
+            {
+                var old = tab.ReadLocalValue(DataContextProperty) as IDisposable;
+                if (old != null)
+                    old.Dispose();
+            }
+
+            PCICardsView.DataContext = viewModel.MakeControllerPCICardsViewModel();
+            OnboardPortView.DataContext = viewModel.MakeControllerOnboardPortViewModel();
+            LicensesTabControl.DataContext = viewModel.MakeControllerLicensesViewModel();
+            FMCSwitchPanel.DataContext = viewModel.MakeFMCSwitchViewModel();
+            FMCSwitchCablingPanel.DataContext = viewModel.MakeFMCSwitchPortMappingViewModel();
+            OptionsView.DataContext = viewModel.MakeControllerOptionsViewModel();
+            CabinetPositionView.DataContext = viewModel.MakeControllerCabinetPositionViewModel();
         }
 
         private void PCICardTab_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)

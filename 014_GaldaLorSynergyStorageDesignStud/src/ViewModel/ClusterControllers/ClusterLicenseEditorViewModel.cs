@@ -22,7 +22,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     /// Represents the ViewModel for the feature key setting within Storage Cluster customer properties.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ClusterLicenseEditorViewModel : IWeakEventListener
+    public partial class ClusterLicenseEditorViewModel : IWeakEventListener
     {
         /// <summary>
         /// Cluster

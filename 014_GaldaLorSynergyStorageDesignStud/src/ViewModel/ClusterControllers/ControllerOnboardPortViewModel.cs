@@ -40,10 +40,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             if (c != null)
             {
                 var onboardPortProxyReports = new ConvertedObservableCollection<IPort, OnboardPortIsConfiguredForSANProxy>(GetOnboardPorts(c), CreateOnboardPortProxy);
-                // The proxies are built in the order of PortIdentifier, and this LINQ query is
-                // deferred, so every enumeration reorders the live derived collection and the
-                // proxy objects can differ between enumerations.
-                return onboardPortProxyReports.OrderBy(p => p.Port.PortIdentifier);
+                // The proxies are built in the order of PortIdentifier and kept in a list: the
+                // converted collection makes new proxies on every enumeration, and the view must
+                // show the ones that SetPortProxyReports pairs with the partner's and that
+                // IsApplyingChangeToPartner updates.
+                return onboardPortProxyReports.OrderBy(p => p.Port.PortIdentifier).ToList();
             }
             return null;
         }

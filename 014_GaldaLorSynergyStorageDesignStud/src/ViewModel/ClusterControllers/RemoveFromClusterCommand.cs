@@ -11,7 +11,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     {
         public override bool CanExecute(object parameter)
         {
-            var system = (StorageSystem)parameter;
+            var system = parameter as StorageSystem;
             return system != null && system.IsCMode && system.Cluster != null;
         }
 
