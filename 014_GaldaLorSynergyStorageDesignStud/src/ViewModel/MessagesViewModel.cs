@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
     /// derived ones named on Selection.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class MessagesViewModel
+    public partial class MessagesViewModel
     {
         public class AvailableEditor
         {
@@ -69,7 +69,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         public object Selection
         {
             get { return this.selection; }
-            set { this.selection = value; }
+            set
+            {
+                this.selection = value;
+                // What the unwoven aspect would raise, so the editors menu follows the clicked message.
+                OnPropertyChanged("Selection");
+                OnPropertyChanged("CanOpenEditor");
+                OnPropertyChanged("AvailableEditors");
+            }
         }
 
         public ComposableCommand OpenInEditorCommand

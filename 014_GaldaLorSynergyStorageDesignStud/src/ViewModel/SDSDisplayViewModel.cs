@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 {
     // view model that displays the editor currently in use
     [AutoNotifyPropertyChanged]
-    public class SDSDisplayViewModel : IDisposable
+    public partial class SDSDisplayViewModel : IDisposable
     {
         #region Private Fields
 
@@ -144,6 +144,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             // changes between them.
             EditorControl = CreateView_WithCaching(editor);
             EditorControl.DataContext = this.editor;
+            // The unwoven aspect raises nothing for the title, its visibility and the editor.
+            OnPropertyChanged(string.Empty);
             this.StartEditing();
         }
 
@@ -171,6 +173,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             // Clearing the control as well as the editor keeps the rule that both are null or both
             // are set.
             EditorControl = null;
+            OnPropertyChanged(string.Empty);
 
             // The welcome page is optional; with no callback assigned, the area is simply left
             // empty.

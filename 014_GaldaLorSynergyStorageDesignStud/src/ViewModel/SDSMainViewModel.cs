@@ -45,7 +45,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
         public MessagesViewModel MessagesViewModel { get { return messages; } }
 
-        public UserControl CurrentWelcomeView { get; set; }
+        private UserControl currentWelcomeView;
+        private Visibility welcomePageVisibility;
+
+        public UserControl CurrentWelcomeView
+        {
+            get { return currentWelcomeView; }
+            set { currentWelcomeView = value; OnPropertyChanged("CurrentWelcomeView"); }
+        }
 
         public SDSDisplayViewModel DisplayViewModel { get; private set; }
 
@@ -54,7 +61,16 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         public HomeNavigationViewModel HomeNavigationViewModel { get; private set; }
 
         [AlsoNotifyForDerivedProperties(new[] { "DisplayPageVisibility" })]
-        public Visibility WelcomePageVisibility { get; set; }
+        public Visibility WelcomePageVisibility
+        {
+            get { return welcomePageVisibility; }
+            set
+            {
+                welcomePageVisibility = value;
+                OnPropertyChanged("WelcomePageVisibility");
+                OnPropertyChanged("DisplayPageVisibility");
+            }
+        }
 
         public Visibility DisplayPageVisibility {
             get {
@@ -90,6 +106,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             set {
                 messagesListVisibility = value;
                 SetRowHeights();
+                // The unwoven aspect raises nothing for the list, its arrow and the row heights.
+                OnPropertyChanged(string.Empty);
             }
         }
 
@@ -249,7 +267,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             dialogParentWindow = null;
 
             // Importer worked, so after the window is closed, mainView will be valid contain a valid scenario
-            NavigateToStorageSystem();
+            // This instance was made by MEF and holds no breadcrumbs, so the view model that
+            // opened the dialog navigates, with itself as its mainView.
+            mainView.mainView = mainView;
+            mainView.NavigateToStorageSystem();
 
             return String.Empty;
         }
