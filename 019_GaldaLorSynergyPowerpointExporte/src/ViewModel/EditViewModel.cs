@@ -6,7 +6,7 @@ using GaldaLor.Synergy.Core.Aspects;
 namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class EditViewModel
+    public partial class EditViewModel
     {
         private string text;
         private string defaultText;
@@ -119,6 +119,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
             set
             {
                 text = value;
+                OnPropertyChanged("BoxViewText");
                 
             }
         }

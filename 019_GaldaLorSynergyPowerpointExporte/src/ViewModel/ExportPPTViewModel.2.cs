@@ -10,7 +10,7 @@ using GaldaLor.Synergy.Core.Aspects;
 namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
 {
     [AutoNotifyPropertyChanged]
-    public class ExportPPTViewModel
+    public partial class ExportPPTViewModel
     {
         #region Fields
 
@@ -194,6 +194,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
                 if (currentProgress != value)
                 {
                     currentProgress = value;
+                    OnPropertyChanged("CurrentProgress");
                 }
             }
         }
@@ -201,7 +202,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
         public string CurrentContent
         {
             get { return currentContent; }
-            private set { currentContent = value; }
+            private set { currentContent = value; OnPropertyChanged("CurrentContent"); }
         }
 
         private EnvironmentalCalculator CreateEnvironmentalSummary()
@@ -377,6 +378,9 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
             // cannot change while it runs.
             IsProgressVisible = true;
             IsConfigEnabled = false;
+            // The unwoven aspect raises nothing for the progress area and the locked options.
+            OnPropertyChanged("IsProgressVisible");
+            OnPropertyChanged("IsConfigEnabled");
             Initialize();
         }
 

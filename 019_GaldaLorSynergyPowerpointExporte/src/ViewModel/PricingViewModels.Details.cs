@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
     /// the same service slot. The constructor sizes all three to six slots.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class ServiceLevelViewModel
+    public partial class ServiceLevelViewModel
     {
         private string service;
         private SynergySettings settings;
@@ -78,6 +78,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
             set
             {
                 this.serviceList = value;
+                this.OnPropertyChanged("Services");
             }
         }
 
@@ -91,6 +92,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
             set
             {
                 this.visibilityList = value;
+                this.OnPropertyChanged("Visibility");
             }
         }
 

@@ -18,7 +18,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
     /// text of checked entries.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class SoftwareLicenseViewModel
+    public partial class SoftwareLicenseViewModel
     {
         private List<string> software;
         private SynergySettings settings;
@@ -60,6 +60,8 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
                 List<SoftwareChoice> listToSend = new List<SoftwareChoice>();
                 this.LoadSoftware(editM.BoxViewText, listToSend);
                 this.List = listToSend;
+                // The unwoven aspect raises nothing, so the grid would keep the old list.
+                this.OnPropertyChanged("List");
             }
 
         }

@@ -1,0 +1,22 @@
+/*
+ * The change notification that the AutoNotifyPropertyChanged aspect gives ServiceLevelViewModel when
+ * PostSharp weaves the assembly: the PropertyChanged event and the OnPropertyChanged that the
+ * setters call, so the service labels and their visibility follow an Update.
+ * Written out because this build does not weave.
+ */
+using System.ComponentModel;
+
+namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
+{
+    public partial class ServiceLevelViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
