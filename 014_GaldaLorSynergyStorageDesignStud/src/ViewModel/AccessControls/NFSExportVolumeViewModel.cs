@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
     /// volume or detach it.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class NFSExportVolumeViewModel : IWeakEventListener
+    public partial class NFSExportVolumeViewModel : IWeakEventListener
     {
         public NFSExportVolumeViewModel(Volume volume, ExportPolicy policy)
         {

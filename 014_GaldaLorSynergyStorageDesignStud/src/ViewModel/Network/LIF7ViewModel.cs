@@ -11,7 +11,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
    using System.Windows;
 
    [AutoNotifyPropertyChanged]
-   public class LIF7ViewModel : IWeakEventListener, INeedIndirectValidation
+   public partial class LIF7ViewModel : IWeakEventListener, INeedIndirectValidation
    {
       /// <summary>
       ///    Cache the LIF 7 (don't recurse down through the properties

@@ -11,7 +11,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
     /// value is in the shared collection.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class VServerServiceItem
+    public partial class VServerServiceItem
     {
         private readonly ObservableCollection<VServerService> services;
 
