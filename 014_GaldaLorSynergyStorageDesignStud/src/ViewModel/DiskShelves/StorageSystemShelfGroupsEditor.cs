@@ -142,6 +142,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                                  });
       };
 
+      // One row for each storage system of the scenario, as the totals' names say.
+      if (null != StorageSystem)
+        ((ScenarioModel)StorageSystem.Model).StorageSystems.ToList().ForEach(AddToCollection);
+
       return diskShelfHandlingRowData;
     }
 
