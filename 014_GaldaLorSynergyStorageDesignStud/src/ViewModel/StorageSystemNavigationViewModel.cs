@@ -10,6 +10,8 @@ using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterController
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtection;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespace;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts;
+using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ThirdPartyStorage;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualization;
@@ -68,18 +70,20 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         }
 
         /// <summary>
-        /// NavigateToNetworkCmd and NavigateToApplicationsCmd are not assigned here, so they remain
-        /// null.
+        /// NavigateToNetworkCmd and NavigateToApplicationsCmd open pages outside this section (the
+        /// Storage System menu lists eight): Home's network page and the hosts' applications page.
         /// </summary>
         private void AttachCommand()
         {
             this.NavigateToClusterControllerCmd = new ComposableCommand(NavigateToClusterController);
             this.NavigateToDiskShelvesCmd = new ComposableCommand(NavigateToDiskShelves);
             this.NavigateToStorageContainersCmd = new ComposableCommand(NavigateToStorageContainer);
+            this.NavigateToNetworkCmd = new ComposableCommand(NavigateToNetwork);
             this.NavigateToDataProtectionsCmd = new ComposableCommand(NavigateToDataProtection);
             this.NavigateToVirtualizationCmd = new ComposableCommand(NavigateToVirtualization);
             this.NavigateToAccessControlCmd = new ComposableCommand(NavigateToAccessControls);
             this.NavigateToLUNStorageCmd = new ComposableCommand(NavigateToLUNStorage);
+            this.NavigateToApplicationsCmd = new ComposableCommand(NavigateToApplications);
             this.NavigateToGlobalNamespaceCmd = new ComposableCommand(NavigateToGlobalNamespace);
         }
 
@@ -104,6 +108,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
              this.NavigateToNewPage(
                  MainViewModel.ViewModelFactory.GetViewModel<StorageContainersViewModel>());
              AddStorageContainersBreadCrumb();   
+        }
+
+        private void NavigateToNetwork()
+        {
+            this.NavigateToNewPage(new NetworkNavigationViewModel(MainViewModel));
+            MainViewModel.HomeNavigationViewModel.AddNetworkBreadCrumb();
+        }
+
+        private void NavigateToApplications()
+        {
+            new HostsNavigationViewModel(MainViewModel).NavigateToApplicationCmd.Execute(null);
         }
 
         private void NavigateToDataProtection()
