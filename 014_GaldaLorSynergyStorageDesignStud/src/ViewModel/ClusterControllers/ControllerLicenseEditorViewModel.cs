@@ -227,7 +227,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         /// <summary>
         /// Triggers property change notification.
         /// </summary>
-        protected virtual void OnPropertyChanged(string propertyName) { }
+        protected virtual void OnPropertyChanged(string propertyName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
         /// <summary>
         /// Triggers property change notification.
         /// </summary>
