@@ -420,6 +420,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         private void NavigateToHomeView()
         {
             DisplayViewModel = new SDSDisplayViewModel(ScenarioModel.UndoProvider);
+            OnPropertyChanged("DisplayViewModel");
             NavigationViewModel = HomeNavigationViewModel = new HomeNavigationViewModel(this);
             Post.Cast<SDSMainViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("CurrentNavigationView");
             CurrentWelcomeView = new SDSHomeWelcomeView();
