@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using GaldaLor.Synergy.Data;
+using GaldaLor.Synergy.Model.Building;
 using GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves;
 using Xunit;
 
@@ -32,6 +34,26 @@ namespace GaldaLor.Synergy.Tests.StorageDesignStudio
             Assert.Equal(0, new int[0].GetEffectivePool());
             Assert.Equal(int.MinValue, new[] { 0, 1 }.GetEffectivePool());
             Assert.Equal(int.MinValue, new[] { 2, 2 }.GetEffectivePool());
+        }
+
+        // The shelf list's row (ShelfAndSupportedDrives): once the system's drives are assigned to
+        // it, the row announces them and Add Shelf becomes enabled.
+        [Fact]
+        public void AssigningDrivesToAShelfRowEnablesAddShelf()
+        {
+            var catalogue = LazyDataManagerLoader.DataManager;
+            var shelf = catalogue.Shelf.FindByShelfName("DS4243");
+            var row = new ShelfAndSupportedDrives("DS4243", null);
+            var announced = new List<string>();
+            row.PropertyChanged += (sender, e) => announced.Add(e.PropertyName);
+
+            row.AssignSupportedDrives(new Dictionary<string, ObservableCollection<ShelfConfigProxy>>
+            {
+                { "DS4243", new ObservableCollection<ShelfConfigProxy> { new ShelfConfigProxy(catalogue.Drive.First(), shelf) } }
+            });
+
+            Assert.Contains("SupportedDrives", announced);
+            Assert.True(row.AddShelfCommand.CanExecute(null));
         }
     }
 }

@@ -54,6 +54,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             if ( SupportedDrives != null &&  SupportedDrives.Count() > 0)
             {
                 SupportedDrives.Clear();
+                OnPropertyChanged("IsShelfSupported");
             }
         }
 
@@ -68,6 +69,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 // old value.
                 SupportedDrives = new ObservableCollection<ShelfConfigProxy>(shelfDriveMap[ShelfName].OrderByDescending(d =>
                     d.DriveRow.OrderBy(tuple => tuple.Item2).Last().Item1.MarketingCapacity_GB));
+                OnPropertyChanged("SupportedDrives");
+                OnPropertyChanged("IsShelfSupported");
             }
         }
 
