@@ -421,9 +421,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 CompatibilityInfo = new StorageSystemCompatibilityInformation(boundPlatform);
                 GetSupportedInternalDrives();
                 InitializeInternalDriveIfExist();
-                this.OnPropertyChanged("SupportInternalDrives");
-                this.OnPropertyChanged("HasTwoController");
-                this.OnPropertyChanged("PartnerController");
+                this.OnPropertyChanged("SelectedBoundPlatform");
             }
         }
 
@@ -451,6 +449,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // A null proxy list leaves SupportedInternalDisks null rather than empty, so bindings
             // must tolerate null.
             SupportedInternalDisks = (internalShelfConfigProxies != null) ? new ObservableCollection<ShelfConfigProxy>(internalShelfConfigProxies) : null;
+            OnPropertyChanged("SupportedInternalDisks");
             updatingInternalDriveList = false;
         }
         #endregion
@@ -542,6 +541,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             {
                 SupportedBoundPlatforms.Add(StorageSystem.BoundPlatformIfKnown);
             };
+            OnPropertyChanged("SupportedBoundPlatforms");
             updatingBoundPlatformList = false;
         }
 
