@@ -144,6 +144,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 OnboardPortsOnPrimaryController.ToList().ForEach(p => p.MatchedPortOnPartnerController = FindMatchedProxy(p.Port.PortIdentifier, OnboardPortsOnPartnerController));
                 OnboardPortsOnPartnerController.ToList().ForEach(p => p.MatchedPortOnPartnerController = FindMatchedProxy(p.Port.PortIdentifier, OnboardPortsOnPrimaryController));
             }
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("OnboardPortsOnPrimaryController");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("OnboardPortsOnPartnerController");
         }
 
         private OnboardPortIsConfiguredForSANProxy FindMatchedProxy(string portIdentifier, IEnumerable<OnboardPortIsConfiguredForSANProxy> onboardPortsProxys)

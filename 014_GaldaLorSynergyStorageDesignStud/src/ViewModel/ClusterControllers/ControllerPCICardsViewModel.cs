@@ -16,7 +16,7 @@ using GaldaLor.Synergy.Data;
 
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
-    public class ControllerPCICardsViewModel : IWeakEventListener
+    public partial class ControllerPCICardsViewModel : IWeakEventListener
     {
         readonly StorageSystem storageSystem;
         bool isManualConfiguration;
@@ -109,6 +109,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                     PCICardsSlots.Add(newSlot);
                 }
             }
+            OnPropertyChanged("PCICardsSlots");
         }
 
         void PopulateCompatibleCardsByCategory()
@@ -123,6 +124,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 CompatibleNetworkCards = GetDistinctPCICardsListByCategory(availableCardsMap, PCICardCategory.Network);
                 CompatibleDiskShelfAdapters = GetDistinctPCICardsListByCategory(availableCardsMap, PCICardCategory.DiskShelfAdapter);
                 CompatibleOtherAdapters = GetDistinctPCICardsListByCategory(availableCardsMap, PCICardCategory.Other);
+                OnPropertyChanged("CompatibleNetworkCards");
+                OnPropertyChanged("CompatibleDiskShelfAdapters");
+                OnPropertyChanged("CompatibleOtherAdapters");
             }
             isUpdatingCompatibleCards = false;
         }

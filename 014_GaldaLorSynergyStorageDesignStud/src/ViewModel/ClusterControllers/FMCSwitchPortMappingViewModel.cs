@@ -17,7 +17,7 @@ using GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterControllers
 {
     [AutoNotifyPropertyChanged]
-    public class FMCSwitchPortMappingViewModel : IWeakEventListener, IHaveOnPropertyChangedMethod
+    public class FMCSwitchPortMappingViewModel : IWeakEventListener, IHaveOnPropertyChangedMethod, INotifyPropertyChanged
     {
         #region CTORS
 
@@ -73,6 +73,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 
                 FMCSwitchPortMappingSubViewModelLocal = MakeSubViewIfPossible(PrimaryNode);
                 FMCSwitchPortMappingSubViewModelRemote = MakeSubViewIfPossible(PartnerNode);
+                OnPropertyChanged("FMCSwitchPortMappingSubViewModelLocal");
+                OnPropertyChanged("FMCSwitchPortMappingSubViewModelRemote");
             }
         }
 

@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     /// rebuilds them when the bound platform changes.
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class FMCSwitchVewModel : IWeakEventListener
+    public partial class FMCSwitchVewModel : IWeakEventListener
     {
         private readonly StorageSystem storageSystem;
         private readonly IProvideUndo undoProvider;
@@ -64,6 +64,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 PartnerNode = storageSystem.Controllers.ElementAt(1);
                 FMCSwitchConfigurationViewModelLocal = MakeSubViewIfPossible(PrimaryNode);
                 FMCSwitchConfigurationViewModelRemote = MakeSubViewIfPossible(PartnerNode);
+                OnPropertyChanged("FMCSwitchConfigurationViewModelLocal");
+                OnPropertyChanged("FMCSwitchConfigurationViewModelRemote");
             }
         }
 

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
     /// </summary>
     [AutoNotifyPropertyChanged]
 
-    public class StorageSystemLicensesViewModel : IDisposable {
+    public partial class StorageSystemLicensesViewModel : IDisposable {
 
         public StorageSystemLicensesViewModel(StorageSystem system) {
             storageSystem = system;
@@ -57,6 +57,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             ControllerLicensesViewModelPrimary = MakeSubViewIfPossible(PrimaryNode);
             ControllerLicensesViewModelPartner = MakeSubViewIfPossible(PartnerNode);
             HasTwoControllers = PartnerNode != null;
+            OnPropertyChanged("PrimaryNode");
+            OnPropertyChanged("PartnerNode");
+            OnPropertyChanged("IsHAPair");
+            OnPropertyChanged("ControllerLicensesViewModelPrimary");
+            OnPropertyChanged("ControllerLicensesViewModelPartner");
         }
 
         private static LicensesViewModel MakeSubViewIfPossible(Controller controller) {
