@@ -13,7 +13,7 @@ using GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
 	[AutoNotifyPropertyChanged]
-	public class PoolShelfGroupsEditor : IWeakEventListener
+	public partial class PoolShelfGroupsEditor : IWeakEventListener
 	{
 		private delegate IEnumerable<ShelfGroup> ShelfGrouper(IEnumerable<ContainsDrives> driveContainers);
 
@@ -116,6 +116,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 			// ToList fixes the groups once per rebuild so every later enumeration sees the same
 			// instances that the handlers below are attached to.
 			this.ShelfGroups = grouperFunctions.SelectMany(grouper => grouper(containers)).ToList();
+			this.OnPropertyChanged("ShelfGroups");
+			this.OnPropertyChanged("PoolVisibility");
 			this.SubscribeToLargeChangeEventOnShelfGroups();
 		}
 
