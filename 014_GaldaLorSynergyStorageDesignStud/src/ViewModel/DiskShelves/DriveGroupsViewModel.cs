@@ -15,7 +15,7 @@ using GaldaLor.Synergy.Model.Clone;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 {
 	[AutoNotifyPropertyChanged]
-	public class DriveGroupsViewModel
+	public partial class DriveGroupsViewModel
 	{
 		[AlsoNotifyForDerivedProperties ("DriveGroups")]
 		public Shelf Shelf { get; private set; }
@@ -41,6 +41,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 		public void UpdateProxies ()
 		{
 			DriveGroups = CreateProxies(ShelfEditor);
+			OnPropertyChanged("DriveGroups");
 		}
 
 		public DriveGroupsViewModel (StackSummaryAndShelfEditor shelfEditor)

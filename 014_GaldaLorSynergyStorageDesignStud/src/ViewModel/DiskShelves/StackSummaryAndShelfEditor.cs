@@ -130,6 +130,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                     OnPropertyChanged("RackElevation");
                 }
                 
+                OnPropertyChanged("Shelf");
                 OnPropertyChanged("IsShelfDetailsVisible");
                 OnPropertyChanged("AvailableDriveSelections");
             }
@@ -152,6 +153,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 // so an earlier stack can still trigger a bridge refresh.
                 AddListener();
 
+                OnPropertyChanged("Stack");
                 OnPropertyChanged("IsStackSelected");
                 OnPropertyChanged("IsStackDetailsVisible");
             }
@@ -241,6 +243,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 ATTOBridges = null;
             }
 
+            OnPropertyChanged("ATTOBridges");
             OnPropertyChanged("ATTOBridgeVisible");
         }
 
