@@ -323,6 +323,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 // Any stack mapping change or any cable added to or removed from this controller
                 // rebuilds the whole row list, so rows never hold a stale MappedTo or Module.
                 InitializePortStackMappingDetails();
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("PortStackMappingDetails");
             }
             // Returning true tells the weak event manager the event was handled; returning false
             // for an event it delivered would make WPF throw.
