@@ -420,6 +420,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             }
 
             PropertyChangedEventManager.AddListener(AggregateLimiter, this, string.Empty);
+            SendChangeNotificationFor("AggregateLimiter");
             SendChangeNotificationFor("MaximumAggregateDiskCount");
 
             updatingLimiter = false;
