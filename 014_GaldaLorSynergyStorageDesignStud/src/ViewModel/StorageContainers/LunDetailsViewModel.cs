@@ -137,6 +137,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 			ReservedLunSize_GiB = Lun.SpaceReservationIsEnabled ? LunSize_GiB * Lun.Volume.FractionalReserve_Pct / 100 : 0;
 			SnapShotSize_GiB = (LunSize_GiB * Lun.SpacePlanningPctOfLunSize) / 100;
 			EffectiveLunSize_GiB = LunSize_GiB + ReservedLunSize_GiB + SnapShotSize_GiB;
+			((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("LunSize_GiB");
+			((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("ReservedLunSize_GiB");
+			((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SnapShotSize_GiB");
+			((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("EffectiveLunSize_GiB");
 		}
 
 		private void SetLunSize(decimal value)
