@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
     using Telerik.Windows.Controls.DragDrop;
 
     [AutoNotifyPropertyChanged]
-    public class VolumeJunctionPathViewModel
+    public partial class VolumeJunctionPathViewModel
     {
         private readonly Volume volume;
         private string currentJunctionPath;
@@ -153,10 +153,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         private void CauseNonListenerTreeRefresh()
         {
-            // The setter stores nothing. The assignment only goes through the property that the
-            // class attribute instruments, so bound views re-read Volumes, and the getter rebuilds
-            // the list from the model.
+            // The setter stores nothing; woven, the assignment only announces Volumes. The tree
+            // binds JunctionPaths, so it is rebuilt from the volumes' paths and announced.
             this.Volumes = null;
+            this.OldCauseNonListenerTreeRefresh();
+            this.OnPropertyChanged("JunctionPaths");
         }
 
         private void OldCauseNonListenerTreeRefresh()

@@ -1,0 +1,21 @@
+/*
+ * The PropertyChanged event and OnPropertyChanged method that the AutoNotifyPropertyChanged aspect
+ * introduces into VolumeJunctionPathViewModel when PostSharp weaves the assembly. Written out
+ * because this build does not weave.
+ */
+using System.ComponentModel;
+
+namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
+{
+    public partial class VolumeJunctionPathViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
