@@ -188,7 +188,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 		private Visibility GetVisibilityGivenShelfGroupsAndDemand()
 		{
 			TripWire tripWire = new TripWire();
-			bool groupHasShelves = tripWire.GetValueAndWire(this, self => self.ShelfGroups).Any();
+			// ShelfGroups is read without the wire: each rebuild announces it, so wiring it would restart
+			// the timer after every rebuild and rebuild forever; the rebuild re-notifies PoolVisibility.
+			bool groupHasShelves = this.ShelfGroups.Any();
 			bool systemIsMirrored = this.system.GetSyncMirrorLicenseStatus(tripWire);
 			// ToList forces every aggregate to be read through the wire; a lazy Any would stop at
 			// the first mirrored aggregate and leave the rest unwired.
