@@ -488,6 +488,17 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             SupportedESeriesDE1600Drives = GetShelfSupportedDrives("DE1600");
             SupportedESeriesDE5600Drives = GetShelfSupportedDrives("DE5600");
             SupportedESeriesDE6600Drives = GetShelfSupportedDrives("DE6600");
+            // The add-shelf commands follow these flags (the notices the woven aspect derives from the lists).
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS14MK2FCSupported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS14MK4FCSupported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS14MK2ATSupported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS4243Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS2246Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS4486Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsDS4246Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsESeriesDE1600Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsESeriesDE5600Supported");
+            Post.Cast<ShelfSummaryViewModel, IHaveOnPropertyChangedMethod>(this).OnPropertyChanged("IsESeriesDE6600Supported");
         }
 
         /// <summary>

@@ -165,6 +165,7 @@ namespace GaldaLor.Synergy.Model.Things
 			get { return boundPlatformIfKnown; }
 			set
 			{
+				var originalValue = boundPlatformIfKnown;
 				// Null resets all platform-derived fields to defaults, including ids of -1,
 				// instead of storing null alone.
 				if (value == null)
@@ -175,6 +176,7 @@ namespace GaldaLor.Synergy.Model.Things
 				{
 					CopyBoundPlatformDetails(value);
 				}
+				if (!Equals(originalValue, value)) OnExtendedPropertyChanged("BoundPlatformIfKnown", originalValue);
 			}
 		}
 		#endregion
