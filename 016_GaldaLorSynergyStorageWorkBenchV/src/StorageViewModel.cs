@@ -513,6 +513,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     // This rebuilds controllers, ports, NVRAM card, aggregates and internal disk
                     // options for the new platform. It must run after the platform is assigned.
                     AccomodateChangesRaisedByBoundPlatformUpdate();
+                    ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SelectedBoundPlatform");
                 }
             }
         }
@@ -548,6 +549,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 UpdateInternalDrives(selectedInternalDisk, numberOfInternalDisks);
                 SelectedAggregates.UpdateAggregateViews();
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("NumberOfInternalDisks");
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("ShowInternalDiskNumber");
             }
         }
 
@@ -683,6 +685,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             if (SelectedSystem.AllDrives.Count == 0)
             {
                 SupportedBoundPlatform = Engine.GaldaLorSupportedPlatform.GetBoundedPlatformOSRows(SelectedPlatform, true);
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SupportedBoundPlatform");
             }
             else
             {
@@ -1085,6 +1088,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             //triggered by upgrade.
             UpdateOnBoardPorts();
 
+            // The Cards tab takes the new platform's slot count (before the NVRAM card is placed).
+            SelectedPCICards.UpdatePCICards();
+
             //Add nvram card as upgrade will cause the nvarm chage, which may influence aggr issue.
             Bldg.AddsNvramPciCard.AddNvramCard(this.SelectedSystem);
 
@@ -1103,6 +1109,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SelectedInternalDisk");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SupportedInternalDisks");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SupportInternalDisks");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("ShowInternalDiskNumber");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("MaxInternalDisks");
             ((IHaveOnPropertyChangedMethod)SelectedAggregates).OnPropertyChanged("IsPartnerVisible");
 
