@@ -16,6 +16,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
          #region Instance Variables
 
         private PCICardViewModel myPCIViewModel;
+        private string partNumber;
+        private string cardDescription;
+        private bool isOccupied;
         #endregion
         #region Public Properties
         /// <summary>
@@ -36,20 +39,32 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         ///Description : variable to hold the Part Number.
         /// </summary> 
         [AlsoNotifyForDerivedProperties("CardFullDescription")]
-        public string PartNumber { get; set; }
+        public string PartNumber
+        {
+            get { return partNumber; }
+            set { partNumber = value; OnPropertyChanged("PartNumber"); OnPropertyChanged("CardFullDescription"); }
+        }
         /// <summary>
         ///Property     : CardDescription
         ///Name    . : CardDescription Type: String
         ///Description : variable to hold the CardDescription.
         /// </summary> 
         [AlsoNotifyForDerivedProperties("CardFullDescription")]
-        public string CardDescription {  get; set; }
+        public string CardDescription
+        {
+            get { return cardDescription; }
+            set { cardDescription = value; OnPropertyChanged("CardDescription"); OnPropertyChanged("CardFullDescription"); }
+        }
         /// <summary>
         ///Property     : IsOccupied
         ///Name    . : IsOccupied Type: bool
         ///Description : variable to hold the IsOccupied.
         /// </summary> 
-        public bool IsOccupied { get; set; }
+        public bool IsOccupied
+        {
+            get { return isOccupied; }
+            set { isOccupied = value; OnPropertyChanged("IsOccupied"); }
+        }
         /// <summary>
         ///Property     : DeleteCommand
         ///Name    . : DeleteCommand Type: ComposableCommand

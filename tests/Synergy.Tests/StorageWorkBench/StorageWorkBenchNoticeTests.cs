@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Things;
+using GaldaLor.Synergy.StorageWorkBench.ViewModel;
 using Xunit;
 
 namespace GaldaLor.Synergy.Tests.StorageWorkBench
@@ -41,6 +42,24 @@ namespace GaldaLor.Synergy.Tests.StorageWorkBench
             var notice = Assert.IsType<ExtendedPropertyChangedEventArgs>(Assert.Single(notices));
             Assert.Equal("BoundPlatformIfKnown", notice.PropertyName);
             Assert.Same(fas6240, notice.OriginalValue);
+        }
+
+        [Fact]
+        public void ACardPutInASlotShowsItsNameAndCanBeDeleted()
+        {
+            // AssignPCICard's order; the slot's parent is uninitialized, since its constructor reads
+            // the system's controllers.
+            var slot = new PCICardDetailViewModel(Uninitialized<PCICardViewModel>(), 1);
+            var notices = new List<string>();
+            slot.PropertyChanged += (sender, e) => notices.Add(e.PropertyName);
+
+            slot.IsOccupied = true;
+            slot.PartNumber = "X1107A";
+            slot.CardDescription = "Dual port 10GbE";
+
+            Assert.True(slot.DeleteCommand.CanExecute(null));
+            Assert.Contains("CardFullDescription", notices);
+            Assert.Equal("X1107A-Dual port 10GbE", slot.CardFullDescription);
         }
     }
 }
