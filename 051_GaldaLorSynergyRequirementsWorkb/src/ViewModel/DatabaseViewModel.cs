@@ -1,4 +1,5 @@
 using System.Windows;
+using GaldaLor.Synergy.Core.Interfaces;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.RequirementsWorkbench.Common.ViewModel;
 using GaldaLor.Synergy.RequirementsWorkbench.Interfaces;
@@ -6,7 +7,7 @@ using GaldaLor.Synergy.RequirementsWorkbench.Interfaces;
 
 namespace GaldaLor.Synergy.RequirementsWorkbench.DatabaseApplication.ViewModel
 {
-    public class DatabaseViewModel : BaseViewModel
+    public partial class DatabaseViewModel : BaseViewModel
     {
         #region Constructors
 
@@ -40,7 +41,18 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.DatabaseApplication.ViewModel
         /// Nothing sets this here, so the panel starts as Visibility.Visible until a caller changes
         /// it.
         /// </summary>
-        public Visibility DatabasePerformanceViewVisibility { get; set; }
+        public Visibility DatabasePerformanceViewVisibility
+        {
+            get { return databasePerformanceViewVisibility; }
+            set
+            {
+                // The Basic/Advanced switch sets this; the performance pane's binding follows the notice.
+                databasePerformanceViewVisibility = value;
+                ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("DatabasePerformanceViewVisibility");
+            }
+        }
+
+        private Visibility databasePerformanceViewVisibility;
 
         #endregion
     }
