@@ -20,7 +20,12 @@ namespace GaldaLor.Synergy.Model.Things
         private Lazy<INotifiableCollection<StorageSystem>> _storageSystems;
 
         /// <remarks>XMLSerializable</remarks>
-        public String Name { get; set; }
+        public String Name
+        {
+            get { return name; }
+            set { var originalValue = name; name = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Name", originalValue); }
+        }
+        private String name;
 
         /// <remarks>XMLSerializable</remarks>
         public String LicenseCode { get; set; }

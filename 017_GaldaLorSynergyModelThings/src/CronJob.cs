@@ -88,7 +88,12 @@ namespace GaldaLor.Synergy.Model.Things
         /// Delete clears this to detach the job; Equals compares it by reference, so two jobs on
         /// equal but distinct Cluster instances are never equal.
         /// </summary>
-        public Cluster Cluster { get; set; }
+        public Cluster Cluster
+        {
+            get { return cluster; }
+            set { var originalValue = cluster; cluster = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Cluster", originalValue); }
+        }
+        private Cluster cluster;
         #endregion
 
         #region Instance Variable Properties

@@ -49,7 +49,16 @@ namespace GaldaLor.Synergy.Model.Things
 
         [AutoJson.Converter(typeof (ManualModelPointerConverter))]
         [AutoJson.ReadOnly]
-        public Volume Volume { get; set; }
+        public Volume Volume
+        {
+            get { return volume; }
+            set { var originalValue = volume; volume = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Volume", originalValue); }
+        }
+
+        // AutoJson reads the attributes of a written-out property from its field.
+        [AutoJson.Converter(typeof (ManualModelPointerConverter))]
+        [AutoJson.ReadOnly]
+        private Volume volume;
 
         [AutoJson.ReadOnly]
         [AutoJson.Converter(typeof(ManualModelPointerConverter))]
@@ -196,6 +205,11 @@ namespace GaldaLor.Synergy.Model.Things
             if (originalEntry.MatchesProperty<string>("Name"))
             {
                 assistant.ChangeTargetToProperty("RelativePath");
+            }
+            // Saved while Volume was an auto-property, under its backing field's name.
+            if (originalEntry.MatchesProperty("Volume"))
+            {
+                assistant.ChangeTargetToProperty("Volume");
             }
         }
 

@@ -63,7 +63,9 @@ namespace GaldaLor.Synergy.Model.Things
             }
             set
             {
+                var originalValue = name;
                 name = value;
+                if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Name", originalValue);
             }
         }
 
@@ -89,7 +91,9 @@ namespace GaldaLor.Synergy.Model.Things
             }
             set
             {
+                var originalValue = volume;
                 volume = value;
+                if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Volume", originalValue);
             }
         }
 

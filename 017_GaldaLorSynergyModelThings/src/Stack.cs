@@ -56,7 +56,9 @@ namespace GaldaLor.Synergy.Model.Things
             }
             set
             {
+                var originalValue = this.storageSystem;
                 this.storageSystem = value;
+                if (!Equals(originalValue, value)) OnExtendedPropertyChanged("StorageSystem", originalValue);
             }
         }
 
