@@ -35,7 +35,12 @@ namespace GaldaLor.Synergy.Model.Things
         public string FirmwareVersion { get; set; }
 
         [AutoNotifyPropertyChanged]
-        public IHaveCards Controller { get; set; }
+        public IHaveCards Controller
+        {
+            get { return controller; }
+            set { var originalValue = controller; controller = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Controller", originalValue); }
+        }
+        private IHaveCards controller;
 
         [AutoJson.FieldName("part_number")]
         [AutoNotifyPropertyChanged]

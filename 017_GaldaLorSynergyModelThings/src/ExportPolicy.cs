@@ -19,7 +19,13 @@ namespace GaldaLor.Synergy.Model.Things
         [NonSerialized]
         private Lazy<INotifiableCollection<ExportPolicyRule>> nfsExportPolicyRules;
 
-        public VServer VServer { get; set; }
+        public VServer VServer
+        {
+            get { return vserver; }
+            set { var originalValue = vserver; vserver = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("VServer", originalValue); }
+        }
+        private VServer vserver;
+
         public string Name { get; set; }
 
         public INotifiableCollection<ExportPolicyRule> NfsExportPolicyRules

@@ -23,7 +23,13 @@ namespace GaldaLor.Synergy.Model.Things
             this.RuleIndex = -1;
             this.VServer = null;
         }
-        public VServer VServer { get; set; }
+        public VServer VServer
+        {
+            get { return vserver; }
+            set { var originalValue = vserver; vserver = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("VServer", originalValue); }
+        }
+        private VServer vserver;
+
         /// <summary>
         /// A rule is listed under a policy only through this property, matched by the index that
         /// ExportPolicy declares.

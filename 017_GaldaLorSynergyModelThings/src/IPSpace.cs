@@ -23,7 +23,12 @@ namespace GaldaLor.Synergy.Model.Things
         {
         }
 
-        public Controller Controller { get; set; }
+        public Controller Controller
+        {
+            get { return controller; }
+            set { var originalValue = controller; controller = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Controller", originalValue); }
+        }
+        private Controller controller;
 
         public string Name { get; set; }
 

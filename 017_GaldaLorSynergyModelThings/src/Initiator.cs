@@ -91,12 +91,14 @@ namespace GaldaLor.Synergy.Model.Things
                 // Captured before the swap so listeners get the old default address along with the
                 // change.
                 var originalDefaultAddress = this.DefaultAddress;
+                var originalValue = this.addressProvider;
                 this.UnhookFromOldAddressProvider();
                 this.addressProvider = value;
                 // Hooking the new provider copies its address through the Address setter, so
                 // change notifications fire for observers.
                 this.HookUpNewAddressProviderAndCopyAddress();
                 this.AdvertiseChangeOfDefaultAddress(originalDefaultAddress);
+                OnExtendedPropertyChanged("AddressProvider", originalValue);
             }
         }
 

@@ -49,7 +49,9 @@ namespace GaldaLor.Synergy.Model.Things
 
 		   set
 		   {
+			   var originalValue = _source;
 			   _source = value;
+			   if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Source", originalValue);
 		   }
 	   }
 
@@ -67,7 +69,9 @@ namespace GaldaLor.Synergy.Model.Things
 
 		   set
 		   {
+			   var originalValue = _destination;
 			   _destination = value;
+			   if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Destination", originalValue);
 		   }
 	   }
 

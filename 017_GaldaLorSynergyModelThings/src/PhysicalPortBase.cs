@@ -10,7 +10,12 @@ namespace GaldaLor.Synergy.Model.Things
 [Serializable]
 public abstract class PhysicalPortBase : PortBase, IWantToRegisterIndexes
 {
-    public Card Card { get; set; }
+    public Card Card
+    {
+        get { return card; }
+        set { var originalValue = card; card = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Card", originalValue); }
+    }
+    private Card card;
     public string PortIdentifier { get; set; }
     public override string Name
     {

@@ -167,6 +167,7 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 if (configuration != value)
                 {
+                    var originalValue = configuration;
                     if (configuration != null)
                     {
                         configuration.Delete();
@@ -178,6 +179,7 @@ namespace GaldaLor.Synergy.Model.Things
                     {
                         configuration.Port = (INetworkPort)this;
                     }
+                    OnExtendedPropertyChanged("Configuration", originalValue);
                 }
             }
         }

@@ -164,7 +164,7 @@ namespace GaldaLor.Synergy.Model.Things
         public Controller Controller
         {
             get { return _Controller; }
-            set { _Controller = value; }
+            set { var originalValue = _Controller; _Controller = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Controller", originalValue); }
         }
 
         private Volume _Volume;
@@ -176,7 +176,16 @@ namespace GaldaLor.Synergy.Model.Things
         public Volume Volume
         {
             get { return _Volume; }
-            set { _Volume = value; }
+            set
+            {
+                var originalValue = _Volume;
+                _Volume = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("Volume", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
 
         private Qtree _Qtree;
@@ -188,7 +197,16 @@ namespace GaldaLor.Synergy.Model.Things
         public Qtree Qtree
         {
             get { return _Qtree; }
-            set { _Qtree = value; }
+            set
+            {
+                var originalValue = _Qtree;
+                _Qtree = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("Qtree", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
 
         public IContainObjectsWithRelativePaths PathParent
@@ -229,7 +247,16 @@ namespace GaldaLor.Synergy.Model.Things
         public string RelativePath
         {
             get { return _RelativePath; }
-            set { _RelativePath = value; }
+            set
+            {
+                var originalValue = _RelativePath;
+                _RelativePath = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("RelativePath", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
 
         #endregion
@@ -405,7 +432,16 @@ namespace GaldaLor.Synergy.Model.Things
         public Volume Volume
         {
             get { return _Volume; }
-            set { _Volume = value; }
+            set
+            {
+                var originalValue = _Volume;
+                _Volume = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("Volume", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
         #endregion
 
@@ -414,7 +450,16 @@ namespace GaldaLor.Synergy.Model.Things
         public Qtree Qtree
         {
             get { return _Qtree; }
-            set { _Qtree = value; }
+            set
+            {
+                var originalValue = _Qtree;
+                _Qtree = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("Qtree", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
 
         public IContainObjectsWithRelativePaths PathParent
@@ -441,7 +486,16 @@ namespace GaldaLor.Synergy.Model.Things
         public string RelativePath
         {
             get { return _RelativePath; }
-            set { _RelativePath = value; }
+            set
+            {
+                var originalValue = _RelativePath;
+                _RelativePath = value;
+                if (!Equals(originalValue, value))
+                {
+                    OnExtendedPropertyChanged("RelativePath", originalValue);
+                    OnExtendedPropertyChanged("FullPath", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+                }
+            }
         }
         
         #endregion

@@ -140,6 +140,7 @@ namespace GaldaLor.Synergy.Model.Things
 
             set
             {
+                var originalValue = rootVolume;
                 rootVolume = value;
 
                 if (rootVolume != null)
@@ -151,6 +152,7 @@ namespace GaldaLor.Synergy.Model.Things
                         rootVolume.SecurityStyle = SecurityStyle;
                     }
                 }
+                if (!Equals(originalValue, value)) OnExtendedPropertyChanged("RootVolume", originalValue);
             }
         }
 

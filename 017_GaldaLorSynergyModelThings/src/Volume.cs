@@ -75,7 +75,17 @@ namespace GaldaLor.Synergy.Model.Things
         [FlattenComplexObjectName("aggr")]
         [Converter(typeof(AggregateConverter))]
         [GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson.ReadOnly]
-        public Aggregate Aggregate { get; set; }
+        public Aggregate Aggregate
+        {
+            get { return aggregate; }
+            set { var originalValue = aggregate; aggregate = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Aggregate", originalValue); }
+        }
+
+        // AutoJson reads the attributes of a written-out property from its field.
+        [FlattenComplexObjectName("aggr")]
+        [Converter(typeof(AggregateConverter))]
+        [GaldaLor.Synergy.Core.ModelSupport.Json.AutoJson.ReadOnly]
+        private Aggregate aggregate;
 
         public string SecurityStyle { get; set; }
 
@@ -114,12 +124,22 @@ namespace GaldaLor.Synergy.Model.Things
         [Converter(typeof(OptionDictionaryConverter))]
         public OptionDictionary DedupeSettings { get; set; }
 
-         public string JunctionPath { get; set; }
+         public string JunctionPath
+         {
+             get { return junctionPath; }
+             set { var originalValue = junctionPath; junctionPath = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("JunctionPath", originalValue); }
+         }
+         private string junctionPath;
 
          [Converter(typeof(OptionDictionaryConverter))]
          public OptionDictionary SnapLockSettings { get; set; }
 
-         public VServer VServer { get; set; }
+         public VServer VServer
+         {
+             get { return vserver; }
+             set { var originalValue = vserver; vserver = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("VServer", originalValue); }
+         }
+         private VServer vserver;
 
          /// <summary>
          /// Name of the export policy for the Volume.

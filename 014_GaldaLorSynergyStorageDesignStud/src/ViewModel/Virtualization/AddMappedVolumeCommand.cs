@@ -166,8 +166,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                 {   
                     v.Aggregate = newVolInitialAggregate;
                     v.VServer = vserver;
-                    v.JunctionPath = newVolJunctionPath;
+                    // The root volume is set before its path, so the vserver's tree, which keeps
+                    // a volume at "/" only while it is the root, still lists it when the path
+                    // change is announced.
                     vserver.RootVolume = v;
+                    v.JunctionPath = newVolJunctionPath;
                 });
         }
 
