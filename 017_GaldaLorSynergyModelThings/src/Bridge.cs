@@ -50,7 +50,12 @@ namespace GaldaLor.Synergy.Model.Things
         #endregion
 
         #region site
-        public Site Site { get; set; }
+        public Site Site
+        {
+            get { return site; }
+            set { var originalValue = site; site = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Site", originalValue); }
+        }
+        private Site site;
         #endregion
 
         #endregion object fields

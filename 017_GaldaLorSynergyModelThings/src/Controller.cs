@@ -96,7 +96,12 @@ namespace GaldaLor.Synergy.Model.Things
         [AutoJson.Ignore]
         public StorageSystem StorageSystem { get; set; }
 
-        public Site Site { get; set; }
+        public Site Site
+        {
+            get { return site; }
+            set { var originalValue = site; site = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Site", originalValue); }
+        }
+        private Site site;
 
         public LIF ManagementLIF { get; set; }
 

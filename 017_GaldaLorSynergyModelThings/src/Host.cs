@@ -50,7 +50,12 @@ namespace GaldaLor.Synergy.Model.Things
 
         public HostType Type { get; set;}
         public string OS { get; set;}
-        public Site Site { get; set;}
+        public Site Site
+        {
+            get { return site; }
+            set { var originalValue = site; site = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Site", originalValue); }
+        }
+        private Site site;
     
         public Host()
         {

@@ -41,7 +41,12 @@ namespace GaldaLor.Synergy.Model.Things
 		/// change notice for it.
 		/// </summary>
 		[AlsoNotifyForDerivedProperties("RequiresAddress")]
-		public IPort Port { get; set; }
+		public IPort Port
+		{
+			get { return port; }
+			set { var originalValue = port; port = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Port", originalValue); }
+		}
+		private IPort port;
 		
 		public string Name { get; set; }
 

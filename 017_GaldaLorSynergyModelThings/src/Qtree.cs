@@ -77,7 +77,9 @@ namespace GaldaLor.Synergy.Model.Things
             }
             set
             {
+                var originalValue = virtualFiler;
                 virtualFiler = value;
+                if (!Equals(originalValue, value)) OnExtendedPropertyChanged("VirtualFiler", originalValue);
             }
         }
 

@@ -25,7 +25,12 @@ namespace GaldaLor.Synergy.Model.Things
 
         public SwitchType Type { get; set; }
 
-        public Site Site { get; set; }
+        public Site Site
+        {
+            get { return site; }
+            set { var originalValue = site; site = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Site", originalValue); }
+        }
+        private Site site;
 
         public string Name { get; set; }
 

@@ -31,12 +31,42 @@ namespace GaldaLor.Synergy.Model.Things
         public string IPAddress { get; set; }
         public bool RequiresAddress { get { return true; } }
         public VirtualFiler RemoteVirtualFiler { get; set; }
-        public bool AllowCifsProtocol { get; set; }
-        public bool AllowRshProtocol { get; set; }
-        public bool AllowNfsProtocol { get; set; }
-        public bool AllowFtpProtocol { get; set; }
-        public bool AllowIscsiProtocol { get; set; }
-        public bool AllowHttpProtocol { get; set; }
+        public bool AllowCifsProtocol
+        {
+            get { return allowCifsProtocol; }
+            set { var originalValue = allowCifsProtocol; allowCifsProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowCifsProtocol", originalValue); }
+        }
+        private bool allowCifsProtocol;
+        public bool AllowRshProtocol
+        {
+            get { return allowRshProtocol; }
+            set { var originalValue = allowRshProtocol; allowRshProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowRshProtocol", originalValue); }
+        }
+        private bool allowRshProtocol;
+        public bool AllowNfsProtocol
+        {
+            get { return allowNfsProtocol; }
+            set { var originalValue = allowNfsProtocol; allowNfsProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowNfsProtocol", originalValue); }
+        }
+        private bool allowNfsProtocol;
+        public bool AllowFtpProtocol
+        {
+            get { return allowFtpProtocol; }
+            set { var originalValue = allowFtpProtocol; allowFtpProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowFtpProtocol", originalValue); }
+        }
+        private bool allowFtpProtocol;
+        public bool AllowIscsiProtocol
+        {
+            get { return allowIscsiProtocol; }
+            set { var originalValue = allowIscsiProtocol; allowIscsiProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowIscsiProtocol", originalValue); }
+        }
+        private bool allowIscsiProtocol;
+        public bool AllowHttpProtocol
+        {
+            get { return allowHttpProtocol; }
+            set { var originalValue = allowHttpProtocol; allowHttpProtocol = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("AllowHttpProtocol", originalValue); }
+        }
+        private bool allowHttpProtocol;
         public ICanBeRootStorage RootStorage { get; set; }
 
         public INotifiableCollection<Volume> Volumes { get { return volumes.Value; } }

@@ -70,7 +70,12 @@ namespace GaldaLor.Synergy.Model.Things
         public string Name { get; set; }
 
         [FieldName("owning_vfiler")]
-        public VirtualFiler VirtualFiler { get; set; }
+        public VirtualFiler VirtualFiler
+        {
+            get { return virtualFiler; }
+            set { var originalValue = virtualFiler; virtualFiler = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("VirtualFiler", originalValue); }
+        }
+        private VirtualFiler virtualFiler;
 
         [FlattenComplexObjectName("aggr")]
         [Converter(typeof(AggregateConverter))]

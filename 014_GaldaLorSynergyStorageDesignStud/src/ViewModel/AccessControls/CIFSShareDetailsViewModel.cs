@@ -82,6 +82,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                     CIFSShare.Qtree = null;
                     CIFSShare.RelativePath = string.Empty;
                 }
+                // The volume list is drawn from the share's volume, so a volume picked in the
+                // storage browser from another vserver or controller brings its own list.
+                OnPropertyChanged("Volumes");
             }
             if (e.PropertyName == "Qtree")
             {
