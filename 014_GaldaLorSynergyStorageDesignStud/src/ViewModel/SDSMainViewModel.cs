@@ -473,8 +473,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
             where TPart : BelongsToScenario, new()
             where TEditor : IEditModelObjects
         {
-            // The part is built and given to the editor at once, but it joins the model only on
-            // the first edit, so abandoning a new editor leaves nothing in the scenario.
+            // The part is built and given to the editor at once; the display connects it to the
+            // model as the editor starts editing (onFirstEdit runs before BeginEdit).
             Func<TPart> initializePart = () => new TPart();
             var part = (makePart ?? initializePart)();
             var editor = makeEditor(part);
