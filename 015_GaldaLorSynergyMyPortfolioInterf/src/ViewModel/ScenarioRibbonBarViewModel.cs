@@ -600,6 +600,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
       ReplaceSystemsButtonVisibility = plugin.ToolbarCloseButtons.CheckVisibility(ToolbarCloseButtons.ReplaceSystems);
 
       ReturnToSummaryButtonVisibility = Visibility.Visible;
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(AddSystemsButtonVisibility));
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(ReplaceSystemsButtonVisibility));
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(ReturnToSummaryButtonVisibility));
       // A plugin view hides the summary tab, shows no tool tabs and collapses the ribbon.
       ScenarioSummaryRibbonBarTabVisibility = Visibility.Collapsed;
       ScenarioRibbonBarVisibleTabs = new List<RadRibbonTab>();
@@ -613,6 +616,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
       AddSystemsButtonVisibility = Visibility.Collapsed;
       ReplaceSystemsButtonVisibility = Visibility.Collapsed;
       ReturnToSummaryButtonVisibility = Visibility.Collapsed;
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(AddSystemsButtonVisibility));
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(ReplaceSystemsButtonVisibility));
+      ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged(nameof(ReturnToSummaryButtonVisibility));
       EditScenarioToolbarButtonVisibility = Visibility.Collapsed;
       ScenarioRibbonBarVisibleTabs = ScenarioRibbonBarTabs;
       ScenarioSummaryRibbonBarTabVisibility = Visibility.Visible;
