@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     using System.Windows;
 
     [AutoNotifyPropertyChanged]
-    public class AllocationSummaryViewModel : IWeakEventListener
+    public partial class AllocationSummaryViewModel : IWeakEventListener
     {
         private EnvironmentalCalculator environmentCalculator;
 
@@ -91,8 +91,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         }
 
         /// <summary>
-        /// Each series is replaced by a new list rather than edited in place, so the property
-        /// setters run and the aspect can raise change notifications.
+        /// Each series is replaced by a new list rather than edited in place, and each is
+        /// announced, with the unit the weight series was built in.
         /// </summary>
         public void InitializeChartSeriesData()
         {
@@ -101,6 +101,10 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             this.AmpAllocationsChartSeries  = buildChartSeries.BuildAmpAlloctionsChartSeries();
             this.RackUnitAllocationsChartSeries = buildChartSeries.BuildRackUnitAllocationsChartSeries();
             this.WeightAllocationsChartSeries = buildChartSeries.BuildWeightAllocationsChartSeries();
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("AmpAllocationsChartSeries");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("RackUnitAllocationsChartSeries");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("WeightAllocationsChartSeries");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("CabinetWeightUnit");
         }
 
         /// <summary>
