@@ -164,6 +164,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("PreferredCabinetWeight");
             ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("PreferredCabinetMaxWeight");
             ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("PreferredCabinet");
+            ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("PreferredCabinetSelected");
         }
 
         /// <summary>
