@@ -6,7 +6,7 @@
  * whose specs come from the data-manager rows bound to each component. Changing LineVoltage or
  * ResultType re-reads the power figures of every row, while changing ResultUnit converts weights
  * in place. Every rebuild ends in CreateEnvironmentalsView, which regroups the shared view and
- * raises change notices for the string totals.
+ * raises change notices for the totals.
  */
 using System;
 using System.Collections.Generic;
@@ -928,7 +928,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// Regroups the default WPF view of the collection, by site only when the scenario model
         /// holds more than one Site and then always by cabinet. The default view is shared per
         /// collection, so old group descriptions are removed first to keep rebuilds from stacking
-        /// levels. The string totals are computed on read, so their change notices are raised here.
+        /// levels. The totals are computed on read, so their change notices are raised here.
         /// </summary>
         public void CreateEnvironmentalsView(ObservableCollection<Environmental> environmentals)
         {
@@ -956,6 +956,10 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalRackUnits");
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalOutlets");
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalWeight");
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalWatts");
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalVA");
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalBTU");
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalKilowattsPerYear");
             }
             catch (Exception ex)
             {
