@@ -13,8 +13,9 @@ using GaldaLor.Synergy.Plugin.Interfaces;
 namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 {
     /// <summary>
-    /// The aspect weaves change notification into the auto-properties; the empty virtual hooks
-    /// below are the methods it calls through the interfaces.
+    /// The aspect weaves change notification into the auto-properties; the virtual hooks below are
+    /// the methods it calls through the interfaces (OnPropertyChanged raises PropertyChanged, since
+    /// this build does not weave).
     /// </summary>
     [AutoNotifyPropertyChanged]
     public class ScenarioViewModel : IHaveOnPropertyChangedMethod, System.ComponentModel.INotifyPropertyChanged, IHaveOnExtendedPropertyChangedMethod
@@ -61,7 +62,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         public string Name
         {
             get { return scenario.Name; }
-            set { scenario.Name = value; }
+            set { scenario.Name = value; ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("Name"); }
         }
         public string Summary
         {
@@ -69,6 +70,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             set
             {
                 scenario.Summary = value;
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("Summary");
                 ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("ToolTipSummary");
             }
         }
@@ -263,10 +265,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             if(previousFlaggedScenarioView != null) {
                 previousFlaggedScenarioView.IsFlaged = false;
                 previousFlaggedScenarioView.IsFlagVisible = Visibility.Collapsed;
+                ((IHaveOnPropertyChangedMethod)previousFlaggedScenarioView).OnPropertyChanged("IsFlagVisible");
             }
             
             IsFlaged = true;
             IsFlagVisible = Visibility.Visible;
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsFlagVisible");
 
             UpdateScenarios(this, this.ParentViewModel);
         }
@@ -359,6 +363,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
         protected virtual void OnPropertyChanged(string propertyName)
         {
+            PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
         }
 
         protected virtual void OnExtendedPropertyChanged(string propertyName, object originalValue)
