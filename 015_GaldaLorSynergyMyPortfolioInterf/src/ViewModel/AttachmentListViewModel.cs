@@ -180,6 +180,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                     CheckAttachementsSelected(value);
                 // The suppression lasts for one assignment only.
                 isManualUncheck = false;
+                ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("IsSelectAllChecked");
             }
         }
 

@@ -21,7 +21,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// Its Model is the Attachment class
     /// </summary>
     [AutoNotifyPropertyChanged]
-    public class AttachmentViewModel
+    public partial class AttachmentViewModel
     {
         private readonly Attachment attachment;
 
@@ -117,6 +117,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 // Every assignment broadcasts, even when the value is unchanged, so listeners may
                 // receive repeated messages.
                 Mediator.Instance.NotifyColleagues(ViewModelMessages.AttachmentChecked, value);
+                OnPropertyChanged("AttachmentChecked");
             }
         }
 
