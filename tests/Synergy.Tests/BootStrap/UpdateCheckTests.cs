@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Resources;
 using System.Xml;
 using GaldaLor.Synergy.BootStrap;
 using SynergyWeb;
@@ -73,6 +74,15 @@ namespace GaldaLor.Synergy.Tests.BootStrap
         public void NewerVersionIsPassedOverWhileARequiredFileIsMissing()
         {
             Assert.True(Compare("<Patch><Version>99.0.0.0</Version>" + CompareFile + "<Require><RequireFile>NotThere.dll</RequireFile></Require></Patch>") > 0);
+        }
+
+        /// <summary>A failed download shows MSG_DOWNLOAD_FAILED as it stands (UpdateUtil formats it with nothing), so it holds no places.</summary>
+        [Fact]
+        public void DownloadFailedTextHoldsNoPlaces()
+        {
+            string text = new ResourceManager("GaldaLor.Synergy.BootStrap.Properties.Resources", typeof(UpdateUtil).Assembly).GetString("MSG_DOWNLOAD_FAILED");
+            Assert.StartsWith("Unable to download Synergy.", text);
+            Assert.DoesNotContain("{", text);
         }
     }
 }
