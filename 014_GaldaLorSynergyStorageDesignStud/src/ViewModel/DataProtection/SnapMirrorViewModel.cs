@@ -181,8 +181,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 selectedSnapMirror = value;
                 // Any assignment enables the text fields, including setting the selection to null.
                 IsTextEnabled = true;
-                // The cron job list and the type both depend on the selection, so the view is told
-                // to re-read them.
+                // The schedule fields, the cron job list and the type all depend on the selection,
+                // so the view is told to re-read them.
+                OnPropertyChanged("SelectedSnapMirror");
                 OnPropertyChanged("CronJobs");
                 OnPropertyChanged("SnapMirrorRelationShipType");
             }

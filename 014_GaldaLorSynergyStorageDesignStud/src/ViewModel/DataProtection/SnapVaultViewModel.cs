@@ -168,6 +168,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 // new selection's cluster.
                 selectedSnapMirror = value;
                 IsTextEnabled = true;
+                // The cron job combo's selection reads SelectedSnapMirror.CronJob.
+                OnPropertyChanged("SelectedSnapMirror");
                 // Display new set of CronJobs relevant to this Svm
                 OnPropertyChanged("CronJobs");
             }

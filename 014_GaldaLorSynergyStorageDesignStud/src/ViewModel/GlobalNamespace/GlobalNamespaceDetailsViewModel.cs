@@ -394,6 +394,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespa
 			set
 			{
 				this.selectedPath = value;
+				// Delete Path passes this as its command parameter.
+				this.OnPropertyChanged("SelectedPath");
 				this.OnPropertyChanged("SelectedPathToVolume");
 			}
 		}
@@ -408,6 +410,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespa
 			set
 			{
 				this.selectedVolume = value;
+				// UnMap passes this as its command parameter.
+				this.OnPropertyChanged("SelectedVolume");
 				this.OnPropertyChanged("SelectedPathToVolume");
 			}
 		}
