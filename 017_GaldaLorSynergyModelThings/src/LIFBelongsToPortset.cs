@@ -12,12 +12,12 @@ namespace GaldaLor.Synergy.Model.Things {
 
     public LIF Lif {
       get { return lif; }
-      set { lif = value; }
+      set { var originalValue = lif; lif = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Lif", originalValue); }
     }
 
     public Portset Portset {
       get { return portset; }
-      set { portset = value; }
+      set { var originalValue = portset; portset = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Portset", originalValue); }
     }
 
     /// <summary>

@@ -12,12 +12,12 @@ namespace GaldaLor.Synergy.Model.Things {
 
     public PhysicalBlockPort Port {
       get { return port; }
-      set { port = value; }
+      set { var originalValue = port; port = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Port", originalValue); }
     }
 
     public Portset Portset {
       get { return portset; }
-      set { portset = value; }
+      set { var originalValue = portset; portset = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Portset", originalValue); }
     }
 
     /// <summary>

@@ -46,7 +46,9 @@ namespace GaldaLor.Synergy.Model.Things
       }
       set
       {
+        var originalValue = this.controller;
         this.controller = value;
+        if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Controller", originalValue);
       }
     }
 
@@ -70,7 +72,9 @@ namespace GaldaLor.Synergy.Model.Things
       }
       set
       {
+        var originalValue = this.type;
         this.type = value;
+        if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Type", originalValue);
       }
     }
 

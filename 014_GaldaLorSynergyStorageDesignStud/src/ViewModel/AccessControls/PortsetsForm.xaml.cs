@@ -38,7 +38,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
     }
 
     [AutoNotifyPropertyChanged]
-    public class PortsetChildItem
+    public partial class PortsetChildItem
     {
         private Portset portset;
         private object childItem;
@@ -134,6 +134,24 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             }
         }
 
+        /// <summary>
+        /// The flag a port must carry to be offered as a member: FCP maps to FibreChannel and iSCSI
+        /// to ISCSI. Every other type, Mixed included, maps to Unknown, which is zero, so every
+        /// port carries it.
+        /// </summary>
+        public static Enum GetPortTypeFlag(PortsetType portsetType)
+        {
+            switch(portsetType)
+            {
+                case PortsetType.FCP:
+                    return PortType.FibreChannel; 
+                case PortsetType.iSCSI:
+                    return PortType.ISCSI;
+                default:
+                    return PortType.Unknown;
+            }
+        }
+
         private void RemoveChildItem()
         {
             if(childItem is PhysicalBlockPort)
@@ -158,28 +176,21 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         {
             var compositeCollection = new CompositeCollection();
 
-            // If values[1] is not a Portset, this is null. Building any child item then throws
-            // when it subscribes to the mappings.
+            // If values[1] is not a Portset, this is null. Reading its type or building any child
+            // item then throws. values[2], the portset's Type, only makes the list refill when the
+            // type changes.
             var portset = values[1] as Portset;
-            // Direct unboxing: a value that is not a bool throws InvalidCastException.
-            var sanProtocolIsSelected = (bool)values[2];
-            var nfsProtocolIsSelected = (bool)values[3];
-
-            // SAN wins when both flags are set. Neither gives MIXED.
-            var portsetType = sanProtocolIsSelected ?
-                PortsetType.SAN : 
-                nfsProtocolIsSelected ? PortsetType.NAS : PortsetType.Mixed;
 
             if(values[0] is Controller)
             {
                 var controller = values[0] as Controller;
 
-                // Ports configured as initiators are left out. The rest must carry the protocol's
-                // type flag and are listed by name.
+                // Ports configured as initiators are left out. The rest must carry the portset
+                // type's flag and are listed by name.
                 var possibleChildItems = controller.Ports.OfType<PhysicalBlockPort>().Where(
                     port => port.IsCurrentlyConfiguredAsAnInitiator() == false)
                         .Where(
-                            port => port.Type.HasFlag(GetPortTypeFlag(portsetType)))
+                            port => port.Type.HasFlag(PortsetChildItem.GetPortTypeFlag(portset.Type)))
                         .OrderBy(port => port.Name);
 
                 foreach(PhysicalBlockPort port in possibleChildItems)
@@ -195,7 +206,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                 // tested on that port, while sorting is by LIF name.
                 var possibleChildItems = vserver.LogicalInterfaces
                     .Where(l => l.Port is PhysicalBlockPort && l.Port.IsCurrentlyConfiguredAsAnInitiator() == false)
-                    .Where(l => l.Port.Type.HasFlag(GetPortTypeFlag(portsetType)))
+                    .Where(l => l.Port.Type.HasFlag(PortsetChildItem.GetPortTypeFlag(portset.Type)))
                     .OrderBy(port => port.Name);
 
                 foreach(LIF lif in possibleChildItems)
@@ -210,22 +221,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {
             throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// SAN maps to FC and NAS to ETHERNET. Every other type, MIXED included, maps to FLEXPORT.
-        /// </summary>
-        private static Enum GetPortTypeFlag(PortsetType portsetType)
-        {
-            switch(portsetType)
-            {
-                case PortsetType.SAN:
-                    return PortType.FibreChannel; 
-                case PortsetType.NAS:
-                    return PortType.Ethernet;
-                default:
-                    return PortType.FLEXPORT;
-            }
         }
     }
 }
