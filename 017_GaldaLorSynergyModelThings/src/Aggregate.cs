@@ -162,7 +162,16 @@ namespace GaldaLor.Synergy.Model.Things
         /// </summary>
         [ReadOnly][AutoNotifyProperty]
         [Converter(typeof(ManualModelPointerConverter))]
-        public Controller Controller { get; set; }
+        public Controller Controller
+        {
+            get { return controller; }
+            set { var originalValue = controller; controller = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("Controller", originalValue); }
+        }
+
+        // AutoJson reads the attributes of a written-out property from its field.
+        [ReadOnly]
+        [Converter(typeof(ManualModelPointerConverter))]
+        private Controller controller;
 
         /// <summary>
         /// The type of the aggregate ("aggr" or "traditional volume")

@@ -78,10 +78,20 @@ namespace GaldaLor.Synergy.Model.Things
         #endregion
         #region location
         #region RackNumber
-        public int RackNumber { get; set; }
+        public int RackNumber
+        {
+            get { return rackNumber; }
+            set { var originalValue = rackNumber; rackNumber = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("RackNumber", originalValue); }
+        }
+        private int rackNumber;
         #endregion
         #region PositionInRack
-        public int PositionInRack { get; set; }
+        public int PositionInRack
+        {
+            get { return positionInRack; }
+            set { var originalValue = positionInRack; positionInRack = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("PositionInRack", originalValue); }
+        }
+        private int positionInRack;
         #endregion  
         #region RackHeight
         public decimal RackHeight

@@ -125,11 +125,25 @@ namespace GaldaLor.Synergy.Model.Things
         [Obsolete("Use RackNumber and PositionInRack")]
         public RackPosition RackPosition { get; set; }
 
-        [AutoJson.FieldName("controller_serial_number")]
-        public int RackNumber { get; set; }
+        [AutoJson.FieldName("controller_rack_number")]
+        public int RackNumber
+        {
+            get { return rackNumber; }
+            set { var originalValue = rackNumber; rackNumber = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("RackNumber", originalValue); }
+        }
+        // AutoJson reads the attributes of a written-out property from its field.
+        [AutoJson.FieldName("controller_rack_number")]
+        private int rackNumber;
 
         [AutoJson.FieldName("controller_rack_position")]
-        public int PositionInRack { get; set; }
+        public int PositionInRack
+        {
+            get { return positionInRack; }
+            set { var originalValue = positionInRack; positionInRack = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("PositionInRack", originalValue); }
+        }
+        // AutoJson reads the attributes of a written-out property from its field.
+        [AutoJson.FieldName("controller_rack_position")]
+        private int positionInRack;
 
         public INotifiableCollection<Aggregate> Aggregates
         {

@@ -134,9 +134,23 @@ namespace GaldaLor.Synergy.Model.Things
         public RackPosition RackPosition { get; set; }
 
         [AutoJson.FieldName("shelf_rack_number")]
-        public int RackNumber { get; set; }
+        public int RackNumber
+        {
+            get { return rackNumber; }
+            set { var originalValue = rackNumber; rackNumber = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("RackNumber", originalValue); }
+        }
+        // AutoJson reads the attributes of a written-out property from its field.
+        [AutoJson.FieldName("shelf_rack_number")]
+        private int rackNumber;
         [AutoJson.FieldName("shelf_rack_position")]
-        public int PositionInRack { get; set; }
+        public int PositionInRack
+        {
+            get { return positionInRack; }
+            set { var originalValue = positionInRack; positionInRack = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("PositionInRack", originalValue); }
+        }
+        // AutoJson reads the attributes of a written-out property from its field.
+        [AutoJson.FieldName("shelf_rack_position")]
+        private int positionInRack;
         #endregion
 
         /// <summary>

@@ -41,9 +41,19 @@ namespace GaldaLor.Synergy.Model.Things
         [Obsolete("Use RackNumber and PositionInRack")]
         public RackPosition RackPosition { get; set; }
 
-        public int RackNumber { get; set; }
+        public int RackNumber
+        {
+            get { return rackNumber; }
+            set { var originalValue = rackNumber; rackNumber = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("RackNumber", originalValue); }
+        }
+        private int rackNumber;
 
-        public int PositionInRack { get; set; }
+        public int PositionInRack
+        {
+            get { return positionInRack; }
+            set { var originalValue = positionInRack; positionInRack = value; if (!Equals(originalValue, value)) OnExtendedPropertyChanged("PositionInRack", originalValue); }
+        }
+        private int positionInRack;
 
         public string Manufacturer { get; set; }
 

@@ -1,6 +1,6 @@
 /*
  * SiteMemberDetailsView: the code creates this view but the first commit holds neither its markup nor its
- * code-behind; this is its plainest working form (an empty layout bound to the view model).
+ * code-behind; this is its plainest working form (a layout bound to the view model).
  */
 using System.Windows.Controls;
 

@@ -131,6 +131,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 Trace.TraceInformation("attempt to move");
                 // Only the first dragged item is moved, even when several are dragged together.
                 var dragItem = dragItems.FirstOrDefault();
+                // A volume dropped on a vServer of its cluster moves into it, under this view's
+                // undo provider; every other drop goes to the mover.
+                var dropVolumeToVServer = new DropVolumeToVServerCommand { UndoProvider = UndoProvider };
+                if (dropVolumeToVServer.CanExecute(parameter))
+                {
+                    dropVolumeToVServer.Execute(parameter);
+                    return;
+                }
                 // The callback lets the mover turn the drop into a cancel by writing back to the
                 // drag parameter when it rejects the move.
                 mover.AttemptMove(dropItem, dragItem, () => { parameter.DragStatus = DragStatus.DropCancel; }, null);

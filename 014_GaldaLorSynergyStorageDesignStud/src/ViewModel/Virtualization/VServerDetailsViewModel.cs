@@ -36,6 +36,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             this.EditingObject = VServer = vserver;
             this.Model = (ScenarioModel)vserver.Model;
             UndoProvider = undoProvider;
+            // One toggle per service, all over the vServer's own collection.
+            ServiceItems = Enum.GetValues(typeof(VServerService)).Cast<VServerService>()
+                .Select(s => new VServerServiceItem(VServer.Services, s)).ToList();
 
             // Index over every aggregate in the model. The cluster filter is applied later, per
             // context.
@@ -63,6 +66,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
 
         public ScenarioModel Model { get; private set; }
         public VServer VServer { get; private set; }
+        public IEnumerable<VServerServiceItem> ServiceItems { get; private set; }
   
         public Visibility VServerPropertyVisibilty
         {
