@@ -291,7 +291,7 @@ namespace GaldaLor.Synergy.SEA.ReportGenerator
                     if (cloneVolume != null)
                     {
                         cloneVolume.IsClone = true;
-                        PortableModel.VolumeRow parentVolume = volumeRows.Where(vol => vol.Name.Equals(volumeRow.VolumeConsumptionInformation.ClonesName)).FirstOrDefault();
+                        PortableModel.VolumeRow parentVolume = volumeRows.Where(vol => vol.Name.Equals(clone.Trim())).FirstOrDefault();
                         if (parentVolume != null)
                         {
                             // Details are recomputed now that IsClone is true, so the clone used
@@ -362,7 +362,7 @@ namespace GaldaLor.Synergy.SEA.ReportGenerator
                     // snapshot two days ahead of today's month and day is about 363 days old, and
                     // one from today is 365 or 366. The largest age is kept, which is the age of
                     // the oldest snapshot.
-                    DateTime snapDt = new DateTime(now.Year, monthIndex, Convert.ToInt16(info.Day));
+                    DateTime snapDt = new DateTime(now.Year, monthIndex, Math.Min(Convert.ToInt16(info.Day), DateTime.DaysInMonth(now.Year, monthIndex)));
                     var span = now - snapDt;
                     var diff = span.Days;
                     if (diff > 0)
@@ -374,7 +374,7 @@ namespace GaldaLor.Synergy.SEA.ReportGenerator
                     }
                     else
                     {
-                        snapDt = new DateTime(now.Year - 1, monthIndex, Convert.ToInt16(info.Day));
+                        snapDt = new DateTime(now.Year - 1, monthIndex, Math.Min(Convert.ToInt16(info.Day), DateTime.DaysInMonth(now.Year - 1, monthIndex)));
                         span = now - snapDt;
                         if (days == 0 || days < span.Days)
                         {
