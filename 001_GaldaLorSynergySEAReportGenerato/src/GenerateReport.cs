@@ -70,16 +70,23 @@ namespace GaldaLor.Synergy.SEA.ReportGenerator
             // Read access with FileShare.Read lets other readers keep the template open at the
             // same time.
             _stream = new FileStream(GetTemplatePath(), FileMode.Open, FileAccess.Read, FileShare.Read);
-            _workBook.Open(_stream);
+            try
+            {
+                _workBook.Open(_stream);
 
-            // Template formulas are evaluated before the engine starts filling cells.
-            _workBook.CalculateFormula(true);
-            ReportEngine.ReportEngine reportEngine = new ReportEngine.ReportEngine(_workBook, StorageSystems) { StorageSystems = StorageSystems, ReportWorkBook = _workBook, CustomerName = CustomerName, CostOfKWPerHour = CostPerKW, CostIfTherm = CostPerTherm  };
+                // Template formulas are evaluated before the engine starts filling cells.
+                _workBook.CalculateFormula(true);
+                ReportEngine.ReportEngine reportEngine = new ReportEngine.ReportEngine(_workBook, StorageSystems) { StorageSystems = StorageSystems, ReportWorkBook = _workBook, CustomerName = CustomerName, CostOfKWPerHour = CostPerKW, CostIfTherm = CostPerTherm  };
 
-            ////Fire process
-            reportEngine.Create();
+                ////Fire process
+                reportEngine.Create();
 
-            return _workBook;
+                return _workBook;
+            }
+            finally
+            {
+                _stream.Close();
+            }
         }
 
         /// <summary>
