@@ -65,7 +65,7 @@ namespace ErrorCheckEngine
                     FilerDataSet.AggregateRow[] AggrRows = DiskAllocationRow.FilerRow.GetAggregateRows();
                     foreach (FilerDataSet.AggregateRow AggrRow in AggrRows)
                     {
-                        RGCount = AggrRow.GetRaidGroupRows().Length;
+                        RGCount += AggrRow.GetRaidGroupRows().Length;
                     }
                     if (DiskAllocationRow.Spares < Utility.getTR3838NumberOfBalancedSpareDisks(DiskAllocationRow.DisksAllocated, RGCount, IsSATAOnFAS2000))
                     {
@@ -440,7 +440,10 @@ namespace ErrorCheckEngine
             BoundPlatformOSRow platform;
             foreach (FilerDataSet.StorageSystemRow ss in FilerDS.StorageSystem.Rows)
             {
-                platform = SDS_Utils.SynergyDataManager.getInstance.getPlatformOSBindingRow(ss.Model, ss.ONTAPVersion);
+                // The ONTAP version comes from the storage system when it is set, otherwise
+                // from its primary filer's row.
+                string ssONTAPVersion = ss.IsONTAPVersionNull() ? FilerDS.Filer.FindByFilerID(ss.PrimaryFilerID).ONTAPVersion : ss.ONTAPVersion;
+                platform = SDS_Utils.SynergyDataManager.getInstance.getPlatformOSBindingRow(ss.Model, ssONTAPVersion);
 
                 // The query is deferred and runs again for the foreach and for Count(), reading
                 // the shelf rows each time. Shelves with 24 and 12 disks of type X and 24 of type
@@ -460,7 +463,7 @@ namespace ErrorCheckEngine
 
                 foreach (var q in query)
                 {
-                    DriveRow drive1 = SDS_Utils.SynergyDataManager.getInstance.getDiskDrive(q.DiskType, ss.Model, ss.ONTAPVersion);
+                    DriveRow drive1 = SDS_Utils.SynergyDataManager.getInstance.getDiskDrive(q.DiskType, ss.Model, ssONTAPVersion);
 					// DriveName ends up holding the last disk type enumerated, which the SSD check
 					// below relies on when there is exactly one type.
 					DriveName=q.DiskType;
@@ -475,7 +478,7 @@ namespace ErrorCheckEngine
                      	
 					TotalDriveCount+=q.numOfDisks;
 					// The substring test matches any disk type name that contains 100SSD.
-					if(DriveName.Contains("100SSD") && !Utility.isValidONTAPVersion(ss.ONTAPVersion,"8.0.1",true))
+					if(DriveName.Contains("100SSD") && !Utility.isValidONTAPVersion(ssONTAPVersion,"8.0.1",true))
 					{
 						string Error = q.DiskType + " require mimimul ONTAP version 8.0.1 " + ss.ClusterName;
 						myErrDS.List.AddListRow(ss.ClusterID.ToString(), Error, ss.ClusterName, "Drive", q.DiskType, "Error");
@@ -484,7 +487,7 @@ namespace ErrorCheckEngine
 				
 				if(platform!=null && TotalDriveCount>platform.MaxDriveCount)
 				{
-					string Error = "Exceed max such drive limit in " + ss.ClusterName +", "+ss.Model+" + "+ss.ONTAPVersion +" supports "+platform.MaxDriveCount + " Drives";
+					string Error = "Exceed max such drive limit in " + ss.ClusterName +", "+ss.Model+" + "+ssONTAPVersion +" supports "+platform.MaxDriveCount + " Drives";
 					myErrDS.List.AddListRow(ss.ClusterID.ToString(), Error, ss.ClusterName, "Exceed Max drive limit", ss.ClusterName, "Error");
 				}
                 // The SSD-only error needs exactly one disk type group whose name contains SSD and
