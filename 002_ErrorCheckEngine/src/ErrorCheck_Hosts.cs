@@ -69,12 +69,13 @@ namespace ErrorCheckEngine
                     // Each host is compared with the host before it, and the first host only sets
                     // the baseline: accounts X, X, Y flag the third host, while X, Y, X flag the
                     // second and the third.
-                    if (iHostCount > 1 && Operators.CompareString(sSnapDriveServiceAccount, HostRow.SnapDriveSvcAccount, false) != 0)
+                    string sHostSvcAccount = HostRow.IsSnapDriveSvcAccountNull() ? null : HostRow.SnapDriveSvcAccount;
+                    if (iHostCount > 1 && Operators.CompareString(sSnapDriveServiceAccount, sHostSvcAccount, false) != 0)
                     {
                         Error_ = "Host " + HostRow.Hostname + " in Cluster Group " + ClusterGroup + " has a different SnapDrive Service Account than other members of the ClusterGroup.";
                         ErrDS.List.AddListRow(HostRow.HostID.ToString(), Error_, HostRow.Hostname, Rule, HostRow.Hostname, "Error");
                     }
-                    sSnapDriveServiceAccount = HostRow.SnapDriveSvcAccount;
+                    sSnapDriveServiceAccount = sHostSvcAccount;
 
 
                 }
