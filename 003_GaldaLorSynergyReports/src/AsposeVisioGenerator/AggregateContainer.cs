@@ -155,6 +155,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                         row = 0;
                         col = 0;
                         count = 0;
+                        Array.Clear(rowheight, 0, rowheight.Length);
                         rowheight[row] = volheight;
                         heightStatistic = 0;
                         starty = 180;
@@ -234,7 +235,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                         row = 0;
                         col = 0;
                         count = 0;
-                        rowheight[row] = 0;
+                        Array.Clear(rowheight, 0, rowheight.Length);
                         leftheight = 154; // 180-20-3-2-1; 180:panel height; 20:reserved for chevron
 
                         aggregateSubContainer = new AggregateSubContainer();
@@ -264,12 +265,12 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                             tmpSumHeight += tmpheight;
                             tmpNumOfLun += numOfLun;
 
-                            row = (long)Math.Floor((decimal)count / 3);
-                            col = count % 3;
                             if (rowheight[row] < tmpheight)
                             {
                                 rowheight[row] = tmpheight;
                             }
+                            row = (long)Math.Floor((decimal)count / 3);
+                            col = count % 3;
 
                             lunIndex = tmpNumOfLun;
                         }
