@@ -16,9 +16,9 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 
         /// <summary>
         /// FAS platforms copy their master into the document once, then add the shape under the
-        /// cabinet and on the current page. V-series platforms only check that a stencil exists and
-        /// throw if it is missing. Both paths finish by moving the shape into the cabinet at
-        /// positionInRack.
+        /// cabinet only, as the shelf, switch and bridge drawers do. V-series platforms only check
+        /// that a stencil exists and throw if it is missing. Both paths finish by moving the shape
+        /// into the cabinet at positionInRack.
         /// </summary>
         public override void DrawShape(int positionInRack)
         {
@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             if (tmpStencilModelName.StartsWith("FAS"))
             {
                 var exist = false;
-                var master = new Aspose.Diagram.Master();
+                Aspose.Diagram.Master master = null;
 
                 foreach (Aspose.Diagram.Master m in VisioEngine.FASStencil.Masters)
                 {
@@ -53,6 +53,9 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                     break;
                 }
 
+                if (master == null)
+                    throw new Exception("Cannot find stencil for controller model: " + tmpStencilModelName);
+
                 var masterDoc = new Aspose.Diagram.Master();
 
                 if (!exist)
@@ -72,20 +75,21 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 
                 MoveShapeToCabinet(positionInRack); //定位Filer位置, 同时移动加入同一机框内的Shapes
 
-                // The ID is offset by 1000 plus the current millisecond, so two shapes created
-                // within the same millisecond get the same ID.
-                var tmpControllerShape = new Aspose.Diagram.Shape {Master = master, ID = 1000 + DateTime.Now.Millisecond};
+                // The ID is one more than the largest ID already used on the current page.
+                long tmpMaxShapeId = 0;
+                foreach (Aspose.Diagram.Shape s in VisioEngine.CurrentPageObj.Shapes)
+                {
+                    var tmpId = GetMaxShapeID(s);
+                    if (tmpId > tmpMaxShapeId)
+                        tmpMaxShapeId = tmpId;
+                }
+                var tmpControllerShape = new Aspose.Diagram.Shape {Master = master, ID = tmpMaxShapeId + 1};
 
                 // This formula aligns the shape's angle with the line from its begin point to its
                 // end point.
                 tmpControllerShape.XForm.Angle.Ufe.F = "ATAN2(EndY-BeginY,EndX-BeginX)";
 
                 CabinetShape.Shapes.Add(tmpControllerShape);
-                VisioEngine.CurrentPageObj.Shapes.Add(tmpControllerShape);
-                VisioEngine.CurrentPageObj.Shapes.Add(CabinetShape);
-                // The page index is the last page, so the shape lands on the page most recently
-                // created.
-                VisioEngine.DocObj.AddShape(tmpControllerShape, master.Name, VisioEngine.DocObj.Pages.Count - 1);
             }
             else if (tmpStencilModelName.StartsWith("V"))
             {
