@@ -393,12 +393,12 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
             double y = 65.0;
 
             bool hasIOExpansionModule = false;
-            // A platform with no HasIOExpansionModule value counts as having none, and any value
-            // other than "no" counts as having one.
+            // A platform with no HasIOExpansionModule value counts as having none, and only "yes"
+            // counts as having one, as in add_IOXM_module.
             var platform = SynergyDataManager.getInstance.getGaldaLorPlatform(row.Model);
             if (!platform.IsHasIOExpansionModuleNull())
             {
-                hasIOExpansionModule = platform.HasIOExpansionModule != "no";
+                hasIOExpansionModule = platform.HasIOExpansionModule == "yes";
             }
 
             if (isInSameEnclSC)

@@ -164,12 +164,12 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
 
             // initialize values needed more than once within scope
             ion_exists = false;
-            // ion_exists becomes true when the platform's HasIOExpansionModule is any value other
-            // than "no". It stays false when that field is null.
+            // ion_exists becomes true only when the platform's HasIOExpansionModule is "yes", as
+            // in add_IOXM_module. It stays false when that field is null.
             platformRow = SynergyDataManager.getInstance.getGaldaLorPlatform(filerrow.Model);
             if (!((GaldaLor.Synergy.Data.DM.PlatformModelRow)platformRow).IsHasIOExpansionModuleNull())
             {
-                ion_exists = SynergyDataManager.getInstance.getGaldaLorPlatform(filerrow.Model).HasIOExpansionModule != "no";
+                ion_exists = SynergyDataManager.getInstance.getGaldaLorPlatform(filerrow.Model).HasIOExpansionModule == "yes";
             }
 
             // decision tree for massive if structure

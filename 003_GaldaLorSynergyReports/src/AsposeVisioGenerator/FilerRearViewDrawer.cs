@@ -101,9 +101,8 @@ private Controller controller;
 
 			if (!platform.IsHasIOExpansionModuleNull())
 			{
-				// Any value other than "no" counts as having an IOXM, including values other than
-				// "yes". AddIOXMModule and DrawPCICards only act on "yes".
-				hasIOXM = platform.HasIOExpansionModule != "no";
+				// Only "yes" counts as having an IOXM, matching AddIOXMModule and DrawPCICards.
+				hasIOXM = platform.HasIOExpansionModule == "yes";
 			}
 
 			#region "drawing that chassis is there"

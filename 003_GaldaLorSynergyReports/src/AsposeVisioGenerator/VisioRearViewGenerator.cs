@@ -109,8 +109,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             var hasIOExpansionModule = false;
             if (!Platform.IsHasIOExpansionModuleNull())
             {
-                // Any value other than exactly "no" counts as having an IO expansion module.
-                hasIOExpansionModule = (Platform.HasIOExpansionModule == "no") ? false : true;
+                // Only "yes" counts as having an IO expansion module, as in FilerRearViewDrawer.
+                hasIOExpansionModule = Platform.HasIOExpansionModule == "yes";
             }
 
             if (!partner)

@@ -281,11 +281,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             bool isStretchMetro = storageSystem.IsStrechMetroCluster || storageSystem.IsFabricMetroCluster;
             bool isSingleChassis = VisioUtils.NeedSingleChassis(storageSystem);
             bool ioxm = false;
-            // A null HasIOExpansionModule counts as no module, and any value other than "no"
-            // counts as having one.
+            // A null HasIOExpansionModule counts as no module, and only "yes" counts as having one.
             if (!platform.IsHasIOExpansionModuleNull())
             {
-                ioxm = platform.HasIOExpansionModule == "no" ? false : true;
+                ioxm = platform.HasIOExpansionModule == "yes";
             }
 
             /*MC 2-node has no chassis but an ioxm for fas32xx. The ioxm is drown when how its pcis when the hostname is passed in if drawfilerearview for the H shape*/

@@ -112,7 +112,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             bool isPlatformUsedIoExpClass = false;
             if (!Platform.IsHasIOExpansionModuleNull())
             {
-                isPlatformUsedIoExpClass = Platform.HasIOExpansionModule == "no" ? false : true;
+                isPlatformUsedIoExpClass = Platform.HasIOExpansionModule == "yes";
             }
 
             if (!partner)
