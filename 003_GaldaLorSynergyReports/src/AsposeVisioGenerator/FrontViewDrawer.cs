@@ -87,7 +87,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
         protected void LabelProp(string propname, bool append)
         {
             // The property text is held in strprop before it is measured for the character range.
-            string strprop = null;
+            // These shapes carry no property values (see VisioUtils.LabelProperty), so it is empty.
+            string strprop = string.Empty;
             CharCollection charCollection = null;
             charCollection = this.MyShape.Chars;
             int start;
