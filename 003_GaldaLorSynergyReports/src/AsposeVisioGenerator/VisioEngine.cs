@@ -165,6 +165,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 // Every run makes a new document from the template, so pages from an earlier run
                 // are not carried over.
                 listDiagram = new List<Diagram>();
+                TopPage = false;
                 LoadOptions loadOptions = new LoadOptions(LoadFileFormat.VST);
                 string templatePath = GetFullTemplatePath();
                 DocObj = new Diagram(templatePath + @"Drawing1.vst", loadOptions);
@@ -177,8 +178,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 
             try
             {
-                // OpenStencils catches its own errors and shows its own message, so this catch
-                // fires only for errors outside its try block.
+                // OpenStencils passes on a stencil that fails to load with its file name, so this
+                // catch reports it and stops the run.
                 OpenStencils();
             }
             catch (Exception ex)
@@ -316,10 +317,9 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             }
             catch (Exception ex)
             {
-                // Returning here leaves the stencils after the failing one unset, and StartVisio
-                // still reports success.
-                Interaction.MsgBox(string.Format("Cannot open Visio Stencils: {0} {1}", stencilPath, ex.Message), MsgBoxStyle.OkOnly, null);
-                return;
+                // The stencils after the failing one are unset, so the error is passed on to
+                // StartVisio, which then reports failure.
+                throw new Exception(string.Format("{0} {1}", stencilPath, ex.Message), ex);
             }
         }
 
