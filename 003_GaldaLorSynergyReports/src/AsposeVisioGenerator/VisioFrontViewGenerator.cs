@@ -187,6 +187,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 // add a new page with breaking version
                 if ((idx >= maxNumberofCabinetAllowedPerPage) && ((idx % maxNumberofCabinetAllowedPerPage) == 0))
                 {
+                    string pageName = "Cabinet View for " + clusterName + " (" + ((idx / maxNumberofCabinetAllowedPerPage) + 1) + ")";
+                    VisioEngine.CurrentPageObj = VisioUtils.MakeNewPage(pageName, pageName, VisioEngine.Project.Name);
                     SetPageScale();
                 }
 
