@@ -49,7 +49,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
       VisioUtils.DrawContainer(null, xLeg + 1.0 * dw, 11.0, xLeg + vertexWidth + 1.0 * dw, 11.0 + vertexHeight, "Volume Snap Reserve", "RGB(255,153,204)", "1", "5", "0");
       VisioUtils.DrawContainer(null, xLeg + 2.0 * dw, 11.0, xLeg + vertexWidth + 2.0*dw, 11.0 + vertexHeight, "Mirrored Volume", "RGB(204,255,204)", "1", "5", "0");
 
-      VisioUtils.DrawContainer(null, xLeg + 0.0*dw, 11.0, xLeg + vertexWidth + 0.0*dw, yLine1 + vertexHeight, "LUN                   '", "RGB(18,18,255)", "1", "5","1");
+      VisioUtils.DrawContainer(null, xLeg + 0.0*dw, yLine1, xLeg + vertexWidth + 0.0*dw, yLine1 + vertexHeight, "LUN                   '", "RGB(18,18,255)", "1", "5","1");
       VisioUtils.DrawContainer(null, xLeg + 0.0 * dw + 0.5 * vertexWidth, yLine1, xLeg + vertexWidth + 0.0 * dw, yLine1 + vertexHeight, "unreserved", "RGB(108,108,255)", "1", "4","1");             
       VisioUtils.DrawContainer(null, xLeg + 1.0*dw, yLine1, xLeg + vertexWidth + 1.0*dw, yLine1 + vertexHeight, "Overwrite Space", "RGB(51,153,102)", "1", "5","1");
       VisioUtils.DrawContainer(null, xLeg + 2.0 * dw, yLine1, xLeg + vertexWidth + 2.0 * dw, yLine1 + vertexHeight, "LUN Space for Snapshots", "14", "1", "5", "0");
