@@ -59,18 +59,20 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 {
                     if (mtr.Name == "Small Title lrg margin")
                     {
+                        master = mtr;
                         found = true;
                         break;
                     }
                 }
 
-                // The title box is drawn only when its master is first added to the document.
-                // Later cluster pages reuse the master and get no title box.
+                // The title box master is copied into the document only when it is not yet there.
+                // The title box is drawn on every cluster page.
                 if (!found)
                 {
                     master = VisioEngine.EssStencil.Masters.GetMaster(master.ID);
                     VisioEngine.DocObj.Masters.Add(master);
-
+                }
+                {
                     /// Visio title box
                     Shape shapeMast = new Shape();
                     shapeMast.Layout.ShapePermeablePlace.Value = BOOL.True;

@@ -610,19 +610,21 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 			{
 				if (current.Name == "Small Title lrg margin")
 				{
+					myMaster = current;
 					found = true;
 					break;
 				}
 			}
 
-			// The title block shape is added only when its master is not yet in the document. In
-			// practice that means only on the first page that brings the master over.
+			// The title block master is copied into the document only when it is not yet there.
+			// The title block shape is added on every page.
 			if (!found)
 			{
 				//only bring over the master once, from stencil to DocObj.
 				myMaster = VisioEngine.EssStencil.Masters.GetMaster(myMaster.ID);
 				VisioEngine.DocObj.Masters.Add(myMaster);
-
+			}
+			{
 				//add the shape instance
 				Aspose.Diagram.Shape shp = new Aspose.Diagram.Shape();
 				shp.Layout.ShapePermeablePlace.Value = BOOL.Undefined;
@@ -633,7 +635,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 				myMaster.MatchByName = BOOL.Undefined;
 				shp.Master = myMaster;
 				shp.Name = myMaster.Name;
-				shp.NameU = myMaster + "_" + VisioEngine.nextID;
+				shp.NameU = myMaster.Name + "_" + VisioEngine.nextID;
 				shp.MasterShape = myMaster.Shapes[0];
 				// The ID adds the current millisecond to nextID, so it is not strictly sequential.
 				shp.ID = VisioEngine.nextID + DateTime.Now.Millisecond;
@@ -831,11 +833,11 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 			bool found = false;
 			bool found2 = false;
 
-			// Both connector masters are looked up in the document by name. Each missing one is
-			// copied from whichever stencil master was chosen above.
+			// The chosen connector master is looked up in the document by name. If missing, it is
+			// copied from the stencil master chosen above.
 			foreach (Aspose.Diagram.Master o in VisioEngine.DocObj.Masters)
 			{
-				if (o.Name == "Blue.Jog Interconn")
+				if (o.Name == stencilObj.Name)
 				{
 					found = true;
 					break;
@@ -850,7 +852,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 
 			foreach (Aspose.Diagram.Master o in VisioEngine.DocObj.Masters)
 			{
-				if (o.Name == "OrangeJog Interconn")
+				if (o.Name == stencilObj.Name)
 				{
 					found2 = true;
 					break;
