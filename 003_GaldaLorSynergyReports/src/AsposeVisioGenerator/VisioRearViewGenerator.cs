@@ -274,18 +274,24 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             LabelShelfRear(visioshelf, shelf); //label shelf 
 
             // Bridges are created only once per chain, at the first shelf, and are placed above
-            // it. They are keyed by controller name, so Dictionary.Add requires controllerName1
-            // and outControllerName2 to differ and not to be present already.
+            // it. They are keyed by controller name, and a bridge already stored under that name
+            // is reused rather than drawn again.
             if (shelfSequence == 1 && shelf.Stack.IsStackAttachedToBridge()) //if the shelf is the first shelf and is attached to a bridge, then make all bridge icon
             {
                 if (!noConnection)
                 {
-                    bridgeA = MakeBridgeRear(x, y + 15);
-                    bridgeB = MakeBridgeRear(x + 2, y + 10);
-                    ATTOBridgeShapes.Add(controllerName1, bridgeA);
-                    ATTOBridgeShapes.Add(outControllerName2, bridgeB);
-                    LabelBridgeRear(bridgeA, controllerName1);
-                    LabelBridgeRear(bridgeB, outControllerName2);
+                    if (!ATTOBridgeShapes.TryGetValue(controllerName1, out bridgeA))
+                    {
+                        bridgeA = MakeBridgeRear(x, y + 15);
+                        ATTOBridgeShapes.Add(controllerName1, bridgeA);
+                        LabelBridgeRear(bridgeA, controllerName1);
+                    }
+                    if (!ATTOBridgeShapes.TryGetValue(outControllerName2, out bridgeB))
+                    {
+                        bridgeB = MakeBridgeRear(x + 2, y + 10);
+                        ATTOBridgeShapes.Add(outControllerName2, bridgeB);
+                        LabelBridgeRear(bridgeB, outControllerName2);
+                    }
                 }
             }
             #endregion
