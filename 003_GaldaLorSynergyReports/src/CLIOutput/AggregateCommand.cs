@@ -3,6 +3,7 @@ using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.Reports.Util;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -86,8 +87,8 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 	                        if(addDisks > 0)
 	                        {
 	                            sb.AppendLine(GenerateAggregateUpdateRGSizeCommand(aggr.Name, aggr.RaidSize));
+	                            sb.AppendLine(GenerateAggregateAddCommand(aggr.Name, mirror, driveType.Item1, aggr.RaidSize.ToString(), raidType, driveType.Item2, addDisks, driveSize));
 	                        }
-	                        sb.AppendLine(GenerateAggregateAddCommand(aggr.Name, mirror, driveType.Item1, aggr.RaidSize.ToString(), raidType, driveType.Item2, addDisks, driveSize));
 	                    }
 	                    else
 	                    {
@@ -115,8 +116,8 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 		
 		/// <summary>
 		/// Returns the type name for -T and an optional RPM switch. Only FC physical drives are
-		/// renamed FCAL and get an RPM, for example 15 kRPM gives " -R 15,000" under the current
-		/// culture's N0 grouping. Other drives get an empty RPM, and non-physical drives a null
+		/// renamed FCAL and get an RPM, for example 15 kRPM gives " -R 15000" with no digit
+		/// grouping. Other drives get an empty RPM, and non-physical drives a null
 		/// type.
 		/// </summary>
 		private Tuple<string, string> GetDriveTypeAndRPMForDrive(Drive drive)
@@ -127,7 +128,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                     if (drive is PhysicalDrive && driveType == "FC")
                     {
                         driveType = "FCAL";
-                        rpm = string.Format(" -R {0:N0}", drive.CapacitySummary.RotationalSpeed_kRPM * 1000);
+                        rpm = string.Format(CultureInfo.InvariantCulture, " -R {0:F0}", drive.CapacitySummary.RotationalSpeed_kRPM * 1000);
                     }
 
 			return Tuple.Create<string,string>(driveType, rpm);
