@@ -97,7 +97,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 
                 // By default Everyone has Full Control
                 var aclEntrys = share.AccessControlList.AclEntries.Where(acl => !(string.IsNullOrEmpty(acl.UserGroup)
-                                                                                  && string.IsNullOrEmpty(acl.Rights))
+                                                                                  || string.IsNullOrEmpty(acl.Rights))
                                                                                 && !(acl.UserGroup.Equals("Everyone")
                                                                                      && acl.Rights.Equals("Full Control")));
 
