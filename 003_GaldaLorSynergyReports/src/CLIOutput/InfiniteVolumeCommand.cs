@@ -94,9 +94,11 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                             string source = string.Format("{0}:{1}", snapMirror.Source.Volume.VServer.Name, snapMirror.Source.Volume.Name);
                             string destination = string.Format("{0}:{1}", snapMirror.Destination.Volume.VServer.Name, snapMirror.Destination.Volume.Name);
                             sb.AppendLine(string.Format("snapmirror create -source-path {0} -destination-path {1} {2}", source, destination, SnapMirrorOptions(snapMirror)));
-                            // The cast assumes a SnapMirror. A different relationship subtype
-                            // would throw here.
-                            sb.AppendLine(string.Format("snapmirror initialize  -destination-path {0} -source-path {1} -type {2}", destination, source, (snapMirror as SnapMirror).RelationshipType));
+                            // The type is given only for a SnapMirror. Other relationship subtypes
+                            // omit it.
+                            SnapMirror initMirror = snapMirror as SnapMirror;
+                            string initType = initMirror != null ? string.Format(" -type {0}", initMirror.RelationshipType) : string.Empty;
+                            sb.AppendLine(string.Format("snapmirror initialize  -destination-path {0} -source-path {1}{2}", destination, source, initType));
                         });
                 });
         }
