@@ -11,9 +11,12 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
     {
         private Host host;
 
+        private List<string> targetList = new List<string>();
+
         public string BuildCommand(Host host)
         {
             this.host = host;
+            this.targetList = new List<string>();
             // An empty result means that DeleteEmptyFile in the engine removes the host's file.
             return CreateSD().Trim();
         }
@@ -39,9 +42,8 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 
         private void CreateSdCli(StringBuilder sb, Lun lun)
         {
-            // The list is created again on every call, so it only ever holds at most one group.
-            // Each shared LUN with a group therefore gets the -n form.
-            List<string> targetList = new List<string>();
+            // The list holds the groups already created for this host, so the first shared LUN
+            // with a group gets the -n form and later LUNs with that group get the -e form.
             string resourceGroup;
             switch (lun.MappingStyle)
             {
@@ -89,9 +91,9 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         private Host GetHost(Lun lun)
         {
             // The text before the first ':' is taken as the host name, e.g. "hostA:/mnt" gives
-            // "hostA". A mount point without ':' makes Substring throw. SingleOrDefault throws if
+            // "hostA". A mount point without ':' gives no host. SingleOrDefault throws if
             // two hosts share the name.
-            var hostName = string.IsNullOrEmpty(lun.MountPoint) ? null : lun.MountPoint.Substring(0, lun.MountPoint.IndexOf(":"));
+            var hostName = string.IsNullOrEmpty(lun.MountPoint) || lun.MountPoint.IndexOf(":") < 0 ? null : lun.MountPoint.Substring(0, lun.MountPoint.IndexOf(":"));
             return lun.Model.OfType<Host>().SingleOrDefault(h => h.Name.Equals(hostName));
         }
 
