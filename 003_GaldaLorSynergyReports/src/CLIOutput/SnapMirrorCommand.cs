@@ -125,7 +125,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                         // starts with its own leading space.
                         sb.AppendLine(
                          string.Format(
-                         "snapmirror create -source-path {0} -destination–path {1}{2}",
+                         "snapmirror create -source-path {0} -destination-path {1}{2}",
                          sourcePath,
                          destinationPath,
                          SnapMirrorOptions(snapMirror)));
