@@ -132,7 +132,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                         // reverse of the create command's order.
                         sb.AppendLine(
                          string.Format(
-                         "snapmirror initialize -destination–path {0} -source-path {1}{2}",
+                         "snapmirror initialize -destination-path {0} -source-path {1}{2}",
                          destinationPath,
                          sourcePath,
                          SnapMirrorOptions(snapMirror)));
