@@ -128,7 +128,7 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
                         // starts with one, so two spaces appear when options exist.
                         sb.AppendLine(
                             string.Format(
-                            "snapmirror create -source-path {0} -destination–path {1} {2}",
+                            "snapmirror create -source-path {0} -destination-path {1} {2}",
                             sourcePath,
                             destinationPath,
                             SnapVaultOptions(snapMirror)));
