@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text;
 using GaldaLor.Synergy.Model.Things;
@@ -114,8 +115,11 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         private void AutoDeleteCMode(StringBuilder sb, Volume volume)
         {
             // A count above 1 is used because a single entry is taken to be only the enabled/state
-            // flag, with no other options to set.
-            if (volume.SnapshotAutoDeleteSettings.Count > 1)
+            // flag, with no other options to set. An "enabled" value, or else a "state" value, of
+            // false or off keeps autodelete disabled.
+            string autoDeleteState = volume.SnapshotAutoDeleteSettings.ContainsKey("enabled") ? volume.SnapshotAutoDeleteSettings["enabled"] : volume.SnapshotAutoDeleteSettings.ContainsKey("state") ? volume.SnapshotAutoDeleteSettings["state"] : null;
+            if (volume.SnapshotAutoDeleteSettings.Count > 1 &&
+                !string.Equals(autoDeleteState, "false", StringComparison.OrdinalIgnoreCase) && !string.Equals(autoDeleteState, "off", StringComparison.OrdinalIgnoreCase))
             {
                 sb.AppendLine(string.Format("volume snapshot autodelete modify -vserver {0} -volume {1} -enabled {2}",
                     volume.VServer.Name,
