@@ -57,10 +57,11 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                 collectLastParagraph = endBookmark.ParentNode as Paragraph;
             else
             {
-                while (curNode.NodeType != NodeType.Paragraph)
-                    curNode = curNode.NextPreOrder(doc);
+                Node paraNode = curNode;
+                while (paraNode.NodeType != NodeType.Paragraph)
+                    paraNode = paraNode.NextPreOrder(doc);
 
-                collectLastParagraph = curNode as Paragraph;
+                collectLastParagraph = paraNode as Paragraph;
             }
 
             // The sweep stops on endBookmark itself, which is stored as a bookmark node, not as a
