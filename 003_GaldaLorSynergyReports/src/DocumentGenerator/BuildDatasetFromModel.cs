@@ -1285,7 +1285,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                 .ForEach(lun =>
                     {
                         DataRow row = igroupMappedLuns.NewRow();
-                        row["expController"] = lun.Volume.Aggregate != null ? lun.Volume.Aggregate.Controller.Name : string.Empty;
+                        row["expController"] = lun.Volume != null ? lun.Volume.Aggregate.Controller.Name : lun.Qtree.Volume.Aggregate.Controller.Name;
                         row["expFullPath"] = lun.FullPath;
                         // Only mappings that have an iGroup contribute, joined into one readable
                         // list. A LUN with none gets the list of an empty set.
@@ -1355,14 +1355,14 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
 
             var lunCollection = model.OfType<Lun>().Where(lun => lun.MappingStyle == Lun.LunMappingStyle.SNAPDRIVE_FOR_WINDOWS);
             lunCollection = isSorted ?
-                                lunCollection.OrderBy(lun => lun.Volume.Aggregate.Controller.Name).ThenBy(lun => lun.Volume.Name).ThenBy(lun => lun.RelativePath)
+                                lunCollection.OrderBy(lun => lun.Volume != null ? lun.Volume.Aggregate.Controller.Name : lun.Qtree.Volume.Aggregate.Controller.Name).ThenBy(lun => lun.Volume != null ? lun.Volume.Name : lun.Qtree.Volume.Name).ThenBy(lun => lun.RelativePath)
                                       :
                                           lunCollection;
             lunCollection.ToList()
                 .ForEach(lun =>
                 {
                     DataRow row = sdwMappedLuns.NewRow();
-                    row["expController"] = lun.Volume.Aggregate.Controller.Name;
+                    row["expController"] = lun.Volume != null ? lun.Volume.Aggregate.Controller.Name : lun.Qtree.Volume.Aggregate.Controller.Name;
                     row["expFullPath"] = lun.FullPath;
                     row["MappedTo"] = ConvertHost(lun.MountPoint);
                     // Negative sizes print as "0". GetSizeString would give the same result for
@@ -1403,7 +1403,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             TemplateDataset.Tables.Add(metroCluster);
 
             DataTable metroClusterShelf = AddTable(string.Format("{0}ShelfInfo", type), new[] { "expController", "ID", "POOL", "LOOP" });
-            model.OfType<Shelf>().Where(shelf => shelf.Stack != null && type.Equals("FMC") ? shelf.StorageSystem.IsFabricMetroCluster() : shelf.StorageSystem.IsStretchMetroCluster())
+            model.OfType<Shelf>().Where(shelf => shelf.Stack != null && (type.Equals("FMC") ? shelf.StorageSystem.IsFabricMetroCluster() : shelf.StorageSystem.IsStretchMetroCluster()))
                 .OrderBy(shelf => shelf.StorageSystem.StorageSystemName)
                 .ToList()
                 .ForEach(shelf =>
