@@ -21,6 +21,11 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             BookmarkStart startBookmark = bookmark.BookmarkStart;
             BookmarkEnd endBookmark = bookmark.BookmarkEnd;
 
+            // A bookmark already removed with an enclosing bookmark's content, while callers walk
+            // a copy of the collection, has nothing left to remove.
+            if (startBookmark.ParentNode == null)
+                return;
+
             Node curNode = startBookmark;
 
             Document doc = curNode.Document as Document;

@@ -90,7 +90,15 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                         // name>.<member type>.
                         string moduleFileName = Path.Combine(GetModuleDirectory, selectedLanguage, moduleName, string.Format("{0}.{1}", documentMember.Name, documentMember.Type));
 
-                        Document templateDocument = new Document(moduleFileName);
+                        Document templateDocument;
+                        try
+                        {
+                            templateDocument = new Document(moduleFileName);
+                        }
+                        catch (IOException ex)
+                        {
+                            throw new InvalidOperationException(ex.Message, ex);
+                        }
 
                         // Adds region removal while keeping any cleanup options the template
                         // already has.
@@ -136,8 +144,8 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             }
             catch (IOException)
             {
-                // Any IOException is reported as a locked file, including failures while reading a
-                // template.
+                // An IOException reaching here is reported as a locked file. Failures while reading a
+                // template are reported by the general handler below.
                 System.Windows.MessageBox.Show("Cannot save document because another process (probably Microsoft Word) " +
                     "already has this file open.", "Output Error", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
@@ -225,13 +233,13 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         private void CycleBookmarks(Document document)
         {
             //cycle bookmarks in document
-            foreach (Bookmark thisBookmark in document.Range.Bookmarks)
+            foreach (Bookmark thisBookmark in document.Range.Bookmarks.Cast<Bookmark>().ToList())
             {
                 // Bookmarks whose names start with an underscore are kept. Any other bookmark is
                 // removed when no table with its name exists or that table has no rows.
                 if (!thisBookmark.Name.StartsWith("_"))
                 {
-                    foreach (Bookmark b in document.Range.Bookmarks)
+                    foreach (Bookmark b in document.Range.Bookmarks.Cast<Bookmark>().ToList())
                     {
                         if (!b.Name.StartsWith("_"))
                         {
