@@ -171,8 +171,8 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         private static void GenerateEnvSummaryCharts(EnvironmentalCalculator calculator, Document doc)
         {
             Aspose.Words.DocumentBuilder builder = new DocumentBuilder(doc);
-            // The weight series is always built with "lbs", whatever unit the totals use.
-            var chartData = new BuildEnvSummaryChartSeriesData(calculator, "lbs");
+            // The weight series is built with the same unit the totals use.
+            var chartData = new BuildEnvSummaryChartSeriesData(calculator, calculator.GetSelectedResultUnitType.ToString());
             GeneratePieChart(builder, chartData.BuildAmpAlloctionsChartSeries(), "Amp Allocations", "AmpAllocationsChart");
             GeneratePieChart(builder, chartData.BuildRackUnitAllocationsChartSeries(), "Rack Unit Allocations", "RackUnitAllocations");
             GeneratePieChart(builder, chartData.BuildWeightAllocationsChartSeries(), "Weight Allocations", "WeightAllocationsChart");
@@ -393,9 +393,9 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             foreach (var item in costs)
             {
                 util.SetDocumentProperty(doc, "_CostLabel" + index.ToString(), item.Key + " " + labelUnits);
-                // The "#.00" format drops the leading zero, so a value of 0.5 prints as ".50" and
-                // a value of 0 prints as ".00".
-                util.SetDocumentProperty(doc, "_CostValue" + index.ToString(), currency + item.Value.ToString("#.00"));
+                // The "0.00" format keeps the leading zero, so a value of 0.5 prints as "0.50" and
+                // a value of 0 prints as "0.00".
+                util.SetDocumentProperty(doc, "_CostValue" + index.ToString(), currency + item.Value.ToString("0.00"));
                 index++;
             }
         }

@@ -466,8 +466,8 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         {
             var builder = new DocumentBuilder(doc);
 
-            // Chart data is built with the weight unit "lbs" whatever unit the table uses.
-            BuildEnvSummaryChartSeriesData chartSeriesData = new BuildEnvSummaryChartSeriesData(calculator, "lbs"); //use weight unit in LBS temporarily
+            // Chart data is built with the same weight unit the table uses.
+            BuildEnvSummaryChartSeriesData chartSeriesData = new BuildEnvSummaryChartSeriesData(calculator, calculator.GetSelectedResultUnitType);
 
             //pie chart
             GeneratePieChart(builder, chartSeriesData.BuildAmpAlloctionsChartSeries(), "Amp Allocations", "AmpAllocationsChart");
@@ -712,7 +712,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             foreach (var avg in costCalculations)
             {
                 util.SetDocumentProperty(doc, "_CostLabel" + i.ToString(), avg.Key + " " + durationUsedForCostingBasedOnTimeFrame);
-                util.SetDocumentProperty(doc, "_CostValue" + i.ToString(), symbol + avg.Value.ToString("#.00"));
+                util.SetDocumentProperty(doc, "_CostValue" + i.ToString(), symbol + avg.Value.ToString("0.00"));
                 i++;
             }
         }
