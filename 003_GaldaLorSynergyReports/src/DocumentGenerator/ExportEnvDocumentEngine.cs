@@ -315,10 +315,9 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // A null ComponentId marks the row as a heading rather than an item.
             groupRow.ComponentId = null;
             groupRow.Component = iscabinet ? "Cabinet : " + keyName : "Site : " + keyName;
-            // For cabinet rows the weight shown is CabinetWeightInSelectedUnit of the calculator's
-            // first entry overall, formatted "#0.00", and is left empty when that value is zero or
-            // less; site rows never show a weight.
-            groupRow.Weight = iscabinet && calculator.Environmentals.First().CabinetWeightInSelectedUnit > 0 ? calculator.Environmentals.First().CabinetWeightInSelectedUnit.ToString("#0.00") : string.Empty;
+            // For cabinet rows the weight shown is the passed cabinet weight, formatted "#0.00",
+            // and is left empty when that value is zero or less; site rows never show a weight.
+            groupRow.Weight = iscabinet && weight > 0 ? weight.ToString("#0.00") : string.Empty;
             environmentals.Add(groupRow);
         }
 
