@@ -352,7 +352,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // cycle down the list of bookmarks (from model: is 7 mode, cmode or hybrid?)
             // if our scenario is cmode, mixed, etc, remove bookmarks/fields that arent 
             // needed (for instance, legacy exports if our scenario is all cmode)
-            foreach (Bookmark bookmark in document.Range.Bookmarks)
+            foreach (Bookmark bookmark in document.Range.Bookmarks.Cast<Bookmark>().ToList())
             {
                 // Bookmarks whose names start with "_" are never touched here.
                 if(! bookmark.Name.StartsWith("_") && !bookmark.Name.StartsWith("_"))
@@ -376,8 +376,8 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                         // into the word document that supercedes results in the database dataset), delete it
                         if (!bookmark.Name.StartsWith("SevenMode") && !bookmark.Name.StartsWith("CMode") && !bookmark.Name.StartsWith("ESeries"))
                         {
-                            // Removing the bookmark with its content during the foreach may change
-                            // the collection being iterated.
+                            // The loop runs over a copy of the collection, so removing the bookmark
+                            // with its content does not change what is being iterated.
                             Bookmarks.RemoveBookmarkWithContent(bookmark);                            
                         }
                     }

@@ -468,7 +468,9 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
 
             // Names starting with "_" are skipped, which leaves out Word's hidden bookmarks such
             // as table of contents anchors.
-            foreach (Bookmark bookmark in document.Range.Bookmarks)
+            // The loop runs over a copy of the collection, so removing a bookmark with its
+            // content does not change what is being iterated.
+            foreach (Bookmark bookmark in document.Range.Bookmarks.Cast<Bookmark>().ToList())
             {
                 if (!bookmark.Name.StartsWith("_") && !bookmark.Name.StartsWith("_"))
                 {
