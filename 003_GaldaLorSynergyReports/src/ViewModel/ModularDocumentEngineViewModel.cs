@@ -103,12 +103,14 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 				}
 
 				// Reading the presets also sets SelectedPreset, which rebuilds DocumentMembers.
-				// The first preset is selected even when the cluster-mode filter below leaves it
-				// out. With no presets, ElementAt(0) throws.
+				// The first preset is selected, then replaced by the first Mixed preset in a
+				// cluster-mode-only scenario. With no presets, ElementAt(0) throws.
 				this.SelectedPreset = result.ElementAt(0);
 
 				if (this.ScenarioHasClusterModeOnly)
 				{
+					this.SelectedPreset = result.Where(preset => preset.Mode.Equals("Mixed")).FirstOrDefault() ?? this.SelectedPreset;
+
 					return result.Where(preset => preset.Mode.Equals("Mixed"));
 				}
 
@@ -467,15 +469,14 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 				// Splitting on backslash assumes Windows paths. Index Length - 2 is the folder
 				// holding the file, which becomes the module name.
 				var path = file.Split('\\');
-				// Only the first dot segment is used, so "a.b.doc" gives the name "a" and the type
-				// "b".
-				var fileNameArr = path[path.Length - 1].Split('.');
+				// The name is everything before the last dot and the type is the extension, so
+				// "a.b.doc" gives the name "a.b" and the type "doc".
+				var fileNameArr = new[] { Path.GetFileNameWithoutExtension(path[path.Length - 1]), Path.GetExtension(path[path.Length - 1]).TrimStart('.') };
 				var mydir = path[path.Length - 2];
 
-				// A file is skipped when any known document name contains its base name, in any
-				// module. "Summary.doc" is skipped if "Executive Summary" exists, so partial
-				// matches hide files.
-				if (!documents.Any(doc => doc.Name.Contains(fileNameArr[0])))
+				// A file is skipped when any known document name equals its base name, in any
+				// module.
+				if (!documents.Any(doc => doc.Name.Equals(fileNameArr[0])))
 				{
 					DocumentModule documentModule = null;
 
@@ -486,9 +487,8 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 					else
 					{
 						// Module IDs must parse as integers, or int.Parse throws. The ordering is
-						// by string, so with IDs "9" and "10" the last is "9" and the new module
-						// gets 10, a duplicate.
-						var id = this.documentModules.Any() ? int.Parse(this.documentModules.OrderBy(dm => dm.ID).LastOrDefault().ID) + 1 : 10;
+						// numeric, so the new module gets one more than the highest ID.
+						var id = this.documentModules.Any() ? int.Parse(this.documentModules.OrderBy(dm => int.Parse(dm.ID)).LastOrDefault().ID) + 1 : 10;
 						documentModule = new DocumentModule
 						{
 							ID = id.ToString(),
@@ -502,7 +502,7 @@ namespace GaldaLor.Synergy.Reports.ViewModel
 					// Same rule for document IDs within a module. The count comes from the lazy
 					// query over documentModules, so files added earlier in this loop are counted.
 					// With no documents yet in the module, numbering starts at 10.
-					var docId = documents.Any(doc => doc.ModuleID == documentModule.ID) ? int.Parse(documents.Where(doc => doc.ModuleID == documentModule.ID).OrderBy(dm => dm.ID).LastOrDefault().ID) + 1 : 10;
+					var docId = documents.Any(doc => doc.ModuleID == documentModule.ID) ? int.Parse(documents.Where(doc => doc.ModuleID == documentModule.ID).OrderBy(dm => int.Parse(dm.ID)).LastOrDefault().ID) + 1 : 10;
 
 					var member = new DocumentMember()
 					{
