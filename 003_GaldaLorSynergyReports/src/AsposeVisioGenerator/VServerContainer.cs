@@ -190,10 +190,10 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                                 count++;
                                 tmpSumHeight = tmpSumHeight + tmpheight;
                                 tmpNumOfLun = tmpNumOfLun + numOfLun;
-                                row = (long)Math.Floor((decimal)count / 3);
-                                col = count % 3;
                                 if (rowheight[row] < tmpheight)
                                     rowheight[row] = tmpheight;
+                                row = (long)Math.Floor((decimal)count / 3);
+                                col = count % 3;
                                 lunIndex = tmpNumOfLun;
                             }
                         }

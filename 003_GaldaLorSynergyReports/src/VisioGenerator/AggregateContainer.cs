@@ -160,6 +160,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 						AggregateSubContainerList.Add(aggregateSubContainer);
 						aggregateSubContainer = new AggregateSubContainer();
 						row = 0; col = 0; count = 0;
+						Array.Clear(rowheight, 0, rowheight.Length);
 						rowheight[row] = volheight;
 						curHeight = 0;
 						starty = 192;
@@ -226,7 +227,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 							AggregateSubContainerList.Add(aggregateSubContainer);
 						height = 0;
 						row = 0; col = 0; count = 0;
-						rowheight[row] = 0;
+						Array.Clear(rowheight, 0, rowheight.Length);
 						leftheight = 166;
 						aggregateSubContainer = new AggregateSubContainer();
 						// Each continued page holds only one row of pieces of this volume; the
@@ -249,10 +250,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 							count = count + 1;
 							tmpSumHeight += tmpheight;
 							tmpNumOfLun += numOfLun;
-							row = (long)Math.Floor((decimal)(count) / 3);
-							col = count % 3;
 							if (rowheight[row] < tmpheight)
 								rowheight[row] = tmpheight;
+							row = (long)Math.Floor((decimal)(count) / 3);
+							col = count % 3;
 							lunIndex = tmpNumOfLun;
 						}
 					}

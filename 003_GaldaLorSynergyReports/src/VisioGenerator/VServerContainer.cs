@@ -222,13 +222,13 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                                 count++;
                                 tmpSumHeight += tmpheight;
                                 tmpNumOfLun += numOfLun;
+                                if (rowheight[row] < tmpheight)
+                                    rowheight[row] = tmpheight;
                                 // row becomes 1 after the third piece, which ends the inner loop
                                 // and forces another page if LUNs remain.
                                 row = (long)Math.Floor((decimal)(count / 3));
                                 col = (count) % 3;
 
-                                if (rowheight[row] < tmpheight)
-                                    rowheight[row] = tmpheight;
                                 lunIndex = tmpNumOfLun;
                             }
                         }
