@@ -28,6 +28,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         private int PageCount { get; set; }
 
+        private bool IsOutputting { get; set; }
+
         private Dictionary<string, Shape> SwitchShapes { get; set; }
 
         private Project Project { get; set; }
@@ -76,7 +78,18 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             SetScale();
             PageCount++;
-            VisioOutputClusterSwitchRear();
+            if (!IsOutputting)
+            {
+                IsOutputting = true;
+                try
+                {
+                    VisioOutputClusterSwitchRear();
+                }
+                finally
+                {
+                    IsOutputting = false;
+                }
+            }
         }
 
         /// <summary>
@@ -155,8 +168,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             Shape clusterSwitch2 = null;
             var jogOrange = 0;
 
-            // Each link is seen from both switches, so a cable between two drawn switches is drawn
-            // twice.
+            // Each link is seen from both switches, so it is drawn only from the switch whose name
+            // sorts first.
             foreach (var port in sw.Ports.OfType<PhysicalPortBase>())
             {
                 //dialog this port has a cable with the switch attached to it.
@@ -173,7 +186,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
                     SwitchShapes.TryGetValue(targetSwitch.Name, out clusterSwitch2); //get the switch shape
                 
-                    if (clusterSwitch1 != null && clusterSwitch2 != null)
+                    if (clusterSwitch1 != null && clusterSwitch2 != null && string.CompareOrdinal(sw.Name, targetSwitch.Name) <= 0)
                     {
                         // Both ends use numeric port identifiers; Convert.ToInt32 throws when an
                         // identifier is not numeric.
