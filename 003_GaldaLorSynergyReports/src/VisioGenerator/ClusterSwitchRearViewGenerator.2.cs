@@ -199,7 +199,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         public void LabelSwitchRear(Shape switchShape, string switchName)
         {
-            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*967";
+            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*0.967";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 0).FormulaU = "Width*1.07";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowMisc, 5).FormulaU = "FALSE";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, 1).FormulaU = "0";

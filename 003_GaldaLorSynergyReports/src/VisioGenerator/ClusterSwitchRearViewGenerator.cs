@@ -198,7 +198,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator {
         }
 
         public void LabelSwitchRear(Shape switchShape, string switchName) {
-            switchShape.CellsSRC[(short)VisSectionIndices.visSectionControls, 0, (short)VisCellIndices.visCtlY].FormulaU = "Height*967"; // This resizes the box that holds the text
+            switchShape.CellsSRC[(short)VisSectionIndices.visSectionControls, 0, (short)VisCellIndices.visCtlY].FormulaU = "Height*0.967"; // This resizes the box that holds the text
             switchShape.CellsSRC[(short)VisSectionIndices.visSectionControls, 0, (short)VisCellIndices.visCtlX].FormulaU = "Width*1.07";
             switchShape.CellsSRC[(short)VisSectionIndices.visSectionObject, 17, 5].FormulaU = "FALSE";
             switchShape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, 0, 1].FormulaU = "0";

@@ -454,7 +454,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
         /// </summary>
         public void LabelSwitchRear(Shape switchShape, string switchName)
         {
-            switchShape.get_CellsSRC(9, 0, 1).FormulaU = "Height*967";
+            switchShape.get_CellsSRC(9, 0, 1).FormulaU = "Height*0.967";
             switchShape.get_CellsSRC(9, 0, 0).FormulaU = "Width*1.07";
             switchShape.get_CellsSRC(1, 17, 5).FormulaU = "FALSE";
             switchShape.get_CellsSRC(3, 0, 1).FormulaU = "0";

@@ -1158,7 +1158,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
         {
             // The control handle moves the label. Site A labels sit left of the switch and site B
             // labels sit right, away from the centre line.
-            switchShape.CellsSRC[(short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, (short)VisCellIndices.visCtlY].FormulaU = "Height*967";
+            switchShape.CellsSRC[(short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, (short)VisCellIndices.visCtlY].FormulaU = "Height*0.967";
 
             if (site == siteA)
             {
