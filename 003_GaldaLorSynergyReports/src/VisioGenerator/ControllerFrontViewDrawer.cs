@@ -27,7 +27,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator {
             else if (modelName.StartsWith("V")) doc = VisioEngine.VSeriesStencil;
             else if (modelName.StartsWith("E")) doc = VisioEngine.ESeriesStencil;
 
-            if (doc.Masters.ItemU[stencilFile] == null) throw new Exception("Cannot find stencil for controller model: " + modelName);
+            if (doc == null || doc.Masters.ItemU[stencilFile] == null) throw new Exception("Cannot find stencil for controller model: " + modelName);
 
             // Dropped at the cabinet's origin; MoveShapeToCabinet later glues it to its slot.
             MyShape = CabinetShape.Drop(doc.Masters.ItemU[stencilFile], 0, 0);
