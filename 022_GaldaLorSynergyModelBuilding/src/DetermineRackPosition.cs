@@ -371,10 +371,9 @@ namespace GaldaLor.Synergy.Model.Building
             //Is position able to hold new unit
             foreach (var index in Enumerable.Range(position, rackunit))
             {
-                // The top unit (index equal to TotalRUPerRack) is never accepted here, so an item
-                // can start no higher than one unit below the top. Example: 42U rack, height 2
-                // fits at 40 but not at 41.
-                if (index > this.TotalRUPerRack - 1 || this.rackPositions[rack][index - 1] == OCCUPIED)
+                // Units above the top (index greater than TotalRUPerRack) are refused. Example: 42U
+                // rack, height 2 fits at 41 but not at 42.
+                if (index > this.TotalRUPerRack || this.rackPositions[rack][index - 1] == OCCUPIED)
                 {
                     return false;
                 }

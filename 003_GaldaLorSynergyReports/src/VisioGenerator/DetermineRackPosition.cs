@@ -264,7 +264,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         /// <summary>
         /// A rack with no occupancy entry counts as empty, so any position fits. Otherwise every
-        /// unit from position through position + rackunit - 1 must be free and no higher than 41.
+        /// unit from position through position + rackunit - 1 must be free and no higher than 42.
         /// </summary>
         private bool IsPositionWork(int rack, int position, int rackunit)
         {
@@ -274,7 +274,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             }
             foreach (var index in Enumerable.Range(position, rackunit))
             {
-                if (index > 41 || rackPositions[rack][index - 1] == 1)
+                if (index > TotalRUPerRack || rackPositions[rack][index - 1] == 1)
                 {
                     return false;
                 }
