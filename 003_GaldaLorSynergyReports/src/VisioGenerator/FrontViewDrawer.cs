@@ -42,6 +42,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator {
             // glues to rows 4 and 5, and slot 3 to rows 8 and 9.
             short x1 = (short)((slot - 1) * 2 + 4);
             short y1 = (short)((slot - 1) * 2 + 5);
+            int undoScopeId = VisioEngine.VizApp.BeginUndoScope("Move shape to cabinet");
             Cell shapePointX = null;
             Cell cabinetPointX = null;
             shapePointX = MyShape.CellsU["BeginX"];
@@ -50,7 +51,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator {
             shapePointX = MyShape.CellsU["EndX"];
             cabinetPointX = CabinetShape.CellsSRC[(short)VisSectionIndices.visSectionConnectionPts, y1, 0];
             shapePointX.GlueTo(cabinetPointX);
-            VisioEngine.VizApp.EndUndoScope(0, true);
+            VisioEngine.VizApp.EndUndoScope(undoScopeId, true);
         }
 
         protected void LabelProp(string propname, bool append) {

@@ -66,6 +66,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             EndX = (short)((slot - 1) * 2 + 5);
 
             Cell objBeginXCell = null, objCabinetRUCell = null;
+            int undoScopeId = VisioEngine.VizApp.BeginUndoScope("Move shape to cabinet");
 
             objBeginXCell = MyShape.CellsU["BeginX"];
             objCabinetRUCell = CabinetShape.CellsSRC[(short)VisSectionIndices.visSectionConnectionPts, BeginX, 0];
@@ -77,8 +78,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             objCabinetRUCell = CabinetShape.CellsSRC[(short)VisSectionIndices.visSectionConnectionPts, EndX, 0];
             objBeginXCell.GlueTo(objCabinetRUCell);
 
-            // Closes undo scope 0 with commit true; this call always runs after the two glues.
-            VisioEngine.VizApp.EndUndoScope(0, true);
+            // Closes the undo scope opened above with commit true, after the two glues.
+            VisioEngine.VizApp.EndUndoScope(undoScopeId, true);
         }
 
         // This is used to lay down the Custom Properties
