@@ -31,7 +31,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 default:
                     throw new NotImplementedException();
             }
-            return (long)(decimal)(WrappedDecimal)inputByte * 1024;
+            return (long)((decimal)(WrappedDecimal)inputByte * 1024);
         }
 
         public static decimal ConvertSizeToGiB(decimal inputvalue, string inputUnit)
