@@ -91,6 +91,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                         row = 0;
                         col = 0;
                         count = 0;
+                        Array.Clear(rowheight, 0, rowheight.Length);
                         rowheight[row] = volheight;
                         heightv = 0;
                         starty = 180;
@@ -138,7 +139,10 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                             // Stops when not even one LUN fits, leaving the rest for the next
                             // page.
                             if (numOfLun <= 0) break;
-                            volumeContainer = (new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun),true,true));
+                            if (volume is GaldaLor.Synergy.Model.Things.InfiniteVolume)
+                                volumeContainer = (new VolumeContainer(volume, (volume as GaldaLor.Synergy.Model.Things.InfiniteVolume).Constituents.Where(vol => vol.ConstituentRole == ConstituentRoleType.Data).Skip(lunIndex).Take(numOfLun),true,true));
+                            else
+                                volumeContainer = (new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun),true,true));
                             volumeContainer.SetAggrCoords(row, col, heightv);
                             vserverSubContainer.VolumeList.Add(volumeContainer);
                             count++;
@@ -167,7 +171,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                             row = 0;
                             col = 0;
                             count = 0;
-                            rowheight[row] = 0.0;
+                            Array.Clear(rowheight, 0, rowheight.Length);
                             // Height budget for a piece on a fresh page.
                             leftheight = 154d;
                             vserverSubContainer = new AggregateSubContainer();
@@ -184,7 +188,10 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                                 {
                                     numOfLun = (int)(numOfLuns - tmpNumOfLun);
                                 }
-                                volumeContainer = (new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun),true,true));
+                                if (volume is GaldaLor.Synergy.Model.Things.InfiniteVolume)
+                                    volumeContainer = (new VolumeContainer(volume, (volume as GaldaLor.Synergy.Model.Things.InfiniteVolume).Constituents.Where(vol => vol.ConstituentRole == ConstituentRoleType.Data).Skip(lunIndex).Take(numOfLun),true,true));
+                                else
+                                    volumeContainer = (new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun),true,true));
                                 volumeContainer.SetAggrCoords(row, col, 0);
                                 vserverSubContainer.VolumeList.Add(volumeContainer);
                                 count++;

@@ -113,6 +113,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                             row = 0;
                             col = 0;
                             count = 0;
+                            Array.Clear(rowheight, 0, rowheight.Length);
                             rowheight[row] = volheight;
                             pageH = 0;
                             starty = 192;
@@ -159,10 +160,12 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
                             // Zero means not even one LUN fits, so the volume goes entirely to
                             // continuation pages.
-                            if (numOfLun > 0)
-                                volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), true, true);
-                            else
+                            if (numOfLun <= 0)
                                 break;
+                            else if (volume is InfiniteVolume)
+                                volumeContainer = new VolumeContainer(volume, (volume as InfiniteVolume).Constituents.Where(vol => (vol.ConstituentRole == ConstituentRoleType.Data)).Skip(lunIndex).Take(numOfLun), true, true);
+                            else
+                                volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), true, true);
 
                             volumeContainer.SetAggrCoords(row, col, pageH);
 
@@ -197,7 +200,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                             row = 0;
                             col = 0;
                             count = 0;
-                            rowheight[row] = 0;
+                            Array.Clear(rowheight, 0, rowheight.Length);
                             leftheight = 166;//used to draw volume container
                             vserverSubContainer = new AggregateSubContainer();
 
@@ -216,7 +219,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                                     numOfLun = luncount - tmpNumOfLun;
                                 }
 
-                                volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), true, true);
+                                if (volume is InfiniteVolume)
+                                    volumeContainer = new VolumeContainer(volume, (volume as InfiniteVolume).Constituents.Where(vol => (vol.ConstituentRole == ConstituentRoleType.Data)).Skip(lunIndex).Take(numOfLun), true, true);
+                                else
+                                    volumeContainer = new VolumeContainer(volume, volume.Luns.Skip(lunIndex).Take(numOfLun), true, true);
                                 volumeContainer.SetAggrCoords(row, col, 0);
                                 vserverSubContainer.VolumeList.Add(volumeContainer);
                                 count++;
