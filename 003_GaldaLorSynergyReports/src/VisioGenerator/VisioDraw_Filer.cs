@@ -133,7 +133,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             Document documentStencil = null;
 
             // The prefix order matters because a name that matches none of the three leaves
-            // documentStencil null, and the Masters lookup below then throws.
+            // documentStencil null, and the check below then reports the model name.
             if (platformModelName.StartsWith("FAS"))
             {
                 documentStencil = VisioEngine.FASStencil;
@@ -149,7 +149,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             // The lookup is repeated in Drop, so a missing master is reported here with the model
             // name.
-            if (documentStencil.Masters[stencilName] == null)
+            if (documentStencil == null || documentStencil.Masters[stencilName] == null)
             {
                 throw new Exception("Cannot find stencil for controller model: " + platformModelName);
             }
@@ -299,6 +299,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 if (!controllerShapes.ContainsKey(chassisIndex))
                 {
                     chassisShape = MakeChassisRear(x, y, platform.PlatformName);
+                    if (chassisShape == null)
+                    {
+                        return null;
+                    }
                     controllerShapes.Add(chassisIndex, chassisShape);
                 }
                 else
