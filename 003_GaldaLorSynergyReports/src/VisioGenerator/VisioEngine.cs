@@ -158,8 +158,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             try
             {
-                // OpenStencils catches its own errors, so this handler is only reached by failures
-                // outside those calls.
+                // OpenStencils passes on stencil failures with the file name, so they are reported
+                // here.
                 OpenStencils();
             }
             catch (Exception e)
@@ -249,7 +249,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             }
             catch (Exception e)
             {
-                Microsoft.VisualBasic.Interaction.MsgBox(string.Format("Cannot open Visio Stencils: {0} {1}", fileSpec, e.Message), MsgBoxStyle.OkOnly);
+                throw new Exception(string.Format("{0} {1}", fileSpec, e.Message), e);
             }
 
 
