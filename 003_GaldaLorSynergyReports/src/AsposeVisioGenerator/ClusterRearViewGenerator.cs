@@ -93,8 +93,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                     // The first controller of the system is the primary. Every later controller
                     // counts as a partner.
                     var isPartner = system.Controllers.ElementAt(0) != controller;
-                    var skip = system.IsSingleEnclosure() && isPartner;
-                    if (nodeCount - 12 == 1 && !skip)
+                    var skip = system.IsSingleEnclosure() && !isPartner;
+                    if (nodeCount - 12 == 1)
                     {
                         StartNewPage(ClusterName, Project.Name);
                         nodeCount = 1;

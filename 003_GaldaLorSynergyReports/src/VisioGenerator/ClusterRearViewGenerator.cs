@@ -39,7 +39,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         /// <summary>
         /// Keyed "controller:port" with value "switch:port"; filled while cabling and read by
-        /// MakeCablingInfoTable, which only sees entries from the last page started.
+        /// MakeCablingInfoTable, which is drawn on each page before the next one is started.
         /// </summary>
         private Dictionary<string, string> ControllerSwitchMap { get; set; }
 
@@ -118,12 +118,12 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                             
                             //for single node systems, we want repeat of 24 per page
                             //for dual node systems, we want repeat of 12 per page
-                            var shouldContinue = !system.IsSingleEnclosure() || !isPartner;
+                            var shouldContinue = !system.IsSingleEnclosure() || isPartner;
                             // True when nodeCount reaches 13, i.e. the 12 slots of this page are
-                            // used up; a partner never triggers the break, so it stays on its
-                            // head's page.
-                            if (nodeCount - 12 == 1 && shouldContinue)
+                            // used up; a partner never reaches 13, so it stays on its head's page.
+                            if (nodeCount - 12 == 1)
                             {
+                                MakeCablingInfoTable();
                                 StartNewPage(ClusterName, Project.Name);
                                 nodeCount = 1;
                                 OutputNodeRear(controller, nodeCount, isPartner);

@@ -145,24 +145,24 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                             // treated as a partner.
                             var isPartner = system.Controllers.ElementAt(0) != controller;
 
-                            // Only a partner in a single-enclosure system leaves the count alone.
-                            // It is drawn at the current nodeCount without advancing it, so the
-                            // next controller gets that same nodeCount. Every other controller
+                            // Only a primary in a single-enclosure system leaves the count alone.
+                            // It is drawn at the current nodeCount without advancing it, so its
+                            // partner gets that same nodeCount. Every other controller
                             // advances the count after it is drawn.
-                            var isNextNodePartnerOfCurrentSystem = !system.IsSingleEnclosure() || !isPartner;
+                            var isNextNodePartnerOfCurrentSystem = !system.IsSingleEnclosure() || isPartner;
                             // Example: with twelve positions filled nodeCount is 13, and the next
-                            // controller that advances the count opens a new page. A
-                            // single-enclosure partner at 13 stays on this page with idx 7, at x =
-                            // 15 + 6*28 = 183 in the upper row.
-                            if (nodeCount-12 == 1 && isNextNodePartnerOfCurrentSystem)
+                            // controller opens a new page. A single-enclosure partner never
+                            // reaches 13, because it shares its primary's position.
+                            if (nodeCount-12 == 1)
                             {
                                 // When there are more than 12 controllers in a cluster,
                                 // then second page will start with partner controllers.
                                 // Need to prepare new page to show partner rear view
+                                MakeCablingInfoTable();
                                 StartNewPage(ClusterName, Project.Name);
                                 // Reset before drawing so this controller takes the first
-                                // lower-row slot of the new page; the increment below then moves
-                                // the count to 2.
+                                // lower-row slot of the new page; the increment below, or the
+                                // partner's, then moves the count to 2.
                                 nodeCount = 1;
                                 OutputNodeRear(controller, nodeCount, isPartner);
                                 VisioClusterSwitchToNodeCabling(controller);
