@@ -87,7 +87,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             VisioFCSwitchToControllerConnection();
             VisioFCSwitchToSwitchConnection();
             VisioOutputShelvesRear();
-            CreateSeparationLineAndLegends();
+            if (this.currentPageNumber == currentPageNumber)
+                CreateSeparationLineAndLegends();
         }
 
         private void CreateListItemsBasedOnLocation()
@@ -306,10 +307,9 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 {
                     Interaction.MsgBox(String.Format("Unknown switch model for switch: {0}", sw.Name),
                                        MsgBoxStyle.OkOnly, null);
-                    // A switch with no model, or no stencil, stops placement of this switch and of
-                    // every switch after it in name order. Their cables are then skipped later,
-                    // because their shape lookups fail.
-                    break;
+                    // A switch with no model, or no stencil, is not placed, and later switches still
+                    // are. Its cables are then skipped later, because its shape lookup fails.
+                    continue;
                 }
                 else
                 {
@@ -318,7 +318,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                     {
                         Interaction.MsgBox(String.Format("Cannot find visio stencil for switch model: {0}",
                                                          sw.SwitchModel.SDS_ModelName), MsgBoxStyle.OkOnly, null);
-                        break;
+                        continue;
                     }
                 }
 
@@ -682,15 +682,15 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             var shelfModuleBshape = AddShelfModule(shelfShape, shelf.ShelfModelIfKnown.ShelfName, "B");
 	        LabelShelfRear(shelfShape, shelf);
 	        // The two bridges are drawn once per SAS stack, at the first shelf. They are keyed by
-	        // controller name, so adding the same bridge name twice would throw.
+	        // controller name, so a later stack on the same bridges keeps its own shapes.
 	        if (shelfSequence == 1 && isSASShelf)
 	        {
                 if (bridgeAvailable)
                 {
                     bridgeA = MakeBridgeRear(xLoc, yLoc + 20);
                     bridgeB = MakeBridgeRear(xLoc + 2, yLoc + 15);
-                    ATTOBridgeShapes.Add(bridgeAControllerName, bridgeA);
-                    ATTOBridgeShapes.Add(bridgeBControllerName, bridgeB);
+                    ATTOBridgeShapes[bridgeAControllerName] = bridgeA;
+                    ATTOBridgeShapes[bridgeBControllerName] = bridgeB;
                     LabelBridgeRear(bridgeA, bridgeAControllerName);
                     LabelBridgeRear(bridgeB, bridgeBControllerName);
                 }

@@ -88,7 +88,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             VisioFCSwitchToSwitchConnection();
 
             VisioOutputShelvesRear();
-            CreateSeparationLineAndLegends();
+            if (this.currentPageNumber == currentPageNumber)
+            {
+                CreateSeparationLineAndLegends();
+            }
         }
 
         // Determines shelfstackrows according to site a or b
@@ -374,17 +377,16 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 if (tSwitch.SwitchModel == null)
                 {
                     Microsoft.VisualBasic.Interaction.MsgBox(String.Format("Unknown switch model for switch: {0}",tSwitch.Name), Microsoft.VisualBasic.MsgBoxStyle.OkOnly);
-                    // break stops the whole switch loop, not just this switch, so any later
-                    // switches are not drawn. Their lines are then skipped because their shapes
-                    // are missing.
-                    break;
+                    // continue skips only this switch, so later switches are still drawn. Its
+                    // lines are then skipped because its shape is missing.
+                    continue;
                 }
 
                 shelfRearSwitch = VisioUtils.ConvertToVisioStencilRearSwitch(tSwitch.SwitchModel.SDS_ModelName);
                 if (String.IsNullOrEmpty(shelfRearSwitch))
                 {
                     Microsoft.VisualBasic.Interaction.MsgBox(String.Format("Cannot find visio stencil for switch model: {0}", tSwitch.SwitchModel.SDS_ModelName), Microsoft.VisualBasic.MsgBoxStyle.OkOnly);
-                    break;
+                    continue;
                 }
                 visioStencilName = shelfRearSwitch;
                 shape = VisioEngine.CurrentPageObj.Drop(VisioEngine.SwitchesStencil.Masters[visioStencilName], switchXCoord, switchYCoord);
@@ -560,9 +562,9 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
                     if (switchShape != null && bridgeShape != null)
                     {
-                        DrawFCLineFMC(switchShape, String.Format("Connections.Port{0}", portId), bridgeShape, String.Format("Connections.Port_{0}", String.Format("FC0{0}", (bridgePort as PhysicalPortBase).PortIdentifier)), "Purple");
                         if (!CablingInfoMap.ContainsKey(String.Format("{0}:{1}", sw.Name, switchPort.Name)))
                         {
+                            DrawFCLineFMC(switchShape, String.Format("Connections.Port{0}", portId), bridgeShape, String.Format("Connections.Port_{0}", String.Format("FC0{0}", (bridgePort as PhysicalPortBase).PortIdentifier)), "Purple");
                             CablingInfoMap.Add(String.Format("{0}:{1}", sw.Name, switchPort.Name), String.Format("{0}:{1}", bridge.Name, bridgePort.Name));
                         }
                     }
@@ -792,8 +794,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 {
                     bridgeAShape = MakeBridgeRear(shelfXCoord, shelfYCoord + 20);
                     bridgeBShape = MakeBridgeRear(shelfXCoord + 2, shelfYCoord + 15);
-                    ATTOBridgeShapes.Add(targetNameA, bridgeAShape);
-                    ATTOBridgeShapes.Add(targetNameB, bridgeBShape);
+                    ATTOBridgeShapes[targetNameA] = bridgeAShape;
+                    ATTOBridgeShapes[targetNameB] = bridgeBShape;
                     LabelBridgeRear(bridgeAShape, targetNameA);
                     LabelBridgeRear(bridgeBShape, targetNameB);
                 }
