@@ -294,8 +294,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 {
                     shelfIOBridgeAShape = MakeBridgeRear(ShelfX_Pos, ShelfY_Pos + 15);
                     shelfIOBridgeBShape = MakeBridgeRear(ShelfX_Pos + 2, ShelfY_Pos + 10);
-                    ATTOBridgeShapes.Add(shelfIOAControllerName, shelfIOBridgeAShape);
-                    ATTOBridgeShapes.Add(shelfIOOutBControllerName, shelfIOBridgeBShape);
+                    ATTOBridgeShapes[shelfIOAControllerName] = shelfIOBridgeAShape;
+                    ATTOBridgeShapes[shelfIOOutBControllerName] = shelfIOBridgeBShape;
                     //Add Bridge Text
                     LabelBridgeRear(shelfIOBridgeAShape, shelfIOAControllerName);
                     LabelBridgeRear(shelfIOBridgeBShape, shelfIOOutBControllerName);
@@ -532,9 +532,9 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                                 string.Format("Connections.Port_{0}", portName),
                                 "Blue", 0, 0, 0, null);
                         }
-                        // CablingInfoMap.Add throws if the same controller port is cabled again,
-                        // for example when the same bridge is drawn for two stacks.
-                        CablingInfoMap.Add(string.Format("{0}:{1}", controller.Name, port.Name), string.Format("{0}:{1}", bridge.Name, destPort.Name));
+                        // The same controller port is cabled again when the same bridge is drawn
+                        // for two stacks, so its entry is set rather than added.
+                        CablingInfoMap[string.Format("{0}:{1}", controller.Name, port.Name)] = string.Format("{0}:{1}", bridge.Name, destPort.Name);
                     }
                 }
             }
