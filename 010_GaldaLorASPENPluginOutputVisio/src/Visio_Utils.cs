@@ -143,11 +143,11 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
             property = 0;
             string propValue;
 
-            propValue = "\"" + project + "\"";
+            propValue = "\"" + (project ?? string.Empty).Replace("\"", "\"\"") + "\"";
 
             newBorder.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)property, (short)Visio.VisCellIndices.visCustPropsValue).FormulaU = propValue;
             property = 1;
-            propValue = "\"" + title + "\"";
+            propValue = "\"" + title.Replace("\"", "\"\"") + "\"";
             newBorder.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)property, (short)Visio.VisCellIndices.visCustPropsValue).FormulaU = propValue;
             property = 2;
             propValue = "\"1\"";

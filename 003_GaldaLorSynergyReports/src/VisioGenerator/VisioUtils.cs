@@ -50,9 +50,9 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             i = 0;
             // FormulaU needs a quoted string literal, so the values are wrapped in double quotes.
-            myshape.CellsSRC[(short)VisSectionIndices.visSectionProp, (short)i, 0].FormulaU = string.Format("\"{0}\"", project);
+            myshape.CellsSRC[(short)VisSectionIndices.visSectionProp, (short)i, 0].FormulaU = string.Format("\"{0}\"", (project ?? string.Empty).Replace("\"", "\"\""));
             i = 1;
-            myshape.CellsSRC[(short)VisSectionIndices.visSectionProp, (short)i, 0].FormulaU = string.Format("\"{0}\"", title);
+            myshape.CellsSRC[(short)VisSectionIndices.visSectionProp, (short)i, 0].FormulaU = string.Format("\"{0}\"", title.Replace("\"", "\"\""));
             i = 2;
             myshape.CellsSRC[(short)VisSectionIndices.visSectionProp, (short)i, 0].FormulaU = "\"1\"";
 
@@ -407,11 +407,11 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 // in" gives 1.5.
                 result = double.Parse(inches.Match(str).Groups[1].Value, CultureInfo.InvariantCulture);
             }
-            else if (feet.IsMatch(str))
+            if (feet.IsMatch(str))
             {
                 // Feet are scaled to inches, so "2 ft" gives 24. A string with neither unit gives
                 // 0.
-                result = double.Parse(feet.Match(str).Groups[1].Value, CultureInfo.InvariantCulture) * 12;
+                result += double.Parse(feet.Match(str).Groups[1].Value, CultureInfo.InvariantCulture) * 12;
             }
             return result;
         }
