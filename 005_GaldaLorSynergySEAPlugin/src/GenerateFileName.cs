@@ -130,9 +130,9 @@ namespace GaldaLor.Synergy.SEA.Plugin
                 sbFileName.Append(projectName);
                 sbFileName.Append("-");
             }
-            // The test passes for null and for every non-empty name and fails only for the empty
-            // string; a null name appends nothing but still adds the hyphen.
-            if ("Untitled".Equals(scenarioMetadataName) || !string.IsNullOrEmpty(scenarioMetadataName) || scenarioMetadataName != "")
+            // The test passes only for a non-empty name other than Untitled; null, empty and
+            // Untitled add neither the name nor the hyphen.
+            if (!"Untitled".Equals(scenarioMetadataName) && !string.IsNullOrEmpty(scenarioMetadataName) && scenarioMetadataName != "")
             {
                 sbFileName.Append(scenarioMetadataName);
                 sbFileName.Append("-");
