@@ -90,7 +90,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport
                     return;
                 }
                 // With no current model the object joins the given one; otherwise it leaves its
-                // current model.
+                // current model and then joins the given one, if any.
                 if (model == null)
                 {
                     AssignThisToModel(value);
@@ -98,6 +98,10 @@ namespace GaldaLor.Synergy.Core.ModelSupport
                 else
                 {
                     RemoveThisFromModel();
+                    if (value != null)
+                    {
+                        AssignThisToModel(value);
+                    }
                 }
             }
         }
@@ -127,6 +131,10 @@ namespace GaldaLor.Synergy.Core.ModelSupport
 
         public virtual void Delete()
         {
+            if (model == null)
+            {
+                return;
+            }
             RemoveThisFromModel();
         }
 
