@@ -73,7 +73,17 @@ namespace GaldaLor.Synergy.Core.ModelSupport
 
             var combined = string.Join ("\n", fieldDescriptions);
 
-            return string.Format ("{0:x8}", combined.GetHashCode ());
+            return string.Format ("{0:x8}", GetStableHash (combined));
+        }
+
+        private static int GetStableHash(string text)
+        {
+            unchecked {
+                int hash = 0;
+                foreach (char c in text)
+                    hash = hash * 31 + c;
+                return hash;
+            }
         }
 
         public static string GetSpecificationForAudit(this FieldInfo fi)
