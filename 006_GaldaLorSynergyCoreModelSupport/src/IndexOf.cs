@@ -154,12 +154,12 @@ namespace GaldaLor.Synergy.Core.ModelSupport
             // indication of the index of the neigbour is O(N), so we gain nothing.
 
             int idx = 0;
-            // Walks the set in sort order and compares by reference, so the item must be the very
-            // object held; an object that only compares equal is not found and
+            // Walks the set in sort order and compares with the set's comparer, so an object that
+            // compares equal to a held one is found at that one's position; otherwise
             // KeyNotFoundException results.
             foreach (T obj in this)
             {
-                if (ReferenceEquals(obj, item))
+                if (contents.Comparer.Compare(obj, item) == 0)
                 {
                     return idx;
                 }
