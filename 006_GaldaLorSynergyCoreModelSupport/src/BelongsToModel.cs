@@ -273,7 +273,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport
             // Written after AutoJson, so these keys always hold the identifier and the lower-cased
             // class name, e.g. BelongsToModel gives belongstomodel.
             json["_id"] = identifier;
-            json["_type"] = this.GetType().Name.ToLower();
+            json["_type"] = this.GetType().Name.ToLowerInvariant();
         }
 
         public virtual void LoadStateFromJsonObject(JsonObject json, IJsonPopulationSettings settings)

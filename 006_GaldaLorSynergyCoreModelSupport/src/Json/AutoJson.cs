@@ -339,7 +339,8 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Json
         }
     
         /// <summary>
-        /// Writes one entry per specified field and overwrites any existing key with the same name.
+        /// Writes one entry per specified field, except one whose OmitIfEquals target equals its
+        /// value, and overwrites any existing key with the same name.
         /// Converters receive the settings exactly as passed, possibly null, while field selection
         /// falls back to PopulationSettings.Null.
         /// </summary>
@@ -349,6 +350,9 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Json
             foreach (var fieldSpec in GetAutoJsonFieldSpecification(source.GetType(), settings))
             {
                 var val = fieldSpec.FieldInfo.GetValue(source);
+                var omitAtt = fieldSpec.FieldAndAutoPropertyAttributes.OfType<OmitIfEqualsAttribute>().SingleOrDefault();
+                if (omitAtt != null && omitAtt.ShouldOmit(val))
+                    continue;
                 if (fieldSpec.FieldConverter != null)
                 {
                     val = fieldSpec.FieldConverter.ConvertFieldForJson(val, settings);
@@ -404,7 +408,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Json
         private static string GetFieldJsonName (FieldInfo field, Attribute[] atts)
         {
             // For example, an auto-property MyValue with no FieldName becomes "myvalue".
-            return GetExplicitFieldNameFrom (atts) ?? GetDefaultFieldName (field).ToLower ();
+            return GetExplicitFieldNameFrom (atts) ?? GetDefaultFieldName (field).ToLowerInvariant ();
         }
 
         private static string GetExplicitFieldNameFrom (Attribute[] atts)
@@ -455,7 +459,8 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Json
                 // Convert.ChangeType cannot target Nullable<T>; for an int? field, a JSON long 7
                 // becomes int 7.
                 var targetFieldType = Nullable.GetUnderlyingType (fieldSpec.FieldInfo.FieldType) ?? fieldSpec.FieldInfo.FieldType;
-                jsonValue = Convert.ChangeType (jsonValue, targetFieldType);
+                if (jsonValue != null)
+                    jsonValue = targetFieldType.IsEnum ? Enum.ToObject (targetFieldType, jsonValue) : Convert.ChangeType (jsonValue, targetFieldType);
                 // A backing field is assigned through its property's setter, found by the
                 // unwrapped name via CachingPropertyInfoGetter, so any setter logic runs; plain
                 // fields are written directly.

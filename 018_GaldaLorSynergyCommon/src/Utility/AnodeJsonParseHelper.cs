@@ -91,8 +91,8 @@ namespace GaldaLor.Synergy.Common.Utility
 			PropertyInfo[] allObjectProperties = typeof ( T ).GetProperties ();
 			foreach ( PropertyInfo targetProperty in allObjectProperties )
 			{
-				string jsonPropertyForMatching = jsonPropertyToMatch.ToLower().Replace ( "_" , string.Empty );
-				string objectPropertyForMatching = targetProperty.Name.ToLower().Replace ( "_" , string.Empty );
+				string jsonPropertyForMatching = jsonPropertyToMatch.ToLowerInvariant().Replace ( "_" , string.Empty );
+				string objectPropertyForMatching = targetProperty.Name.ToLowerInvariant().Replace ( "_" , string.Empty );
 
 				if ( objectPropertyForMatching.Equals ( jsonPropertyForMatching ) )
 				{
