@@ -1,6 +1,6 @@
 /*
- * Copies every public property of an object into a new JsonObject keyed by the exact property
- * name, with none of the AutoJson attributes or field rules applied.
+ * Copies every readable, non-indexed public property of an object into a new JsonObject keyed by
+ * the exact property name, with none of the AutoJson attributes or field rules applied.
  */
 using System.Reflection;
 
@@ -13,6 +13,8 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Json
             var change = new JsonObject();
             foreach (PropertyInfo pi in ob.GetType().GetProperties())
             {
+                if (!pi.CanRead || pi.GetIndexParameters().Length > 0)
+                    continue;
                 change[pi.Name] = pi.GetValue(ob, null);
             }
             return change;
