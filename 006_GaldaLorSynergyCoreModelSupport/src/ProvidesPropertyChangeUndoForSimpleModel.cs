@@ -75,6 +75,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport {
       this.inUndoGroup = true;
       changesToUndo.Add(new EncapsulatedChange.Sentinel.GroupStart(changeDescription));
       this.DescriptionOfMostRecentChange = changeDescription;
+      if (changesToUndo.Count == 1) OnPropertyChanged("HasChangesToUndo");
     }
 
     public void EndUndoGroup () {
