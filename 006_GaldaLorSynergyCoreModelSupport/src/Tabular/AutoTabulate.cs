@@ -110,7 +110,8 @@ namespace GaldaLor.Synergy.Core.ModelSupport.Tabular
                         lastHeaderString = headerString;
                     }
 
-                    IEnumerable<string> cells = lastHeaders.Select(name => GetCellValueString(rowObj, name));
+                    IEnumerable<string> cells = lastHeaders.Select(name => GetCellValueString(rowObj, name)
+                        .Replace('\t', ' ').Replace('\r', ' ').Replace('\n', ' '));
                     writer.WriteLine(string.Join("\t", cells));
                     ++rowIndex;
                 }
