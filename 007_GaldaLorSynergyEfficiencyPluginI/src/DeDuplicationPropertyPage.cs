@@ -57,7 +57,10 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
             // EnableDisableCompressionOption changes their Enabled state. It is applied before the
             // bindings are created, so the unchecking done for an unavailable option does not
             // reach Options here.
-            this.EnableDisableCompressionOption(useCase.WorkloadProvisioningOptions.CompressionOptionAvailable);
+            if (useCase != null)
+            {
+                this.EnableDisableCompressionOption(useCase.WorkloadProvisioningOptions.CompressionOptionAvailable);
+            }
             this.CreateDataBindings();
             this.ResumeLayout();
         }
@@ -100,6 +103,9 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
         /// <summary>Populates with controls.</summary>
         protected override void PopulateControls()
         {
+            // Without a use case, as from the designer, there are no Options and compression
+            // counts as unavailable.
+            bool compressionAvailable = this.Options != null && this.Options.CompressionOptionAvailable;
             this.checkBox_DeDupEnabled = new CheckBox();
             this.checkBox_CompressionEnabled = new CheckBox();
             this.textBox_InternalDuplication = new TextBox();
@@ -114,16 +120,16 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
             // item is kept as a Label, so EnableDisableCompressionOption can later enable or
             // disable the caption together with its control. Deduplication and internal
             // duplication use the two-argument form and keep no label.
-            this.lblCompressionEnabled = this.editStorageTechProperties.AddItem(label, this.checkBox_CompressionEnabled, this.Options.CompressionOptionAvailable) as Label;
+            this.lblCompressionEnabled = this.editStorageTechProperties.AddItem(label, this.checkBox_CompressionEnabled, compressionAvailable) as Label;
 
             label = Resources.GenericUseCase_Label_InternalDuplication;
             this.editStorageTechProperties.AddItem(label, this.textBox_InternalDuplication);
 
             label = Resources.GenericUseCase_Label_Compression;
-            this.lblCompression = this.editStorageTechProperties.AddItem(label, this.textBox_Compression, this.Options.CompressionOptionAvailable) as Label;
+            this.lblCompression = this.editStorageTechProperties.AddItem(label, this.textBox_Compression, compressionAvailable) as Label;
 
             label = Resources.GenericUseCase_Label_CompressionAndDeduplication;
-            this.lblCompressionAndDeduplication = this.editStorageTechProperties.AddItem(label, this.textBox_CompressionAndDeduplication, this.Options.CompressionOptionAvailable) as Label;
+            this.lblCompressionAndDeduplication = this.editStorageTechProperties.AddItem(label, this.textBox_CompressionAndDeduplication, compressionAvailable) as Label;
 
             // The handlers are attached only after all five controls have been added, so every
             // control exists before any handler can be raised.
@@ -134,9 +140,9 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
             this.textBox_CompressionAndDeduplication.Validating += this.TextBox_CompressionAndDeduplication_Validating;
             // These three lines set the same Enabled state that the constructor then sets again
             // through EnableDisableCompressionOption, which also covers the labels.
-            this.checkBox_CompressionEnabled.Enabled = this.Options.CompressionOptionAvailable;
-            this.textBox_Compression.Enabled = this.Options.CompressionOptionAvailable;
-            this.textBox_CompressionAndDeduplication.Enabled = this.Options.CompressionOptionAvailable;
+            this.checkBox_CompressionEnabled.Enabled = compressionAvailable;
+            this.textBox_Compression.Enabled = compressionAvailable;
+            this.textBox_CompressionAndDeduplication.Enabled = compressionAvailable;
 
             this.toolTip1.SetToolTip(this.pictureBox1, this.SplitToolTipText(this.GetToolTipText()));
 
