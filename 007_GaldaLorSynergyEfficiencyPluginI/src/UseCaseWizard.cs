@@ -139,7 +139,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface
                 useCaseSelectionPage.UseCaseTypeSelected += this.UseCaseSelectionPage_UseCaseTypeSelected;
                 AddPage(useCaseSelectionPage);
 
-                ActivatePage(solutionOptionsPage);
+                ActivatePage(solutionOptionsPage != null ? (WizardPage)solutionOptionsPage : startPage);
             }
         }
 
