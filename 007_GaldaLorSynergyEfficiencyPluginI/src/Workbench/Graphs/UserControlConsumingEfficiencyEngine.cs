@@ -28,6 +28,11 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Interface.Workbench.Graphs
 
             set
             {
+                if (this.engine != null && this.engine != value)
+                {
+                    this.engine.PropertyChanged -= this.Engine_PropertyChanged;
+                }
+
                 // Assigning null drops the reference, but the redraw below still runs, so derived
                 // controls must cope with a null engine.
                 if (value == null)
