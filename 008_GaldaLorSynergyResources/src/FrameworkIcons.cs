@@ -104,7 +104,7 @@ namespace GaldaLor.Synergy.Resources
 
         public static ImageSource TerminalIcon128x128
         {
-            get { return GetImage("TerminalIcon128xx128", Resources); }
+            get { return GetImage("TerminalIcon128x128", Resources); }
         }
 
         /// <summary>
