@@ -80,8 +80,8 @@ namespace GaldaLor.Synergy.Resources
         public static ImageSource QBW16x16 { get { return GetImage("QBW16x16", Resources); } }
         public static ImageSource QBW32x32 { get { return GetImage("QBW32x32", Resources); } }
         public static ImageSource QBW48x48 { get { return GetImage("QBW48x48", Resources); } }
-        public static ImageSource QBW64x64 { get { return GetImage("QBW48x48", Resources); } }
-        public static ImageSource QBW128x128 { get { return GetImage("QBW48x48", Resources); } }
+        public static ImageSource QBW64x64 { get { return GetImage("QBW64x64", Resources); } }
+        public static ImageSource QBW128x128 { get { return GetImage("QBW128x128", Resources); } }
 
         public static ImageSource QPS16x16 { get { return GetImage("QPS16x16", Resources); } }
         public static ImageSource QPS32x32 { get { return GetImage("QPS32x32", Resources); } }
