@@ -335,6 +335,7 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                     {
                         Exception e = exc;
                         Interaction.MsgBox("Another instance of Visio is open with the same filename. Close it and try again", MsgBoxStyle.OkOnly, null);
+                        throw;
                     }
                 }
                 else
@@ -346,6 +347,9 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                     diag.Filter = "Visio Document (*.vsd)|*.vsd";
                     if (diag.ShowDialog() == DialogResult.OK)
                     {
+                        // Recomputes saveDir from the chosen path by cutting at the last
+                        // backslash, so explorer is opened on the chosen folder.
+                        saveDir = diag.FileName.Substring(0, diag.FileName.LastIndexOf("\\"));
                         try
                         {
                             docObj.SaveAs(diag.FileName);
@@ -355,11 +359,8 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                         {
                             IOException e = exc2;
                             Interaction.MsgBox("Another instance of Visio is open with the same filename. Close it and try again", MsgBoxStyle.OkOnly, null);
+                            throw;
                         }
-                        // Recomputes saveDir from the chosen path by cutting at the last
-                        // backslash; explorer has already been opened on the default folder by
-                        // this point.
-                        saveDir = diag.FileName.Substring(0, diag.FileName.LastIndexOf("\\"));
                     }
                 }
             }
@@ -373,6 +374,7 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                 {
                     Exception e2 = exc3;
                     Interaction.MsgBox("Another instance of visio is open with the same filename.", MsgBoxStyle.OkOnly, null);
+                    throw;
                 }
                 // Only the static reference is cleared; the Visio application and its document
                 // stay open for the user.
