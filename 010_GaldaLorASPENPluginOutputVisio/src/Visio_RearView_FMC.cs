@@ -81,9 +81,9 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
 
             ClusterName = ssrow.ClusterName;
 
-            // Pages are drawn only when a site has more than MaxRackWidthCount stacks; for
-            // example, 11 A stacks and 3 B stacks make the test true.
-            if (ALocationShelfStackRows.Count > MaxRackWidthCount | BLocationShelfStackRows.Count > MaxRackWidthCount)
+            // A page is drawn when either site has any stacks; stacks beyond MaxRackWidthCount
+            // continue on further pages.
+            if (ALocationShelfStackRows.Count > 0 | BLocationShelfStackRows.Count > 0)
             {
                 // Incremented before the call, so the first page is created as number 1 and its
                 // title ends in [1].
@@ -152,7 +152,8 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
             // May start the next page itself, so anything after this line runs with currentPageObj
             // pointing at the last page made.
             this.visoutput_shelves_rear(ssrow.PrimaryFilerID);
-            CreateSeparationLineAndLegends();
+            if (currentPageNumber == CurrentPageNumber)
+                CreateSeparationLineAndLegends();
 
         }
 
@@ -597,7 +598,7 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                 Visio.Shape fcSwitchShape;
 
                 FilerDataSet.FMCLusterSwitchRow fmcLSwitch = null;
-                // Any exception in the switch cables or the table is caught and dropped, so the
+                // Any exception in the switch cables or the table is caught and reported, so the
                 // shelf itself stays drawn and the remaining shelves still follow.
                 try
                 {
@@ -647,18 +648,17 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
                 }
                 catch (Exception ex)
                 {
-
+                    MessageBox.Show("Error drawing switch cables or loop info for stack " + shelf.StackID + ": " + ex.Message);
                 }
 
             }
 
             // Draw the loopboxes
-            if (shelf.DiskShelfID == 1)
+            if (dbh.isShelfFirstInStack(shelf.DiskShelfID))
             {
-                // Loop boxes for both sites are drawn only for the shelf with DiskShelfID 1, and
-                // its StackID is passed on as the box number for FMCLoopboxLocation.
-                this.make_loopbox_fmc(shelf.ShelfStackRow.StackID, "A");
-                this.make_loopbox_fmc(shelf.ShelfStackRow.StackID, "B");
+                // The first shelf of each stack draws that stack's loop box, using the box number
+                // and site fixed for the stack on this page.
+                this.make_loopbox_fmc(fmcStackCoordinate.BoxNumber, fmcStackCoordinate.Location);
             }
 
         }
@@ -714,7 +714,7 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
         /// </summary>
         public void label_switch_rear(Visio.Shape SwitchShape, String SwitchName, string Location)
         {
-            SwitchShape.get_CellsSRC((short)Visio.VisSectionIndices.visSectionControls, (short)Visio.VisRowIndices.visRowControl, (short)Visio.VisCellIndices.visCtlY).FormulaU = "Height*967";
+            SwitchShape.get_CellsSRC((short)Visio.VisSectionIndices.visSectionControls, (short)Visio.VisRowIndices.visRowControl, (short)Visio.VisCellIndices.visCtlY).FormulaU = "Height*.967";
             if (Location.CompareTo("A") == 0)
             {
                 SwitchShape.get_CellsSRC((short)Visio.VisSectionIndices.visSectionControls, (short)Visio.VisRowIndices.visRowControl, (short)Visio.VisCellIndices.visCtlX).FormulaU = "Width*-.663";
