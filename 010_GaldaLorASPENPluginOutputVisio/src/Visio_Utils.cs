@@ -490,7 +490,7 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
         /// and PCI&lt;slot&gt;End cells, so slot 3 uses Connections.PCI3Begin and
         /// Connections.PCI3End. The host master must define both cells for every slot it receives.
         /// Any exception, such as a missing master, a missing cell or a repeated host:slot key, is
-        /// caught and shown as a generic message box. Drawing then continues with the next card,
+        /// caught and shown in a message box with its message. Drawing then continues with the next card,
         /// and a shape dropped before the failure stays on the page.
         /// </summary>
         public static void DrawCard(Shape myShape, string Controller, string Card, long Slot, string model="")
@@ -511,8 +511,9 @@ namespace GaldaLor.ASPEN.Plugin_Output_Visio
             }
             catch (System.Exception ex)
             {
+                System.Console.WriteLine("PCI Card " + Controller + ":" + Slot + " failed: " + ex);
                 Interaction.MsgBox("An internal error occur while generating the output, Please try again later. " +
-                    "If the problem persists, please contact Synergy support team", MsgBoxStyle.OkOnly);
+                    "If the problem persists, please contact Synergy support team" + Environment.NewLine + ex.Message, MsgBoxStyle.OkOnly);
             }
         }
 
