@@ -47,14 +47,20 @@ namespace com.galdalor.pelnevan.synergy.plugins.common
                         fileStream = new FileStream(fileChooser.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
 
                         sw = new StreamWriter(fileStream);
-                        // The node is serialized before anything is written, so an exception here
-                        // leaves an empty file.
-                        strXMLTag = mpNode.toXML("");
-                        sw.Write(PluginUtil.strXmlHeader);
-                        sw.WriteLine(strXMLTag);
-                        // Closing the writer flushes the buffer and also closes the underlying
-                        // FileStream.
-                        sw.Close();
+                        try
+                        {
+                            // The node is serialized before anything is written, so an exception here
+                            // leaves an empty file.
+                            strXMLTag = mpNode.toXML("");
+                            sw.Write(PluginUtil.strXmlHeader);
+                            sw.WriteLine(strXMLTag);
+                        }
+                        finally
+                        {
+                            // Closing the writer flushes the buffer and also closes the underlying
+                            // FileStream.
+                            sw.Close();
+                        }
                     }
                 }
             }
@@ -77,10 +83,16 @@ namespace com.galdalor.pelnevan.synergy.plugins.common
                 fileStream = new FileStream(strFileName, FileMode.Create, FileAccess.Write, FileShare.None);
 
                 sw = new StreamWriter(fileStream);
-                strXMLTag = mpNode.toXML("");
-                sw.Write(PluginUtil.strXmlHeader);
-                sw.WriteLine(strXMLTag);
-                sw.Close();
+                try
+                {
+                    strXMLTag = mpNode.toXML("");
+                    sw.Write(PluginUtil.strXmlHeader);
+                    sw.WriteLine(strXMLTag);
+                }
+                finally
+                {
+                    sw.Close();
+                }
             }
         }
     }
