@@ -363,6 +363,7 @@ namespace SDS_Utils
             // such as 10..11 and 12..13 do not collide.
             if (ItemTop >= Bottom & ItemTop <= Top) { return true; }
             if (ItemBottom <= Top & ItemBottom >= Bottom) { return true; }
+            if (ItemBottom <= Bottom & ItemTop >= Top) { return true; }
             return false;
         }
 
