@@ -470,7 +470,7 @@ namespace SDS_Utils
 									fdrPartnerFiler.CabinetSlot = 21;
 							}
 							fdrPartnerFiler.SoftwareDiskOwnership = IsHa;
-							if (IsNew)
+							if (IsNew || fdrPartnerFiler.RowState == DataRowState.Detached)
 							{
 								filerDS.Filer.AddFilerRow(fdrPartnerFiler);
 							}
@@ -544,7 +544,7 @@ namespace SDS_Utils
 							try
 							{
 								// Any exception inside this try, such as a non-numeric shelf count
-								// or disks-per-shelf value, drops the row without a warning.
+								// or disks-per-shelf value, drops the row with a warning.
 								// Shelves already added for that row stay added.
 								Int64 noShelves = 0;
 								FilerDataSet.DiskShelfRow drDiskShelf;
@@ -561,7 +561,7 @@ namespace SDS_Utils
 								bool DiskSuppportedF = false;
 	                            // The Disk Size cell must equal an SDS_DriveName value exactly.
 	                            // Case and spacing count.
-	                            foreach (DataRow dvDR in dvDiskDrive.Table.Rows)
+	                            foreach (DataRowView dvDR in dvDiskDrive)
 	                            {
 	                                if (dvDR["SDS_DriveName"].ToString() == strDiskSize)
 	                                {
@@ -626,7 +626,7 @@ namespace SDS_Utils
 
 							catch (Exception ex)
 							{
-	                            //Do Nothing as of now..
+								MessageLog("Tab 'Disks' Row(" + RowCount + ")-> Controller " + strControllerName + " shelves could not be imported");
 							}
 						}
 						else
@@ -704,6 +704,15 @@ namespace SDS_Utils
 						{
 							strAggregateName = dr["Aggregate Name"].ToString();
 
+							int iDisks;
+							int iRGSize;
+							if (!Int32.TryParse(strNumberOfDisks, out iDisks) || !Int32.TryParse(strRGSize, out iRGSize))
+							{
+								MessageLog("Tab 'Aggregate' Row(" + RowCount + ")-> 'Disk Count' or 'RG Size' is not a number");
+								RowCount = RowCount + 1;
+								continue;
+							}
+
 							//Check if this aggregate is modification
 							FilerDataSet.AggregateRow[] arrow = (FilerDataSet.AggregateRow[])this.filerDS.Aggregate.Select("Name = '" + strAggregateName + "' ANd FilerId = " + ID);
 							FilerDataSet.AggregateRow drAggregate;
@@ -733,13 +742,12 @@ namespace SDS_Utils
 							//set the fields
 							drAggregate.FilerID = ID;
 							drAggregate.Name = strAggregateName;
-							// A non-numeric Disk Count or RG Size throws here, outside the try
-							// below. The exception is not caught by ImportDataFromExcel either and
-							// ends the import.
-							drAggregate.Disks = Convert.ToInt32(strNumberOfDisks);
+							// Disk Count and RG Size were checked as numbers above, before any
+							// RAID groups were removed.
+							drAggregate.Disks = iDisks;
 							drAggregate.DiskType = strDiskSize;
 							drAggregate.RAIDType = strRaidType;
-							drAggregate.RGSize = Convert.ToInt32(strRGSize);
+							drAggregate.RGSize = iRGSize;
 							drAggregate.AdvRGLayout = false;
 							// The optional Snap Reserve, SnapLock and SyncMirrored columns change
 							// the row only when filled. On an edited aggregate, blank cells keep
@@ -823,11 +831,12 @@ namespace SDS_Utils
 							}
 							catch (Exception ex)
 							{
-								//Do nothing
+								MessageLog("Tab 'Aggregate' Row(" + RowCount + ")-> Aggregate " + strAggregateName + " RAID groups could not be created");
+								RowCount = RowCount + 1;
+								continue;
 							}
 
-							// The aggregate ID is registered even when the try above failed, so
-							// volumes may still name this aggregate.
+							// The aggregate ID is registered only when the try above succeeded.
 							AGGRID = drAggregate.AggregateID;
 							this.arrAggregates.Add(AGGRID);
 						}
@@ -1017,12 +1026,15 @@ namespace SDS_Utils
 											drFlexVol.EndEdit();
 										}
 										// Unlike the Aggregate flag, this flag is set only after
-										// the add or EndEdit succeeds. The volume ID is still
-										// registered on the line after the catch.
+										// the add or EndEdit succeeds. The volume ID is
+										// registered after the catch only on success.
 										IsFlexVolImported = true;
 									}
 									catch (Exception ex)
 									{
+										MessageLog("Tab 'FlexVol' Row(" + RowCount + ")-> Volume " + strVolumeName + " could not be imported");
+										RowCount = RowCount + 1;
+										continue;
 
 									}
 
@@ -1480,12 +1492,13 @@ namespace SDS_Utils
 
 											// The volume's sizes are recalculated after every LUN
 											// change. Any exception in this block drops the rest
-											// of the row silently.
+											// of the row with a warning.
 											dbHelper.RecalcVolumeSizes((long)drLUN.VolumeID);
 
 										}
 										catch (Exception ex)
 										{
+											MessageLog("Tab 'LUN' Row(" + RowCount + ")-> LUN " + strLUNName + " could not be fully imported");
 
 										}
 									}
@@ -1979,11 +1992,12 @@ namespace SDS_Utils
                         // false.
                         drFlexVol.WeeklySnapshots = Convert.ToUInt16(Convert.ToInt16(arrSnapSchedule[0]));
                         drFlexVol.NightlySnapshots = Convert.ToUInt16(Convert.ToInt16(arrSnapSchedule[1]));
-                        // Only the first character of the third part is read as the hourly count,
-                        // so the count must be a single digit. The rest, with "@" removed, becomes
-                        // the hourly schedule.
-                        drFlexVol.HourlySnapshots = Convert.ToUInt16(Convert.ToInt16(arrSnapSchedule[2].Substring(0, 1)));
-						string strHourly = arrSnapSchedule[2].Remove(0,1);
+                        // The characters of the third part before "@" are read as the hourly
+                        // count. The rest, with "@" removed, becomes the hourly schedule.
+                        int iHourlyLen = arrSnapSchedule[2].IndexOf('@');
+                        if (iHourlyLen < 0) iHourlyLen = arrSnapSchedule[2].Length;
+                        drFlexVol.HourlySnapshots = Convert.ToUInt16(Convert.ToInt16(arrSnapSchedule[2].Substring(0, iHourlyLen)));
+						string strHourly = arrSnapSchedule[2].Remove(0, iHourlyLen);
 						drFlexVol.HourlySchedule = strHourly.Replace("@","");
 						blnReturn = true;
 						return true;
