@@ -379,6 +379,7 @@ namespace SDS_Utils
             {
                 rg = loopVar_rg;
                 Disks = 0;
+                RGDiskSize = string.Empty;
                 // Parity disks per group depend only on the aggregate's RAID type, so the same
                 // count is subtracted from every group.
                 rgParityCount = (int)WAFL.ParityDisksPerRG(ar.RAIDType);
