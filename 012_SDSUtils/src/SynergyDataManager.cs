@@ -129,6 +129,11 @@ namespace SDS_Utils
         {
             DM.BoundPlatformOSRow boundPlatform = this.getPlatformOSBindingRow(ModelName, OntapVersion);
             DM.BoundPlatformOSDriveRow BoundPlatformOSDriveRow;
+            if (boundPlatform == null)
+            {
+                this.DisplayModelNotFoundError(ModelName);
+                return null;
+            }
 
             // Matches on the display name, skipping drives whose SDS_DriveName is null; the first
             // bound drive with that name wins.
@@ -155,6 +160,11 @@ namespace SDS_Utils
             if (shelf != null)
             {
                 var boundPlatform = this.getPlatformOSBindingRow(ModelName, OntapVersion);
+                if (boundPlatform == null)
+                {
+                    this.DisplayModelNotFoundError(ModelName);
+                    return null;
+                }
 
                 var shelfBoundDrives = from s in shelf.GetBoundShelfDriveRows() where s.DriveRow.IsSDS_DriveNameNull() == false && s.DriveRow.SDS_DriveName == DiskSize select s;
                 DM.DriveRow theDrive = null;
@@ -353,6 +363,8 @@ namespace SDS_Utils
         {
             // Tries an exact version match first and consults DetermineClosestMatchOntapVersion
             // only when that fails, so an exact binding always wins over a closer-looking one.
+            if (model == null)
+                return null;
             var boundedPlatforms = model.GetBoundPlatformOSRows();
             var closesMatchBoundedPlatform = this.FindBoundPlatformOSRow(model, ontapVersion);
 
