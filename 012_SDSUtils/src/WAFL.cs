@@ -477,9 +477,10 @@ namespace SDS_Utils {
             long rightSizedMB = 0L;
             long diskUsableSizeMB = helperGetHighCapacitySize_MB(diskSize, filerDS, clusterID);
             rightSizedMB = helperGetDiskRightSize_MB(diskSize, filerDS, clusterID);
-            // Either size being 0 triggers a message box naming the disk.
+            // Either size being 0 triggers a message box naming the disk, and no disks are allowed.
             if ((diskUsableSizeMB == 0L | rightSizedMB == 0)) {
                 Interaction.MsgBox("Can't determine Disk size for " + diskSize);
+                return 0;
             }
 
             // maxAggrSizeMB becomes the space still free in the aggregate for new disks.
