@@ -262,8 +262,8 @@ namespace GaldaLor.Synergy.Data
             }
 
             int value;
-            // Same six-character minimum as in GetDriveType; shorter DS names throw here.
-            if (shelfName.StartsWith("DS") && int.TryParse(shelfName.Substring(2, 4), out value))
+            // Same six-character minimum as in GetDriveType; shorter DS names return 0 here.
+            if (shelfName.StartsWith("DS") && shelfName.Length >= 6 && int.TryParse(shelfName.Substring(2, 4), out value))
             {
                 // The speed is taken as the final character of the name, e.g. "DS4246" gives 6;
                 // int.Parse throws if that character is not a digit.
