@@ -31,9 +31,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The ConverterParameter is returned whatever the incoming checked state, so the
-            // binding always receives the member name text.
-            return parameter;
+            // The ConverterParameter is returned only when the button becomes checked, so the
+            // binding receives the member name text; an unchecked button leaves the value alone.
+            if (value is bool && (bool)value)
+            {
+                return parameter;
+            }
+            return Binding.DoNothing;
         }
     }
 }
