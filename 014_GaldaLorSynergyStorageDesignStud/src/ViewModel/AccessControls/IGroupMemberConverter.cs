@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
 using Telerik.Windows.Controls;
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControls
 {
@@ -11,12 +12,19 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
     /// </summary>
     public class IGroupMemberConverter:IValueConverter
     {
+        private static readonly ConditionalWeakTable<Model.Things.IGroup, CompositeCollection> memberCollections =
+            new ConditionalWeakTable<Model.Things.IGroup, CompositeCollection>();
+
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            CompositeCollection memberCollection = new CompositeCollection();
             var iGroup = value as Model.Things.IGroup;
-            // The handler is attached on every Convert call and never removed, so each conversion
-            // of the same group adds another listener that keeps its collection alive.
+            CompositeCollection memberCollection;
+            if (memberCollections.TryGetValue(iGroup, out memberCollection))
+                return memberCollection;
+            memberCollection = new CompositeCollection();
+            memberCollections.Add(iGroup, memberCollection);
+            // The handler is attached once per group; later conversions of the same group
+            // reuse the collection built here.
             iGroup.Members.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(
                                                     (s, e) =>
                                                     {
