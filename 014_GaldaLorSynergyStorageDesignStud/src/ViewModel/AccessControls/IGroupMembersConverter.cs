@@ -26,6 +26,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                     // equals the member is used.
                     var initiator = iGroup.Model.OfType<Host>().SelectMany(host => host.Initiators).Where(i => member.Equals(i.Address)).FirstOrDefault();
                     // For example, host H1 with address A and protocol P gives H1(A)[P].
+                    if (initiator == null)
+                    {
+                        iGroupMembers.Add(member);
+                        continue;
+                    }
                     iGroupMembers.Add(string.Format("{0}({1})[{2}]", initiator.Host.Name,initiator.Address, initiator.Protocol));
                 }
             }
