@@ -28,6 +28,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         private ScenarioModel model;
         private NFSExport nfsExport;
         private ComposableCommand openStorageBrowserCommand;
+        private Controller previousController;
+        private Volume previousVolume;
+        private Qtree previousQtree;
         #endregion Fields
 
         #region Constructors
@@ -45,6 +48,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             // Attach the command before subscribing so the browser command exists as soon as the
             // view binds.
             this.AttachCommads();
+            this.previousController = nfs.Controller;
+            this.previousVolume = nfs.Volume;
+            this.previousQtree = nfs.Qtree;
             // The handler is never detached, so the export keeps this view model reachable for as
             // long as the export lives.
             this.NFSExport.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.OnNFSExportPropertyChange);
@@ -107,14 +113,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         /// </summary>
         private void OnNFSExportPropertyChange(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // The sender is the export this handler is attached to, so the Equals checks compare
-            // the export's value with itself and the clearing runs whenever the value is non-null
-            // or null alike.
+            // The sender is the export this handler is attached to; each new value is compared
+            // with the value remembered before the change.
             NFSExport tempNFSExport = sender as NFSExport;
 
             if (e.PropertyName == "Controller")
             {
-                if (NFSExport.Controller == null || !tempNFSExport.Controller.Equals(NFSExport.Controller))
+                Controller previous = this.previousController;
+                this.previousController = NFSExport.Controller;
+                if (NFSExport.Controller == null || !tempNFSExport.Controller.Equals(previous))
                 {
                     // Setting Volume here raises a Volume change, which in turn clears Qtree.
                     this.NFSExport.Volume = null;
@@ -123,7 +130,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             }
             else if (e.PropertyName == "Volume")
             {
-                if (NFSExport.Volume == null || !tempNFSExport.Volume.Equals(NFSExport.Volume))
+                Volume previous = this.previousVolume;
+                this.previousVolume = NFSExport.Volume;
+                if (NFSExport.Volume == null || !tempNFSExport.Volume.Equals(previous))
                 {
                     this.NFSExport.Qtree = null;                    
                     this.NFSExport.RelativePath = string.Empty;
@@ -131,7 +140,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             }
             else if (e.PropertyName == "Qtree")
             {
-                if (NFSExport.Qtree == null || !tempNFSExport.Qtree.Equals(NFSExport.Qtree))
+                Qtree previous = this.previousQtree;
+                this.previousQtree = NFSExport.Qtree;
+                if (NFSExport.Qtree == null || !tempNFSExport.Qtree.Equals(previous))
                 {                    
                     this.NFSExport.RelativePath = string.Empty;
                 }
