@@ -44,8 +44,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         private object childItem;
 
         /// <summary>
-        /// The handler captures this item, so the portset's mapping collection keeps it alive as
-        /// long as the portset lives.
+        /// The handler holds this item only weakly, so the portset's mapping collection does not
+        /// keep it alive; a handler whose item is gone detaches on the next change.
         /// </summary>
         public PortsetChildItem(Portset portset, PhysicalBlockPort port)
         {
@@ -54,10 +54,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 
             // Checked state is derived from the mappings, so any change to them re-raises
             // IsChecked.
-            this.portset.PortMappings.CollectionChanged += (o, e) =>
-            {
-                ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("IsChecked");
-            };
+            this.portset.PortMappings.CollectionChanged += new MappingsListener(this, portset).OnPortMappingsChanged;
         }
 
         public PortsetChildItem(Portset portset, LIF lif)
@@ -65,10 +62,41 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             this.portset = portset;
             this.childItem = lif;
 
-            this.portset.LifMappings.CollectionChanged += (o, e) =>
+            this.portset.LifMappings.CollectionChanged += new MappingsListener(this, portset).OnLifMappingsChanged;
+        }
+
+        private sealed class MappingsListener
+        {
+            private readonly WeakReference item;
+            private readonly Portset source;
+
+            public MappingsListener(PortsetChildItem item, Portset source)
             {
-                ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("IsChecked");
-            };
+                this.item = new WeakReference(item);
+                this.source = source;
+            }
+
+            public void OnPortMappingsChanged(object o, object e)
+            {
+                var target = item.Target as PortsetChildItem;
+                if(target == null)
+                {
+                    source.PortMappings.CollectionChanged -= OnPortMappingsChanged;
+                    return;
+                }
+                ((IHaveOnPropertyChangedMethod)(object)target).OnPropertyChanged("IsChecked");
+            }
+
+            public void OnLifMappingsChanged(object o, object e)
+            {
+                var target = item.Target as PortsetChildItem;
+                if(target == null)
+                {
+                    source.LifMappings.CollectionChanged -= OnLifMappingsChanged;
+                    return;
+                }
+                ((IHaveOnPropertyChangedMethod)(object)target).OnPropertyChanged("IsChecked");
+            }
         }
 
         public string Name
