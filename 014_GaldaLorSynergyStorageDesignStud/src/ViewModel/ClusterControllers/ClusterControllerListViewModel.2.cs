@@ -32,7 +32,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         private void DropSystem(object param)
         {
             var dragData = (param as DragDropParameter);
-            var draggedItems = (dragData.DraggedItem as IEnumerable<object>).OfType<StorageSystem>();
+            var draggedItems = dragData.DraggedItem is IEnumerable<object> ? (dragData.DraggedItem as IEnumerable<object>).OfType<StorageSystem>() : null;
             Cluster targetCluster = null;
 
             if (dragData.DroppedItem is Cluster)

@@ -56,7 +56,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
 
 			// DraggedItem is treated as a collection, and OfType keeps only its StorageSystem
 			// members, so other dragged objects are ignored.
-			var storageSystems = (dragDropParameter.DraggedItem as IEnumerable<object>).OfType<StorageSystem>();
+			var storageSystems = dragDropParameter.DraggedItem is IEnumerable<object> ? (dragDropParameter.DraggedItem as IEnumerable<object>).OfType<StorageSystem>() : null;
 
 			Cluster targerCluster = null;
 			if (dragDropParameter.DroppedItem is Cluster)
