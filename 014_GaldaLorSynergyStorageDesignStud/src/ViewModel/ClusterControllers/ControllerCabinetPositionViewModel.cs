@@ -54,7 +54,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 // otherwise the first controller's own name is shown.
                 return StorageSystem.IsSingleEnclosure() && StorageSystem.Controllers.Last().RackNumber == 0
                            ? StorageSystem.StorageSystemName
-                           : PrimaryController.Name;
+                           : (PrimaryController == null ? null : PrimaryController.Name);
             }
         }
 
