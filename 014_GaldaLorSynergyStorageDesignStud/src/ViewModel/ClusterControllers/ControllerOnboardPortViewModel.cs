@@ -92,10 +92,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             set
             {
                 isApplyingChangeToPartner = value;
-                // The getter may return null, so ToList would throw if this is set before a
-                // controller exists or on a system with one controller.
-                OnboardPortsOnPrimaryController.ToList().ForEach(proxy => proxy.CopyChangeOnPartnerPort = value);
-                OnboardPortsOnPartnerController.ToList().ForEach(proxy => proxy.CopyChangeOnPartnerPort = value);
+                // The getter may return null before a controller exists or on a system with one
+                // controller, so a null list is skipped.
+                OnboardPortsOnPrimaryController?.ToList().ForEach(proxy => proxy.CopyChangeOnPartnerPort = value);
+                OnboardPortsOnPartnerController?.ToList().ForEach(proxy => proxy.CopyChangeOnPartnerPort = value);
             }
         }
 
