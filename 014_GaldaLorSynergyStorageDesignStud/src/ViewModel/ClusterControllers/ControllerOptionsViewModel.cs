@@ -115,9 +115,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         {
             var options = IsPrimarySelected ? ControllerOptionsViewModelPrimary.SelectedOptions : ControllerOptionsViewModelPartner.SelectedOptions;
             // Picks the partner controller whose options live in an editor rather than the model.
-            // With the primary selected on a pair, that is the last controller, otherwise the
-            // first.
-            var partnerController = (IsPrimarySelected && storageSystem.HasTwoControllers) ? storageSystem.Controllers.Last() : storageSystem.Controllers.First();
+            // With the primary selected, that is the last controller of a pair, or none on a
+            // single controller; otherwise the first.
+            var partnerController = !IsPrimarySelected ? storageSystem.Controllers.First() : (storageSystem.HasTwoControllers ? storageSystem.Controllers.Last() : null);
             options.ToList().ForEach(option => 
                 storageSystem.Cluster.StorageSystems.ToList().ForEach(system =>
                     system.Controllers.ToList().ForEach(controller =>
@@ -126,7 +126,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                         // cluster, are updated through the on-screen editor. Writing their model
                         // directly would be overwritten, since edits are not pushed to the model
                         // until saved.
-                        if (controller.Identifier == partnerController.Identifier)
+                        if (partnerController != null && controller.Identifier == partnerController.Identifier)
                         {
                             var partnerViewModel = IsPrimarySelected ? ControllerOptionsViewModelPartner : ControllerOptionsViewModelPrimary;
                             var editor = partnerViewModel.Options.Where(key => key.Key == option.Key).FirstOrDefault();
