@@ -237,7 +237,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                     return slot.SlotNumber.Equals(preferredSlotRow.SlotNumber);
                 }).SingleOrDefault();
 
-                cardSlot.SelectedPCICard = boundPlatformOSCardRow;
+                if (cardSlot != null)
+                    cardSlot.SelectedPCICard = boundPlatformOSCardRow;
             }
             else
             {
