@@ -57,7 +57,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             }
             // Existing switches preselect maker and model only when all of them agree; a mixed set
             // leaves the maker empty and the model null, so nothing shows as chosen.
-            if (FCSwitches.Count() > 1)
+            if (FCSwitches.Count() > 0)
             {
                 manufacturer = FCSwitches.Select(s => s.Manufacturer).Distinct().Count() == 1 ? FCSwitches.First().Manufacturer : string.Empty;
                 switchModel = FCSwitches.Select(s =>
@@ -144,7 +144,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 builder.BuildISLCable((startIndex + 4).ToString());
             else if (targetSwitch.Ports.Count % 6 == 0)
                 builder.BuildISLCable((startIndex + 6).ToString());
-            builder.BuildISLCable("4");
 
         }
 
