@@ -56,8 +56,9 @@ namespace GaldaLor.Synergy.Model.Building
 
             if (system.Cluster != null)
             {
-                // Called while system.Cluster still holds the old cluster, so the method's null
-                // check is false here and nothing is rebuilt.
+                // The old cluster is cleared first, so the method's null check passes and the
+                // constituents are rebuilt.
+                system.Cluster = null;
                 RemoveConstituentsIfNeed(system);
             }
 

@@ -34,6 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             // cluster is set.
             if (system.Cluster != null)
             {
+                system.Cluster = null;
                 RemoveConstituentsIfNeed(system);
             }
 
