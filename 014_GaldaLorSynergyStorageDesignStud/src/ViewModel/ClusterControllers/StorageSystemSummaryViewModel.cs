@@ -97,7 +97,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                         MSATA = system.AllDrives.Where(drive => (drive.DriveClass == CommonMath.DriveType.MSATA)).Count(),
 
                         // Set RackUnits
-                        RackUnits = system.BoundPlatformIfKnown.PlatformModelRow.RackUnits,
+                        RackUnits = system.BoundPlatformIfKnown != null ? system.BoundPlatformIfKnown.PlatformModelRow.RackUnits : 0,
 
                         // Set Spares
                         Spares = system.DetermineDriveCountAndCapacitySummary().DriveCountSummary.TotalSpareCount
