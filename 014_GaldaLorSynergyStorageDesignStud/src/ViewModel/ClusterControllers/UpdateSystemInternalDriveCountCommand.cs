@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         #region DependencyProperties
 
         public static readonly DependencyProperty DriveSizeProperty =
-            DependencyProperty.Register("SpinningDriveSize", typeof(DriveRow),
+            DependencyProperty.Register("DriveSize", typeof(DriveRow),
                                         typeof(UpdateSystemInternalDriveCountCommand),
                                         new UIPropertyMetadata(null));
 
