@@ -69,7 +69,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         {
             // The old platform is still bound here, so ports change only when the model changes,
             // not just the OS.
-            if (this.boundPlatform.PlatformModel != this.StorageSystem.BoundPlatformIfKnown.PlatformModel)
+            if (this.StorageSystem.BoundPlatformIfKnown == null ||
+                this.boundPlatform.PlatformModel != this.StorageSystem.BoundPlatformIfKnown.PlatformModel)
             {
                 var portsInfo = DecodesPlatformPortInformation.GetMotherboardPortInformation(this.boundPlatform.PlatformModelRow);
                 this.StorageSystem.Controllers.ToList().ForEach(c => UpdateOnBoardPortsOnController(c, portsInfo));
@@ -106,9 +107,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             }
             else
             {
-                // Reads the platform still bound to the system, which at this point is the old
-                // one.
-                StorageSystemBuilder.CreateMotherBoardCard(controller.StorageSystem.BoundPlatformIfKnown.PlatformModelRow, controller);
+                // Uses the new platform, since the one still bound to the system is the old one.
+                StorageSystemBuilder.CreateMotherBoardCard(this.boundPlatform.PlatformModelRow, controller);
             }
         }
 
@@ -290,7 +290,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             foreach (PhysicalPortBase port in card.Ports)
             {
                 var clone = MakePort(port);
-                clone.Card = realCard;
+                if (clone != null)
+                {
+                    clone.Card = realCard;
+                }
             }
 
             return realCard;
