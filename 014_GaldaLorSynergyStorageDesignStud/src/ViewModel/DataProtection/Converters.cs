@@ -443,7 +443,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             if (value.Length == 4)
             {
                 return string.Format("{0} {1} {2} {3}",
-                    value[0], value[1], value[2], value[3]);
+                    value[0] ?? "-", value[1] ?? "-", value[2] ?? "-", value[3] ?? "-");
             }
 
             // A single binding is expected to be a CronJob, with five fields in the order minute,
@@ -482,10 +482,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             }
 
             return string.Format("{0} {1} {2} {3}", 
-                MinutesConverter.Convert(snapMirror),
-                HoursConverter.Convert(snapMirror),
-                DaysOfWeekConverter.Convert(snapMirror),
-                DaysOfMonthConverter.Convert(snapMirror));
+                MinutesConverter.Convert(snapMirror.SchedMinutes),
+                HoursConverter.Convert(snapMirror.SchedHours),
+                DaysOfWeekConverter.Convert(snapMirror.SchedDOW),
+                DaysOfMonthConverter.Convert(snapMirror.SchedDOM));
 
         }
 
@@ -641,7 +641,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             System.Globalization.CultureInfo culture)
         {
             string parameterString = parameter as string;
-            if (parameter != null)
+            if (parameter != null && value != null)
             {
                 bool invert = false;
                 if (parameterString.StartsWith("!"))
