@@ -77,7 +77,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
             // false.
             if (volume.Aggregate != null && volume.Aggregate.AggrType==AggregateType.striped && volume.ConstituentRole == ConstituentRoleType.datavol)
             {
-                String version = volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown.Version;
+                var platform = volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown;
+                if (platform == null)
+                {
+                    return false;
+                }
+                String version = platform.Version;
                 // Version strings are compared as OntapVersion values, not as text, so "8.10"
                 // ranks above "8.2".
                 return (OntapVersion.FromVersionString(version) >= OntapVersion.FromVersionString("8.2"));
