@@ -75,7 +75,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
 
             if (volume.Aggregate != null && !volume.Aggregate.IsSyncMirrored && volume.ConstituentRole == ConstituentRoleType.Data)
             {
-                var version = volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown.Version;
+                var platform = volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown;
+                if (platform == null)
+                {
+                    return false;
+                }
+
+                var version = platform.Version;
                 return OntapVersion.FromVersionString(version) >= OntapVersion.FromVersionString("8.2");
             }
 
