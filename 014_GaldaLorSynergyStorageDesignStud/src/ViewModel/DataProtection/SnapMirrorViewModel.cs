@@ -218,8 +218,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
 
             set
             {
-                // The setter assumes a selection with a source and a destination. Unlike the
-                // getter, it has no null guard.
+                // The setter assumes the selection has a source and a destination. Like the
+                // getter, it guards against no selection, and then does nothing.
+                if (SelectedSnapMirror == null)
+                {
+                    return;
+                }
                 SelectedSnapMirror.RelationshipType = value;
                 // Both controllers get a notice so that their relationship lists pick up the new
                 // type.
