@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
             //check if the bridge port is connected to stack.
             var mappingsWithBridgePort = this.stack.AllChannelMappings
-                                       .Where(item => item.Value == SasPortOnBridge);
+                                       .Where(item => SasPortOnBridge != null && item.Value == SasPortOnBridge);
 
             // Empty when the bridge port is on no channel yet; if several channels hold it, the
             // first mapping found wins.
