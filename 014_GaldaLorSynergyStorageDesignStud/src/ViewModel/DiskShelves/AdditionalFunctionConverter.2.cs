@@ -18,7 +18,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             String methodName = parameter as String;
-            if (parameter != null)
+            if (parameter != null && value != null)
             {
                 Type targetType1 = value.GetType();
                 bool revert = false;

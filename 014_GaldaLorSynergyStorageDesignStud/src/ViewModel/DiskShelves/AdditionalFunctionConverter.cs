@@ -16,7 +16,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 		{
 			string paraStr = parameter as string;
 
-			if (parameter != null)
+			if (parameter != null && value != null)
 			{	
 				// Find type first
 				Type targetItemType = value.GetType();
