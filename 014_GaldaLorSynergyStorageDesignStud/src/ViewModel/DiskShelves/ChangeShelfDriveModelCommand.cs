@@ -51,9 +51,19 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 			// Nothing to replace, so no drives are deleted or added.
 			if (toReplace.Count <= 0) return;
 			var count = toReplace.Count();
+			var places = toReplace.Select(d => new { d.ShelfSlot, d.PositionInCarrier, d.Pool }).ToList();
 			// Old drives are deleted before new ones are added, so the count stays the same.
 			ExtendsEnumerationsOfModelObjects.DeleteAll((System.Collections.Generic.IEnumerable<BelongsToScenario>)toReplace);
-			AddNewDrives(count, toDrive);
+			// Each new drive takes the slot, carrier position and pool of the drive it replaces.
+			foreach (var place in places)
+			{
+				new PhysicalDrive(toDrive)
+				{
+					Shelf = SelectedShelf,
+					ShelfSlot = place.ShelfSlot,
+					PositionInCarrier = place.PositionInCarrier,
+				}.Pool = place.Pool;
+			}
 		}
 
 		private void AddNewDrives(int driveCount, DriveRow driveModel)
@@ -73,11 +83,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 		protected override string GetOperationDescription(object parameter)
 		{
 			var toDrive = parameter as DriveRow;
-			// FromDriveRow is not applied here, so the description can count more drives than
+			// FromDriveRow is applied here as in Execute, so the description counts the drives
 			// Execute replaces.
+			var fromDrive = FromDriveRow;
 			var toReplace = SelectedShelf.Drives
 				.Cast<PhysicalDrive>()
 				.Where(d => d.PhysicalModelIfKnown != parameter)
+				.Where(d => fromDrive == null || fromDrive == d.PhysicalModelIfKnown)
 				.ToList();
 			return toReplace.Count > 0
 				? string.Format("replace {0} {1} with {2}",
