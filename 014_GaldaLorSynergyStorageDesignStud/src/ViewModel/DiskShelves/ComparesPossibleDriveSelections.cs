@@ -11,7 +11,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 	{
 		int IComparer<object>.Compare(object x, object y)
 		{
-			if (x == null) return int.MinValue;
+			if (x == null) return y == null ? 0 : int.MinValue;
 			if (y == null) return int.MaxValue;
 			if (x is string && y is string) return ((string)x).CompareTo(y);
 			// The capacity difference is cast to int, so fractional differences under 1 GB compare
