@@ -69,8 +69,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 		public void AddDiskModel ()
 		{
 			// Picks the first available selection whose drive id is not already on the shelf; if
-			// every type is present, pair is null and the next line throws.
+			// every type is present, pair is null and nothing is added.
 			var pair = ShelfEditor.AvailableDriveSelections.FirstOrDefault (r => !ShelfEditor.Shelf.Drives.Select (d => d.DM_DriveId).Contains (r.DriveRow.First ().Item1.DriveId));
+			if (pair == null) return;
 
 			var command = new ChangeDriveCountCommand {
 				Shelf = ShelfEditor.Shelf,
