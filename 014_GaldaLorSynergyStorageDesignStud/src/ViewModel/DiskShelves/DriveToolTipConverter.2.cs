@@ -48,15 +48,21 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 }
             }
 
+            if (drive == null)
+            {
+                return string.Empty;
+            }
+
             string description = string.Empty;
+            bool isEncrypted = !drive.IsIsEncryptedNull() && drive.IsEncrypted.Equals("yes");
 
             // Flags are compared against the literal "yes", so any other casing or value counts as
             // not set.
-            if (drive.IsEncrypted.Equals("yes") && osShelfDrive != null && osShelfDrive.SupportsFlashPool.Equals("yes"))
+            if (isEncrypted && osShelfDrive != null && osShelfDrive.SupportsFlashPool.Equals("yes"))
             {
                 description = "(Encrypted & support Flash Pool)";
             }
-            else if (drive.IsEncrypted.Equals("yes"))
+            else if (isEncrypted)
             {
                 description = "(Encrypted)";
             }
