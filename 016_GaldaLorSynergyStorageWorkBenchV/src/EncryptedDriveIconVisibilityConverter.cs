@@ -38,7 +38,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             foreach (var item in driveRows)
             {
                 // Only the exact lowercase text "yes" counts as encrypted.
-                if (item.Item1.IsEncrypted == "yes")
+                if (!item.Item1.IsIsEncryptedNull() && item.Item1.IsEncrypted == "yes")
                 {
                     conversionValue = "Visible";
                     // One encrypted drive row is enough, so the scan stops at the first match.

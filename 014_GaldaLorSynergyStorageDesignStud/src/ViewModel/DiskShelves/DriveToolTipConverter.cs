@@ -49,6 +49,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 				support = "(Support Flash Pool)";
 			}
 			
+			if (drive == null)
+				return string.Empty;
+
 			// Trim removes the trailing space that is left when support is empty.
 			return (drive.GetDriveDisplayName(true) + " " + support).Trim();
 		}
@@ -75,7 +78,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 				// match.
 				foreach (var drive in driveCollection)
 				{
-					if (drive.Item1.IsEncrypted == "yes")
+					if (!drive.Item1.IsIsEncryptedNull() && drive.Item1.IsEncrypted == "yes")
 					{
 						result = "Visible"; 
 						break;
