@@ -52,7 +52,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             var swapMap = new Dictionary<string,string>
             {
                 {"Name", "Name"},
-                {"Speed", "IntendedDriveCapacityInfo"},
+                {"Speed", "IntendedCacheDriveCapacityInfo"},
                 {"CachedDriveSize", "IntendedCacheDriveCapacityInfo"},
                 {"CachedDriveCount", "IntendedCacheDriveCount"}
             };
