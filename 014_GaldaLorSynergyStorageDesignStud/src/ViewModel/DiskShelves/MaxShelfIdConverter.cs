@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         {
             Shelf shelf = value as Shelf;
             // Anything that is not a Shelf, including null, gives 1.
-            return shelf != null ? shelf.ShelfModelIfKnown.GetMaxShelfId() : 1;
+            return shelf != null && shelf.ShelfModelIfKnown != null ? shelf.ShelfModelIfKnown.GetMaxShelfId() : 1;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
