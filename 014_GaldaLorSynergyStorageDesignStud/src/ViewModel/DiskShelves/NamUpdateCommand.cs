@@ -112,7 +112,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             var newDesiredCount = (int)parameter;
             // DriveRow picks the drive kind; without it the first drive's model is used. A null
             // kind makes every drive count.
-            var driveType = DriveRow ?? Shelf.Drives.FirstOrDefault().PhysicalModelIfKnown;
+            var driveType = DriveRow ?? Shelf.Drives.FirstOrDefault()?.PhysicalModelIfKnown;
 
             var oldDrivesOfClass = (from d in Shelf.Drives
                                      where driveType == null || driveType == d.PhysicalModelIfKnown
