@@ -361,10 +361,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 using (this.GetUndoWrapper(description))
                 {
                     extraDrives.DeleteAll();
-                    // The count passed is the number of drives just deleted.
-                    // AddDrivesUntilCountMatches treats it as the target total, so the group's
-                    // remaining drive count changes how many are added.
-                    this.AddDrivesUntilCountMatches(extraDrives.Count, selectedDriveModel);
+                    // The count passed is the remaining drive count plus the number of drives just
+                    // deleted, since AddDrivesUntilCountMatches treats it as the target total.
+                    this.AddDrivesUntilCountMatches(this.Drives.Count() + extraDrives.Count, selectedDriveModel);
                     this.RefreshFromModel();
                 }
             }
@@ -384,10 +383,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
             // Average throws when the group has no drives.
             decimal oldDriveSize = this.Drives.Select(d => d.CapacitySummary.RawMarketingCapacity.Value).Average();
-            // Picks the first model after ordering by capacity minus the old average, so the
-            // smallest supported capacity comes first, not the closest one. Indexing the lookup
+            // Picks the first model after ordering by distance from the old average capacity, so
+            // the closest supported capacity comes first. Indexing the lookup
             // with a shelf that has no entry gives an empty sequence, and First then throws.
-            DriveRow newDriveModel = this.Builder.CompatibilityInformation.SupportedDrivesByShelf[selectedShelfModel].OrderBy(m => m.MarketingCapacity_GB - oldDriveSize).First();
+            DriveRow newDriveModel = this.Builder.CompatibilityInformation.SupportedDrivesByShelf[selectedShelfModel].OrderBy(m => Math.Abs(m.MarketingCapacity_GB - oldDriveSize)).First();
 
             var description = String.Format("replace {0} {1} with {2} {3} {4} to match drive count of {5}; new drive model is {6}", Shelves.Count, "shelf".ToWellPluralizedString(Shelves.Count), shelvesNeeded, selectedShelfModel.ShelfName, "shelf".ToWellPluralizedString(shelvesNeeded), Drives.Count(), newDriveModel.PartNumber);
 
