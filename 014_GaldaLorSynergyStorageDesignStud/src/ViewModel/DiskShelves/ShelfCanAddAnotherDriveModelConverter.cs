@@ -21,9 +21,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 			var shelf = value as Shelf;
 			if (shelf != null)
 			{
-				var filledUp = shelf.Drives.Count >= shelf.ShelfModelIfKnown.TotalDriveCount;
+				var filledUp = shelf.ShelfModelIfKnown == null || shelf.Drives.Count >= shelf.ShelfModelIfKnown.TotalDriveCount;
 
-				var modelsAvailable = shelf.FindUnusedSupportedDriveModels().Count() > 0;
+				var modelsAvailable = !filledUp && shelf.FindUnusedSupportedDriveModels().Count() > 0;
 				var bForHeaders = "!".Equals(parameter);
 				// XOR with the header flag flips the result, so headers show exactly when adding
 				// is not possible.
