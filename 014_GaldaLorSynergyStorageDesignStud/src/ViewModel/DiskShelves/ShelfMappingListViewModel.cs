@@ -274,9 +274,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                     {
                         var shelfModuleDetails = dragDropParam.DroppedItem as ShelfModuleDetails;
                         // The dropped target decides the stack, so selectedStack is replaced here
-                        // without re-subscribing to its PropertyChanged; the refresh below covers
-                        // this drop.
-                        selectedStack = shelfModuleDetails.Stack;
+                        // and its PropertyChanged subscription moves with it.
+                        ReplaceSelectedStack(shelfModuleDetails.Stack);
 
                         var mapper = CreateInstanceOfMapStackModuleWithPort(shelfModuleDetails, portStackMappingDetails);
                         // A module mapping refreshes only when Map() reports success.
@@ -288,7 +287,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                         var bridge = bridgePort.Controller as Bridge;
                         if (bridge != null)
                         {
-                            selectedStack = bridge.FindStackBridgeAttachedTo();
+                            ReplaceSelectedStack(bridge.FindStackBridgeAttachedTo());
                             if (selectedStack != null)
                             {
                                 var mapper = CreateInstanceOfMapBridgePortWithPort(bridgePort, portStackMappingDetails);
@@ -335,6 +334,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             // reuse existing PortListViewModel instances
             mapper.PrimaryControllerPortsListViewModel = shelfMappingViewModel.PrimaryControllerPortsListViewModel;
             mapper.PartnerControllerPortsListViewModel = shelfMappingViewModel.PartnerControllerPortsListViewModel;
+        }
+
+        private void ReplaceSelectedStack(Stack stack)
+        {
+            if (selectedStack != null)
+                selectedStack.PropertyChanged -= OnStackPropertyChange;
+            selectedStack = stack;
+            if (selectedStack != null)
+                selectedStack.PropertyChanged += OnStackPropertyChange;
         }
 
         private void Drag(object param)
