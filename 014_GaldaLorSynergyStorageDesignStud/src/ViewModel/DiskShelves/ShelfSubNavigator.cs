@@ -40,11 +40,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 {
                     ((INavigateToEditor)DiskShelvesViewModel.MainViewModel).SwitchToEditor(new StorageSystemShelfGroupsEditor(value), false, null);
                     // The mapping comes from the bound platform, so it is rebuilt on every
-                    // selection before each shelf receives its drives.
-                    this.shelfDriveMap = this.SelectedStorageSystem.BoundPlatformIfKnown.CreateShelfConfigProxyMapping();
+                    // selection with a known platform before each shelf receives its drives.
+                    var platform = this.SelectedStorageSystem.BoundPlatformIfKnown;
                     this.ClearSupportedDrives();
-                    foreach(var shelf in this.Shelves){
-                        shelf.AssignSupportedDrives(this.shelfDriveMap);
+                    if(platform != null)
+                    {
+                        this.shelfDriveMap = platform.CreateShelfConfigProxyMapping();
+                        foreach(var shelf in this.Shelves){
+                            shelf.AssignSupportedDrives(this.shelfDriveMap);
+                        }
                     }
                 }
             }
@@ -110,14 +114,20 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                     string howMuchWording = pairs ? "add {0} {1} {2} of {3} across 2 pools" : "add {1} {2} of {3}";
                     var wording = String.Format(howMuchWording, howMuch, value.ShelfRow.ShelfName, howMuch.ToWellPluralizedString("shelf"), value.Description);
                     // Begin and end bracket the build so the shelves and their drives undo as one
-                    // step; an exception in the build leaves the group open.
+                    // step; the group is closed even if the build throws.
                     ScenarioModel.UndoProvider.BeginUndoGroup(wording);
-                    // Assumes at least one controller; First throws on an empty list.
-                    var site = this.SelectedStorageSystem.Controllers.First().Site;
-                    new StorageSystemBuilder(this.SelectedStorageSystem).
-                                            WithExternalShelves(value.ShelfRow, howMuch, true, site).
-                                            Containing(value.DriveRow, true);
-                    ScenarioModel.UndoProvider.EndUndoGroup();
+                    try
+                    {
+                        // Assumes at least one controller; First throws on an empty list.
+                        var site = this.SelectedStorageSystem.Controllers.First().Site;
+                        new StorageSystemBuilder(this.SelectedStorageSystem).
+                                                WithExternalShelves(value.ShelfRow, howMuch, true, site).
+                                                Containing(value.DriveRow, true);
+                    }
+                    finally
+                    {
+                        ScenarioModel.UndoProvider.EndUndoGroup();
+                    }
                 }
             }
         }
