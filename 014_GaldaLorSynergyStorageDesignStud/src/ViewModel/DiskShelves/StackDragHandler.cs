@@ -211,7 +211,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         void ExecutePreparedDrop()
         {
             var stack = dragTargetStackProvider.Value;
-            if (stack != null)
             {
                 // All shelf moves, the type change and stack deletions fall in one undo step.
                 using (new UndoGroupWrapper(undoProvider, actionDescription))
@@ -221,10 +220,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                         {
                             // The number is worked out before the shelf joins the stack, so it
                             // does not count its own old number.
-                            shelf.Number = GetNewShelfId(stack, shelf);
+                            if (stack != null)
+                                shelf.Number = GetNewShelfId(stack, shelf);
                             shelf.Stack = stack;
                         }
-                    dragTargetStackProvider.Value.Type = expectedShelfConnectionType;
+                    if (stack != null)
+                        dragTargetStackProvider.Value.Type = expectedShelfConnectionType;
                     oldStacksToDelete.DeleteAll();
                 }
             }
