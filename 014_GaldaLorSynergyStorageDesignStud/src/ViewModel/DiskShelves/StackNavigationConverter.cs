@@ -32,14 +32,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 collection.Add(new CollectionContainer() { Collection = stacks as ReadOnlyNotifiableCollection<Stack> });        
             }
 
-            // A StorageSystem must be among the values; without one, the next line throws
-            // NullReferenceException.
+            // A StorageSystem may be missing among the values; without one, the unstacked
+            // groups are left out.
             var storageSystem = values.Where(v => v is StorageSystem).FirstOrDefault() as StorageSystem;
 
-            collection.Add(new StackOfUnstackedShelves(storageSystem, storageSystem.UnstackedShelves,false));
+            if (storageSystem != null)
+                collection.Add(new StackOfUnstackedShelves(storageSystem, storageSystem.UnstackedShelves,false));
             // Embedded systems get a second group holding the embedded shelves, marked as
             // embedded.
-            if (storageSystem.IsEmbedded())
+            if (storageSystem != null && storageSystem.IsEmbedded())
             {
                 // The index is derived with this converter as its owner, and each conversion
                 // derives a new one.
