@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using GaldaLor.Synergy.Core.ModelSupport;
 using GaldaLor.Synergy.Model.Things;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using GaldaLor.Synergy.Core.Interfaces;
 using System.Windows.Threading;
 using static GaldaLor.Synergy.Data.DM;
@@ -112,16 +113,19 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             get { return shelf; }
             set
             {
+                if (shelf != null)
+                {
+                    shelf.Drives.CollectionChanged -= ShelfDrivesChanged;
+                }
                 shelf = value;
                 // Setting the shelf to null leaves the drive selections and Rack values as they
                 // were; only the visibility and selection notifications are raised.
                 if(shelf != null)
                 {
                     AvailableDriveSelections = GetShelfSupportedDrives();
-                    // A new handler is attached on each assignment of a non-null shelf and is
-                    // never detached, so reselecting the same shelf adds another NotifyProxies
-                    // call per drive change.
-                    shelf.Drives.CollectionChanged += (sender, e)=>NotifyProxies();
+                    // The handler is detached from the previous shelf before being attached to
+                    // the new one, so each drive change gives a single NotifyProxies call.
+                    shelf.Drives.CollectionChanged += ShelfDrivesChanged;
                     // Proxies are refreshed at once so they match the new shelf before any drive
                     // change arrives.
                     NotifyProxies();
@@ -168,6 +172,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 return ATTOBridges == null || !ATTOBridges.Any()
                            ? Visibility.Collapsed : Visibility.Visible;
             }
+        }
+
+        private void ShelfDrivesChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            NotifyProxies();
         }
 
         private void NotifyProxies()
@@ -222,6 +231,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             {
                 driveGroupsViewModel.Dispose();
                 driveGroupsViewModel = null;
+            }
+            if (shelf != null)
+            {
+                shelf.Drives.CollectionChanged -= ShelfDrivesChanged;
             }
             
         }
