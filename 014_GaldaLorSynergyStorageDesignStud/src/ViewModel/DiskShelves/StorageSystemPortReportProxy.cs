@@ -201,6 +201,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             }
         }
 
+        [global::GaldaLor.Synergy.Core.Aspects.AlsoNotifyForDerivedPropertiesAttribute("FCBridgeRequiredTextColor")]
         public int FCBridgeConfigured
         {
             [DebuggerNonUserCode()]
@@ -213,7 +214,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             private set
             {
                 // The value is routed through the aspect, which stores it via
-                // Binding_FCBridgeConfigured.
+                // Binding_FCBridgeConfigured and also notifies FCBridgeRequiredTextColor.
                 global::GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves.StorageSystemPortReportProxy __instance = this;
 
                 LocationInterceptionArgsImpl<int> __a = new LocationInterceptionArgsImpl<int>(__instance, global::PostSharp.Aspects.Arguments.Empty);
