@@ -119,7 +119,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
                 // counts its shelves.
                 return stack.Shelves.Count == 0
                            ? string.Format("delete empty stack from {0}", stack.StorageSystem)
-                           : string.Format("unstack {0} shelves from {1}",
+                           : string.Format("unstack {0} {1} from {2}", stack.Shelves.Count,
                                            PluralizationHelper.ToWellPluralizedString(stack.Shelves.Count, "shelf"),
                                            stack.StorageSystem);
             }
