@@ -259,7 +259,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
             // Hosts is raised again so bound lists re-run the deferred query after a type or OS
             // change.
             OnPropertyChanged("Hosts");
-            OnPropertyChanged("PhysicalHost");
+            OnPropertyChanged("VirtualHost");
             OnPropertyChanged("IsSnapDriveIstalled");
             OnPropertyChanged("IsSnapManagerInstalled");
         }
