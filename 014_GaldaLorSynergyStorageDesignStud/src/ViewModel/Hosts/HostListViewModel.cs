@@ -45,6 +45,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
             AttachCommand();
 
             InitializeHosts();
+            this.ScenarioModel.Hosts.ToList().ForEach(host =>
+            {
+                host.PropertyChanged -= OnHostPropertyChange;
+                host.PropertyChanged += OnHostPropertyChange;
+            });
             // A weak listener keeps the scenario's host collection from holding this screen alive;
             // any add or remove reaches ReceiveWeakEvent.
             System.Collections.Specialized.CollectionChangedEventManager.AddListener(this.ScenarioModel.Hosts, this);
