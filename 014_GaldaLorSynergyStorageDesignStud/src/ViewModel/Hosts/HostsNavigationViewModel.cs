@@ -82,7 +82,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         {
             AddParentBreadCrumbIfDoesNotExists();
             MainViewModel.RemoveElementsMatchingTheParent(Hosts);
-            MainViewModel.BreadCrumbs.Add(Host);
+            if (Hosts == null)
+            {
+                MainViewModel.BreadCrumbs.Add(Host);
+            }
         }
 
         /// <summary>
