@@ -91,8 +91,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
             // FillMembersList use to pick the member source.
             EditingObject = this.site = site;
             this.scenarioModel = scenarioModel;
-            // Only members present now get property handlers; members added later are picked up by
-            // the collection handler but never get their property changes observed.
+            // Members present now get property handlers here; members added later get them from
+            // the collection handler.
             SubscribeCollectionChange(this.Site.Members);
             SubscribeSiteMembersPropertyChange(this.Site.Members);
             // Created before filling so SortedMembers is never null, though the fill then replaces
@@ -164,6 +164,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
 
         public void ModelChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.NewItems != null)
+                SubscribeSiteMembersPropertyChange(e.NewItems.OfType<IBelongToSite>());
             FillMembersList();
         }
 
