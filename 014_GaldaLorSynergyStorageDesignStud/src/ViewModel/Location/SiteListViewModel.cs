@@ -139,7 +139,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
                 {
                     draggedItem.Site = null;
                 }
-                else if ("DefaultSite".Equals(itemDroppedOnto.ToString()))
+                else if (itemDroppedOnto != null && "DefaultSite".Equals(itemDroppedOnto.ToString()))
                 {
                     draggedItem.Site = null;
                 }
@@ -237,15 +237,26 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
             // Fired when the model's sites collecion changed.  Need to reinitialize its observers.
             if (managerType == typeof(CollectionChangedEventManager))
             {
-                // Each handler is removed before it is added, so sites that were already hooked
+                var args = e as NotifyCollectionChangedEventArgs;
+                if (args != null && args.OldItems != null)
+                {
+                    args.OldItems.OfType<Site>().ToList().ForEach(site => PropertyChangedEventManager.RemoveListener(site, this, string.Empty));
+                }
+
+                // Each listener is removed before it is added, so sites that were already hooked
                 // are not subscribed twice when the collection changes again.
                 ScenarioModel.Sites.ToList().ForEach(site =>
                 {
-                    site.PropertyChanged -= this.OnSitePropertyChange;
-                    site.PropertyChanged += this.OnSitePropertyChange;
+                    PropertyChangedEventManager.RemoveListener(site, this, string.Empty);
+                    PropertyChangedEventManager.AddListener(site, this, string.Empty);
                     });
 
                 InitializeSites();
+            }
+            else if (managerType == typeof(PropertyChangedEventManager))
+            {
+                OnSitePropertyChange(sender, e as PropertyChangedEventArgs);
+                return true;
             }
 
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("Name");
