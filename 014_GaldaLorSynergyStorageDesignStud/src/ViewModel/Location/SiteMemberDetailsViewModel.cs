@@ -32,7 +32,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
             var controller = member as Controller;
             if (controller != null)
             {
-                controller.PropertyChanged += this.PropertyChanged;
+                PropertyChangedEventManager.AddListener(controller, this, string.Empty);
             }
         }
 
@@ -61,6 +61,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
         /// </summary>
         bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
         {
+            if (managerType == typeof(PropertyChangedEventManager))
+            {
+                PropertyChanged(sender, e as PropertyChangedEventArgs);
+            }
             this.OnPropertyChanged("HasRackPosition");
             return true;
         }
