@@ -250,8 +250,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                         Targets.Select(t => t.TargetObject).Distinct();
 
                     // Pairs are grouped by the target object's runtime type, and each group keeps
-                    // at most its first and last pair. For example, four editors for objects of
-                    // one type reduce to two entries, and a single editor stays as one.
+                    // all of its pairs. For example, four editors for objects of one type give
+                    // four entries, and a single editor stays as one.
                     var allEditors =
                         mSet
                         .SelectMany(t => CreateEditorsFor(t as BelongsToScenario)
@@ -262,7 +262,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                             d =>
                                 d.Value.Count() <= 1
                                     ? new[] { d.Value.First() }
-                                    : new[] { d.Value.First(), d.Value.Last() });
+                                    : d.Value.ToArray());
 
 
                     // Each entry's command switches to the editor instance already created here,
