@@ -91,10 +91,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                 }
                 else if (foreign is Lun)
                 {
-                    // The qtree path is tried first; a lun with no qtree throws and yields null,
-                    // so the direct volume path is only reached when the qtree's volume has no
-                    // virtual server.
-                    return ((Lun)foreign).Qtree.Volume.VServer ?? ((Lun)foreign).Volume.VServer;
+                    // The qtree path is tried first; the direct volume path is used when the lun
+                    // has no qtree or the qtree's volume has no virtual server.
+                    Lun lun = (Lun)foreign;
+                    return (lun.Qtree != null ? lun.Qtree.Volume.VServer : null) ?? lun.Volume.VServer;
                 }
                 else
                 {

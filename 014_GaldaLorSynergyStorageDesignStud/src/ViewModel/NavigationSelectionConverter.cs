@@ -105,9 +105,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
 				if (foreign is Lun)
 				{
-                    // The ?? applies only when the qtree's volume has no VServer. A lun without a
-                    // qtree ends in the catch and returns null.
-                    return ((Lun)foreign).Qtree.Volume.VServer ?? ((Lun)foreign).Volume.VServer;
+                    // The qtree path is tried first; the direct volume path is used when the lun
+                    // has no qtree or the qtree's volume has no VServer.
+                    Lun lun = (Lun)foreign;
+                    return (lun.Qtree != null ? lun.Qtree.Volume.VServer : null) ?? lun.Volume.VServer;
 				}
 
 				return null;
