@@ -161,9 +161,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
             var param = (parameter as DragDropParameter);
 
-            // Validation runs only once the drag finishes. Drop reads the allowDrag verdict left
-            // here, so a rejected selection is ignored on drop.
-            if (param.DragStatus == DragStatus.DragComplete)
+            // Validation runs when the drop completes. Drop calls this first and then reads the
+            // allowDrag verdict left here, so a rejected selection is ignored on drop.
+            if (param.DragStatus == DragStatus.DropComplete)
             {
                 IEnumerable<Object> dragList = param.DraggedItem as IEnumerable<Object>;
                 IEnumerable<PhysicalBlockPort> loopList = from draggedItem in dragList.OfType<PhysicalBlockPort>() select draggedItem;
@@ -231,6 +231,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
         private void Drop(object parameter)
         {
+            Drag(parameter);
             var param = (parameter as DragDropParameter);
             IEnumerable<Object> droppedList = param.DraggedItem as IEnumerable<Object>;
 
@@ -447,8 +448,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
 
         /// <summary>
-        /// Shared between the Drag and Drop commands. Its value only holds meaning between one
-        /// DragComplete and the following DropComplete.
+        /// Shared between the Drag and Drop commands. Its value only holds meaning during the
+        /// handling of one DropComplete.
         /// </summary>
         private bool allowDrag = true;
     }
