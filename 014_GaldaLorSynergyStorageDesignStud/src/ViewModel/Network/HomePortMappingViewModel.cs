@@ -107,6 +107,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                         return;
                     }
 
+                    else if (ClusterLIFNotDraggable(lif, port) || NodeMgmtLIFNotDraggable(lif))
+                    {
+                        Notifier.Current.NotifyUser(Model.Validation.Message.Level.Error, "This LIF cannot be bound to the selected port.");
+                        return;
+                    }
                     else if (((lif.Port.Controller as Controller).StorageSystem.Cluster).Equals(((port.Controller as Controller).StorageSystem.Cluster)))
                         lif.Port = port;
                     else
