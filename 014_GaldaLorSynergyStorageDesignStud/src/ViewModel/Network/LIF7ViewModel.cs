@@ -78,9 +78,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
          PropertyChangedEventManager.AddListener(lif7, this, "IPNetmask");
          PropertyChangedEventManager.AddListener(lif7, this, "MTUSize");
 
-         // Together with the weak listeners above, each change on the configuration raises
+         // Through the weak listeners above, each change on the configuration raises
          // notifications twice: once for the named property and once for all properties.
-         lif7.PropertyChanged += OnLIF7PropertyChanged;
       }
 
       /// <summary>
@@ -151,6 +150,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
       bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
       {
+         var propertyChangedArgs = e as PropertyChangedEventArgs;
+         if (propertyChangedArgs != null)
+         {
+            OnLIF7PropertyChanged(sender, propertyChangedArgs);
+         }
          // For now, just cry havoc.  We sweep the
          // whole universe.
          ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged(string.Empty);
