@@ -119,6 +119,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                         switchType = Switch.Type;
 						OnPropertyChanged("SwitchType");
                         OnPropertyChanged("Manufacturers");	
+                        OnPropertyChanged("Models");
                         return;
                     case "Manufacturer":
                         manufacturer = Switch.Manufacturer;
