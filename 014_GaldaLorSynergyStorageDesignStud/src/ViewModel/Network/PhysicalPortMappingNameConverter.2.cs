@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                         swtchName = (cable.Tail.Card.Controller as Switch).Name;
                     }
 
-                    return string.Format("{0} (--> {1}:{2})", values[1].ToString(), swtchName, cable.Tail.Name);
+                    return string.Format("{0} (--> {1}:{2})", values[1] != null ? values[1].ToString() : string.Empty, swtchName, cable.Tail.Name);
                 }
 
                 // Without a cable, only the port name is shown, or empty when that is null too.

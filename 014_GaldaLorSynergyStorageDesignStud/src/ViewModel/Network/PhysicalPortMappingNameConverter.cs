@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 // Example: port e0a cabled to port 3 on switch sw1 gives "e0a (--> sw1:3)". If the
                 // Tail's controller is not a Switch, the text reads "e0a (--> :3)".
                 return string.Format("{0} (--> {1}:{2})",
-                    values[1].ToString(),
+                    values[1] != null ? values[1].ToString() : string.Empty,
                     switchName, 
                     cable.Tail.Name);
             }

@@ -34,7 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                     controller = (cable.Head.Card.Controller as Host).Name;
                 
                 // Example: "e0a (<-- node1:0c)" for item text e0a and cable head 0c on node1.
-                return String.Format("{0} (<-- {1}:{2})", values[1].ToString(), controller, cable.Head.Name);
+                return String.Format("{0} (<-- {1}:{2})", (values[1] != null ? values[1].ToString() : String.Empty), controller, cable.Head.Name);
             }
 
             return String.Format("{0}{1}",
