@@ -34,6 +34,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 // The editor is switched before selectedItem is stored, so the editor is built
                 // while SelectedItem still returns the previous value.
+                if (selectedItem is LIF)
+                {
+                    PropertyChangedEventManager.RemoveListener(selectedItem as LIF, this, string.Empty);
+                }
                 if (value is LIF)
                 {
                     //to allow setting vserver using the details view this subscribes the view model to changes in the LIF bean
