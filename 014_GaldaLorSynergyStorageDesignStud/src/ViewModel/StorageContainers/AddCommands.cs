@@ -142,7 +142,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                 // aggregate is valid container
                 parameter is Aggregate && CanAddRootVolumeToAggregate((Aggregate)parameter) ||
                 // vserver is valid container
-                parameter is VServer && ((VServer)parameter).RootVolume == null;
+                parameter is VServer && ((VServer)parameter).RootVolume == null &&
+                ((VServer)parameter).GetVServerAggregateList().Any();
         }
 
         /// <summary>
@@ -162,7 +163,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             volume.Options.Add("guarantee", "volume");
 
             // ONTAP minimum volume size for root volume varies but we should set the min size as a placeholder...
-            var minSize = aggregate.Controller.StorageSystem.BoundPlatformIfKnown.MinRootVolume_GiB;
+            var platform = aggregate.Controller.StorageSystem.BoundPlatformIfKnown;
+            var minSize = platform != null ? platform.MinRootVolume_GiB : 0;
             // A platform minimum of zero or less leaves the 20 MiB default in place.
             if (minSize > 0m)
             {
