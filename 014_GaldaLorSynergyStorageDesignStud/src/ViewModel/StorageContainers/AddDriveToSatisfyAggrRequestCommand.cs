@@ -131,9 +131,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                     count = dic[pool];
                     if (count > 0)
                     {
-                        // Always rounds up by one whole shelf: with 24-drive shelves a shortfall
-                        // of 10 gives 1 shelf, 24 gives 2 and 30 gives 2.
-                        result.Add(pool, count / shelfRow.TotalDriveCount + 1);
+                        // Rounds up to whole shelves: with 24-drive shelves a shortfall
+                        // of 10 gives 1 shelf, 24 gives 1 and 30 gives 2.
+                        result.Add(pool, (count + shelfRow.TotalDriveCount - 1) / shelfRow.TotalDriveCount);
                     }
                     else
                     {
