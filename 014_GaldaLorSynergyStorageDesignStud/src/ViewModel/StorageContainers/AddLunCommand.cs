@@ -26,7 +26,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             bool isInfiniteConstituent = volume != null && volume.IsInfiniVolConstituent;
             bool isRootVolume = volume != null && volume.IsRootVolume();
             bool infiniteVol = volume != null && volume.Type == Volume.VolumeType.InfiniVol;
-            return volume != null && !isRootVolume && !infiniteVol && !isInfiniteConstituent;
+            return volume != null && !isRootVolume && !infiniteVol && !isInfiniteConstituent && CanAddLunOnVolume(volume);
         }
         protected override void ExecuteInsideUndoGroup(object parameter)
         {
