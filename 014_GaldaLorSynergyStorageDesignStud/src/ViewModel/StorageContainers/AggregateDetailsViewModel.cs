@@ -263,7 +263,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // min.raid group size check.
             if (null != AggregateLimiter && offcialCacheDriveCount / multiplier >= Aggregate.CacheRAIDType.GetMinimumRaidSizePerGroup())
             {
-                updater.UpdateAggregateCachedDriveCount(offcialCacheDriveCount);
+                UpdateAggregateCachedDriveCount(offcialCacheDriveCount);
             }
         }
 
@@ -528,7 +528,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
                     AggregateLimiter.SelectedAggregateType = Aggregate.AggrType;
                     // The drive count is resynchronised because the valid per-plex range depends
                     // on the aggregate type.
-                    AggregateLimiter.SelectedDriveCount = Aggregate.IntendedDriveCount;
+                    AggregateLimiter.SelectedDriveCount = Aggregate.RequiredAggregateDriveCountPerPlex().Constrain(AggregateLimiter.SmallestPossibleDriveCount, GetMaximumDrivesCountPerPlex());
                     SendChangeNotificationFor("SelectedAggregateType", "MaximumAggregateDiskCount");
                     break;
 
