@@ -42,9 +42,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         {
             DestroyAggregateRaidGroupsAndDriveAssignments();
             // With no drives needed per plex or no chosen drive capacity, the aggregate is left
-            // with no RAID groups at all.
+            // with no RAID groups at all; the traditional-volume size is still refreshed.
             if (aggregate.RequiredAggregateDriveCountPerPlex() <= 0 || aggregate.IntendedDriveCapacityInfo == null)
+            {
+                TraditionalVolumeHelper.UpdateVolumeSizeforTradVol(aggregate);
                 return;
+            }
           
             BuildNewRaidGroups(
              aggregate.IntendedDriveCount,

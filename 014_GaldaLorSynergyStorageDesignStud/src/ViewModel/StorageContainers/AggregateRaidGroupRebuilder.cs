@@ -43,7 +43,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // When no drives are needed per plex or no intended capacity is set, the method
             // returns with the groups left destroyed.
             if (aggregate.RequiredAggregateDriveCountPerPlex() <= 0 ||
-                aggregate.IntendedDriveCapacityInfo == null) return;
+                aggregate.IntendedDriveCapacityInfo == null)
+            {
+                TraditionalVolumeHelper.UpdateVolumeSizeforTradVol(aggregate);
+                return;
+            }
 
             var pojection = new AggregateBuilder(aggregate.Controller.StorageSystem);
             // A sync-mirrored aggregate has two plexes, so drives are counted in pools 0 and 1.
