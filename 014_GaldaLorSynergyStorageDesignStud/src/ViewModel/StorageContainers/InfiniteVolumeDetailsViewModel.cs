@@ -199,7 +199,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 		bool IWeakEventListener.ReceiveWeakEvent(Type managerType, object sender, EventArgs e) {
 			// A collection change from the cluster can add or remove storage systems. Removing
 			// before adding keeps exactly one platform listener per system.
-			if (e is NotifyCollectionChangedEventArgs && sender is Cluster) {
+			if (e is NotifyCollectionChangedEventArgs && ReferenceEquals(sender, GetBelongedCluster()?.StorageSystems)) {
 				foreach (var storageSystem in Volume.VServer.Cluster.StorageSystems) {
 					PropertyChangedEventManager.RemoveListener(storageSystem, this, "BoundPlatformIfKnown");
 					PropertyChangedEventManager.AddListener(storageSystem, this, "BoundPlatformIfKnown");
