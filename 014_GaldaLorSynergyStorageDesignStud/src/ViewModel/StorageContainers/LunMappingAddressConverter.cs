@@ -29,11 +29,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             string lunMapping = value as string;
 
-            // Empty or blank input goes back as -1, the same marker Convert hides. Any other text
-            // is returned as the raw string, not parsed to an int.
+            // Empty or blank input goes back as -1, the same marker Convert hides. Numeric text
+            // is parsed to an int; any other text is returned as the raw string.
             if (string.IsNullOrWhiteSpace(lunMapping))
             {
                 return -1;
+            }
+
+            int parsedMapping;
+            if (int.TryParse(lunMapping, out parsedMapping))
+            {
+                return parsedMapping;
             }
 
             return lunMapping;
