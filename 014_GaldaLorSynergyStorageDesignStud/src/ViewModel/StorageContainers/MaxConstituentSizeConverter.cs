@@ -38,8 +38,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 				return 10d;
 			}
 
-			// Non-zero sizes are passed through unchanged as long, not converted to double.
-			return value;
+			// Other sizes are converted to double for display.
+			return (double)size;
 		}
 
 		/// <summary>
