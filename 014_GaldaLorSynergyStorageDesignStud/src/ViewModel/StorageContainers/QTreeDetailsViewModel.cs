@@ -51,9 +51,11 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             get
             {
-                // Requires Qtree.Volume to be non-null, unlike IsCMode. It uses the virtual
+                // Returns null when Qtree.Volume is null, as IsCMode tolerates. It uses the virtual
                 // server's volumes when one is set and falls back to the controller's volumes
                 // otherwise.
+                if (Qtree.Volume == null)
+                    return null;
                 if (Qtree.Volume.VServer != null)
                     return Qtree.Volume.VServer.Volumes;
                 else
