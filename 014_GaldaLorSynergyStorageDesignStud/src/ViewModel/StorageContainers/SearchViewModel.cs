@@ -719,9 +719,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         foreach (var v in volumes)
         {
-          // The trailing slash matches only descendants: deleting "/a" clears "a/b" but not
-          // "ab/c"; a junction path with a leading slash is not matched.
-          if (!string.IsNullOrEmpty(v.JunctionPath) && v.JunctionPath.StartsWith($"{TrimPath(path)}/"))
+          // Both sides are compared as "/a/b/": deleting "/a" clears "a", "/a/" and "/a/b" but
+          // not "ab/c", and deleting the root "/" (path "") clears every path.
+          if (!string.IsNullOrEmpty(v.JunctionPath) && $"/{TrimPath(v.JunctionPath)}/".StartsWith($"{path}/"))
           {
             v.JunctionPath = null;
           }
