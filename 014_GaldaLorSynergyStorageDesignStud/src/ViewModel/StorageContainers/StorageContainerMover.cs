@@ -210,10 +210,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         private void MapAggregateToController(Aggregate aggregate, Controller controller)
         {
-            // Mappings are cleared for LUNs in every volume of the old controller, not only this
-            // aggregate's volumes, while exports and shares are cleared only for this aggregate.
-            DeleteLunMappings(aggregate.Controller.Volumes.SelectMany(vol => vol.Luns));
-            DeleteLunMappings(aggregate.Controller.Volumes.SelectMany(vol => vol.Qtrees).SelectMany(qtree => qtree.Luns));
+            // Mappings, exports and shares are cleared only for this aggregate's volumes.
+            DeleteLunMappings(aggregate.Volumes.SelectMany(vol => vol.Luns));
+            DeleteLunMappings(aggregate.Volumes.SelectMany(vol => vol.Qtrees).SelectMany(qtree => qtree.Luns));
             DeleteNFSExports(aggregate.Volumes.SelectMany(vol => vol.NFSExports));
             DeleteCIFSShare(aggregate.Volumes.SelectMany(vol => vol.CIFSShares));
 
