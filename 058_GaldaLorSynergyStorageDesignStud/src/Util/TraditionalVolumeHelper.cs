@@ -46,9 +46,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
                 Volume volume = aggr.Volumes.FirstOrDefault();
                 if (volume != null)
                 {
-                    // Deletes the volume if it lacks either qtrees or LUNs, not only when it has
-                    // neither.
-                    if (volume.Qtrees.Count == 0 || volume.Luns.Count == 0)
+                    // Deletes the volume only when it has neither qtrees nor LUNs.
+                    if (volume.Qtrees.Count == 0 && volume.Luns.Count == 0)
                     {
                         volume.Delete();
                     }

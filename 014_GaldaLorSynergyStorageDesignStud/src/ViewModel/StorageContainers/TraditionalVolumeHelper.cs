@@ -35,9 +35,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             if(aggr.IsTradVolume)
             {
                 Volume volume = aggr.Volumes.FirstOrDefault();
-                // Deleting needs only one empty collection: no qtrees or no LUNs.
+                // Deleting needs both collections empty: no qtrees and no LUNs.
                 if(volume != null)
-                {  if(volume.Qtrees.Count.Equals(0) || volume.Luns.Count.Equals(0)) volume.Delete();}
+                {  if(volume.Qtrees.Count.Equals(0) && volume.Luns.Count.Equals(0)) volume.Delete();}
             }
         }
 
