@@ -313,14 +313,16 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         /// <summary>
         /// Derived values are not raised by the aspect, so they are notified here by name.
-        /// ProvisionedLunSize and TotalSizeOfReservedLUN are not in this list.
+        /// ProvisionedLunSize and TotalSizeOfReservedLUN are in this list too.
         /// </summary>
         public void RefreshProperties()
         {
             OnPropertyChanged("VolSize");
             OnPropertyChanged("SnapShotReservedSize");
             OnPropertyChanged("VolUsableSize");
+            OnPropertyChanged("ProvisionedLunSize");
             OnPropertyChanged("ProvisionedLunSize_Pct");
+            OnPropertyChanged("TotalSizeOfReservedLUN");
             OnPropertyChanged("TotalSizeOfReservedLUN_Pct");
             OnPropertyChanged("SpaceReservedByLUNs_Pct");
             OnPropertyChanged("ReservedLunPctFontcolor");
