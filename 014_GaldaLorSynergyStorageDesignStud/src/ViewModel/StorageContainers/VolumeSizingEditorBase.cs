@@ -86,7 +86,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         }
 
         /// <summary>
-        /// Returns 16 when the volume has no aggregate or controller. Otherwise the limit comes
+        /// Returns 16 when the volume has no aggregate, controller or known platform. Otherwise the limit comes
         /// from the bound platform row and depends on whether the aggregate is 64-bit.
         /// </summary>
         protected TiB GetMaxAggregateSize()
@@ -95,6 +95,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             {
 
                 var psid_row = Volume.Aggregate.Controller.StorageSystem.BoundPlatformIfKnown;
+                if (psid_row == null)
+                {
+                    return (TiB)16M;
+                }
                 if (Aggregate != null)
                 {
                     var aggrType = Aggregate.AggrType;
