@@ -54,7 +54,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         #region Private Methods
 
-        [AlsoNotifyForDerivedProperties("IsEnterpriseOrCompliance")]
+        [AlsoNotifyForDerivedProperties("IsEnterpiseOrCompliance")]
         public bool IsNone
         {
             get
@@ -85,7 +85,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             return Boolean.Parse(volume.SnapLockSettings["none"]);
         }
 
-        [AlsoNotifyForDerivedProperties("IsEnterpriseOrCompliance")]
+        [AlsoNotifyForDerivedProperties("IsEnterpiseOrCompliance")]
         public bool IsEnterprise
         {
             get
@@ -112,7 +112,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             return Boolean.Parse(volume.SnapLockSettings["enterprise"]);
         }
 
-        [AlsoNotifyForDerivedProperties("IsEnterpriseOrCompliance")]
+        [AlsoNotifyForDerivedProperties("IsEnterpiseOrCompliance")]
         public bool IsCompliance
         {
             get
