@@ -70,13 +70,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         private void UpdateEmbeddedPorts( Card card, int startIdx, int requiredPortCount, PortType porttype )
         {
             // get rid of the port whose index is not in the range
-            // [startIdx, ..., requiredPortCount]
+            // [startIdx, ..., startIdx+requiredPortCount-1]
             foreach (var p in card.Ports.Where( p => p.Type == porttype ).ToList())
             {
-                // PortIdentifier must be numeric, or int.Parse throws. The upper bound is the
-                // count, not startIdx+count-1. Example: start 1, count 8 keeps 1..8; start 0,
-                // count 8 keeps 0..8, nine ports.
-                if( int.Parse( p.PortIdentifier ) < startIdx || int.Parse( p.PortIdentifier ) > requiredPortCount )
+                // PortIdentifier must be numeric, or int.Parse throws. The upper bound is
+                // startIdx+count-1. Example: start 1, count 8 keeps 1..8; start 0,
+                // count 8 keeps 0..7.
+                if( int.Parse( p.PortIdentifier ) < startIdx || int.Parse( p.PortIdentifier ) > startIdx + requiredPortCount - 1 )
                 {
                     // The list is copied first because deleting a port changes card.Ports while it
                     // is being walked.
