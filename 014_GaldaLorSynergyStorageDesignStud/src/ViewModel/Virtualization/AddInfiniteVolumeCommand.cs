@@ -113,7 +113,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             if (existingVolumes != null)
             {
-                bool exist = (existingVolumes.Where(v => v.Name == volName).SingleOrDefault() != null);
+                bool exist = (existingVolumes.Where(v => v.Name == volName).FirstOrDefault() != null);
                 //volume contains infinovolconstituent, the infinite volume name should be taken into consideration,otherwise throws error
                 if (exist == true) return (true);
             }

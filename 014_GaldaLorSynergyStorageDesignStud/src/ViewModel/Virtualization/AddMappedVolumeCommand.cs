@@ -214,9 +214,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             if (existingVolumes != null)
             {
-                // SingleOrDefault throws when two volumes share the name, which is the case the
-                // comment below refers to.
-                bool exist = (existingVolumes.Where(v => v.Name == volName).SingleOrDefault() != null);
+                bool exist = (existingVolumes.Where(v => v.Name == volName).FirstOrDefault() != null);
                 //volume contains infinovolconstituent, the infinite volume name should be taken into consideration,otherwise throws error
                 if (exist == true) return (true);
             }
