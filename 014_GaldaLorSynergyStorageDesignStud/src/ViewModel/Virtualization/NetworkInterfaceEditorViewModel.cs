@@ -16,8 +16,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         private readonly INetworkPort networkPort;
         private readonly IPSpace ipspace;
         /// <summary>
-        /// Starts false and stays false until the space's ports change, even when the port already
-        /// belongs to this space.
+        /// Starts from whether the port already belongs to this space and follows the space's port changes.
         /// </summary>
         private bool isChecked;
 
@@ -29,9 +28,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             this.networkPort = networkPort;
             this.ipspace = ipspace;
+            isChecked = networkPort.IPSpace == ipspace;
 
-            // The row holds the space's ports list only through this subscription, which is the
-            // one thing that resets isChecked from the port's current space.
+            // The row holds the space's ports list only through this subscription, which keeps
+            // isChecked in step with the port's current space.
             ipspace.Ports.CollectionChanged += OnPortsCollectionChanged;
         }
 
