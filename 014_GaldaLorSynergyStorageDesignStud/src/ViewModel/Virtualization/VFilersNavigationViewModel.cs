@@ -94,13 +94,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             var droppedItems = (newParams.DraggedItem as IEnumerable<object>).OfType<VirtualFiler>();
             IPSpace targetIPSpace = null;
             IPSpaceZeroRepresentative targetIPSpaceZero = null;
+            VirtualFiler targetDefaultVFiler = null;
 
             // Dropping on a vFiler targets that vFiler's IP space; dropping on the vfiler0
             // representative means no IP space, handled through its own field.
             if (newParams.DroppedItem is IPSpace)
                 targetIPSpace = newParams.DroppedItem as IPSpace;
             else if (newParams.DroppedItem is VirtualFiler)
+            {
                 targetIPSpace = (newParams.DroppedItem as VirtualFiler).IPSpace;
+                if (targetIPSpace == null)
+                    targetDefaultVFiler = newParams.DroppedItem as VirtualFiler;
+            }
             else if (newParams.DroppedItem is IPSpaceZeroRepresentative)
                 targetIPSpaceZero = newParams.DroppedItem as IPSpaceZeroRepresentative;
 
@@ -129,6 +134,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                         }
                         // A null IPSpace is how a vFiler is put back into the default space of its
                         // controller.
+                        vfiler.IPSpace = null;
+                    }
+                    else if (targetDefaultVFiler != null)
+                    {
+                        if (targetDefaultVFiler.Controller != vfiler.Controller)
+                        {
+                            return;
+                        }
                         vfiler.IPSpace = null;
                     }
                 });
