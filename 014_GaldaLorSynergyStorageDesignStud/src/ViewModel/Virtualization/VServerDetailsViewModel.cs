@@ -59,7 +59,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                 PropertyChangedEventManager.AddListener(VServer, this, "SpaceDelimitedMappedAggregatesList");
                 // This subscribes to the root volume that exists now. A root volume assigned later
                 // is not observed.
-                PropertyChangedEventManager.AddListener(VServer.RootVolume, this, "Aggregate");
+                if (VServer.RootVolume != null)
+                    PropertyChangedEventManager.AddListener(VServer.RootVolume, this, "Aggregate");
                 CollectionChangedEventManager.AddListener(aggregates, this);
             }
         }
