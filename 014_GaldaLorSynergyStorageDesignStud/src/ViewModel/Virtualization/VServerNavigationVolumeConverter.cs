@@ -82,7 +82,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             // A direct child path adds exactly one alphanumeric segment, with optional trailing
             // slashes. For parent "/a", "/a/b/" matches and "/a/b/c" does not.
-            var pattern = string.Format(@"^/+{0}/[A-Za-z0-9]+/*$", GlobalNamespace.PathTreeNode.TrimPath(GetJunctionPath(parentContestant)));
+            var pattern = string.Format(@"^/+{0}/[A-Za-z0-9]+/*$", Regex.Escape(GlobalNamespace.PathTreeNode.TrimPath(GetJunctionPath(parentContestant)) ?? string.Empty));
             return Regex.IsMatch(volume.JunctionPath, pattern);
         }
 
@@ -91,7 +91,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             var parentJunctionPath = contestant != null ? GetJunctionPath(contestant) : null;
             // A root parent matches any path with a first alphanumeric segment. Any other parent
             // matches paths with at least one segment beyond it.
-            var fosterPattern = "/".Equals(parentJunctionPath) ? "^/[A-Za-z0-9]+" : string.Format(@"^/+{0}/[A-Za-z0-9]+", GlobalNamespace.PathTreeNode.TrimPath(parentJunctionPath));
+            var fosterPattern = "/".Equals(parentJunctionPath) ? "^/[A-Za-z0-9]+" : string.Format(@"^/+{0}/[A-Za-z0-9]+", Regex.Escape(GlobalNamespace.PathTreeNode.TrimPath(parentJunctionPath) ?? string.Empty));
             if (!Regex.IsMatch(volume.JunctionPath, fosterPattern)) return false; 
 
             // Other volumes and all qtrees of the same virtual server compete to be the parent.
@@ -106,7 +106,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         {
             // Each competitor path must be followed by at least one more segment in the volume's
             // path.
-            return competitors.Select(c => GetJunctionPath(c)).Where(p => Regex.IsMatch(junctionPath, string.Format(@"^/+{0}/[A-Za-z0-9]+", GlobalNamespace.PathTreeNode.TrimPath(p), RegexOptions.None)));
+            return competitors.Select(c => GetJunctionPath(c)).Where(p => Regex.IsMatch(junctionPath, string.Format(@"^/+{0}/[A-Za-z0-9]+", Regex.Escape(GlobalNamespace.PathTreeNode.TrimPath(p) ?? string.Empty), RegexOptions.None)));
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
