@@ -98,7 +98,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         private bool IsDropAllowed(Volume volume, VServer parentVServer)
         {
             // can't drop here due to business rule 6.5
-            return IsDroppedToSameObject(volume.VServer.Identifier, parentVServer.Identifier)
+            return (volume.VServer == null || IsDroppedToSameObject(volume.VServer.Identifier, parentVServer.Identifier))
                    && parentVServer.RootVolume == null;
         }
 
@@ -169,13 +169,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             // The moved volume takes the parent's virtual server. If that is null, the volume is
             // detached and its path is left unchanged.
             VServer vserver = parentVolume.VServer;
+            VServer oldVServer = volume.VServer;
 
             // Business Rule 6.3.2
             EnsureVolumeVServer(volume, vserver);
 
             if (vserver != null)
             {
-                INotifiableCollection<Volume> volumes = vserver.Volumes;
+                IEnumerable<Volume> volumes = oldVServer != null ? (IEnumerable<Volume>)oldVServer.Volumes : Enumerable.Empty<Volume>();
                 string oldPath = volume.JunctionPath;
                 string newPath = AddMappedVolumeCommand.GetVolumeJunctionPathUnderVolume(volume.Name, parentVolume);
                 // Descendants are remapped while the volume still holds its old path, and only
@@ -189,6 +190,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         private void Map(Volume volume, Qtree parentQtree)
         {
             VServer vserver = parentQtree.Volume.VServer;
+            VServer oldVServer = volume.VServer;
 
             // Business Rule 6.3.2
             EnsureVolumeVServer(volume, vserver);
@@ -196,7 +198,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             // Map
             if (vserver != null)
             {
-                INotifiableCollection<Volume> volumes = vserver.Volumes;
+                IEnumerable<Volume> volumes = oldVServer != null ? (IEnumerable<Volume>)oldVServer.Volumes : Enumerable.Empty<Volume>();
                 string oldPath = volume.JunctionPath;
                 string newPath = AddMappedVolumeCommand.GetVolumeJunctionPathUnderQtree(volume.Name, parentQtree);
                 RemapSubTree(volumes, newPath, oldPath);
@@ -213,15 +215,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                 DeleteLunMappings(qtree.Luns);
             }
 
-            INotifiableCollection<Volume> volumes = qtree.Volume.VServer.Volumes;
+            VServer oldVServer = qtree.Volume.VServer;
             // oldPath is read before the qtree is reassigned, because after reassignment
             // qtree.Volume points at the new parent.
-            string oldPath = qtree.Volume.JunctionPath;
+            string oldPath = qtree.Volume.JunctionPath != null ? GetJunctionPath(qtree) : null;
             qtree.Volume = parentVolume;
-            string newPath = parentVolume.JunctionPath;
-            // Every volume under the old parent volume's path is moved under the new parent's
-            // path, not only the ones mounted through this qtree.
-            RemapSubTree(volumes, newPath, oldPath);
+            string newPath = GetJunctionPath(qtree);
+            // Only the volumes mounted through this qtree are moved under its new path.
+            if (oldVServer != null)
+                RemapSubTree(oldVServer.Volumes, newPath, oldPath);
 
             // Rehome LUNs in the Qtree to Volume ready for removal from LunGroups etc
             qtree.Luns.ToList().ForEach( lun => lun.Volume = parentVolume);
@@ -447,7 +449,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             else if (perspectiveRoot is Volume)
             {
                 rootVol = perspectiveRoot as Volume;
-                junctionPathMatch = string.Format("^{0}/[A-Za-z0-9]+/*", PathTreeNode.TrimPath(rootVol.JunctionPath));
+                junctionPathMatch = string.Format("^/*{0}/[A-Za-z0-9]+/*", PathTreeNode.TrimPath(rootVol.JunctionPath));
             }
 
             if (rootVol != null)
@@ -484,7 +486,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
                     volumes = volume.VServer.Volumes;
                     oldJunctionPath = volume.JunctionPath;
                     wildCardNewPath = string.Format("/{0}", volume.Name);
-                    volume.JunctionPath = Regex.Replace(oldJunctionPath, "/[A-Za-z0-9]+/*$", wildCardNewPath);
+                    volume.JunctionPath = Regex.Replace(oldJunctionPath, "/[^/]+/*$", wildCardNewPath);
                 }
             }
             else if (selectedItem is Qtree)
@@ -505,7 +507,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             {
                 // The old last element is swapped for the new name, and descendants mounted under
                 // the old path are then moved to the new one.
-                qtreeJunctionPath = Regex.Replace(oldJunctionPath, "/[A-Za-z0-9]+/*$", wildCardNewPath);
+                qtreeJunctionPath = Regex.Replace(oldJunctionPath, "/[^/]+/*$", wildCardNewPath);
                 RemapSubTree(volumes, qtreeJunctionPath, oldJunctionPath);
             }
         }
