@@ -71,6 +71,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
 
         public override void SwitchToEditorWindow(object value)
         {
+            var previousVolume = this.selectedItem as Volume;
+            if (previousVolume != null)
+            {
+                previousVolume.PropertyChanged -= this.OnPathContributorPropertyChanged;
+            }
+
+            var previousQtree = this.selectedItem as Qtree;
+            if (previousQtree != null)
+            {
+                previousQtree.PropertyChanged -= this.OnPathContributorPropertyChanged;
+            }
+
             // A null value matches none of the type checks below and is still stored as the
             // selection.
             if (value == null)
