@@ -53,9 +53,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility {
         }
 
         private string CalculateWeightTotal(IEnumerable<Environmental> source, ScenarioModel model, int cabinetCount) {
-            // Only one cabinet's own weight is added, taken from the first item, while the maximum
-            // below is multiplied by cabinetCount.
-            decimal weight = source.Sum(environmentals => environmentals.Weight) + source.First().CabinetWeightInSelectedUnit;
+            // The cabinet's own weight, taken from the first item, is added once per cabinet, as the
+            // maximum below is multiplied by cabinetCount.
+            decimal weight = source.Sum(environmentals => environmentals.Weight) + source.First().CabinetWeightInSelectedUnit * cabinetCount;
             if (model.PreferredCabinet != null) {
                 decimal maxWeight = source.First().CabinetMaxWeightInSelectedUnit;
                 maxWeight = maxWeight * cabinetCount;
