@@ -356,10 +356,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility
                         System.Windows.Application.Current.Shutdown();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // If an exception happen then the project and scenario data will not be persisted so the windows list will just not be updated as well
-                windowsList.Remove((RadRibbonWindow)sender);
+                // If an exception happens then the project and scenario data may not be persisted, so the error is shown; the window still closes and a pending shutdown still runs
+                System.Windows.MessageBox.Show(ex.Message, window.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                windowsList.Remove(window);
+                if (this.windowsList.Count == 0 && this.CloseMainWindow)
+                    System.Windows.Application.Current.Shutdown();
             }
         }
 
