@@ -83,9 +83,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
             // Only the first address of type Customer is edited. Other address types on the
             // contact are not carried into the saved contact.
-            Address customerAddress = this.Contact == null ? new Address() { Type = Address.AddressType.Customer } : Contact.Addresses.Where(address => address.Type == Address.AddressType.Customer).FirstOrDefault();
+            Address customerAddress = this.Contact == null ? new Address() { Type = Address.AddressType.Customer } : Contact.Addresses.Where(address => address.Type == Address.AddressType.Customer).FirstOrDefault() ?? new Address() { Type = Address.AddressType.Customer };
             // In update mode the address is cloned for the same reason. If the contact has no
-            // customer-type address, FirstOrDefault gives null and Clone throws here.
+            // customer-type address, an empty one is edited instead.
             CustomerAddressViewModel = this.Contact == null ? new AddressViewModel(customerAddress) : new AddressViewModel(customerAddress.Clone());
             CustomerAddressViewModel.AddressCheckBoxVisibility = Visibility.Collapsed;
             CustomerAddressViewModel.IsEditable = true;
@@ -339,7 +339,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 // IsValid also needs every email row to report no error. Phone rows and the
                 // address are not part of this check.
                 var emailVMError = CustomerEmailViewModels.Where(cevm => string.IsNullOrEmpty(cevm.Error) == false).Count();
-                return string.IsNullOrEmpty(Error) && emailVMError == 0;
+                return string.IsNullOrEmpty(Error) && string.IsNullOrEmpty(this["LastName"]) && string.IsNullOrEmpty(this["Title"]) && emailVMError == 0;
             }
         }
         /// <summary>
@@ -517,9 +517,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 Contact.Emails.ToList().ForEach(email =>
                 {
                     Email viewModelEmail = contact.Emails.Where(vemail => vemail.GUID.Equals(email.GUID)).FirstOrDefault();
-                    // An original item with no GUID match in the edited list is ignored. Counts
-                    // are equal here, so that can only happen if GUIDs differ.
-                    if (viewModelEmail != null && !email.Equals(viewModelEmail))
+                    // An original item with no GUID match in the edited list counts as a change.
+                    // Counts are equal here, so that can only happen if GUIDs differ.
+                    if (viewModelEmail == null || !email.Equals(viewModelEmail))
                     {
                         emailChanged = true;
                     }
@@ -535,7 +535,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 Contact.Phones.ToList().ForEach(phone =>
                 {
                     Phone viewModelPhone = contact.Phones.Where(vphone => vphone.GUID.Equals(phone.GUID)).FirstOrDefault();
-                    if (viewModelPhone != null && !phone.Equals(viewModelPhone))
+                    if (viewModelPhone == null || !phone.Equals(viewModelPhone))
                     {
                         phoneChanged = true;
                     }
