@@ -684,16 +684,24 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         {
             if (!CheckProjectNameExist(project))
             {
-                MarkProjectAsUnChanged(string.Empty);
-                projectsListViewModel.ChangedFields.Clear();
-
                 // Looks up by GUID. In edit mode the GUID comes from the loaded project, so a
                 // match is expected. Without one, the next line throws.
                 ProjectViewModel pViewModel = projectsListViewModel.Projects.Where(p => p.GUID == project.GUID).FirstOrDefault();
                 // The folder is renamed before Update, while pViewModel.Name still holds the old
-                // name. Any failure in the move, such as a target that already exists, is
-                // swallowed and the old folder stays in place.
-                RenameAttachmentDirectory(pViewModel.Name, project.Name);
+                // name. If the move fails, such as a target that already exists, the error is
+                // shown and nothing is saved, so the tracked edits stay in place.
+                try
+                {
+                    RenameAttachmentDirectory(pViewModel.Name, project.Name);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Rename Project", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                MarkProjectAsUnChanged(string.Empty);
+                projectsListViewModel.ChangedFields.Clear();
+
                 pViewModel.Update(new ProjectViewModel(project, pluginCollector, this.projectsListViewModel), this.myPortfolioAttachmentsFolderPath);                
                 pViewModel.IsSelected = isSelected;
                 // After saving, the current contacts become the new baseline, so a later Cancel
@@ -782,13 +790,16 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
             try
             {
-                if (Directory.Exists(oldProjectDirectoryName))
+                // An unchanged name (or one changed only in case) names the same folder, which
+                // Directory.Move refuses, so there is nothing to move then.
+                if (Directory.Exists(oldProjectDirectoryName) && string.Compare(oldProjectDirectoryName, newProjectDirectoryName, StringComparison.OrdinalIgnoreCase) != 0)
                 {
                     Directory.Move(oldProjectDirectoryName, newProjectDirectoryName);
                 }                                
             }
             catch (Exception)
             {
+                throw;
                 
             }                        
         }
