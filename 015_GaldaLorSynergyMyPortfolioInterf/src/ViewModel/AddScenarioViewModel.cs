@@ -80,7 +80,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                         // Every character must be outside \ / : * ? " > < |, and the + also
                         // rejects an empty name. The indexer below repeats both patterns, so
                         // change them together.
-                        if (Regex.IsMatch(Name, "^[^\\/:*?\"><|]+$")) //regular expression for name with no special character valives.
+                        if (Regex.IsMatch(Name, "^[^\\\\/:*?\"><|]+$")) //regular expression for name with no special character valives.
                         {
                             return null;
                         }
@@ -114,7 +114,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                         {
                             validationMessage = "Name should start with alphanumeric";
                         }
-                        else if (!Regex.IsMatch(Name, "^[^\\/:*?\"><|]+$"))
+                        else if (!Regex.IsMatch(Name, "^[^\\\\/:*?\"><|]+$"))
                         {
                             validationMessage = "Name should not contain special characters";
                         }
