@@ -135,6 +135,46 @@ namespace GaldaLor.Synergy.Tests.SEA
             Assert.Equal(2, system.DiskDetails.Values.Sum(d => d.Data + d.Parity + d.Spare));
         }
 
+        [Fact]
+        public void EveryCloneInAListGetsItsCloneFiguresAndALeapDaySnapshotIsAged()
+        {
+            var model = new PortableModel();
+            PortableModel.ControllerRow controller = model.AssertNewSystemFromImport("FAS3240", "1001");
+            var aggregate = (PortableModel.AggregateRow)model.Tables["Aggregate"].NewRow();
+            aggregate.Name = "aggr0";
+            aggregate.ControllerRow = controller;
+            model.Tables["Aggregate"].Rows.Add(aggregate);
+
+            PortableModel.VolumeRow parent = AddVolume(model, controller, aggregate, "vol1", new ConsumptionInformation { UsedByData = 1000, ClonesName = "clone1, clone2" });
+            parent.HasClone = true;
+            PortableModel.VolumeRow clone1 = AddVolume(model, controller, aggregate, "clone1", new ConsumptionInformation { UsedByData = 100, UsedIncludingMetadataToMaintainFlexibleVolume = 30, Allocated = 40 });
+            clone1.ImportedSnapShots = new[] { new SnapShotInfo { Name = "nightly", Month = "Feb", Day = 29 } };
+            AddVolume(model, controller, aggregate, "clone2", new ConsumptionInformation { UsedByData = 200, UsedIncludingMetadataToMaintainFlexibleVolume = 50, Allocated = 60 });
+
+            var system = new StorageSystem();
+            system.CreateVolumes(model.Tables["Volume"].Rows.Cast<PortableModel.VolumeRow>());
+
+            Volume first = system.Volumes.Single(v => v.Name == "clone1");
+            Volume second = system.Volumes.Single(v => v.Name == "clone2");
+            Assert.True(first.IsClone);
+            Assert.Equal(30, first.CloneUsedInKB);
+            Assert.Equal(40, first.CloneAllocatedInKB);
+            Assert.Equal(50, second.CloneUsedInKB);
+            Assert.Equal(60, second.CloneAllocatedInKB);
+            Assert.True(first.SnapDays > 0);
+        }
+
+        private static PortableModel.VolumeRow AddVolume(PortableModel model, PortableModel.ControllerRow controller, PortableModel.AggregateRow aggregate, string name, ConsumptionInformation consumption)
+        {
+            var volume = (PortableModel.VolumeRow)model.Tables["Volume"].NewRow();
+            volume.Name = name;
+            volume.ControllerRow = controller;
+            volume.AggregateRow = aggregate;
+            volume.EncodedConsumptionInformation = consumption;
+            model.Tables["Volume"].Rows.Add(volume);
+            return volume;
+        }
+
         private static void AddDisk(PortableModel model, PortableModel.ControllerRow controller, decimal rightSizedKiB, string role)
         {
             var disk = (PortableModel.DiskDriveRow)model.Tables["DiskDrive"].NewRow();
