@@ -87,5 +87,13 @@ namespace GaldaLor.Synergy.Tests.Reports
             Assert.Equal(3.221225472m, SizeConverter.ConvertByteToSizeInUnit(threeGiB, "GB"));
             Assert.Throws<NotImplementedException>(() => SizeConverter.ConvertByteToSizeInUnit(threeGiB, "PiB"));
         }
+
+        [Fact]
+        public void ShapeFormulaInFeetAndInchesConvertsToInches()
+        {
+            Assert.Equal(18d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("1 ft 6 in"));
+            Assert.Equal(24d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("2 ft"));
+            Assert.Equal(1.5d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("1.5 in"));
+        }
     }
 }
