@@ -70,6 +70,24 @@ namespace GaldaLor.Synergy.Tests.Reports
         }
 
         [Fact]
+        public void LogicalViewLegendLunBoxSitsOnTheLunRow()
+        {
+            string stencils = Path.Combine(Path.GetDirectoryName(new Uri(typeof(AsposeEngine).Assembly.EscapedCodeBase).LocalPath), "AsposeVisioStencils");
+            AsposeEngine.DocObj = new Diagram(Path.Combine(stencils, "Drawing1.vst"), new LoadOptions(LoadFileFormat.VST));
+            AsposeEngine.CurrentPageObj = new Page { Name = "Logical Storage View" };
+            AsposeEngine.DocObj.Pages.Add(AsposeEngine.CurrentPageObj);
+
+            new VisioLogicalViewGenerator().LogicalLegend();
+
+            var shapes = AsposeEngine.CurrentPageObj.Shapes.Cast<Shape>().ToList();
+            Shape lun = shapes.Single(s => s.FillStyle.Name == "RGB(18,18,255)");
+            Shape overwrite = shapes.Single(s => s.FillStyle.Name == "RGB(51,153,102)");
+            // The LUN box spans the LUN row, y 8.0 to 10.2, like the other boxes of that row.
+            Assert.Equal(overwrite.XForm.PinY.Value, lun.XForm.PinY.Value, 6);
+            Assert.Equal(2.2, lun.XForm.Height.Value, 6);
+        }
+
+        [Fact]
         public void OntapVersionsCompareByPartWithLettersReadAsZero()
         {
             Assert.True(ReportsUtil.IsHigherONTAPVersion("8.1P1", "8.1"));
