@@ -15,8 +15,8 @@ namespace GaldaLor.Synergy.Tests.Reports
     /// <summary>
     /// 003's reports as far as they run without model objects (a ScenarioModel can't be made
     /// under Mono): the RDS questionnaire read from the shipped workbook, the logical diagram's
-    /// legend as the Aspose.Diagram stand-in saves it, and the version and size rules the CLI
-    /// scripts are written with.
+    /// legend as the Aspose.Diagram stand-in saves it, a front view property label, and the version
+    /// and size rules the CLI scripts are written with.
     /// </summary>
     public class ReportsTests
     {
@@ -85,6 +85,33 @@ namespace GaldaLor.Synergy.Tests.Reports
             // The LUN box spans the LUN row, y 8.0 to 10.2, like the other boxes of that row.
             Assert.Equal(overwrite.XForm.PinY.Value, lun.XForm.PinY.Value, 6);
             Assert.Equal(2.2, lun.XForm.Height.Value, 6);
+        }
+
+        [Fact]
+        public void FrontViewLabelWithAPropertyDoesNotThrow()
+        {
+            var drawer = new PropertyLabelledDrawer(new Shape());
+
+            drawer.LabelShape("Prop.ShelfID");
+        }
+
+        /// <summary>A front view device that labels its shape with a property, as the shelf, switch and bridge drawers do.</summary>
+        private class PropertyLabelledDrawer : FrontViewDrawer
+        {
+            public PropertyLabelledDrawer(Shape shape) : base(null, new Shape())
+            {
+                MyShape = shape;
+            }
+
+            public override void DrawShape(int positionInRack)
+            {
+            }
+
+            public override void LabelShape(string name)
+            {
+                LabelStr("Shelf ID: ", false);
+                LabelProp(name, true);
+            }
         }
 
         [Fact]
