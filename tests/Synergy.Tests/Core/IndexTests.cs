@@ -91,5 +91,22 @@ namespace GaldaLor.Synergy.Tests.Core
             Assert.Equal(new[] { a, c }, index.ToArray());
             Assert.Equal(1, changes.Last().OldStartingIndex);
         }
+
+        [Fact]
+        public void IndexOfRemovesAnItemThroughAnotherInstanceThatComparesEqual()
+        {
+            var index = new IndexOf<Item>(item => item.Owner != null, new ByName());
+            var changes = new List<NotifyCollectionChangedEventArgs>();
+            index.CollectionChanged += (s, e) => changes.Add(e);
+            var a = new Item { Name = "a", Owner = 1 };
+            var b = new Item { Name = "b", Owner = 1 };
+            index.Add(a);
+            index.Add(b);
+
+            Assert.True(index.Remove(new Item { Name = "b", Owner = 1 }));
+            Assert.Equal(new[] { a }, index.ToArray());
+            Assert.Equal(NotifyCollectionChangedAction.Remove, changes.Last().Action);
+            Assert.Equal(1, changes.Last().OldStartingIndex);
+        }
     }
 }
