@@ -55,6 +55,26 @@ namespace GaldaLor.Synergy.Tests.Core
             Assert.Equal(2, copy.Parts[0].Count);
         }
 
+        enum Tier { Gold, Silver, Bronze }
+
+        class Plan
+        {
+            public Tier Level { get; set; }
+            public int? Limit { get; set; }
+        }
+
+        [Fact]
+        public void EnumAndEmptyNullableFieldsLoadBackFromTheirOwnSavedText()
+        {
+            var json = new JsonObject();
+            AutoJson.SaveStateToJsonObject(new Plan { Level = Tier.Bronze, Limit = null }, json, null);
+            var copy = new Plan { Limit = 5 };
+            AutoJson.LoadStateFromJsonObject(copy, (JsonObject)SimpleJson.DeserializeObject(json.ToString()), null);
+
+            Assert.Equal(Tier.Bronze, copy.Level);
+            Assert.Null(copy.Limit);
+        }
+
         [Fact]
         public void ParsingGivesJsonTypesAndRefusesBrokenText()
         {
