@@ -60,6 +60,13 @@ namespace GaldaLor.Synergy.Tests.Data
         }
 
         [Fact]
+        public void FourCharacterDSShelvesHaveNoKnownConnectionSpeed()
+        {
+            Assert.Equal(0, Catalogue.Shelf.FindByShelfName("DS12").ConnectionSpeed());
+            Assert.Equal(6, Catalogue.Shelf.FindByShelfName("DS4246").ConnectionSpeed());
+        }
+
+        [Fact]
         public void PlatformModelsAreFoundByPlatformAndConfiguration()
         {
             DM.PlatformModelDataTable models = Catalogue.PlatformModel;
