@@ -25,6 +25,23 @@ namespace GaldaLor.Synergy.Tests.StorageDesignStudio
             Assert.Equal(new object[] { "empty", "mixed", drives[0], drives[1] }, choices);
         }
 
+        // Unset choices (null) can appear more than once: they compare equal to each other and
+        // sort ahead of everything else.
+        [Fact]
+        public void DriveChoicesSortSeveralUnsetEntriesFirst()
+        {
+            IComparer<object> comparer = new ComparesPossibleDriveSelections();
+            var choices = new List<object>();
+            for (var i = 0; i < 20; i++)
+                choices.Add(i % 4 == 0 ? "mixed" : null);
+
+            choices.Sort(comparer);
+
+            Assert.Equal(0, comparer.Compare(null, null));
+            Assert.Equal(15, choices.TakeWhile(c => c == null).Count());
+            Assert.All(choices.Skip(15), c => Assert.Equal("mixed", c));
+        }
+
         // Shelf groups are split by pool (PoolShelfGroupsEditor): a shelf whose drives all sit in
         // pool 0 or all in pool 1 belongs to that pool; anything else counts as mixed.
         [Fact]
