@@ -90,7 +90,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport
                     return;
                 }
                 // With no current model the object joins the given one; otherwise it leaves its
-                // current model.
+                // current model and then joins the given one, if any.
                 if (model == null)
                 {
                     AssignThisToModel(value);
@@ -98,6 +98,10 @@ namespace GaldaLor.Synergy.Core.ModelSupport
                 else
                 {
                     RemoveThisFromModel();
+                    if (value != null)
+                    {
+                        AssignThisToModel(value);
+                    }
                 }
             }
         }
@@ -127,6 +131,10 @@ namespace GaldaLor.Synergy.Core.ModelSupport
 
         public virtual void Delete()
         {
+            if (model == null)
+            {
+                return;
+            }
             RemoveThisFromModel();
         }
 
@@ -265,7 +273,7 @@ namespace GaldaLor.Synergy.Core.ModelSupport
             // Written after AutoJson, so these keys always hold the identifier and the lower-cased
             // class name, e.g. BelongsToModel gives belongstomodel.
             json["_id"] = identifier;
-            json["_type"] = this.GetType().Name.ToLower();
+            json["_type"] = this.GetType().Name.ToLowerInvariant();
         }
 
         public virtual void LoadStateFromJsonObject(JsonObject json, IJsonPopulationSettings settings)

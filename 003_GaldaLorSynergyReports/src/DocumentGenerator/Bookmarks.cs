@@ -21,6 +21,11 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             BookmarkStart startBookmark = bookmark.BookmarkStart;
             BookmarkEnd endBookmark = bookmark.BookmarkEnd;
 
+            // A bookmark already removed with an enclosing bookmark's content, while callers walk
+            // a copy of the collection, has nothing left to remove.
+            if (startBookmark.ParentNode == null)
+                return;
+
             Node curNode = startBookmark;
 
             Document doc = curNode.Document as Document;
@@ -57,10 +62,11 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
                 collectLastParagraph = endBookmark.ParentNode as Paragraph;
             else
             {
-                while (curNode.NodeType != NodeType.Paragraph)
-                    curNode = curNode.NextPreOrder(doc);
+                Node paraNode = curNode;
+                while (paraNode.NodeType != NodeType.Paragraph)
+                    paraNode = paraNode.NextPreOrder(doc);
 
-                collectLastParagraph = curNode as Paragraph;
+                collectLastParagraph = paraNode as Paragraph;
             }
 
             // The sweep stops on endBookmark itself, which is stored as a bookmark node, not as a

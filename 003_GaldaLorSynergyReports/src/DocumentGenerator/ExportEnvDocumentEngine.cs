@@ -315,10 +315,9 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             // A null ComponentId marks the row as a heading rather than an item.
             groupRow.ComponentId = null;
             groupRow.Component = iscabinet ? "Cabinet : " + keyName : "Site : " + keyName;
-            // For cabinet rows the weight shown is CabinetWeightInSelectedUnit of the calculator's
-            // first entry overall, formatted "#0.00", and is left empty when that value is zero or
-            // less; site rows never show a weight.
-            groupRow.Weight = iscabinet && calculator.Environmentals.First().CabinetWeightInSelectedUnit > 0 ? calculator.Environmentals.First().CabinetWeightInSelectedUnit.ToString("#0.00") : string.Empty;
+            // For cabinet rows the weight shown is the passed cabinet weight, formatted "#0.00",
+            // and is left empty when that value is zero or less; site rows never show a weight.
+            groupRow.Weight = iscabinet && weight > 0 ? weight.ToString("#0.00") : string.Empty;
             environmentals.Add(groupRow);
         }
 
@@ -466,8 +465,8 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
         {
             var builder = new DocumentBuilder(doc);
 
-            // Chart data is built with the weight unit "lbs" whatever unit the table uses.
-            BuildEnvSummaryChartSeriesData chartSeriesData = new BuildEnvSummaryChartSeriesData(calculator, "lbs"); //use weight unit in LBS temporarily
+            // Chart data is built with the same weight unit the table uses.
+            BuildEnvSummaryChartSeriesData chartSeriesData = new BuildEnvSummaryChartSeriesData(calculator, calculator.GetSelectedResultUnitType);
 
             //pie chart
             GeneratePieChart(builder, chartSeriesData.BuildAmpAlloctionsChartSeries(), "Amp Allocations", "AmpAllocationsChart");
@@ -712,7 +711,7 @@ namespace GaldaLor.Synergy.Reports.DocumentGenerator
             foreach (var avg in costCalculations)
             {
                 util.SetDocumentProperty(doc, "_CostLabel" + i.ToString(), avg.Key + " " + durationUsedForCostingBasedOnTimeFrame);
-                util.SetDocumentProperty(doc, "_CostValue" + i.ToString(), symbol + avg.Value.ToString("#.00"));
+                util.SetDocumentProperty(doc, "_CostValue" + i.ToString(), symbol + avg.Value.ToString("0.00"));
                 i++;
             }
         }

@@ -39,7 +39,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         /// <summary>
         /// Keyed "controller:port" with value "switch:port"; filled while cabling and read by
-        /// MakeCablingInfoTable, which only sees entries from the last page started.
+        /// MakeCablingInfoTable, which is drawn on each page before the next one is started.
         /// </summary>
         private Dictionary<string, string> ControllerSwitchMap { get; set; }
 
@@ -118,12 +118,12 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                             
                             //for single node systems, we want repeat of 24 per page
                             //for dual node systems, we want repeat of 12 per page
-                            var shouldContinue = !system.IsSingleEnclosure() || !isPartner;
+                            var shouldContinue = !system.IsSingleEnclosure() || isPartner;
                             // True when nodeCount reaches 13, i.e. the 12 slots of this page are
-                            // used up; a partner never triggers the break, so it stays on its
-                            // head's page.
-                            if (nodeCount - 12 == 1 && shouldContinue)
+                            // used up; a partner never reaches 13, so it stays on its head's page.
+                            if (nodeCount - 12 == 1)
                             {
+                                MakeCablingInfoTable();
                                 StartNewPage(ClusterName, Project.Name);
                                 nodeCount = 1;
                                 OutputNodeRear(controller, nodeCount, isPartner);
@@ -287,7 +287,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
         {
             // Sets control handles and text formatting so the label sits relative to the switch;
             // the label reads description, name, a line feed and the description again.
-            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*967";
+            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*0.967";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 0).FormulaU = "Width*1.07";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowMisc, 5).FormulaU = "FALSE";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, 1).FormulaU = "0";

@@ -28,6 +28,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         private int PageCount { get; set; }
 
+        private bool IsOutputting { get; set; }
+
         private Dictionary<string, Shape> SwitchShapes { get; set; }
 
         private Project Project { get; set; }
@@ -76,7 +78,18 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             SetScale();
             PageCount++;
-            VisioOutputClusterSwitchRear();
+            if (!IsOutputting)
+            {
+                IsOutputting = true;
+                try
+                {
+                    VisioOutputClusterSwitchRear();
+                }
+                finally
+                {
+                    IsOutputting = false;
+                }
+            }
         }
 
         /// <summary>
@@ -155,8 +168,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             Shape clusterSwitch2 = null;
             var jogOrange = 0;
 
-            // Each link is seen from both switches, so a cable between two drawn switches is drawn
-            // twice.
+            // Each link is seen from both switches, so it is drawn only from the switch whose name
+            // sorts first.
             foreach (var port in sw.Ports.OfType<PhysicalPortBase>())
             {
                 //dialog this port has a cable with the switch attached to it.
@@ -173,7 +186,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
                     SwitchShapes.TryGetValue(targetSwitch.Name, out clusterSwitch2); //get the switch shape
                 
-                    if (clusterSwitch1 != null && clusterSwitch2 != null)
+                    if (clusterSwitch1 != null && clusterSwitch2 != null && string.CompareOrdinal(sw.Name, targetSwitch.Name) <= 0)
                     {
                         // Both ends use numeric port identifiers; Convert.ToInt32 throws when an
                         // identifier is not numeric.
@@ -186,7 +199,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         public void LabelSwitchRear(Shape switchShape, string switchName)
         {
-            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*967";
+            switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 1).FormulaU = "Height*0.967";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionControls, (short)VisRowIndices.visRowControl, 0).FormulaU = "Width*1.07";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionObject, (short)VisRowIndices.visRowMisc, 5).FormulaU = "FALSE";
             switchShape.get_CellsSRC((short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, 1).FormulaU = "0";

@@ -66,6 +66,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             EndX = (short)((slot - 1) * 2 + 5);
 
             Cell objBeginXCell = null, objCabinetRUCell = null;
+            int undoScopeId = VisioEngine.VizApp.BeginUndoScope("Move shape to cabinet");
 
             objBeginXCell = MyShape.CellsU["BeginX"];
             objCabinetRUCell = CabinetShape.CellsSRC[(short)VisSectionIndices.visSectionConnectionPts, BeginX, 0];
@@ -77,8 +78,8 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             objCabinetRUCell = CabinetShape.CellsSRC[(short)VisSectionIndices.visSectionConnectionPts, EndX, 0];
             objBeginXCell.GlueTo(objCabinetRUCell);
 
-            // Closes undo scope 0 with commit true; this call always runs after the two glues.
-            VisioEngine.VizApp.EndUndoScope(0, true);
+            // Closes the undo scope opened above with commit true, after the two glues.
+            VisioEngine.VizApp.EndUndoScope(undoScopeId, true);
         }
 
         // This is used to lay down the Custom Properties
@@ -132,7 +133,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             Document documentStencil = null;
 
             // The prefix order matters because a name that matches none of the three leaves
-            // documentStencil null, and the Masters lookup below then throws.
+            // documentStencil null, and the check below then reports the model name.
             if (platformModelName.StartsWith("FAS"))
             {
                 documentStencil = VisioEngine.FASStencil;
@@ -148,7 +149,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
             // The lookup is repeated in Drop, so a missing master is reported here with the model
             // name.
-            if (documentStencil.Masters[stencilName] == null)
+            if (documentStencil == null || documentStencil.Masters[stencilName] == null)
             {
                 throw new Exception("Cannot find stencil for controller model: " + platformModelName);
             }
@@ -281,11 +282,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             bool isStretchMetro = storageSystem.IsStrechMetroCluster || storageSystem.IsFabricMetroCluster;
             bool isSingleChassis = VisioUtils.NeedSingleChassis(storageSystem);
             bool ioxm = false;
-            // A null HasIOExpansionModule counts as no module, and any value other than "no"
-            // counts as having one.
+            // A null HasIOExpansionModule counts as no module, and only "yes" counts as having one.
             if (!platform.IsHasIOExpansionModuleNull())
             {
-                ioxm = platform.HasIOExpansionModule == "no" ? false : true;
+                ioxm = platform.HasIOExpansionModule == "yes";
             }
 
             /*MC 2-node has no chassis but an ioxm for fas32xx. The ioxm is drown when how its pcis when the hostname is passed in if drawfilerearview for the H shape*/
@@ -299,6 +299,10 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 if (!controllerShapes.ContainsKey(chassisIndex))
                 {
                     chassisShape = MakeChassisRear(x, y, platform.PlatformName);
+                    if (chassisShape == null)
+                    {
+                        return null;
+                    }
                     controllerShapes.Add(chassisIndex, chassisShape);
                 }
                 else

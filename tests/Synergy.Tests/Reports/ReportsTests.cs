@@ -15,8 +15,8 @@ namespace GaldaLor.Synergy.Tests.Reports
     /// <summary>
     /// 003's reports as far as they run without model objects (a ScenarioModel can't be made
     /// under Mono): the RDS questionnaire read from the shipped workbook, the logical diagram's
-    /// legend as the Aspose.Diagram stand-in saves it, and the version and size rules the CLI
-    /// scripts are written with.
+    /// legend as the Aspose.Diagram stand-in saves it, a front view property label, and the version
+    /// and size rules the CLI scripts are written with.
     /// </summary>
     public class ReportsTests
     {
@@ -70,6 +70,51 @@ namespace GaldaLor.Synergy.Tests.Reports
         }
 
         [Fact]
+        public void LogicalViewLegendLunBoxSitsOnTheLunRow()
+        {
+            string stencils = Path.Combine(Path.GetDirectoryName(new Uri(typeof(AsposeEngine).Assembly.EscapedCodeBase).LocalPath), "AsposeVisioStencils");
+            AsposeEngine.DocObj = new Diagram(Path.Combine(stencils, "Drawing1.vst"), new LoadOptions(LoadFileFormat.VST));
+            AsposeEngine.CurrentPageObj = new Page { Name = "Logical Storage View" };
+            AsposeEngine.DocObj.Pages.Add(AsposeEngine.CurrentPageObj);
+
+            new VisioLogicalViewGenerator().LogicalLegend();
+
+            var shapes = AsposeEngine.CurrentPageObj.Shapes.Cast<Shape>().ToList();
+            Shape lun = shapes.Single(s => s.FillStyle.Name == "RGB(18,18,255)");
+            Shape overwrite = shapes.Single(s => s.FillStyle.Name == "RGB(51,153,102)");
+            // The LUN box spans the LUN row, y 8.0 to 10.2, like the other boxes of that row.
+            Assert.Equal(overwrite.XForm.PinY.Value, lun.XForm.PinY.Value, 6);
+            Assert.Equal(2.2, lun.XForm.Height.Value, 6);
+        }
+
+        [Fact]
+        public void FrontViewLabelWithAPropertyDoesNotThrow()
+        {
+            var drawer = new PropertyLabelledDrawer(new Shape());
+
+            drawer.LabelShape("Prop.ShelfID");
+        }
+
+        /// <summary>A front view device that labels its shape with a property, as the shelf, switch and bridge drawers do.</summary>
+        private class PropertyLabelledDrawer : FrontViewDrawer
+        {
+            public PropertyLabelledDrawer(Shape shape) : base(null, new Shape())
+            {
+                MyShape = shape;
+            }
+
+            public override void DrawShape(int positionInRack)
+            {
+            }
+
+            public override void LabelShape(string name)
+            {
+                LabelStr("Shelf ID: ", false);
+                LabelProp(name, true);
+            }
+        }
+
+        [Fact]
         public void OntapVersionsCompareByPartWithLettersReadAsZero()
         {
             Assert.True(ReportsUtil.IsHigherONTAPVersion("8.1P1", "8.1"));
@@ -86,6 +131,14 @@ namespace GaldaLor.Synergy.Tests.Reports
             Assert.Equal(3072m, SizeConverter.ConvertByteToSizeInUnit(threeGiB, "MiB"));
             Assert.Equal(3.221225472m, SizeConverter.ConvertByteToSizeInUnit(threeGiB, "GB"));
             Assert.Throws<NotImplementedException>(() => SizeConverter.ConvertByteToSizeInUnit(threeGiB, "PiB"));
+        }
+
+        [Fact]
+        public void ShapeFormulaInFeetAndInchesConvertsToInches()
+        {
+            Assert.Equal(18d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("1 ft 6 in"));
+            Assert.Equal(24d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("2 ft"));
+            Assert.Equal(1.5d, GaldaLor.Synergy.Reports.VisioGenerator.VisioUtils.ConvertToInches("1.5 in"));
         }
     }
 }
