@@ -233,11 +233,15 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             }
             catch (System.ComponentModel.Win32Exception w)
             {
-                // The match is against the English message text, so on other system languages the
-                // open-with dialog is not shown and the exception is swallowed silently.
-                if (w.Message == "No application is associated with the specified file for this operation")
+                // The match is against the native no-association error code, so it holds on any
+                // system language; other errors are reported to the user.
+                if (w.NativeErrorCode == 1155)
                 {
                     Win32Helper.ShowOpenWithDialog(FilePath);
+                }
+                else
+                {
+                    MessageBox.Show(w.Message, "Cannot open the attachement", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
@@ -250,9 +254,17 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             }
             else
             {
-                // When the file is missing, its containing folder is opened instead; this still
-                // throws if that folder does not exist either.
-                Process.Start(new FileInfo(FilePath).Directory.FullName);
+                // When the file is missing, its containing folder is opened instead; if that folder
+                // does not exist either, a message is shown.
+                string folder = new FileInfo(FilePath).Directory.FullName;
+                if (Directory.Exists(folder))
+                {
+                    Process.Start(folder);
+                }
+                else
+                {
+                    MessageBox.Show("Cannot show the attachement, File and folder are removed or moved from the location", "Folder does not exists", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
 
