@@ -35,6 +35,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 var oldPreferred = model.PreferredCabinet;
                 if (oldPreferred != null)
                 {
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, this, "RackUnits");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, this, "MaxWeight");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, this, "Outlets");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, this, "Amps");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, AllocationSummaryViewModel, "Amps");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, AllocationSummaryViewModel, "RackUnits");
+                    PropertyChangedEventManager.RemoveListener(oldPreferred, AllocationSummaryViewModel, "Weight");
                     oldPreferred.Model = null;
                     // Reads RackUnits after the model is detached so the getter runs without the
                     // model; only the side effect of the read matters.
@@ -144,7 +151,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             {
                 // Stored in pounds whatever the chosen display unit is.
                 EnvironmentCalculator.Model.PreferredCabinet.MaxWeight = ConvertToWeightUnit(value, MaxWeightUnit);
-                ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("TotalWeight");
+                ((IHaveOnPropertyChangedMethod)EnvironmentCalculator).OnPropertyChanged("TotalWeight");
             }
         }
 
