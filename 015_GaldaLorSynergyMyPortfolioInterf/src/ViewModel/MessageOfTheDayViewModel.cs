@@ -122,12 +122,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             get { return this.devDebug; }
             set { this.devDebug = value; }
         }
-        private System.Windows.Visibility IsDevVisible
+        public System.Windows.Visibility IsDevVisible
         {
             get { return this.isDevVisible; }
             set { this.isDevVisible = value; }
         }
-        private System.Windows.Visibility IsAcknowledgeVisible
+        public System.Windows.Visibility IsAcknowledgeVisible
         {
             get { return this.isAcknowledgeVisible; }
             set { this.isAcknowledgeVisible = value; }
@@ -235,10 +235,10 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
             // Messages already handled go first. A required message counts as handled once its id
             // is at or below the saved acknowledged id. An optional one counts once its id is at
-            // or below the saved optional id. New required messages come next, then new optional
-            // ones, each group in file order. Ids are not sorted here.
+            // or below the saved optional id. New required messages come next, sorted by id, then
+            // new optional ones. Handled and new optional messages keep file order.
             IEnumerable<MOTD> oldAckMessages = unsortedMessages.Where(m => (m.Acknowledge && m.Id <= lastAcked) || (!m.Acknowledge && (m.Id <= lastOpt)));
-            IEnumerable<MOTD> newAckMessages = unsortedMessages.Where(m => m.Acknowledge && m.Id > lastAcked);
+            IEnumerable<MOTD> newAckMessages = unsortedMessages.Where(m => m.Acknowledge && m.Id > lastAcked).OrderBy(m => m.Id);
             IEnumerable<MOTD> newMessages = unsortedMessages.Where(m => !m.Acknowledge && m.Id > lastOpt);
 
             messages = oldAckMessages.Concat(newAckMessages).Concat(newMessages).ToList();
@@ -263,13 +263,21 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             }
             else
             {
-                // With no messages at all the index is -1. DisplayPage still runs and indexes the
-                // list with it.
+                // With no messages at all the index is -1 and no page is displayed.
                 currentPageIndex = -1;
                 newMessageExists = false;
             }
 
-            DisplayPage();
+            if (messages.Count > 0)
+            {
+                DisplayPage();
+            }
+            else
+            {
+                isCloseEnabled = true;
+                NotifyPropertyChanged("IsCloseEnabled");
+                Common.Utility.DialogBox.AllowWindowClose(isCloseEnabled);
+            }
         }
 
         private int GetValueForLastAcknowledged()
@@ -432,6 +440,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         #region Actions
         private void AcknowledgeButtonPressed()
         {
+            // With no messages the dialog shows no page and there is nothing to acknowledge.
+            if (messages.Count == 0)
+            {
+                return;
+            }
+
             MOTD motd = GetCurrentMessage();
 
             if (motd.Acknowledge && motd.Id > lastAcknowledgedId)
