@@ -927,9 +927,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
         public void ShowRecipentsDialogBox(ProjectsListViewModel projectsListViewModel, ZipUnzip zipUnzip, string filePath, string password)
         {
-            fileUploader = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            if (!fileUploader.IsBusy)
+            if (fileUploader == null || !fileUploader.IsBusy)
             {
+                fileUploader = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
                 UpdateProjectRecipentView addEmailRecipient = new UpdateProjectRecipentView();
                 updateProjectRecipentViewModel = new UpdateProjectRecipentViewModel(projectsListViewModel, zipUnzip, password, filePath, fileUploader);
                 updateProjectRecipentViewModel.Email = Email;
@@ -1044,15 +1044,21 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                         if (isElFormat)
                         {
                             // The text file must hold at least three comma-separated fields:
-                            // version, publisher name and a date. Fewer fields throw
-                            // IndexOutOfRangeException. The date must parse with
-                            // Convert.ToDateTime under the current culture, and it is stored as
-                            // MM/dd/yyyy.
+                            // version, publisher name and a date. Fewer fields, or a date that
+                            // does not parse under the current culture, abort the import. The
+                            // date is stored as MM/dd/yyyy.
                             userDetailTxt = File.ReadAllText(elZipfileName + "el_data.txt");
                             string[] userDetails = userDetailTxt.Split(',');
+                            DateTime publishedDate;
+                            if (userDetails.Length < 3 || !DateTime.TryParse(userDetails[2].Trim(), out publishedDate))
+                            {
+                                MessageBox.Show(Application.Current.MainWindow, Resources.ImportAbortedMsg,
+                                    Resources.ImportAbortedMsgBoxHeading, MessageBoxButton.OK, MessageBoxImage.Hand);
+                                return;
+                            }
                             project.Version = userDetails[0].Trim();
                             project.PublisherName = userDetails[1].Trim();
-                            project.PublishedDate = Convert.ToDateTime(userDetails[2].Trim()).ToString("MM/dd/yyyy");
+                            project.PublishedDate = publishedDate.ToString("MM/dd/yyyy");
                         }
 
                         if (promptBeforeImporting)
