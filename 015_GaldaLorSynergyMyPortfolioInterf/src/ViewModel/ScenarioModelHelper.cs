@@ -39,6 +39,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             catch (Exception e)
             {
                 MessageBox.Show(string.Format("Unable to import json:\r\n {0}", e.Message), "Import Error");
+                throw;
             }
         }
 
@@ -90,7 +91,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         public static bool FilenameIsToolsShareInterchange(string filename)
         {
             bool result = false;
-            result = filename.ToUpper().EndsWith(".TCLIP");
+            result = filename.ToUpperInvariant().EndsWith(".TCLIP", StringComparison.Ordinal);
             return result;
         }
 
