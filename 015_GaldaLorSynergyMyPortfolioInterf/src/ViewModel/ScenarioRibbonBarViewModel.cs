@@ -393,6 +393,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
     /// </summary>
     private ProjectViewModel Save(bool saveAs)
     {
+      cancelSaveScenario = false;
       var parentProjectViewModel = scenarioViewModel.ParentViewModel;
       var selectedProjectView = ProjectsListViewModel.SelectedProjectView;
 
@@ -411,6 +412,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             selectedProjectView = ProjectsListViewModel.SelectedProjectView;
             if (selectedProjectView == null)
             {
+              cancelSaveScenario = true;
               return null;
             }
 
@@ -694,13 +696,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         projectViewModel = parentProjectViewModel ?? ProjectsListViewModel.SelectedProjectView;
       }
 
-      // Backup files are deleted only when no project holds a scenario with this GUID. Every
-      // storage file whose name contains the GUID is deleted.
-      DeleteUntitledBackupFiles();
-
       // Nothing is saved or persisted when there is no project or when it has no scenarios.
       if (projectViewModel != null && projectViewModel.Scenarios.Count > 0)
       {
+        // Backup files are deleted only when no project holds a scenario with this GUID. Every
+        // storage file whose name contains the GUID is deleted.
+        DeleteUntitledBackupFiles();
+
         if (projectViewModel.GUID.Equals(projectViewModel.Project.GUID))
         {
           ParentViewModel.Project.Name = projectViewModel.Name;
