@@ -61,6 +61,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         }
         public void DialogBox_iconCloseHandler(string strValue)
         {
+            Application.Current.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
             CancelUpload();
         }
         /*
@@ -96,6 +97,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 // Marks the worker's DoWork arguments as cancelled after stopping the transfer, so
                 // the worker sees the cancellation when it next checks.
                 fileSender.CancellationPending(fileSender.DoWorkArgs);
+                Application.Current.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
                 CloseDialogBox.Execute(null);
             }
         }
@@ -163,6 +165,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         {
             if (CloseDialogBox != null)
             {
+                Application.Current.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
                 CloseDialogBox.Execute(null);
             }
         }
