@@ -48,6 +48,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             // Runs after the field initialisers, so productionLocation is already filled in when
             // the Uri is built.
             this.DisplayPage();
+            this.CloseButtonCommand = new ComposableCommand(this.CloseButtonPressed);
         }
 
         /// <summary>
