@@ -65,7 +65,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                if (aggregateLimiter == null)
+                if (aggregateLimiter == null || EffectiveRaidSize == 0)
                     return 0;
                 // This is the number of drives still needed to fill the last RAID group at the
                 // effective size. Example: 17 drives at size 8 leave 1, so 7 are missing.
@@ -518,12 +518,14 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         private int DetermineEffectiveRaidSize()
         {
             var effectiveRaidSize = Math.Min(aggregateLimiter.SelectedDriveCount, aggregateLimiter.SelectedRaidSize);
+            if (effectiveRaidSize <= 0)
+                return 0;
             var leftOvers = aggregateLimiter.SelectedDriveCount % effectiveRaidSize;
             var orphans = leftOvers==0 ? 0 : effectiveRaidSize - aggregateLimiter.SelectedDriveCount % effectiveRaidSize;
             var raidGroupCount = (int)Math.Ceiling((decimal)aggregateLimiter.SelectedDriveCount / (decimal)effectiveRaidSize);
             // Each pass takes one drive from every group. That is safe while the orphans fill at
             // least one slot per group, so the loop stops once fewer orphans than groups remain. A
-            // drive count of zero makes the modulo above divide by zero.
+            // drive count of zero gives an effective size of zero.
             while (orphans >= raidGroupCount)
             {
                 orphans -= raidGroupCount;
