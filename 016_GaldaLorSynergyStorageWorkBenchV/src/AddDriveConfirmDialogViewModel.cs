@@ -57,7 +57,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     // Only drives with the same capacity summary in non-embedded shelves count, so
                     // an internal shelf is never preselected.
                     var drive = system.AllDrives.Where(d => d is PhysicalDrive && d.CapacitySummary.Equals(driveSummary) && !((Shelf)d.Container).IsEmbedded).FirstOrDefault();
-                    if (drive != null)
+                    if (drive != null && ShelfSelections.Contains(((PhysicalDrive)drive).Shelf.ShelfModelIfKnown))
                         SelectedShelf = ((PhysicalDrive)drive).Shelf.ShelfModelIfKnown;
                     else
                         SelectedShelf = ShelfSelections.OrderBy(s => s.DriveSlotCount).Last();
