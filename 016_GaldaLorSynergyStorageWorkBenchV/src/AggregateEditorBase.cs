@@ -229,9 +229,9 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                             error = "Aggregate Name is required";
                         else if (!Regex.IsMatch(AggregateName, @"^[a-z].*", RegexOptions.IgnoreCase))
                             error = "Aggregate Name should start with alphabet";
-                        // The special-character message only replaces other errors when the name
-                        // starts with a letter, so a bad first character reports that instead.
-                        if (!Regex.IsMatch(AggregateName, @"^([a-z0-9\s\-_]*)$", RegexOptions.IgnoreCase) && Regex.IsMatch(AggregateName, @"^[a-z]", RegexOptions.IgnoreCase))
+                        // The special-character message is only given when the name starts with a
+                        // letter, so a bad first character reports that instead.
+                        else if (!Regex.IsMatch(AggregateName, @"^([a-z0-9\s\-_]*)$", RegexOptions.IgnoreCase) && Regex.IsMatch(AggregateName, @"^[a-z]", RegexOptions.IgnoreCase))
                         {
                             error = "Special characters not allowed.";
                         }
