@@ -382,8 +382,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                // No null check: reading this on a single-controller system throws, as
-                // PartnerController is then null.
+                // On a single-controller system PartnerController is null and this yields zero.
+                if (PartnerController == null)
+                {
+                    return (TiB)(GiB)0M;
+                }
+
                 return (TiB)PartnerController.SumUsableCapacityFromExistingAggregates();
             }
         }
