@@ -135,11 +135,10 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             IsOccupied = false;
             PartNumber = string.Empty;
             CardDescription = string.Empty;
-            // Single() requires exactly one card in this slot on every controller; a controller
-            // with none or with two throws, and controllers processed before it have already lost
-            // their card.
+            // Every card in this slot is deleted on each controller; a controller that holds none
+            // in this slot is passed over.
             SelectedSystem.Controllers.ToList().ForEach(controller =>
-                controller.Cards.ToList().Where(card => card.Slot == SlotNumber).Single().Delete());
+                controller.Cards.ToList().Where(card => card.Slot == SlotNumber).ToList().ForEach(card => card.Delete()));
         }
 
         private void AttachCommands()
