@@ -66,9 +66,10 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 //simplify the logic to check if there is an card existing in the slot for the system.
                 Card cardAtTheSlot = null;
-                // Only the first controller's cards mark slots as occupied; FirstOrDefault throws
-                // here if Controllers is empty.
+                // Only the first controller's cards mark slots as occupied; an empty Controllers
+                // collection leaves every slot free.
                 if (this.SelectedSystem.Controllers != null
+                    && this.SelectedSystem.Controllers.FirstOrDefault() != null
                     && this.SelectedSystem.Controllers.FirstOrDefault().Cards != null)
                     cardAtTheSlot = this.SelectedSystem.Controllers.FirstOrDefault().Cards.Where(card => card.Slot == i + 1).SingleOrDefault();
 
