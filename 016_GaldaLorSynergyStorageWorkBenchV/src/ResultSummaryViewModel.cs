@@ -190,6 +190,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalCapacity_TiB");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("TotalCapacity_TB");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("DiskStatusTextColor");
+            ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("SpareDiskStatus");
             ((IHaveOnPropertyChangedMethod)this).OnPropertyChanged("YieldLabel");
             // Charts are rebuilt last so they use the new summary and the current unit.
             BuildChart();
