@@ -722,7 +722,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                              iCarrier++)
                         {
                             for (int iSlot = 1;
-                                 iSlot < fillingShelf.ShelfModelIfKnown.DrivesPerCarrier;
+                                 iSlot <= fillingShelf.ShelfModelIfKnown.DrivesPerCarrier;
                                  iSlot++)
                             {
                                 var driveToAdd = new PhysicalDrive(shelfGroup.Drive.DriveRow)
