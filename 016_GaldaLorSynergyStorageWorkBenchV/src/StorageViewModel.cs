@@ -344,13 +344,13 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             set
             {
                 // With two controllers, the value is split on the backslash. A value without a
-                // backslash makes ElementAt(1) throw.
+                // backslash keeps the name of the second controller.
                 if (SelectedSystem.Controllers.ElementAtOrDefault(1) != null)
                 {
                     var convertToArray = value.Split('\\');
                     SelectedSystem.Controllers.First().Name = convertToArray.ElementAt(0);
                     SelectedSystem.Controllers.ElementAtOrDefault(1).Name
-                        = convertToArray.ElementAt(1);
+                        = convertToArray.ElementAtOrDefault(1) ?? SelectedSystem.Controllers.ElementAt(1).Name;
                 }
                 else
                 {
@@ -945,7 +945,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     {
                         WorkSpaceViewMode.ResultSummary.Summary.SpareDiskStatus =
                             DetermineDiskSpareStatus.DetermineDiskSpareStatusForSystem(
-                            systems.FirstOrDefault()).ToString();
+                            systems.Where(s => s.HasAggregatesDefined()).FirstOrDefault()).ToString();
                     }
                     else
                     {
@@ -1101,8 +1101,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 SelectedSystem.BoundPlatformIfKnown.GetInternalShelfConfigProxy();
 
             // If there is no internal disk equal, set selected to none.
-            if (SupportedInternalDisks.ToList().Where(d =>
-                d.DriveRow.Equals(selectedInternalDisk.DriveRow)) == null)
+            if (selectedInternalDisk == null || !SupportedInternalDisks.ToList().Any(d =>
+                d.DriveRow.Equals(selectedInternalDisk.DriveRow)))
             {
                 selectedInternalDisk = null;
             }
