@@ -273,7 +273,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     pools,
                     this.aggregateLimiter.SelectedRaidType,
                     this.aggregateLimiter.SelectedRaidSize,
-                    this.SelectedDriveCount,
+                    this.aggregateLimiter.SelectedDriveCount,
                     AggregateType.VolumeGroup,
                     aggregateUsableSizeBytes: 0,
                     driveMultiplier: driveMultiplier,
