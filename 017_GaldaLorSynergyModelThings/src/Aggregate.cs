@@ -87,6 +87,9 @@ namespace GaldaLor.Synergy.Model.Things
             ((IHaveOnExtendedPropertyChangedMethod)this).OnExtendedPropertyChanged("RaidSize", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
             // similarly for IsHybrid
             ((IHaveOnExtendedPropertyChangedMethod)this).OnExtendedPropertyChanged("IsHybrid", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+            // and for RAIDType and CacheRAIDType
+            ((IHaveOnExtendedPropertyChangedMethod)this).OnExtendedPropertyChanged("RAIDType", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
+            ((IHaveOnExtendedPropertyChangedMethod)this).OnExtendedPropertyChanged("CacheRAIDType", ExtendedPropertyChangedEventArgs.OriginalValueOmittedForChangeToDerivedProperty);
         }
 
 
