@@ -68,6 +68,10 @@ namespace GaldaLor.Synergy.Model.Things
         {
             // Only the first decoded port entry decides the card's connection type.
             var type = DecodesCardPortInformation.GetPortInformation(cardRow.CardRow).FirstOrDefault().Type;
+            if (!type.HasFlag(PortType.FibreChannel) && !type.HasFlag(PortType.SerialAttachedSCSI))
+            {
+                return null;
+            }
             var shelfConnectionType = GetShelfConnectionType(type);
 
             return new InitiatorDetails() { PortCount = cardRow.CardRow.PortCount, ShelfConnectionType = shelfConnectionType };
