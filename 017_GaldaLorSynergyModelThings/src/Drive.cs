@@ -169,6 +169,10 @@ namespace GaldaLor.Synergy.Model.Things
         internal void OnDeserialized_Drive(StreamingContext context)
         {
             UpdateContainerStorageSystem();
+            if (this.shelf != null)
+            {
+                PropertyChangedEventManager.AddListener(this.shelf, this, "StorageSystem");
+            }
             FixDriveRole();
         }
     
