@@ -120,9 +120,9 @@ namespace GaldaLor.Synergy.Model.Things
         {
             var totalAggrUsableSpace_GB = aggr.DetermineUsableCapacityFromDataDrives();
             decimal spaceOvercommited = Math.Max(0, (aggr.ProvisionedSpace_GiB() - totalAggrUsableSpace_GB).Value);
-            // Decimal division throws DivideByZeroException when usable capacity is zero.
+            // Zero usable capacity gives 0 rather than dividing by it.
             // Under-provisioned aggregates give 0, not a negative ratio.
-            return spaceOvercommited / totalAggrUsableSpace_GB.Value;
+            return totalAggrUsableSpace_GB.Value != 0 ? spaceOvercommited / totalAggrUsableSpace_GB.Value : 0;
         }
 
         /// <summary>
