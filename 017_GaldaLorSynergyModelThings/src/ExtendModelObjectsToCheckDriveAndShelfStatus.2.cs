@@ -23,6 +23,10 @@ namespace GaldaLor.Synergy.Model.Things
         public static bool IsCapacityExceedMaxCapacityForBoundPlatformOS(this StorageSystem storageSystem)
         {
             // once we have each drive's size, let's calculate the storagesystem's total size.
+            if (storageSystem.AllDrives == null)
+            {
+                return false;
+            }
             decimal totalSize = storageSystem.AllDrives.ToList().Select(d => (decimal)(Units.WrappedDecimal)d.CapacitySummary.RawMarketingCapacity).Sum();
             // Raw capacity is summed as decimal and compared against the platform limit in GB,
             // e.g. 40 drives of 4000 against a limit of 150000 gives 160000 and returns true.
