@@ -95,9 +95,9 @@ namespace GaldaLor.Synergy.Model.Things
             var aggrCount = (controller != null) ? ((controller.Aggregates != null) ? controller.Aggregates.Count : 0) : 0;
 
             var aggrName = string.Format("aggr{0}", aggrCount);
-            // A null controller still reaches this call, and the check reads
+            // A null controller skips this call, since the check reads
             // controller.Aggregates.
-            while (controller.IsDuplicatedAggregateName(aggrName))
+            while (controller != null && controller.IsDuplicatedAggregateName(aggrName))
             {
                 aggrCount++;
                 aggrName = string.Format("aggr{0}", aggrCount);

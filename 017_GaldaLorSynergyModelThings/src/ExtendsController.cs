@@ -100,7 +100,7 @@ namespace GaldaLor.Synergy.Model.Things
             // A null Aggregates collection starts the index at 0, giving "aggr0".
             string aggrName = string.Format("aggr{0}", aggIndex);
 
-            while (controller.IsDuplicatedAggregateName(aggrName))
+            while (controller != null && controller.IsDuplicatedAggregateName(aggrName))
             {
                 aggIndex++;
                 aggrName = string.Format("aggr{0}", aggIndex);
