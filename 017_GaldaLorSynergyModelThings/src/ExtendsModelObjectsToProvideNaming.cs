@@ -54,9 +54,8 @@ namespace GaldaLor.Synergy.Model.Things
 
         public static bool IsDuplicatedName(this Stack stack, string name)
         {
-            // SingleOrDefault throws when two stacks already share the name, rather than reporting
-            // it as a duplicate.
-            if ((stack.StorageSystem.Stacks != null) && (stack.StorageSystem.Stacks.Where(s => s.Name == name).SingleOrDefault() != null))
+            // Any stack already carrying the name, however many there are, makes it a duplicate.
+            if ((stack.StorageSystem.Stacks != null) && stack.StorageSystem.Stacks.Any(s => s.Name == name))
                 return true;
 
             return false;
