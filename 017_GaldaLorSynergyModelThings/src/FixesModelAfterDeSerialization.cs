@@ -83,13 +83,13 @@ namespace GaldaLor.Synergy.Model.Things {
         where grouping.Key > int.MinValue // models don't match or the version type is different
         orderby grouping.Key descending
         select grouping;
-      // First throws when no binding matches the imported model and mode at all.
-      var bestMatches = based.First().OrderBy(b => (OntapVersion)b.Version);
+      // When no binding matches the imported model and mode at all, null is returned.
+      var bestMatches = (based.FirstOrDefault() ?? Enumerable.Empty<DM.BoundPlatformOSRow>()).OrderBy(b => (OntapVersion)b.Version);
       var nextHigher = bestMatches.FirstOrDefault(b => (OntapVersion)b.Version > version);
       var nextLower = bestMatches.LastOrDefault(b => (OntapVersion)b.Version < version);
-      // A newer version is preferred over an older one. Neither is found if the best group holds
-      // only the exact version.
-      var closestBinding = nextHigher ?? nextLower;
+      // A newer version is preferred over an older one. If the best group holds only the exact
+      // version, that exact binding is used.
+      var closestBinding = nextHigher ?? nextLower ?? bestMatches.FirstOrDefault(b => (OntapVersion)b.Version == version);
       return closestBinding;
     }
 
@@ -221,7 +221,7 @@ namespace GaldaLor.Synergy.Model.Things {
               d.Role = "cachedata";
             } else if (d.Role == "parity") {
               d.Role = "cacheparity";
-            } else if (d.Role == "cachedoubleparity") {
+            } else if (d.Role == "dparity") {
               d.Role = "cachedoubleparity";
             }
          });
