@@ -87,9 +87,10 @@ namespace GaldaLor.Synergy.Model.Things
 			// both on construction and after deserialization.
 			members = new ObservableCollection<string>();
 			ReplaceContentsOfMembersCollection();
-			// The weak listener is registered on the members collection only, so the group never
-			// receives its own property changes from this registration.
+			// The weak listener is registered on the members collection and on the group's own
+			// SpaceDelimitedMemberList changes, so either side keeps the other up to date.
 			CollectionChangedEventManager.AddListener(members, this);
+			PropertyChangedEventManager.AddListener((INotifyPropertyChanged) this, this, "SpaceDelimitedMemberList");
 		}
 
 		private void ReplaceContentsOfMembersCollection()
@@ -98,6 +99,7 @@ namespace GaldaLor.Synergy.Model.Things
 			// does not rebuild the string. Duplicates and empty tokens are dropped, so "a  b a"
 			// yields members a and b.
 			updatingMembers = true;
+			members.Clear();
 			var membersString = SpaceDelimitedMemberList ?? string.Empty;
 			foreach (var member in membersString.Split(' '))
 			{
@@ -150,9 +152,11 @@ namespace GaldaLor.Synergy.Model.Things
 			// the string into the collection does not write it straight back.
 			if (ReferenceEquals(sender, members) && !updatingMembers)
 			{
+				updatingMembers = true;
 				SpaceDelimitedMemberList = string.Join(" ", members);
+				updatingMembers = false;
 			}
-			else if (ReferenceEquals(sender, this) && e is PropertyChangedEventArgs &&
+			else if (ReferenceEquals(sender, this) && !updatingMembers && e is PropertyChangedEventArgs &&
 			         ((PropertyChangedEventArgs) e).PropertyName == "SpaceDelimitedMemberList")
 			{
 				ReplaceContentsOfMembersCollection();
