@@ -59,9 +59,11 @@ namespace GaldaLor.Synergy.Model.Things
 
 		public void Add(IPort port)
 		{
-			// A port that is not an IDerivableNetworkPort becomes null here and is still appended,
-			// so the group can hold null members.
+			// A port that is not an IDerivableNetworkPort is rejected, so the group holds no null members.
 			IDerivableNetworkPort input = port as IDerivableNetworkPort;
+			if (input == null) {
+				throw new ArgumentException("Port must be an IDerivableNetworkPort.", "port");
+			}
 			// The whole member list is rebuilt and passed to SetBasePorts rather than appended in
 			// place, and adding the same port twice lists it twice.
 			this.SetBasePorts(this.BasePorts.Concat(new IDerivableNetworkPort[] { input }));
