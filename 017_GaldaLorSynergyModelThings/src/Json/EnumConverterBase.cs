@@ -8,7 +8,7 @@ namespace GaldaLor.Synergy.Model.Things.Json {
     public override string ConvertFieldForJson(TEnum value, IJsonPopulationSettings settings) {
       // Lower-cased name, so a value named SnapLock is written as "snaplock"; parsing below
       // ignores case, so the round trip holds.
-      return value.ToString().ToLower();
+      return value.ToString().ToLowerInvariant();
     }
 
     public override TEnum ConvertJsonForField(string value, IJsonPopulationSettings settings) {
