@@ -129,7 +129,7 @@ public static class StorageSystemJsonHelper {
 
       JsonArray jsonCardsArray = new JsonArray ();
       // Anonymous types compare by value, so Distinct keys on both model and description. The
-      // count, however, matches on model alone.
+      // count matches on both as well.
       foreach ( dynamic distinctCard in cardsDetected.Distinct () ) {
          /*
           * {
@@ -139,7 +139,7 @@ public static class StorageSystemJsonHelper {
           * }
           */
          JsonObject jsonCard = new JsonObject () {
-            ["count"] = cardsDetected.Where ( crd => crd.model == distinctCard.model ).Count (),
+            ["count"] = cardsDetected.Where ( crd => crd.Equals ( distinctCard ) ).Count (),
             ["card_model"] = distinctCard.model,
             ["description"] = distinctCard.description
          };
@@ -210,7 +210,7 @@ public static class StorageSystemJsonHelper {
          //
          // For human readable description string in toString()
          //
-         string possibleSpace = ( i == 1 ) ? " " : " and";
+         string possibleSpace = ( i == 1 ) ? " " : " and ";
          // For 24 drives of model M1 at 900 GB, the first group appends " 24x M1 (900GB)".
          String subPartDescriptionString = string.Format ( "{0}{1}x {2} ({3}GB)", possibleSpace, count, model != null ? model : "unknown", rawGb );
          description.Append ( subPartDescriptionString );
@@ -238,9 +238,9 @@ public static class StorageSystemJsonHelper {
       foreach ( Bridge curBridge in system.Bridges ) {
          bridgesDetected.Add (
                   new {
-                     description = curBridge.SwitchModelIfKnown.PartDescription,
-                     manufacturer = curBridge.SwitchModelIfKnown.Manufacturer,
-                     model = curBridge.SwitchModelIfKnown.SDS_ModelName
+                     description = curBridge.SwitchModelIfKnown?.PartDescription,
+                     manufacturer = curBridge.SwitchModelIfKnown?.Manufacturer,
+                     model = curBridge.SwitchModelIfKnown?.SDS_ModelName
                   }
             );
       }
@@ -248,7 +248,7 @@ public static class StorageSystemJsonHelper {
       JsonArray jsonBridgesArray = new JsonArray ();
       foreach ( dynamic distinctBridge in bridgesDetected.Distinct () ) {
          JsonObject jsonBridge = new JsonObject () {
-            ["count"] = bridgesDetected.Where ( crd => crd.description == distinctBridge.description ).Count (),
+            ["count"] = bridgesDetected.Where ( crd => crd.Equals ( distinctBridge ) ).Count (),
             ["manufacturer"] = distinctBridge.manufacturer,
             ["bridge_model"] = distinctBridge.model,
          };
@@ -302,7 +302,7 @@ public static class StorageSystemJsonHelper {
       JsonArray jsonSwitchesArray = new JsonArray ();
       foreach ( dynamic distinctSwitch in switchesDetected.Distinct () ) {
          JsonObject jsonSwitch = new JsonObject ();
-         // Switches are counted by part description only, in the same way as bridges.
+         // Switches are counted by part description only.
          jsonSwitch["count"] = switchesDetected.Where ( crd => crd.description == distinctSwitch.description ).Count ();
          jsonSwitch["manufacturer"] = distinctSwitch.manufacturer;
          jsonSwitch["switch_model"] = distinctSwitch.model;
