@@ -82,9 +82,9 @@ namespace GaldaLor.Synergy.Model.Things {
 
         public bool RequiresAddress {
             get {
-                // Throws if Port is null. Ethernet may be one of several flags, so HasFlag is true
+                // False if Port is null. Ethernet may be one of several flags, so HasFlag is true
                 // for any port type that includes it.
-                return (Port.Type.HasFlag(PortType.Ethernet));
+                return (Port != null && Port.Type.HasFlag(PortType.Ethernet));
             }
         }
 

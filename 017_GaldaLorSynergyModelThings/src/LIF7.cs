@@ -126,9 +126,9 @@ namespace GaldaLor.Synergy.Model.Things
         {
             get
             {
-                // Port must be assigned, or this read throws. HasFlag is true whenever the
+                // False when no port is assigned. HasFlag is true whenever the
                 // Management bit is set, even if other flags are combined with it.
-                return this.Port.Type.HasFlag(PortType.Ethernet);
+                return this.Port != null && this.Port.Type.HasFlag(PortType.Ethernet);
             }
         }
 
