@@ -18,7 +18,12 @@ namespace GaldaLor.Synergy.Model.Things {
             }
             set {
                 if (port != value) {
+                    var priorPort = port;
                     port = value;
+                    // A port that is replaced by another port no longer refers back to this interface.
+                    if (priorPort != null && value != null && priorPort.Configuration == this) {
+                        priorPort.Configuration = null;
+                    }
                     // Assigns back to the port only when it doesn't already point here, so the
                     // port's own setter can call this one without looping forever.
                     if (port != null && port.Configuration != this) {

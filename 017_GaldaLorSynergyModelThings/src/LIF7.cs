@@ -178,7 +178,14 @@ namespace GaldaLor.Synergy.Model.Things
             // leave the port untouched.
             if (this.port != value)
             {
+                var priorPort = this.port;
                 this.port = value;
+
+                // A port that is replaced by another port no longer refers back to this interface.
+                if (priorPort != null && value != null && priorPort.Configuration == this)
+                {
+                    priorPort.Configuration = null;
+                }
 
                 // The back-reference is written only when it differs, so a port that already
                 // points here is not reassigned. Assigning null clears this side only and does not

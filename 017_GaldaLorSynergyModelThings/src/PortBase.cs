@@ -168,7 +168,9 @@ namespace GaldaLor.Synergy.Model.Things
                 if (configuration != value)
                 {
                     var originalValue = configuration;
-                    if (configuration != null)
+                    // A configuration that has already moved to another port is released, not
+                    // deleted.
+                    if (configuration != null && (configuration.Port == null || configuration.Port == this))
                     {
                         configuration.Delete();
                     }
