@@ -225,6 +225,15 @@ namespace GaldaLor.Synergy.Model.Things
                 // example after deserialization on an already initialised instance.
                 PropertyChangedEventManager.RemoveListener((INotifyPropertyChanged)Instance, this, name);
                 PropertyChangedEventManager.AddListener((INotifyPropertyChanged)Instance, this, name);
+
+                var existing = GetOptionDictionaryFromInstance(name);
+                if (existing != null)
+                {
+                    CollectionChangedEventManager.RemoveListener(existing, this);
+                    CollectionChangedEventManager.AddListener(existing, this);
+                    reverseNameMap[existing] = name;
+                    allOptionDictionaryContent[name] = GetCopyOfOptionDictionaryContent(existing);
+                }
             }
         }
 
@@ -357,6 +366,8 @@ namespace GaldaLor.Synergy.Model.Things
                     {
                         toOverwrite = new OptionDictionary();
                         SetOptionDictionaryOnInstance(name, toOverwrite);
+                        CollectionChangedEventManager.AddListener(toOverwrite, this);
+                        reverseNameMap[toOverwrite] = name;
                     }
                     // Clearing first drops keys that were added after the snapshot was taken.
                     toOverwrite.Clear();
@@ -364,6 +375,12 @@ namespace GaldaLor.Synergy.Model.Things
                 }
                 else
                 {
+                    var toRemove = GetOptionDictionaryFromInstance(name);
+                    if (toRemove != null)
+                    {
+                        CollectionChangedEventManager.RemoveListener(toRemove, this);
+                        reverseNameMap.Remove(toRemove);
+                    }
                     SetOptionDictionaryOnInstance(name, null);
                 }
             }
