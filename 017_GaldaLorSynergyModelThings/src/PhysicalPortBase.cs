@@ -46,6 +46,6 @@ public abstract class PhysicalPortBase : PortBase, IWantToRegisterIndexes
     }
 
     public override bool IsPhysical { get { return true; }}
-    public override IHaveCards Controller { get { return Card.Controller; }}
+    public override IHaveCards Controller { get { return Card == null ? null : Card.Controller; }}
 }
 }
