@@ -452,8 +452,8 @@ namespace GaldaLor.Synergy.Model.Things
 			AllDrives.DeleteAll();
 			Stacks.DeleteAll();
 			Controllers.DeleteAll();
-			Policies.DeleteAll();
-			Switches.DeleteAll();
+			Policies.Where(policy => policy.StorageSystem == this).ToList().ForEach(policy => policy.Delete());
+			Switches.Where(s => s.StorageSystem == this).ToList().ForEach(s => s.Delete());
 			Bridges.DeleteAll();
 		}
 
