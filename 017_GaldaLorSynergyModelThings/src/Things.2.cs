@@ -308,7 +308,7 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 DriveCountSummary = driveCount,
                 UsableCapacity_GiB = CalculateEstimatedCapacity(driveSummary, driveCount.DataCount, snapReserve),
-                MarketingCapacity_GB = driveSummary.RawMarketingCapacity * totalDisksInAggr
+                MarketingCapacity_GB = driveSummary.RawMarketingCapacity * totalDisks
             };
 
         }
