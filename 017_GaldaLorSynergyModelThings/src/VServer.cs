@@ -281,9 +281,11 @@ namespace GaldaLor.Synergy.Model.Things
             {
                 // Aggregate names are joined with single spaces. A name that contains a space
                 // would split into two entries on the way back.
+                updatingMappedAggregates = true;
                 SpaceDelimitedMappedAggregatesList = string.Join(" ", mappedAggregates);
+                updatingMappedAggregates = false;
             }
-            else if (ReferenceEquals(sender, this) && e is PropertyChangedEventArgs && ((PropertyChangedEventArgs)e).PropertyName == "SpaceDelimitedMappedAggregatesList")
+            else if (ReferenceEquals(sender, this) && e is PropertyChangedEventArgs && ((PropertyChangedEventArgs)e).PropertyName == "SpaceDelimitedMappedAggregatesList" && !updatingMappedAggregates)
             {
                 ReplaceContentsOfMappedAggregatesCollection();
             }
@@ -305,9 +307,10 @@ namespace GaldaLor.Synergy.Model.Things
         private void ReplaceContentsOfMappedAggregatesCollection()
         {
             updatingMappedAggregates = true;
+            mappedAggregates.Clear();
             string list = SpaceDelimitedMappedAggregatesList ?? string.Empty;
             // Duplicates and names already present are skipped, e.g. "a  b a" adds a and b once
-            // each. Existing entries are not removed first.
+            // each. Existing entries are removed first.
             foreach (string aggregate in list.Split(' ').Distinct())
             {
                 if (!string.IsNullOrEmpty(aggregate) && !mappedAggregates.Contains(aggregate))
