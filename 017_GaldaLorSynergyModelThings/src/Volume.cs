@@ -55,10 +55,13 @@ namespace GaldaLor.Synergy.Model.Things
         }
 
         /// <summary>
-        /// Always returns 1, so no volume ever compares equal to or less than another.
+        /// Orders volumes by name; anything that is not a volume sorts before every volume.
         /// </summary>
         public int CompareTo(object obj){
-            return 1;
+            if (ReferenceEquals(this, obj)) return 0;
+            var other = obj as Volume;
+            if (other == null) return 1;
+            return string.CompareOrdinal(Name, other.Name);
         }
 
         [OnDeserialized]
