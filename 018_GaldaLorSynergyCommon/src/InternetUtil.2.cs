@@ -5,6 +5,7 @@ namespace GaldaLor.Synergy.Common
     using System.Net;
     using System.Net.Security;
     using System.Security.Cryptography.X509Certificates;
+    using System.Text.RegularExpressions;
     using System.Threading;
     using System.Runtime.InteropServices;
     using GaldaLor.Synergy.BootStrap;
@@ -253,12 +254,14 @@ namespace GaldaLor.Synergy.Common
             {
                 // Getting the request stream opens the connection. Method and headers cannot
                 // change after this point.
-                Stream postData = request.GetRequestStream();
-                int contentLength = byteData.Length;
-                postData.Write(byteData, 0, contentLength);
-                // The body must be closed before reading the response, otherwise the request is
-                // not complete.
-                postData.Close();
+                using (Stream postData = request.GetRequestStream())
+                {
+                    int contentLength = byteData.Length;
+                    postData.Write(byteData, 0, contentLength);
+                    // The body must be closed before reading the response, otherwise the request is
+                    // not complete.
+                    postData.Close();
+                }
 
                 // Non-success responses are returned as well, so a 4xx or 5xx body is also read
                 // into response.
@@ -383,16 +386,17 @@ namespace GaldaLor.Synergy.Common
 
                 // A failure with no HTTP response leaves resp null. The next line then throws, and
                 // the catch turns that into a null result.
-                HttpWebResponse resp = (HttpWebResponse)this.GetHttpWebResponse(request);
-
-                StreamReader loResponseStream = new StreamReader(resp.GetResponseStream());
-                string retVal = loResponseStream.ReadToEnd();
-
-                // Only a 200 body is returned. Any other status, including redirects, which are
-                // not followed, yields null even though the body was read.
-                if (resp.StatusCode == HttpStatusCode.OK)
+                using (HttpWebResponse resp = (HttpWebResponse)this.GetHttpWebResponse(request))
+                using (StreamReader loResponseStream = new StreamReader(resp.GetResponseStream()))
                 {
-                    response = retVal;
+                    string retVal = loResponseStream.ReadToEnd();
+
+                    // Only a 200 body is returned. Any other status, including redirects, which are
+                    // not followed, yields null even though the body was read.
+                    if (resp.StatusCode == HttpStatusCode.OK)
+                    {
+                        response = retVal;
+                    }
                 }
             }
             catch
@@ -444,10 +448,9 @@ namespace GaldaLor.Synergy.Common
             for (int i = 0; i < parts.Length; i++)
             {
                 char[] equalSeparator = { '=' };
-                // A segment that holds more than one '=' splits into more than two pieces and is
-                // skipped. A value containing '=' therefore drops the whole segment, including the
-                // name when it is the first one.
-                string[] cookiePair = parts[i].Split(equalSeparator);
+                // A segment is split at its first '=' only, so a value containing '=' is kept
+                // whole. A segment with no '=' is skipped.
+                string[] cookiePair = parts[i].Split(equalSeparator, 2);
                 if (cookiePair.Length == 2)
                 {
                     string key = cookiePair[0].Trim();
@@ -499,12 +502,20 @@ namespace GaldaLor.Synergy.Common
                 // swallows it, and the method returns null.
                 string setCookie = headers[HttpResponseHeader.SetCookie];
                 char[] delimiter = { ',' };
-                // Several cookies in one header are joined by commas. Any "expires" date also
-                // contains a comma and gets split, but the fragment holding the name still parses.
-                string[] multipleCookies = setCookie.Split(delimiter);
+                // Several cookies in one header are joined by commas. Only commas followed by a
+                // name=value pair start a new cookie, so the comma in an "expires" date is kept.
+                string[] multipleCookies = Regex.Split(setCookie, ",(?=\\s*[^;,\\s]+=)");
                 foreach (string thisCookie in multipleCookies)
                 {
-                    Cookie newCookie = ParseCookieFromSetCookieHeader(thisCookie);
+                    Cookie newCookie;
+                    try
+                    {
+                        newCookie = ParseCookieFromSetCookieHeader(thisCookie);
+                    }
+                    catch (CookieException)
+                    {
+                        continue;
+                    }
                     // The name match ignores case. The first matching cookie wins.
                     if (StringComparer.InvariantCultureIgnoreCase.Compare(cookieName, newCookie.Name) == 0)
                     {
