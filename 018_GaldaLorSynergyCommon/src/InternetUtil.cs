@@ -9,6 +9,7 @@
  * the browser control.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -216,10 +217,12 @@ namespace GaldaLor.Synergy.Common
 
             if ((request != null) && (byteData != null) && (response != null))
             {
-                Stream stream = request.GetRequestStream();
-                int length = byteData.Length;
-                stream.Write(byteData, 0, length);
-                stream.Close();
+                using (Stream stream = request.GetRequestStream())
+                {
+                    int length = byteData.Length;
+                    stream.Write(byteData, 0, length);
+                    stream.Close();
+                }
 
                 configDataResponse = (HttpWebResponse)this.GetHttpWebResponse(request);
 
@@ -342,16 +345,19 @@ namespace GaldaLor.Synergy.Common
                 if (cookie != null)
                     request.CookieContainer.Add(cookie);
 
-                HttpWebResponse configDataResponse = (HttpWebResponse)GetHttpWebResponse(request);
+                using (HttpWebResponse configDataResponse = (HttpWebResponse)GetHttpWebResponse(request))
+                {
+                    // if the get request is successful, retrieve the stream response
+                    using (StreamReader reader = new StreamReader(configDataResponse.GetResponseStream()))
+                    {
+                        // The body is read before the status check, so for example a 404 page is fully
+                        // read and then discarded.
+                        string responseText = reader.ReadToEnd();
 
-                // if the get request is successful, retrieve the stream response
-                StreamReader reader = new StreamReader(configDataResponse.GetResponseStream());
-                // The body is read before the status check, so for example a 404 page is fully
-                // read and then discarded.
-                string responseText = reader.ReadToEnd();
-
-                if (configDataResponse.StatusCode == HttpStatusCode.OK)
-                    responseString = responseText;
+                        if (configDataResponse.StatusCode == HttpStatusCode.OK)
+                            responseString = responseText;
+                    }
+                }
 
             }
             catch
@@ -473,17 +479,26 @@ namespace GaldaLor.Synergy.Common
             try
             {
                 // WebHeaderCollection joins several Set-Cookie headers into one comma-separated
-                // string, so splitting on ',' gives one header value per cookie, each parsed
+                // string, so splitting on ',' (keeping commas inside expires dates) gives one
+                // header value per cookie, each parsed
                 // separately. A missing header gives null, Split then throws, and the catch
-                // returns null; any parse failure ends the same way.
+                // returns null; a cookie that fails to parse is skipped.
                 string connectCookieValue = headers[System.Net.HttpResponseHeader.SetCookie];
 
                 char[] cookieSeparator = new char[] {','};
-                string[] cookies = connectCookieValue.Split(cookieSeparator);
+                string[] cookies = SplitSetCookieHeader(connectCookieValue, cookieSeparator);
 
                 foreach (string cookieString in cookies)
                 {
-                    Cookie nextCookie = ParseCookieFromSetCookieHeader(cookieString);
+                    Cookie nextCookie;
+                    try
+                    {
+                        nextCookie = ParseCookieFromSetCookieHeader(cookieString);
+                    }
+                    catch (CookieException)
+                    {
+                        continue;
+                    }
 
                     // Names are compared case-insensitively and the first match wins; later
                     // cookies with the same name are ignored. Leading spaces left by the comma
@@ -499,6 +514,26 @@ namespace GaldaLor.Synergy.Common
             }
 
             return null;
+        }
+
+        private static string[] SplitSetCookieHeader(string headerValue, char[] separator)
+        {
+            List<string> cookies = new List<string>();
+            foreach (string piece in headerValue.Split(separator))
+            {
+                if (cookies.Count > 0)
+                {
+                    string last = cookies[cookies.Count - 1];
+                    string lastAttr = last.Substring(last.LastIndexOf(';') + 1).Trim();
+                    if (lastAttr.StartsWith("expires=", StringComparison.OrdinalIgnoreCase) && lastAttr.IndexOf(',') < 0)
+                    {
+                        cookies[cookies.Count - 1] = last + "," + piece;
+                        continue;
+                    }
+                }
+                cookies.Add(piece);
+            }
+            return cookies.ToArray();
         }
     }
 }
