@@ -147,8 +147,8 @@ namespace GaldaLor.Synergy.Common
 		public string GetNetworkContextString(LoginContext context)
 		{
 			string result = Resource.CONTEXT_UNKNOWN;
-			if (Context == LoginContext.Internal) result = Resource.STATUS_INTERNAL;
-			else if (Context == LoginContext.External) result = Resource.STATUS_EXTERNAL;
+			if (context == LoginContext.Internal) result = Resource.STATUS_INTERNAL;
+			else if (context == LoginContext.External) result = Resource.STATUS_EXTERNAL;
 			return result;
 		}
 
@@ -227,9 +227,12 @@ namespace GaldaLor.Synergy.Common
 			var response = internetUtil.GetHttpWebResponse(request) as HttpWebResponse;
 			if (response != null)
 			{
-				// The cookie is read from the raw response headers, and the fixed cookie is used
-				// when the server sent none.
-				return internetUtil.GetCookieFromResponseHeaders(response.Headers, "ObFormLoginCookie") ?? Get_HardCoded_ObFormLoginCookie();
+				using (response)
+				{
+					// The cookie is read from the raw response headers, and the fixed cookie is used
+					// when the server sent none.
+					return internetUtil.GetCookieFromResponseHeaders(response.Headers, "ObFormLoginCookie") ?? Get_HardCoded_ObFormLoginCookie();
+				}
 			}
 
 			return null;
@@ -452,6 +455,8 @@ namespace GaldaLor.Synergy.Common
 		{			LoginResult result = LoginResult.Unknown;
 			bool successfulConnect = false;
 			bool stagingTest = SynergySettings.Instance.IsStaging();
+			bool httpsCallbackSet = false;
+			HttpWebResponse response = null;
 
 			try
 			{
@@ -463,6 +468,7 @@ namespace GaldaLor.Synergy.Common
 				this.SetWebBrowserLoginCookie();
 				// This is paired with RestoreHttpsCallback, which runs after the reply is handled.
 				internetUtil.SetHttpsCallback(null);
+				httpsCallbackSet = true;
 
 				byte[] data = this.GetLoginHttpPostData(username, password);
 				int dataLength = data.Length;
@@ -472,7 +478,7 @@ namespace GaldaLor.Synergy.Common
 				request.CookieContainer.Add(GetObFormLoginCookie());
 
 				string redirectUrl = string.Empty;
-				HttpWebResponse response = internetUtil.PostHttpData( request, data, ref redirectUrl );
+				response = internetUtil.PostHttpData( request, data, ref redirectUrl );
 
 				// Only a 302 redirect counts as having reached the login service.
 				if (response != null && response.StatusCode == HttpStatusCode.Found)
@@ -552,11 +558,24 @@ namespace GaldaLor.Synergy.Common
 				}
 
 				internetUtil.RestoreHttpsCallback();
+				httpsCallbackSet = false;
 			}
 			catch (Exception )
 			{
 				// Any exception, including one from the form-cookie fetch, ends as CantConnect.
 				successfulConnect = false;
+			}
+			finally
+			{
+				if (response != null)
+				{
+					response.Close();
+				}
+
+				if (httpsCallbackSet)
+				{
+					InternetUtil.Instance.RestoreHttpsCallback();
+				}
 			}
 
 			if (!successfulConnect)
@@ -1011,8 +1030,8 @@ namespace GaldaLor.Synergy.Common
             StringBuilder sb = new StringBuilder();
             if (!string.IsNullOrEmpty(envResult))
             {
-                // Lines are split only on '\n', so values keep any trailing '\r'.
-                string[] values = envResult.Split(new char[] { '\n' });
+                // Lines are split on '\r' and '\n', so values carry no trailing '\r'.
+                string[] values = envResult.Split(new char[] { '\r', '\n' });
                 foreach (string value in values)
                 {
                     // The key must be HTTP_ followed by capitals or underscores, so lines such as
@@ -1082,7 +1101,7 @@ namespace GaldaLor.Synergy.Common
 
             if (StringComparer.InvariantCultureIgnoreCase.Compare(userID, "internal") == 0)
             {
-                if (vpid.Substring(0, 1) == "9")
+                if (vpid.StartsWith("9", StringComparison.Ordinal))
                 {
                     User.Type = User.UserType.Contractor;
                 }
@@ -1124,7 +1143,10 @@ namespace GaldaLor.Synergy.Common
 				return HttpStatusCode.Unused;
 			}
 
-			return response.StatusCode;
+			using (response)
+			{
+				return response.StatusCode;
+			}
 		}
 
 		/// <summary>
