@@ -81,8 +81,8 @@ namespace GaldaLor.Synergy.Common.Providers
     private string GetHTTPResponse(string url)
     {
       InternetUtil intUtil = InternetUtil.Instance;
-      // The session cookie is sent with the probe.
-      Cookie cookie = SynergyUserCredentials.Instance.UserInfo.SessionCookie;
+      // The session cookie is sent with the probe only over HTTPS.
+      Cookie cookie = url.StartsWith("https://", StringComparison.OrdinalIgnoreCase) ? SynergyUserCredentials.Instance.UserInfo.SessionCookie : null;
       object response = intUtil.GetHttpResponse(url, cookie);
       return response != null ? response.ToString() : String.Empty;
     }
