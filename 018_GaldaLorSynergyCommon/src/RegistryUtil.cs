@@ -67,9 +67,12 @@ namespace GaldaLor.Synergy.Common
         {
             //Get the base key in the registry
             RegistryKey rootKey = Registry.ClassesRoot;
+            RegistryKey dataExtentionKey = null, dataTypeKey = null, iconKey = null, shellKey = null, openKey = null, commandKey = null, mimeTypeKey = null;
 
+            try
+            {
             //First, determine if our extension exists
-            RegistryKey dataExtentionKey = rootKey.OpenSubKey(dataExtension);
+            dataExtentionKey = rootKey.OpenSubKey(dataExtension);
 
             //It doesn't exist, so we're outta here
             if (dataExtentionKey == null) return false;
@@ -90,7 +93,7 @@ namespace GaldaLor.Synergy.Common
 
             //Now, open the key that contains the rest of the registry settings - our
             //dataTypeID
-            RegistryKey dataTypeKey = rootKey.OpenSubKey(dataType);
+            dataTypeKey = rootKey.OpenSubKey(dataType);
             if (dataTypeKey == null) return false;
 
             //"Description" value
@@ -101,7 +104,7 @@ namespace GaldaLor.Synergy.Common
             if (typeDescr != dataDescription) return false;
 
             //Since that key is valid, now open the default icon key
-            RegistryKey iconKey = dataTypeKey.OpenSubKey("DefaultIcon");
+            iconKey = dataTypeKey.OpenSubKey("DefaultIcon");
             if (iconKey == null) return false;
 
             //Should be our icon filename
@@ -116,11 +119,11 @@ namespace GaldaLor.Synergy.Common
 
             //Default icon exists
             //Now open the "shell" key
-            RegistryKey shellKey = dataTypeKey.OpenSubKey("shell");
+            shellKey = dataTypeKey.OpenSubKey("shell");
             if (shellKey == null) return false;
 
             //Now open the "open" key
-            RegistryKey openKey = shellKey.OpenSubKey("open");
+            openKey = shellKey.OpenSubKey("open");
             if (openKey == null) return false;
 
             //Command value for open key should be "&Open"
@@ -129,7 +132,7 @@ namespace GaldaLor.Synergy.Common
             if (dfltText != "&Open") return false;
 
             // Open the command key
-            RegistryKey commandKey = openKey.OpenSubKey("command");
+            commandKey = openKey.OpenSubKey("command");
             if (commandKey == null) return false;
 
             // Check the command value to be sure it's right
@@ -148,7 +151,7 @@ namespace GaldaLor.Synergy.Common
             string simpleMimeTypeKey = "MIME\\Database\\Content Type\\" + mimeType;
             // The MIME database entry must point back to this extension for the content-type
             // mapping to be complete.
-            RegistryKey mimeTypeKey = rootKey.OpenSubKey(simpleMimeTypeKey);
+            mimeTypeKey = rootKey.OpenSubKey(simpleMimeTypeKey);
             if (mimeTypeKey == null) return false;
 
             object simpleMimeTypeObj = mimeTypeKey.GetValue("Extension");
@@ -157,6 +160,11 @@ namespace GaldaLor.Synergy.Common
 
             //All looks good
             return true;
+            }
+            finally
+            {
+                CloseKeys(mimeTypeKey, commandKey, openKey, shellKey, iconKey, dataTypeKey, dataExtentionKey);
+            }
         }
 
         /// <summary>
@@ -199,6 +207,7 @@ namespace GaldaLor.Synergy.Common
         private static bool SetFileAssociations(string dataExtension, string dataType, string mimeType, string dataDescription, string iconFile)
         {
             bool result = false;
+            RegistryKey dataExtentionKey = null, dataTypeKey = null, iconKey = null, shellKey = null, openKey = null, commandKey = null, mimeTypeKey = null;
 
             try
             {
@@ -206,7 +215,7 @@ namespace GaldaLor.Synergy.Common
                 RegistryKey rootKey = Registry.ClassesRoot;
 
                 //First, determine if our extension exists
-                RegistryKey dataExtentionKey = OpenOrCreateRegistryKey(rootKey, dataExtension, true, true);
+                dataExtentionKey = OpenOrCreateRegistryKey(rootKey, dataExtension, true, true);
 
                 //Failed to open the key, so something's wrong
                 if (dataExtentionKey == null) return false;
@@ -231,7 +240,7 @@ namespace GaldaLor.Synergy.Common
 
                 //Now, open the key that contains the rest of the registry settings - our
                 //dataTypeID.  If the key doesn't exist, make it
-                RegistryKey dataTypeKey = OpenOrCreateRegistryKey(rootKey, dataType, true, true);
+                dataTypeKey = OpenOrCreateRegistryKey(rootKey, dataType, true, true);
 
                 //Failed to open the key, so something's wrong
                 if (dataTypeKey == null) return false;
@@ -244,7 +253,7 @@ namespace GaldaLor.Synergy.Common
                 if (typeDescr != dataDescription) dataTypeKey.SetValue(string.Empty, dataDescription);
 
                 //Since that key is valid, now open the default icon key.  If the key doesn't exist, make it
-                RegistryKey iconKey = OpenOrCreateRegistryKey(dataTypeKey, "DefaultIcon", true, true);
+                iconKey = OpenOrCreateRegistryKey(dataTypeKey, "DefaultIcon", true, true);
 
                 //Failed to open the key, so something's wrong
                 if (iconKey == null) return false;
@@ -261,13 +270,13 @@ namespace GaldaLor.Synergy.Common
 
                 //Default icon exists
                 //Now open the "shell" key
-                RegistryKey shellKey = OpenOrCreateRegistryKey(dataTypeKey, "shell", true, true);
+                shellKey = OpenOrCreateRegistryKey(dataTypeKey, "shell", true, true);
                 
                 //Failed to open the key, so something's wrong
                 if (shellKey == null) return false;
 
                 //Now open the "open" key
-                RegistryKey openKey = OpenOrCreateRegistryKey(shellKey, "open", true, true);
+                openKey = OpenOrCreateRegistryKey(shellKey, "open", true, true);
 
                 //Failed to open the key, so something's wrong
                 if (openKey == null) return false;
@@ -280,7 +289,7 @@ namespace GaldaLor.Synergy.Common
                 if (dfltText != "&Open") openKey.SetValue(string.Empty, "&Open");
 
                 //Open the command key
-                RegistryKey commandKey = OpenOrCreateRegistryKey(openKey, "command", true, true);
+                commandKey = OpenOrCreateRegistryKey(openKey, "command", true, true);
 
                 //Failed to open the key, so something's wrong
                 if (commandKey == null) return false;
@@ -301,7 +310,7 @@ namespace GaldaLor.Synergy.Common
                 // Now check to set the right MIME type/Extension association
                 string simpleMimeTypeKey = "MIME\\Database\\Content Type\\" + mimeType;
                 // Opened writable because its Extension value may be rewritten below.
-                RegistryKey mimeTypeKey = rootKey.OpenSubKey(simpleMimeTypeKey, true);
+                mimeTypeKey = rootKey.OpenSubKey(simpleMimeTypeKey, true);
                
                 //If the key doesn't exist, we have an invalid reg but we can still fail gracefully
                 if (mimeTypeKey == null)
@@ -321,8 +330,20 @@ namespace GaldaLor.Synergy.Common
             {
                 result = false;
             }
+            finally
+            {
+                CloseKeys(mimeTypeKey, commandKey, openKey, shellKey, iconKey, dataTypeKey, dataExtentionKey);
+            }
 
             return result;
+        }
+
+        private static void CloseKeys(params RegistryKey[] keys)
+        {
+            foreach (RegistryKey key in keys)
+            {
+                if (key != null) key.Close();
+            }
         }
 
         private static string GetFullFilePath(string filename)
