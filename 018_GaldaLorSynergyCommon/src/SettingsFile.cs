@@ -173,13 +173,14 @@ namespace GaldaLor.Synergy.Common
             settings.OmitXmlDeclaration = true;
 
             // Create XML writer.
-            XmlWriter xmlWriter = XmlWriter.Create(SettingsXmlFileName, settings);
+            using (XmlWriter xmlWriter = XmlWriter.Create(SettingsXmlFileName, settings))
+            {
+                // Write XML file.
+                xmlSettings.Save(xmlWriter);
 
-            // Write XML file.
-            xmlSettings.Save(xmlWriter);
-
-            // Close XML writer.
-            xmlWriter.Close();
+                // Close XML writer.
+                xmlWriter.Close();
+            }
         }
 
         #endregion
