@@ -230,13 +230,17 @@ namespace GaldaLor.Synergy.Common
                 {
                     StringBuilder theDump = new StringBuilder();
 
-                    // Every public property of the user is dumped, including the CRM password and
-                    // the session cookie.
+                    // Every public property of the user is dumped. Values of password and cookie
+                    // properties are masked.
                     Dictionary<string, string> userMap = this.GetObjectPropertiesAndValues(this.userInfo);
 
                     foreach (KeyValuePair<string, string> kVP in userMap)
                     {
-                        theDump.AppendLine(string.Format("{0}: {1}", kVP.Key, kVP.Value));
+                        string theValue = (kVP.Key.IndexOf("password", StringComparison.OrdinalIgnoreCase) >= 0 ||
+                                           kVP.Key.IndexOf("cookie", StringComparison.OrdinalIgnoreCase) >= 0)
+                                           ? "<hidden>"
+                                           : kVP.Value;
+                        theDump.AppendLine(string.Format("{0}: {1}", kVP.Key, theValue));
                     }
 
                     return theDump.ToString();
@@ -354,9 +358,10 @@ namespace GaldaLor.Synergy.Common
             {
                 // A response without HTTP data gives null, and reading StatusCode then throws. The
                 // catch below reports that as ServiceUnavailable.
-                HttpWebResponse httpWebResponse = (HttpWebResponse)util.GetHttpWebResponse(webRequest);
-
-                return httpWebResponse.StatusCode;
+                using (HttpWebResponse httpWebResponse = (HttpWebResponse)util.GetHttpWebResponse(webRequest))
+                {
+                    return httpWebResponse.StatusCode;
+                }
             }
             catch (Exception exc)
             {
