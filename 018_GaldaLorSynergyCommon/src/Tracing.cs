@@ -159,7 +159,7 @@ namespace GaldaLor.Synergy.Common
 					{
 						// Appends so earlier entries survive, and allows other readers while
 						// writing.
-						FileStream fs = new FileStream( this.fileName, FileMode.Append, FileAccess.Write, FileShare.Read );
+						using ( FileStream fs = new FileStream( this.fileName, FileMode.Append, FileAccess.Write, FileShare.Read ) )
 						if ( fs != null )
 						{
 							StreamWriter s = new StreamWriter( fs );
