@@ -9,8 +9,8 @@ using Microsoft.Win32;
 namespace GaldaLor.Synergy.Common.Utility
 {
 	/// <summary>
-	/// Wraps one WPF Window. After Close the window reference is gone, so an instance shows only
-	/// once.
+	/// Wraps one WPF Window. After a Close that is not cancelled the window reference is gone, so
+	/// an instance shows only once.
 	/// </summary>
 	public class DialogBox
 	{
@@ -232,7 +232,10 @@ namespace GaldaLor.Synergy.Common.Utility
 			{
 				Closed = true;
 				dialogWindow.Close();
-				dialogWindow = null;
+				if ( canClose )
+				{
+					dialogWindow = null;
+				}
 			}
 		}
 
