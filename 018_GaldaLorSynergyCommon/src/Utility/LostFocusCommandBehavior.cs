@@ -24,10 +24,11 @@ namespace GaldaLor.Synergy.Common.Utility
         {
             var TextBox = obj as System.Windows.Controls.TextBox;
 
-            if (TextBox != null && (bool)e.NewValue)
+            if (TextBox != null)
             {
                 TextBox.LostFocus -= OnLostFocus;
-                TextBox.LostFocus += OnLostFocus;
+                if ((bool)e.NewValue)
+                    TextBox.LostFocus += OnLostFocus;
             }
         }
 
