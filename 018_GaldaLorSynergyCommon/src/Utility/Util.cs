@@ -29,7 +29,7 @@ namespace GaldaLor.Synergy.Common.Utility
 
             if (beginIndex > 0 && endIndex > beginIndex)
             {
-                string tempIndex = name.Trim().Substring(beginIndex + 1, endIndex - 1 - beginIndex);
+                string tempIndex = name.Substring(beginIndex + 1, endIndex - 1 - beginIndex);
 
                 if (!string.IsNullOrEmpty(tempIndex))
                 {
