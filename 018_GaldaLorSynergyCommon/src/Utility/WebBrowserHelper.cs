@@ -68,7 +68,10 @@ namespace GaldaLor.Synergy.Common.Utility
             {
                 var html = e.NewValue as String;
 
-                browser.NavigateToString(html);
+                if (!String.IsNullOrEmpty(html))
+                {
+                    browser.NavigateToString(html);
+                }
 
 
             }

@@ -90,7 +90,10 @@ namespace GaldaLor.Synergy.BootStrap.Utility
             if (webBrowser != null)
             {
                 string htmlText = e.NewValue as string;
-                webBrowser.NavigateToString(htmlText);
+                if (!string.IsNullOrEmpty(htmlText))
+                {
+                    webBrowser.NavigateToString(htmlText);
+                }
             }
         }
 
