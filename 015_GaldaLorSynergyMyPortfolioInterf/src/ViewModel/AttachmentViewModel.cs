@@ -237,7 +237,18 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 // system language; other errors are reported to the user.
                 if (w.NativeErrorCode == 1155)
                 {
-                    Win32Helper.ShowOpenWithDialog(FilePath);
+                    try
+                    {
+                        Win32Helper.ShowOpenWithDialog(FilePath);
+                    }
+                    catch (System.ComponentModel.Win32Exception openWith)
+                    {
+                        // Cancelling the open-with dialog (1223) is not an error.
+                        if (openWith.NativeErrorCode != 1223)
+                        {
+                            MessageBox.Show(openWith.Message, "Cannot open the attachement", MessageBoxButton.OK, MessageBoxImage.Error);
+                        }
+                    }
                 }
                 else
                 {

@@ -53,7 +53,10 @@ namespace GaldaLor.Synergy.Common.Utility
             sei.File = fileName;
             sei.Show = SWNORMAL;
 
-            ShellExecuteEx(ref sei);
+            if (!ShellExecuteEx(ref sei))
+            {
+                throw new Win32Exception(Marshal.GetLastWin32Error());
+            }
         }
     }
 }
