@@ -61,11 +61,12 @@ namespace GaldaLor.Synergy.Common
             {
                 try
                 {
-                    // This reader is never closed, so the file handle lasts until the reader is
-                    // garbage-collected.
-                    XmlReader xr = XmlReader.Create(strFileName, settings);
-                    xmlDoc = new XmlDocument();
-                    xmlDoc.Load(xr);
+                    // The reader is closed once the document has been loaded or the load fails.
+                    using (XmlReader xr = XmlReader.Create(strFileName, settings))
+                    {
+                        xmlDoc = new XmlDocument();
+                        xmlDoc.Load(xr);
+                    }
                 }
 
                 catch (Exception)
@@ -143,7 +144,7 @@ namespace GaldaLor.Synergy.Common
                 return;
             }
 
-            // This waits until the target can be renamed. It gives up after 50 tries of 150 ms,
+            // This waits until the target can be opened exclusively. It gives up after 50 tries of 150 ms,
             // about 7.5 seconds, and then the write is attempted anyway.
             CheckFileAccessibility(fileName);
 
@@ -207,8 +208,9 @@ namespace GaldaLor.Synergy.Common
                 }
 
                 // or if this fails
-                info.MoveTo(strFilename + ".bak");
-                info.MoveTo(strFilename);
+                using (FileStream probe = info.Open(FileMode.Open, FileAccess.Write, FileShare.None))
+                {
+                }
             }
 
             catch (Exception)
@@ -543,9 +545,16 @@ namespace GaldaLor.Synergy.Common
             
             catch
             {
-                // Any failure returns null, whether a network error, a timeout or a bad URL. The
-                // response is not closed on these paths.
+                // Any failure returns null, whether a network error, a timeout or a bad URL.
                 responseData = null;
+            }
+
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                if (pageResponse != null)
+                    pageResponse.Close();
             }
 
             return responseData;
