@@ -136,11 +136,10 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
         /// <returns>A Presentaiton from the templates given.</returns>
         public Presentation BuildPresentation() 
         {
-            // These are locals that shadow the fields. The steps below work on this.pres and
-            // this.resource, which must already be loaded by LoadPPT, and the returned object is
-            // this unused local.
-            Presentation pres = new Presentation(this.templateFileName);
-            Presentation resource = new Presentation(this.resourceFileName);
+            // These load the fields that the steps below work on, this.pres and this.resource,
+            // and the returned object is this.pres.
+            this.pres = new Presentation(this.templateFileName);
+            this.resource = new Presentation(this.resourceFileName);
 
             // The power tables are built before the BOM slides are cloned. The table code counts
             // from a fixed slide position of 4, and inserting BOM copies first would shift that
@@ -153,7 +152,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
             // values.
             this.CopySummaries();
 
-            return pres;
+            return this.pres;
         }
 
         /// <summary>
