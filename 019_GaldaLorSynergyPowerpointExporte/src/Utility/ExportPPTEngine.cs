@@ -92,8 +92,10 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
         {
             Presentation presTemp = new Presentation(templateFileName);
             Presentation resourceTemp = new Presentation(resourceFileName);
+            this.pres = presTemp;
+            this.resource = resourceTemp;
 
-            // These generators work on the pres and resource fields filled by LoadPPT.
+            // These generators work on the pres and resource fields set above.
             GeneratePowerConsumptionTables();
             GenerateDrawingConcept();
 
