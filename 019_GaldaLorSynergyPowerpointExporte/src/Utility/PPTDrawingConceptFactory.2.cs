@@ -142,9 +142,10 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
             string controllerInfo;
 
             // For V-Series only one placeholder controller is drawn, centred, and no heartbeat is
-            // added. controller2 keeps any value from an earlier slide.
+            // added. controller2 is cleared for this slide.
             if (ss.BoundPlatformIfKnown.PlatformModelRow.PlatformFamilyRow.PlatformGroupRow.Name.Equals("V-Series"))
             {
+                this.controller2 = null;
                 controllerInfo = $"{ss.BoundPlatformIfKnown.PlatformModel}\nV Series Drawing not supported";
                 this.controller1 = AddController(s, ss, this.controller1, controllerInfo, counter, .5);
                 return;
@@ -534,7 +535,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
                     {
                         ConnectShelvesToController(s, shape, this.controller1);
                         //For non 2000 series controllers, we have duplex config, to double connect it.
-                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers)
+                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers && this.controller2 != null)
                         {
                             ConnectShelvesToController(s, shape, this.controller2);
                         }
@@ -729,7 +730,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
             //Add heart beat
             Shape heartBeat = AddComponentToSlide(s, "Heartbeat", 0);
             //Set heart beat position
-            heartBeat.X = (controller1.X + controller2.X + controller2.Width) / 2;
+            heartBeat.X = (controller1.X + controller2.X + controller2.Width) / 2 - heartBeat.Width / 2;
             // The heartbeat is centred vertically on controller1.
             heartBeat.Y = (controller1.Height - heartBeat.Height) / 2 + controller1.Y;
         }
@@ -763,6 +764,8 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
             catch (PptEditException)
             {
                 Console.WriteLine("Failed to connect shapes {0} to {1}", shape1, shape2);
+                slide.Shapes.Remove(connector);
+                return null;
             }
 
             return connector;

@@ -472,9 +472,10 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
 
         private void AddHeartBeat(Slide s, Shape controller1, Shape controller2) {
             Shape heartbeat = AddComponentToSlide(s, "Heartbeat", 0);
-            // X is the midpoint between controller1's left edge and controller2's right edge:
-            // 1600, 3600 and width 600 give (1600 + 4200) / 2 = 2900.
-            heartbeat.X = (controller1.X + controller2.X + controller2.Width) / 2;
+            // X centres the heartbeat on the midpoint between controller1's left edge and
+            // controller2's right edge: 1600, 3600, width 600 and heartbeat width 200 give
+            // (1600 + 4200) / 2 - 100 = 2800.
+            heartbeat.X = (controller1.X + controller2.X + controller2.Width) / 2 - heartbeat.Width / 2;
             // Centres the heartbeat vertically on controller1.
             heartbeat.Y = (controller1.Height - heartbeat.Height) / 2 + controller1.Y;
         }
