@@ -96,6 +96,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
             if (ss.BoundPlatformIfKnown.PlatformModelRow.PlatformFamilyRow.PlatformGroupRow.Name.Equals("V-Series")) {
                 controllerInfo = String.Format("{0}\nV Series Drawing not supported", ss.BoundPlatformIfKnown.PlatformModel);
                 controller1 = AddController(s, ss, controller1, controllerInfo, counter, 0.5);
+                controller2 = null;
                 return;
             }
 
@@ -325,7 +326,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
                         ConnectShelvesToController(s, component, controller1);
                         // With two single-controller chassis, both controllers are wired to the
                         // stack's first shelf.
-                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers) {    // e.g. FAS80x0
+                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers && controller2 != null) {    // e.g. FAS80x0
                             ConnectShelvesToController(s, component, controller2);
                         }
                     }
