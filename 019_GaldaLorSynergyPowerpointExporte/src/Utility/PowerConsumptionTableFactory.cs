@@ -76,14 +76,13 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility
 
                 List<string[]> dataTable = GetEnvironmentsRows(environmentalSummary.Environmentals.ToList(), false);
 
-                // The split test counts environmental rows, while the paging counts built table
-                // rows (component rows plus the total row), and splits them into ceil(rows / 7)
-                // slides.
-                if (TooManyRows(environmentalSummary.Environmentals.ToList().Count))
+                // The split test and the paging both count built table rows (component rows plus
+                // the total row), and the paging splits them into ceil(rows / 7) slides.
+                if (TooManyRows(dataTable.Count))
                 {
                     // The multi-slide path returns how many slides it filled, so the counter moves
-                    // past all of them.
-                    counter += HandleMultipleSlidePowerConsumptionTable(pres, toUse, environmentalSummary, sysName, counter, title.Paragraphs[0].Portions[0].Text, dataTable);
+                    // past all of them and the unfilled source slide, back to the blank template.
+                    counter += HandleMultipleSlidePowerConsumptionTable(pres, toUse, environmentalSummary, sysName, counter, title.Paragraphs[0].Portions[0].Text, dataTable) + 1;
                 }
                 else
                 {
