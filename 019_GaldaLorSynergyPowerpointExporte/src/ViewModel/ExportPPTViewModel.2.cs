@@ -112,10 +112,18 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
         {
             if (e.Error != null)
             {
-                // This rethrows on the thread that started the worker. The throw leaves the
-                // method, so the dialog is not closed and Explorer is not opened when the export
-                // fails.
-                throw new Exception(e.Error.Message, (e.Error));
+                // The failure is shown to the user and the options are unlocked again. The return
+                // leaves the method, so the dialog is not closed and Explorer is not opened when
+                // the export fails.
+                System.Windows.MessageBox.Show("An error occurred while generating the PowerPoint.  " + e.Error.Message,
+                    "Error Generating PowerPoint",
+                    System.Windows.MessageBoxButton.OK,
+                    System.Windows.MessageBoxImage.Hand);
+                IsProgressVisible = false;
+                IsConfigEnabled = true;
+                OnPropertyChanged("IsProgressVisible");
+                OnPropertyChanged("IsConfigEnabled");
+                return;
             }
             else
             {
