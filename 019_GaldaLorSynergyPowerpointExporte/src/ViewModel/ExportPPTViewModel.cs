@@ -139,11 +139,14 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
 
         private void BackGround_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // An exception thrown in DoWork arrives here as e.Error and is thrown again on the UI
-            // thread. Explorer is then not opened and the dialog stays open.
+            // An exception thrown in DoWork arrives here as e.Error and is shown to the user, and
+            // the settings are unlocked again. Explorer is then not opened and the dialog stays open.
             if (e.Error != null)
             {
-                throw new Exception(e.Error.Message, e.Error);
+                this.IsProgressVisible = false;
+                this.IsConfigEnabled = true;
+                MessageBox.Show("An error occurred while generating the PowerPoint.  " + e.Error.Message, "Error Generating PowerPoint", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
             // "/select," opens the containing folder with the file highlighted; the quotes keep
             // paths with spaces intact.
