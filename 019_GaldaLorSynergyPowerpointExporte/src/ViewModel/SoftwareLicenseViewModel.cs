@@ -143,7 +143,8 @@ namespace GaldaLor.Synergy.PowerpointExporter.ViewModel
         public List<string> GetSoftwares()
         {
             // Entries are visited in list order, and only checked ones are appended to the
-            // software field, which is created once in the constructor. List must not be null.
+            // software field, which is created afresh on each call. List must not be null.
+            this.software = new List<string>();
             foreach (SoftwareChoice s in this.List)
             {
                 if (s.IsChecked)
