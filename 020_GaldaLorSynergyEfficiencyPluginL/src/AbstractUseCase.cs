@@ -72,7 +72,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             }
             set {
                 workloadProvisioningOptions = value;
-                OnPropertyChanged ( "UseCaseProvisioningOptions" );
+                OnPropertyChanged ( "WorkloadProvisioningOptions" );
             }
         }
 
