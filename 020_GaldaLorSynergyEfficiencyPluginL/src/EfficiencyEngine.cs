@@ -329,6 +329,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             }
             // This also runs when the same instance was already stored, not only for newly
             // inserted workloads.
+            RemoveEventHandlers(useCase);
             AttachEventHandlers(useCase);
             OnPropertyChanged("UseCases");
             InvalidateResults();
@@ -478,6 +479,10 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
                 // Largest is measured by MaxRawCapacity_GB among the systems sensed for the same
                 // site basis.
                 BoundPlatformOSRow maxModel = FindBiggestModelInUseInSensedHardware(site);
+                if (maxModel == null)
+                {
+                    return request;
+                }
                 if (request == null)
                 {
                     return new PlatformModelRequest
@@ -646,14 +651,14 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
         }
 
         /// <summary>
-        /// Starts from "Auto". Only when the current version is null or empty and at least one
-        /// model request exists does it take the first request's requested release version instead.
+        /// Keeps the current version, or starts from "Auto" when it is null or empty. Only then, and
+        /// when the first model request has a requested release, does it take that release version.
         /// The result is then written to the options and to every workload.
         /// </summary>
         public void AssignOptionsDataOntapVersionIfNull()
         {
-            string dataONTAPversion = "Auto";
-            if (string.IsNullOrEmpty(Options.DataONTAPVersion) && PlatformModelRequests.Count > 0)
+            string dataONTAPversion = string.IsNullOrEmpty(Options.DataONTAPVersion) ? "Auto" : Options.DataONTAPVersion;
+            if (string.IsNullOrEmpty(Options.DataONTAPVersion) && PlatformModelRequests.Count > 0 && PlatformModelRequests.First().RequestedRelease != null)
             {
                 dataONTAPversion = PlatformModelRequests.First().RequestedRelease.Version;
             }
