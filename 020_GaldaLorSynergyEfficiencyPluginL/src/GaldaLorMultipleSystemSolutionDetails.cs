@@ -89,7 +89,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 			int slicesForAssumption = EstimateSliceCount(pool);
 			// Starts one below the estimate in case fewer systems suffice, but never below one; an
 			// estimate of 3 tries 2, 3, 4 and so on up to 243.
-			int minSlicesPossible = (slicesForAssumption == 1) ? 1 : slicesForAssumption - 1;
+			int minSlicesPossible = (slicesForAssumption <= 1) ? 1 : slicesForAssumption - 1;
 			int maxPossibleSliceCount = slicesForAssumption + 240; // 240 is an arbitrary number, won't take more than 240 PVs to slice?  ever? possibly?
 
 			bool solved = false;
@@ -110,6 +110,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 				}
 				catch (SiteHardwareDeterminationException)
 				{
+					solutions.Clear();
 				}
 			}
 
@@ -150,6 +151,11 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 			// The hinter is asked with this site and a null second argument; a versioned platform
 			// in the answer wins over a requested model.
 			PlatformModelRequest response = this.modelHinter(this.Site, null);
+
+			if (response == null)
+			{
+				return null;
+			}
 
 			if (response.VersionedPlatform != null)
 			{
