@@ -114,7 +114,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             }
             set {
                 blockTurnOverDailyOverlap_Percent = value;
-                OnPropertyChanged ( "BlockTurnOverDailyOverlap_Factor" );
+                OnPropertyChanged ( "BlockTurnOverDailyOverlap_Percent" );
             }
         }
 
@@ -155,7 +155,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             }
             set {
                 dataGrowthPerYear_Percent = value;
-                OnPropertyChanged ( "FileTurnOverPerDay_Percent" );
+                OnPropertyChanged ( "DataGrowthPerYear_Percent" );
             }
         }
 
