@@ -82,8 +82,11 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
                 // The rendered bitmap is registered with the presentation, and the frame is
                 // pointed at the returned id; without this step the frame keeps the template's
                 // picture.
-                int picId = presentation.Pictures.Add(new Picture(presentation, chart.RenderBitmap(chart.Size)));
+                var bitmap = chart.RenderBitmap(chart.Size);
+                int picId = presentation.Pictures.Add(new Picture(presentation, bitmap));
                 pictureFrame.PictureId = picId;
+                bitmap.Dispose();
+                chart.Dispose();
 
                 Slide slideFilledChart = slide;
                 var substitution = new SlideSubstitutions
@@ -278,11 +281,11 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
             var size = new System.Drawing.Size(600, 450);
 
             // Create a bunch of charts to get their values.
-            MakeChart(size, new FourYearCoolingRequirement());
-            MakeChart(size, new FourYearDiskRole());
-            MakeChart(size, new YearOneDiskRole());
+            MakeChart(size, new FourYearCoolingRequirement()).Dispose();
+            MakeChart(size, new FourYearDiskRole()).Dispose();
+            MakeChart(size, new YearOneDiskRole()).Dispose();
             var diskTypeChart = MakeChart(size, new FourYearDiskType());
-            MakeChart(size, new FourYearCostOfEnvironment(EfficiencyEngine.Options.CostBasis.CurrencyDisplayStr));
+            if (EfficiencyEngine.Options != null) MakeChart(size, new FourYearCostOfEnvironment(EfficiencyEngine.Options.CostBasis.CurrencyDisplayStr)).Dispose();
             var rackSpaceChart = MakeChart(size, new FourYearRackSpaceRequirement());
             var shelfCountChart = MakeChart(size, new FourYearShelfCount());
             var storageSystemChart = MakeChart(size, new FourYearStorageSystemCount());
@@ -295,6 +298,10 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
             slide.SubstituteVariables(new SlideSubstitutions("<_3YearShelfSavings>", Get3YearSavingsValue(shelfCountChart)));
             slide.SubstituteVariables(new SlideSubstitutions("<_3YearStorageSystemSavings>", Get3YearSavingsValue(storageSystemChart)));
             slide.SubstituteVariables(new SlideSubstitutions("<_3YearRackSavings>", Get3YearSavingsValue(rackSpaceChart)));
+            diskTypeChart.Dispose();
+            rackSpaceChart.Dispose();
+            shelfCountChart.Dispose();
+            storageSystemChart.Dispose();
         }
 
         /// <summary>
