@@ -26,6 +26,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific
                 {
                     object value = prop.GetValue(o, null);
 
+                    if (value != null)
                     foreach (PropertyMap firstObject in GetProperties(value, true))
                     {
                         ++countWritten;
