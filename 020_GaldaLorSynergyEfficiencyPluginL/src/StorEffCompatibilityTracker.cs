@@ -58,12 +58,9 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             cachedPlatformToReleaseMap = new Dictionary<DM.PlatformModelRow, IEnumerable<DM.OperatingSystemReleaseRow>>();
             foreach (var platform in supportedPlatforms)
             {
-                // Keeps each of the platform's bound releases that appears in the global supported
-                // list, newest first. The test is against that list, not against the kept rows. If
-                // platform P's row for release R was rejected but another platform's row for R was
-                // kept, R still appears in P's list, while P's own row for R reports
-                // IsSupportedByStorEff as false.
-                cachedPlatformToReleaseMap[platform] = platform.GetBoundPlatformOSRows().Select(bp => bp.OperatingSystemReleaseRow).Where(os => supportedReleases.Contains(os)).OrderBy(os=>os.Version).Reverse();
+                // Keeps the release of each of the platform's own bound rows that was kept, newest
+                // first, so every listed release has a row that reports IsSupportedByStorEff as true.
+                cachedPlatformToReleaseMap[platform] = platform.GetBoundPlatformOSRows().Where(bp => cachedShelfClassCompatibility.ContainsKey(bp)).Select(bp => bp.OperatingSystemReleaseRow).OrderBy(os=>os.Version).Reverse();
             }
     
 
