@@ -388,7 +388,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
         /// <summary>
         /// Is this workload expected to be kept offsite at a DR site?
         /// </summary>
-        [GaldaLorCategory("SnapMirror")]
+        [GaldaLorCategory("Category_SnapMirror")]
         [GaldaLorDisplayName("DisplayName_OffsiteMirrorKept")]
         [GaldaLorDescription("Description_OffsiteMirrorKept")]
         [ReadOnly(false)]
