@@ -52,7 +52,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
             }
             set {
                 expectedFreeSpace = value;
-                OnPropertyChanged ( "ExpectedSavings_Pct" );
+                OnPropertyChanged ( "ExpectedFreeSpace_Pct" );
             }
         }
 
