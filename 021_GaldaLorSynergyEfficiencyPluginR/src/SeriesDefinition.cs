@@ -20,8 +20,8 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Reporting {
             var points = this.Points.GetEnumerator();
             var labels = this.Labels.GetEnumerator();
             // Values and labels pair by position and stop at the shorter sequence, and i indexes
-            // the point just added, counting from zero.
-            int i = 0;
+            // the point just added, counting on from the points already present.
+            int i = factory.Points.Count;
             while (points.MoveNext() && labels.MoveNext()) {
                 factory.Points.AddY(1m * points.Current);
                 factory.Points[i].AxisLabel = labels.Current;
