@@ -28,7 +28,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Reporting {
                     var before = text.Substring(0, index);
                     var after = text.Substring(index + kvp.Key.Length);
                     text = string.Format("{0}{1}{2}", before, kvp.Value, after);
-                    index = text.IndexOf(kvp.Key);
+                    index = text.IndexOf(kvp.Key, index + kvp.Value.Length);
                 }
             }
             return text;
