@@ -229,7 +229,7 @@ namespace GaldaLor.Synergy.Model.Building
                 newPolicySpareCount = Math.Max(0, calculator.QualifyingSparesRequired - policySpareCount);
                 // No new spares needed, or the unrequested drives already cover them, ends the
                 // loop without reducing the request.
-                if (newPolicySpareCount <= 0 || group.Count - newDriveCount >= newPolicySpareCount)
+                if (newPolicySpareCount <= 0 || group.Count - newDriveCount >= newPolicySpareCount || newDriveCount == 0)
                 {
                     break;
                 }

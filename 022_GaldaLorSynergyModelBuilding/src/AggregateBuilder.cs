@@ -347,7 +347,7 @@ namespace GaldaLor.Synergy.Model.Building {
             do {
                 sparesCalculator.DriveCount = driveCount + newDriveCount;
                 newPolicySparesRequired = Math.Max(0, sparesCalculator.QualifyingSparesRequired - existingRosterCount);
-                if (newPolicySparesRequired <= 0 || (group.Count - newDriveCount) >= newPolicySparesRequired) {
+                if (newPolicySparesRequired <= 0 || (group.Count - newDriveCount) >= newPolicySparesRequired || newDriveCount == 0) {
                     break;
                 }
                 newDriveCount--;
