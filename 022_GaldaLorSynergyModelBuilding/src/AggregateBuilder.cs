@@ -370,7 +370,7 @@ namespace GaldaLor.Synergy.Model.Building {
             var driveGroup = ChooseDriveGroupForRootAggregate(controller);
             // OntapVersions since 8.1 in production have 64-bit aggregates
             bool default64BitAggregates = OntapVersion.FromVersionString(StorageSystem.BoundPlatformIfKnown.Version)
-                                          > OntapVersion.FromVersionString("8.1");
+                                          >= OntapVersion.FromVersionString("8.1");
             // The root is RAID-DP with a RAID size of 3, using 3 drives per plex: 3 in total, or 6
             // over 2 plexes when mirrored. No new policy spares are requested.
             NewAggregateAssignmentPlan newAggregatePlan = BuildNewAggregatePlan(driveGroup, RaidType.RAID_DP, 3, 3 * adjust,
