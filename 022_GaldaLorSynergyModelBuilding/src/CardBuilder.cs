@@ -52,6 +52,10 @@ namespace GaldaLor.Synergy.Model.Building
             {
                 return true;
             }
+            catch (System.InvalidOperationException)
+            {
+                return true;
+            }
         }
 
         public static int GetMaxInstancesOfCard(this Controller controller, CardRow cardInfo)
