@@ -55,7 +55,7 @@ namespace GaldaLor.Synergy.Model.Building
             return string.Format(
                 "{0} ({1}) {2:N1}k",
                 GetShortDriveCapacityDescription(capacity),
-                (drive as PhysicalDrive).PhysicalModelIfKnown != null
+                drive is PhysicalDrive && (drive as PhysicalDrive).PhysicalModelIfKnown != null
                     ? (drive as PhysicalDrive).PhysicalModelIfKnown.PartNumber
                     : "unknown",
                 drive.CapacitySummary.RotationalSpeed_kRPM);
@@ -75,7 +75,7 @@ namespace GaldaLor.Synergy.Model.Building
             return string.Format(
                 "{0} {1} {2:N1}k",
                 GetShortDriveCapacityDescription(capacity),
-                (drive as PhysicalDrive).PhysicalModelIfKnown != null
+                drive is PhysicalDrive && (drive as PhysicalDrive).PhysicalModelIfKnown != null
                     ? (drive as PhysicalDrive).PhysicalModelIfKnown.PartNumber
                     : "unknown",
                 drive.CapacitySummary.RotationalSpeed_kRPM);
