@@ -16,13 +16,13 @@ namespace GaldaLor.Synergy.Model.Building
         /// <returns>true/false</returns>
         public static bool IsDuplicatedIGroupName(ScenarioModel model, string igroupName)
         {
-            // SingleOrDefault throws if two IGroups across all controllers already share this
-            // name, so the model is expected to hold unique names.
+            // FirstOrDefault finds any IGroup across all controllers with this name, even when
+            // several already share it.
             if (model.StorageSystems
                      .SelectMany(system => system.Controllers)
                      .SelectMany(controller => controller.IGroups)
                      .Where(group => group.Name == igroupName)
-                     .SingleOrDefault() != null)
+                     .FirstOrDefault() != null)
             {
                 return true;
             }
