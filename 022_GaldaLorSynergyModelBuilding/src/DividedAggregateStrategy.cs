@@ -290,8 +290,8 @@ namespace GaldaLor.Synergy.Model.Building
             // The drive count is per plex. For example, 20 drives over 2 plexes gives 10.
             limitFinder.SelectedDriveCount = (drivesToUseInAggregate / plexes);
 
-            // The minimum is checked against the total drive count, not the per-plex count.
-            if (drivesToUseInAggregate < limitFinder.SmallestPossibleDriveCount)
+            // The minimum is checked against the per-plex drive count.
+            if ((drivesToUseInAggregate / plexes) < limitFinder.SmallestPossibleDriveCount)
                 throw new Exception(String.Format("Minimum drive count for controller is {0}, but we had {1} drives.",limitFinder.SmallestPossibleDriveCount,drivesToUseInAggregate));
 
             // A custom RAID size limit from the policy only lowers the chosen RAID size and never

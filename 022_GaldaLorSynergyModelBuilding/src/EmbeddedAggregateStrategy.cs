@@ -158,9 +158,9 @@ namespace GaldaLor.Synergy.Model.Building
             //   The way "SelectedDriveCount" is used, you put how many are in each plex.
             finder.SelectedDriveCount = (largestDriveGroupSize / plexes) - 1;
 
-            // This check runs after SelectedDriveCount is set, so the exception reports the drive
-            // total rather than the per-plex count.
-            if (largestDriveGroupSize < finder.SmallestPossibleDriveCount)
+            // The minimum is checked against the per-plex count; the exception reports the drive
+            // total.
+            if ((largestDriveGroupSize / plexes) < finder.SmallestPossibleDriveCount)
             {
                 throw new Exception(string.Format("Minimum drive count for controller is {0}, but we had {1} drives.", finder.SmallestPossibleDriveCount, largestDriveGroupSize));
             }

@@ -172,9 +172,8 @@ namespace GaldaLor.Synergy.Model.Building
             // The selected count is per plex: 20 usable drives with a plex modifier of 2 give 10.
             aggregateLimitFinder.SelectedDriveCount = useableDriveCount / plexModifier;
                         
-            // This check compares the total usable count, not the per-plex count set above,
-            // against the minimum.
-            if( useableDriveCount < aggregateLimitFinder.SmallestPossibleDriveCount )
+            // The minimum is checked against the per-plex count set above.
+            if( (useableDriveCount / plexModifier) < aggregateLimitFinder.SmallestPossibleDriveCount )
                 throw new Exception( string.Format( "Minimum drive count for controller is {0}, but we had {1} drives.", aggregateLimitFinder.SmallestPossibleDriveCount, useableDriveCount ) );
 
             // The policy's RAID-size limit for this drive type acts only as an upper bound on the
