@@ -106,11 +106,11 @@ namespace GaldaLor.Synergy.Model.Building
             var hashCode = spec.GetHashCode();
             DriveSpec interned = null;
 
-            // Lookup is by hash only: two specs that differ but share a hash code return the first
-            // one stored.
+            // Lookup is by hash, then by value: a spec that differs from the one stored under its
+            // hash code is returned as is, without being shared.
             if (specsByHashCode.TryGetValue(hashCode, out interned))
             {
-                return interned;
+                return interned.Equals(spec) ? interned : spec;
             }
 
             specsByHashCode[hashCode] = spec;
