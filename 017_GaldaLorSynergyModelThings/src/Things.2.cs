@@ -349,10 +349,9 @@ namespace GaldaLor.Synergy.Model.Things
                     driveCountSummary += GetFakedAggrDriveCountSummary(limitFinder);
                 }
 
-                // The strict comparison means a remainder exactly equal to
-                // SmallestPossibleDriveCount gets no aggregate. In the 20-drive example, the
-                // remaining 10 > 5 forms a second aggregate of 10.
-                if (driveCount - driveCountToBeDivided > limitFinder.SmallestPossibleDriveCount)
+                // A remainder of at least SmallestPossibleDriveCount forms another aggregate. In
+                // the 20-drive example, the remaining 10 forms a second aggregate of 10.
+                if (driveCount - driveCountToBeDivided >= limitFinder.SmallestPossibleDriveCount)
                 {
                     limitFinder.SelectedDriveCount = driveCount - driveCountToBeDivided;
                     driveCountSummary += GetFakedAggrDriveCountSummary(limitFinder);

@@ -212,9 +212,9 @@ namespace GaldaLor.Synergy.Model.Building
                     limitFinder.SelectedDriveCount = rootCount;
                     tot += GetFakedAggrDriveCountSummary(limitFinder);
                 }
-                // The rest forms another aggregate only if it is strictly larger than the smallest
-                // allowed size.
-                if (driveCount - rootCount > limitFinder.SmallestPossibleDriveCount)
+                // The rest forms another aggregate only if it is at least the smallest allowed
+                // size.
+                if (driveCount - rootCount >= limitFinder.SmallestPossibleDriveCount)
                 {
                     limitFinder.SelectedDriveCount = driveCount - rootCount;
                     tot += GetFakedAggrDriveCountSummary(limitFinder);
