@@ -139,12 +139,13 @@ namespace GaldaLor.Synergy.Model.Building
                 else
                    major = 0;
 
+                var messageCount = messages.Count;
                 newModel = GetModelByLowerVersion(versionSelves, major, minor, build, revision);
 
-                if (newModel != null)
+                if (newModel != null && messages.Count == messageCount)
                 {
-                    // Every level of recursion that finds a match adds this message, so one
-                    // adjustment can add several identical warnings.
+                    // Only the deepest level of recursion that finds a match adds this message,
+                    // so one adjustment adds a single warning.
                     messages.Add(
                         String.Format("Model {0} version is automatically adjusted"
                                       + " from {1} to {2}",
