@@ -14,9 +14,8 @@ namespace GaldaLor.Synergy.Model.Things
 
         /// <summary>
         /// Among bindings for the same model and mode, only the best-scoring group is kept; within
-        /// it, the lowest version above the desired one wins, otherwise the highest below it. An
-        /// exact match is never returned by these comparisons, and First throws when nothing
-        /// matches.
+        /// it, the lowest version at or above the desired one wins, otherwise the highest below it.
+        /// When nothing matches, null is returned.
         /// </summary>
         public static BoundPlatformOSRow GetClosestBindingOrDefault(string platformModel, string ontapVersion, bool isClusterMode)
         {
@@ -30,11 +29,11 @@ namespace GaldaLor.Synergy.Model.Things
                 select g;
 
             var bestMatch =
-                from b in possibleBPOSs.First()
+                from b in possibleBPOSs.FirstOrDefault() ?? Enumerable.Empty<BoundPlatformOSRow>()
                 orderby (OntapVersion)b.Version
                 select b;
 
-            var versionGreaterThanDesired = bestMatch.FirstOrDefault((b) => (OntapVersion)b.Version > desiredVersion);
+            var versionGreaterThanDesired = bestMatch.FirstOrDefault((b) => (OntapVersion)b.Version >= desiredVersion);
             var versionLessThanDesired = bestMatch.LastOrDefault((b) => (OntapVersion)b.Version < desiredVersion);
 
             var chosenBOPS = versionGreaterThanDesired ?? versionLessThanDesired;
