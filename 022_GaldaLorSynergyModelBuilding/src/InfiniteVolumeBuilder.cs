@@ -242,7 +242,7 @@ private static IEnumerable<Aggregate> GetUsableAggregates(VServer vserver) => vs
 		private decimal DetermineTotalDataConstituenSizePerNode()
 		{
 			var volSize = this.InfiniteVolume.ProvisionedSize_Bytes;
-			var nsConstituentCount = this.InfiniteVolume.EnableSnapdiff ? vserver.FindAllNodes().Count() : 2;
+			var nsConstituentCount = DetermineNumberOfNS(this.InfiniteVolume.EnableSnapdiff);
 
 			// Data space is what remains after every namespace copy. That remainder is shared
 			// evenly by the nodes.
