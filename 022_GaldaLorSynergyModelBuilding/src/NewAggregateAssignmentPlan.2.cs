@@ -72,26 +72,24 @@ namespace GaldaLor.Synergy.Model.Building
             {
                 return;
             }
-            IEnumerable<Drive> driveNotInNeededPool = null;
-            // Indexes pools as 0..Count-1, so this assumes pool keys are contiguous from zero; a
-            // gap throws KeyNotFoundException.
-            foreach (var i in Enumerable.Range(0, driveGroupByPool.Count))
+            var driveNotInNeededPool = new List<Drive>();
+            // Visits every pool by its actual key, so pool keys need not be contiguous from zero.
+            foreach (var i in driveGroupByPool.Keys)
             {
                 var spareDriveNum = i >= plexCount
                                         ? driveGroupByPool[i].Count()
                                         : driveGroupByPool[i].Count() - drivesPerPlex;
                 if (spareDriveNum > 0)
                 {
-                    // Only the last pool with extras is kept as the donor; each pass overwrites
-                    // the earlier one.
-                    driveNotInNeededPool = driveGroupByPool[i].OrderBy(d => d.Container).ToList().Take(spareDriveNum).AsEnumerable();
+                    // The extras of every pool with extras are gathered into one donor list.
+                    driveNotInNeededPool.AddRange(driveGroupByPool[i].OrderBy(d => d.Container).ToList().Take(spareDriveNum));
                 }
             }
-            if (driveNotInNeededPool == null) return;
+            if (driveNotInNeededPool.Count == 0) return;
             foreach (var needPool in neededDriveNumberByPool.Keys)
             {
                 // A needing pool is filled only when the donor can cover its whole shortfall, and
-                // every pool draws from the same first drives of the donor.
+                // the drives it takes are removed from the donor list.
                 if (driveNotInNeededPool.Count() >= neededDriveNumberByPool[needPool])
                 {
                     foreach (var drive in driveNotInNeededPool.Take(neededDriveNumberByPool[needPool]))
@@ -100,6 +98,7 @@ namespace GaldaLor.Synergy.Model.Building
                         // source again afterward.
                         drive.Pool = needPool;
                     }
+                    driveNotInNeededPool.RemoveRange(0, neededDriveNumberByPool[needPool]);
                 }
             }
         }
