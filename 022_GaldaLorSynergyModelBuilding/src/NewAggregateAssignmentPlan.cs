@@ -187,12 +187,11 @@ namespace GaldaLor.Synergy.Model.Building
             }
 
             IEnumerable<Drive> additonalDrives = null;
-            foreach (var i in Enumerable.Range(0, availableDrivesByPool.Count))
+            foreach (var i in availableDrivesByPool.Keys.OrderBy(k => k))
             {
                 // Pools numbered at or beyond plexCount are never planned, so all of their drives
                 // count as surplus. In the example above, pool 0 has a surplus of 6. The loop
-                // indexes pools 0 through Count-1, so it expects pool numbers to be contiguous
-                // from 0.
+                // visits each existing pool number in ascending order.
                 int surPlusDrives = (i >= plexCount) 
                     ? availableDrivesByPool[i].Count() // all drives in this pool are surplus
 					: availableDrivesByPool[i].Count() - drivesPerPlex;
@@ -201,9 +200,9 @@ namespace GaldaLor.Synergy.Model.Building
                 {
                     // ToList fixes the donor set, so changing Pool below does not change which
                     // drives the list holds.
-                    additonalDrives = availableDrivesByPool[i]
+                    additonalDrives = (additonalDrives ?? Enumerable.Empty<Drive>()).Concat(availableDrivesByPool[i]
                         .OrderBy(d => d.Container) // there are potentially shelves in this pool, sort so that the smallest containers are at the beginning
-                        .Take(surPlusDrives) // take (however many need to be taken over in order to fill the pools needing more drives
+                        .Take(surPlusDrives)) // take (however many need to be taken over in order to fill the pools needing more drives
                         .ToList();
                 }
             }
@@ -225,6 +224,7 @@ namespace GaldaLor.Synergy.Model.Building
                         // number.
                         drive.Pool = poolKey;
                     }
+                    additonalDrives = additonalDrives.Skip(poolsAdditionalDrivesNeed[poolKey]).ToList();
                 }
             }
         }
