@@ -80,6 +80,11 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.View
                 // if the contents of the textbox are invalid, we'll reset it.
                 textBox.Text = "0";
             }
+            catch (OverflowException)
+            {
+                // values too large to hold are clamped to the nearest bound.
+                textBox.Text = textBox.Text.TrimStart().StartsWith("-") ? "0" : Convert.ToString(maxSupportedValue);
+            }
         }
 
     }
