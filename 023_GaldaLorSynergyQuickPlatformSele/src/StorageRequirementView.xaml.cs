@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.View
                 {
                     textBox.Text = "1";
                 }
-                else if ((decimal)capacity > StorageRequirementViewModel.MaximumCapacityDefault)
+                else if (capacity > (double)StorageRequirementViewModel.MaximumCapacityDefault)
                 {
                     textBox.Text = StorageRequirementViewModel.MaximumCapacityDefault.ToString();
                 }
