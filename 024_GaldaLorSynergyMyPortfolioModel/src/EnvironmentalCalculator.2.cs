@@ -322,7 +322,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
 
         /// <summary>
         /// Adds one row per controller platform, with a quantity, for each cabinet. Systems without
-        /// a known platform model get a bare row that has no specs and no cabinet name, and those
+        /// a known platform model get a bare row that has no specs, and those
         /// rows are never merged.
         /// </summary>
         private void DetermineControllersEnvironmentalSummmary(string siteName, string cabinetName, IEnumerable<StorageSystem> storageSystemsBySite)
@@ -364,7 +364,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                         ComponentType = Environmental.Type.Controller,
                         Component = componentId,
                         Quantity = 1,
-                        ComponentSite = siteName
+                        ComponentSite = siteName,
+                        CabinetName = cabinetName
                     };
                     UpdateCabinetWeightInfoBasedOnSelectedUnit(environmental);
                     Environmentals.Add(environmental);
@@ -387,7 +388,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     environmental.ComponentSite == siteName &&
                     environmental.CabinetName == cabinetName &&
                     system.BoundPlatformIfKnown.PlatformModelId == (environmental.ComponentId as StorageSystem).BoundPlatformIfKnown.PlatformModelId &&
-                    drive == GetInternalDriveIfExists(environmental.ComponentId as StorageSystem)).SingleOrDefault();
+                    SameDrives(drive, GetInternalDriveIfExists(environmental.ComponentId as StorageSystem))).SingleOrDefault();
 
             if (filteredResultItem != null)
             {
@@ -397,6 +398,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 GetDMDataForTypeAndUpdateEnvironmentalSummary(filteredResultItem, true);
             }
             return filteredResultItem != null;
+        }
+        private static bool SameDrives(IEnumerable<DriveRow> first, IEnumerable<DriveRow> second)
+        {
+            if (first == null || second == null)
+                return first == null && second == null;
+            return first.SequenceEqual(second);
         }
         private void DetermineShelvesEnvironmentalSummmary(string siteName, string cabinetName, IEnumerable<Shelf> shelvesBySite)
         {
@@ -499,7 +506,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     Model = Model,
                     ComponentId = b.ElementAt(0),
                     ComponentType = Environmental.Type.FCBridge,
-                    Component = b.Key.PartDescription,
+                    Component = b.Key?.PartDescription,
                     Quantity = b.Count(),
                     ComponentSite = siteName,
                     CabinetName = cabinetName
@@ -533,6 +540,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             switch (environment.ComponentType)
             {
                 case Environmental.Type.Controller:
+                    if (!(environment.ComponentId is StorageSystem))
+                        break;
                     PlatformModelRow platformModelRow = (environment.ComponentId as StorageSystem).BoundPlatformIfKnown.PlatformModelRow;
                     var platformConfig = platformModelRow.GetBoundEnvPlatformConfigRows().FirstOrDefault();
                     if (platformConfig != null)
@@ -564,7 +573,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     break;
                 case Environmental.Type.FCBridge:
                     var fcBridge = environment.ComponentId as Bridge;
-                    if (fcBridge != null)
+                    if (fcBridge != null && fcBridge.SwitchModelIfKnown != null)
                     {
                         // The bridge spec is found by the first config name that contains the
                         // bridge's model name.
@@ -600,7 +609,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// <summary>
         /// Fills the per-unit specs from a product config row. With no row, rack units are still
         /// set, while outlets and weight become 0. Amps, watts, BTU and VA keep their current
-        /// values when no row or no power spec is found.
+        /// values when no row is found, and become 0 when no power spec is found.
         /// </summary>
         private void UpdateEnvironmentConfigSpecs(EnvProductConfigRow envProductConfigRow, Environmental environment, int rackUnits, bool updateSpecsAlso)
         {
@@ -633,6 +642,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     // VA is derived from watts with a 0.95 power factor. For example, 950 W gives
                     // 1000 VA.
                     environment.VA = Math.Round(environment.Watts / 0.95m, 2);
+                }
+                else
+                {
+                    environment.Amps = 0;
+                    environment.Watts = 0;
+                    environment.BTU = 0;
+                    environment.VA = 0;
                 }
             }
         }

@@ -412,8 +412,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// <summary>
         /// Controllers with a bound platform get one row per platform model and cabinet; later
         /// controllers merge into that row by raising ControllerCount. Controllers without a known
-        /// platform each get their own row keyed by a text description, with no cabinet name and no
-        /// spec lookup, so their figures are not filled from data-manager rows.
+        /// platform each get their own row keyed by a text description, with no spec lookup, so
+        /// their figures are not filled from data-manager rows.
         /// </summary>
         private void DetermineControllersEnvironmentalSummmary(string siteName, string cabinetName, IEnumerable<Controller> controllers)
         {
@@ -459,6 +459,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                         Component = importedModel,
                         Quantity = 1,
                         ComponentSite = siteName,
+                        CabinetName = cabinetName
                     };
                     UpdateCabinetWeightInfoBasedOnSelectedUnit(environments);
                     Environmentals.Add(environments);
@@ -617,7 +618,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     Model = this.Model,
                     ComponentId = b.ElementAt(0),
                     ComponentType = Environmental.Type.FCBridge,
-                    Component = b.Key.PartDescription,
+                    Component = b.Key?.PartDescription,
                     Quantity = b.Count(),
                     ComponentSite = siteName,
                     CabinetName = cabinetName
@@ -694,7 +695,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     break;
                 case Environmental.Type.FCBridge:
                     var bridge = environment.ComponentId as Bridge;
-                    if (bridge != null)
+                    if (bridge != null && bridge.SwitchModelIfKnown != null)
                     {
                         var data = LazyDataManagerLoader.DataManager.EnvProductConfig;
                         // The bridge spec is the first config whose name contains the bridge
