@@ -85,8 +85,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             resultUnit = SynergySettings.Instance.GetOptionValue("ResultUnits");
             // initially assigned Typical evaluation type
             isTypical = true;
-            //initially fill the weight for English unit, based on the option result unit selection, we will convert the weight accordingly 
-            WeightHeader = "Weight (lbs)";
+            //initially fill the weight header based on the option result unit selection
+            WeightHeader = CheckIfResultUnitSelectedIsEnglish ? "Weight (lbs)" : "Weight (kg)";
         }
 
         /// <summary>
@@ -497,13 +497,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// </summary>
         private bool CheckIfTheStorageSystemAlreadyExistsAndIncrementTheQuantity(string siteName, string cabinetName, Controller controller)
         {
-            var drive = GetInternalDriveIfExists(controller.StorageSystem);
+            var drive = GetFirstInternalDriveIfExists(controller.StorageSystem);
             Environmental environment = null;
             // SingleOrDefault relies on at most one matching row. For systems without internal
             // drives both drive lookups return null and so compare equal.
             environment = Environmentals.Where(environmental => environmental.ComponentId is Controller && environmental.ComponentSite == siteName && environmental.CabinetName == cabinetName
                                                                 && controller.StorageSystem.BoundPlatformIfKnown.PlatformModelId == (environmental.ComponentId as Controller).StorageSystem.BoundPlatformIfKnown.PlatformModelId
-                                                                && drive == GetInternalDriveIfExists((environmental.ComponentId as Controller).StorageSystem)).SingleOrDefault();
+                                                                && drive == GetFirstInternalDriveIfExists((environmental.ComponentId as Controller).StorageSystem)).SingleOrDefault();
             if (environment != null)
             {
                 environment.ControllerCount = environment.ControllerCount + 1;
@@ -653,9 +653,14 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// </summary>
         private void GetDMDataForTypeAndUpdateEnvironmentalSummary(Environmental environment, bool updateSpecsAlso)
         {
+            environment.Amps = 0;
+            environment.Watts = 0;
+            environment.BTU = 0;
+            environment.VA = 0;
             switch (environment.ComponentType)
             {
                 case Environmental.Type.Controller:
+                    if (!(environment.ComponentId is Controller)) break;
                     var platformModelRow = (environment.ComponentId as Controller).StorageSystem.BoundPlatformIfKnown.PlatformModelRow;
                     // Only the first environmental config bound to the platform is used. When
                     // there is none, no spec values are written before UpdateEnvironmentalData
@@ -731,6 +736,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 }
             }
             return null;
+        }
+
+        private DriveRow GetFirstInternalDriveIfExists(StorageSystem storageSystem)
+        {
+            var drives = GetInternalDriveIfExists(storageSystem);
+            return drives != null ? drives.FirstOrDefault() : null;
         }
 
         /// <summary>
