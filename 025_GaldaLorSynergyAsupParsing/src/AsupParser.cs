@@ -16,10 +16,9 @@ namespace GaldaLor.Synergy.Asup.Parsing
         public AsupParser() : this(LazyDataManagerLoader.DataManager){}
 
         /// <summary>
-        /// The dataManager argument is not used; the base always receives
-        /// LazyDataManagerLoader.DataManager.
+        /// The dataManager argument is passed on to the base.
         /// </summary>
-        public AsupParser(DM dataManager): base(LazyDataManagerLoader.DataManager, typeof(ParsesAsupSections))
+        public AsupParser(DM dataManager): base(dataManager, typeof(ParsesAsupSections))
         {
             Model = new PortableModel {DataManagerBasics = DataManager};
             Messenger = new AsupParsingMessenger(this);
@@ -215,9 +214,9 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
         private void SetMissingAsupInformation(Dictionary<string, string> asupDetails)
         {
-            // Despite the name, it overwrites any field whose key is present, even when the field
-            // already has a value; only absent keys keep the current value.
-            Func<string, string, string> setInitialValueIfCurrentIsNullOrEmpty = (field, key) => !asupDetails.ContainsKey(key) ? field : asupDetails[key];
+            // Fills only fields that are empty and whose key is present; all others keep their
+            // current value.
+            Func<string, string, string> setInitialValueIfCurrentIsNullOrEmpty = (field, key) => !String.IsNullOrEmpty(field) || !asupDetails.ContainsKey(key) ? field : asupDetails[key];
 
             PortableModel.StorageSystemRow storageSystem = SendingController.StorageSystemRow;
             SendingController.ImportedSystemID = setInitialValueIfCurrentIsNullOrEmpty(SendingController.ImportedSystemID, "system_id");

@@ -230,8 +230,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
         }
 
         /// <summary>
-        /// Fills blank fields from SYSCONFIG-A; a key present there overwrites the field even when
-        /// the field already had a value.
+        /// Fills blank fields from SYSCONFIG-A; a field that already has a value keeps it. Only the
+        /// IO expansion and fabric metro cluster flags, which start as "no", are overwritten.
         /// </summary>
         private void GetMissingAsupInfoFromSYSCONFIG_A(
             ref string systemId, 
@@ -265,15 +265,17 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
                     Func<string, string, string> tryUpdateField = (field, key) =>
                                                   !asupDetails.ContainsKey(key) ? field : asupDetails[key].ToString();
+                    Func<string, string, string> tryFillField = (field, key) =>
+                                                  !string.IsNullOrEmpty(field) ? field : tryUpdateField(field, key);
 
-                    systemId = tryUpdateField(systemId, "system_id");
-                    serialNumber = tryUpdateField(serialNumber, "sys_serialno");
-                    name = tryUpdateField(name, "hostname");
-                    model = tryUpdateField(model, "sys_model");
-                    version = tryUpdateField(version, "sys_version");
-                    versionType = tryUpdateField(versionType, "sys_version_type");
-                    partner_system_id = tryUpdateField(partner_system_id, "p0_system_id");
-                    partner_hostname = tryUpdateField(partner_hostname, "p0_hostname");
+                    systemId = tryFillField(systemId, "system_id");
+                    serialNumber = tryFillField(serialNumber, "sys_serialno");
+                    name = tryFillField(name, "hostname");
+                    model = tryFillField(model, "sys_model");
+                    version = tryFillField(version, "sys_version");
+                    versionType = tryFillField(versionType, "sys_version_type");
+                    partner_system_id = tryFillField(partner_system_id, "p0_system_id");
+                    partner_hostname = tryFillField(partner_hostname, "p0_hostname");
                     hasIOExpansionModule = tryUpdateField(hasIOExpansionModule, "has_io_expansion_module");
                     fabricMetroCluster = tryUpdateField(fabricMetroCluster, "fabric_metro_cluster");
                     new RefusesParsingByOntapVersionAndSystemModel(Messenger, asupDetails).Check();
