@@ -266,7 +266,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 		{
 			if (channel.Contains(":")) {
 				return stackDetails.Where(s => s.ShelfNumbers.Contains(shelfNumber)
-					                               || s.ChannelAIn.Equals(channel) || s.ChannelBOut.Equals(channel)).
+					                               && (s.ChannelAIn.Equals(channel) || s.ChannelBOut.Equals(channel))).
 					FirstOrDefault();
 			}
 
