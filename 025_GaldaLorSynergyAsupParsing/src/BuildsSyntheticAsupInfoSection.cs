@@ -86,8 +86,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
 			Match switchPortDetailMatch = Expressions.SyntheticAsupInfo.LookForSwitchPortDetail.Match(line);
 
 			// adapterType is null until the first adapter line, so a switch port line before it
-			// throws NullReferenceException.
-			if (switchPortDetailMatch.Success && adapterType.Equals("FCVI")) {
+			// does not count.
+			if (switchPortDetailMatch.Success && "FCVI".Equals(adapterType)) {
 				if (switchPortDetailMatch.Success) {
 					return true;
 				}
@@ -137,7 +137,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
 				var foundDetailsByExpression = expressions [expression];
 
 				if (foundValues.ContainsKey ("sys_serialno") && foundDetailsByExpression[0] == "sys_serialno") {
-					return;
+					continue;
 				}
 
 				var match = expression.Match (line);
