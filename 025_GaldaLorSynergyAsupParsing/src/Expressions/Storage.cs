@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.Expressions
         /// columns.
         /// </summary>
         public static readonly Regex DriveLine =
-            new Regex(@"^\[\s+(?<address>\d+)\]\s+\d+\s+\S+\s+\d+\s+\d+", RegexOptions.IgnorePatternWhitespace);
+            new Regex(@"^\[\s*(?<address>\d+)\]\s+\d+\s+\S+\s+\d+\s+\d+", RegexOptions.IgnorePatternWhitespace);
 
         /// <summary>
         /// The channel is the part of the device name before the first dot; for 0a.16 it is 0a.
