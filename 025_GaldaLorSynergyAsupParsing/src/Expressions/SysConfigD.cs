@@ -44,7 +44,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.Expressions
         /// </summary>
         /// <example> SITE_SAN01_SW1:3.127L0L1</example>
         public static readonly Regex LookForDeviceEndsWithL09 = new Regex(
-            @" SITE_SAN01_SW1:3.127L0L[0-9]+$", RegexOptions.IgnorePatternWhitespace);
+            @" \S+:[0-9]+\.[0-9]+L[0-9]+L[0-9]+$", RegexOptions.IgnorePatternWhitespace);
 
         /// <summary>
         /// Match up device details, with a position in a shelf connectivity module.
