@@ -61,6 +61,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 currentPort = SendingController.Ports
                     .OfType<IDerivableNetworkPort>()
                     .FirstOrDefault((c) => { return c.Name == portName; });
+                currentVLAN = null;
 
                 // An empty MTU leaves any existing Configuration untouched. Convert.ToInt32 throws
                 // on a non-numeric MTU.
@@ -84,8 +85,10 @@ namespace GaldaLor.Synergy.Asup.Parsing
                     .OfType<IDerivableNetworkPort>()
                     .FirstOrDefault((c) => { return c.Name == portName; });
 
-                // If the VLAN number is missing or the base port is unknown, currentVLAN keeps its
-                // earlier value, and address lines go to that older VLAN.
+                // If the VLAN number is missing, currentVLAN keeps its earlier value, and address
+                // lines go to that older VLAN. An unknown base port clears currentVLAN.
+                if (currentPort == null)
+                    currentVLAN = null;
                 if (!string.IsNullOrEmpty(number) && currentPort != null)
                 {
                     currentVLAN = new VLAN
@@ -105,8 +108,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 var ipaddress = ipaddressOrNetmaskMatch.Groups["ip_address"].ToString();
                 var netmask = ipaddressOrNetmaskMatch.Groups["netmask"].ToString();
 
-                // The VLAN is checked first. Once any VLAN has been seen, currentVLAN is never
-                // cleared, so every later address line goes to it, even after a plain port line.
+                // The VLAN is checked first. A plain port line clears currentVLAN, so address
+                // lines after it go to that port.
                 if (currentVLAN != null)
                 {
                     currentVLAN.Configuration.IPAddress = ipaddress;
