@@ -41,7 +41,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
             qtreeName = matched.Groups["tree"].Value;
             securityStyle = matched.Groups["style"].Value;
 
-            // Also writes the security style to the volume, even when the qtree name is empty.
+            // Also writes the security style to the volume when the qtree name is empty.
             var volume_id = GetVolumeId();
 
             // A zero ID means the volume is not owned by the sending controller, so the qtree is
@@ -55,7 +55,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
             var volume = Parser.Model.Volume.FindVolumeOwnedByController(volumeName, SendingController.ControllerId);
             if (volume != null)
             {
-                volume.SecurityStyle = securityStyle;
+                if (qtreeName.Trim() == String.Empty)   // only the volume root line carries the volume's style
+                    volume.SecurityStyle = securityStyle;
                 return volume.VolumeId;
             }
             return 0;

@@ -7,8 +7,8 @@ using GaldaLor.Synergy.Asup.Parsing.Expressions;
 namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {
     /// <summary>
-    /// Each matching line sets the volume's security style and adds the qtree if it is not already
-    /// present.
+    /// The volume's own line sets its security style, and each qtree line adds the qtree if it is
+    /// not already present.
     /// </summary>
     public class ParseQtreeStatusToSM : ParseAsupSectionsToSM
     {
@@ -63,9 +63,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             if (volume != null)
             {
-                // The volume's security style is overwritten by every matching line for that
-                // volume, so the last line wins.
-                volume.SecurityStyle = securityStyle;
+                // Only the volume's own line, with a blank qtree name, carries its security style.
+                if (qtreeName.Trim() == string.Empty)
+                    volume.SecurityStyle = securityStyle;
                 return volume;
             }
 
