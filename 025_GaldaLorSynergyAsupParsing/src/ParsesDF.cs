@@ -85,7 +85,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 this.volSize = Convert.ToInt64(sizeMatch);
             }
 
-            // The next line is always consumed as the snapshot line, whether or not it matches.
+            // The next line is read as the snapshot line; one that does not match is then read
+            // again as a possible volume line.
             this.NextLineHandler = new LineHandler(this.LookForVolumeSnapshotSize);
         }
 
@@ -114,6 +115,10 @@ namespace GaldaLor.Synergy.Asup.Parsing
             // only the data size.
             this.FindAndUpdateVolumeSizeDetails();
             this.NextLineHandler = new LineHandler(this.LookForVolumeSize);
+            if (!match.Success)
+            {
+                this.ExtractVolumeInfo(line);
+            }
         }
 
         /// <summary>

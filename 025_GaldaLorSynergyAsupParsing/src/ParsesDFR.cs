@@ -49,7 +49,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
         public ParsesDFR(AsupParser parser, string content)
             : base(parser, content)
         {
-            // Rows come in pairs: a volume line, then the next line read as its snapshot line.
+            // Rows come in pairs: a volume line, then its snapshot line.
             this.NextLineHandler = new LineHandler(this.LookForVolumeSize);
         }
 
@@ -158,9 +158,15 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 // provisionedSize is computed here but not written to the model by this class.
                 this.provisionedSize += this.size;
             }
+            else
+            {
+                // A line that is not a snapshot row is read again as a possible volume row.
+                this.NextLineHandler = new LineHandler(this.LookForVolumeSize);
+                this.ExtractVolumeInfo(line);
+                return;
+            }
 
-            // The snapshot save runs even when the line does not match, and then zeros are stored
-            // as the snapshot figures.
+            // The snapshot save runs only when the line matches a snapshot row.
             this.FindAndUpdateVolumeConsumptionInformation(true);
             this.NextLineHandler = new LineHandler(this.LookForVolumeSize);
         }

@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {
     /// <summary>
     /// Reads df output in pairs: a volume line, then the line after it, which may carry the
-    /// snapshot size.
+    /// snapshot size; when it does not, it is read again as a volume line.
     /// </summary>
     public class ParseDFToSM : ParseAsupSectionsToSM
     {
@@ -70,6 +70,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             FindAndUpdateVolumeSizeDetails();
             NextLineHandler = LookForVolumeSize;
+            // A line that is not a snapshot row is read again as a possible volume row.
+            if (!match.Success)
+                ExtractVolumeInfo(line);
         }
 
         private void FindAndUpdateVolumeSizeDetails()
