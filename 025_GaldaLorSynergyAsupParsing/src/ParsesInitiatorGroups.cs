@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 UpdateIGroupRowForOSType(match);
 
                 // The row is added only if this controller has no group of the same name;
-                // otherwise later members go to this unadded row.
+                // otherwise later members go to the existing row.
                 AddIGroupRow();
                 
                 NextLineHandler = LookForIGroupOSTypeAndMembers;
@@ -95,6 +95,10 @@ namespace GaldaLor.Synergy.Asup.Parsing
             if (existingOwnedbyClient == null)
             {
                 PortableModel.IGroup.AddIGroupRow(igroupRow);
+            }
+            else
+            {
+                igroupRow = existingOwnedbyClient;
             }
         }
         #region Row for Member
