@@ -93,10 +93,11 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
 			// Volume must be owned by the sending controller
 			PortableModel.VolumeRow volumeRow = this.FindVolumeOwnedByOurController(vol);
-			// When the volume is missing, currentLun keeps pointing at the previous LUN, so
-			// following detail lines still update that earlier LUN.
+			// When the volume is missing, currentLun is cleared, so following detail lines are
+			// dropped instead of updating an earlier LUN.
 			if (volumeRow == null)
 			{
+				this.currentLun = null;
 				Messenger.AddWarning(string.Format("LUN {0} is not imported since no volume found.", path));
 				return;
 			}
