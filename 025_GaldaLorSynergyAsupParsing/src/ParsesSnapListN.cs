@@ -57,6 +57,11 @@ namespace GaldaLor.Synergy.Asup.Parsing
 			Match match = Expressions.SnapListN.LookForVolumeInformation.Match(line);
 			if (match.Success)
 			{
+				if (!string.IsNullOrEmpty(this.volName))
+				{
+					this.FindAndUpdateVolumeSnapShotsDetails();
+				}
+
 				this.volName = match.Groups["vol_name"].Value;
 				// A new volume header starts a fresh list, so snapshots never carry over to the
 				// next volume.
