@@ -107,9 +107,9 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 }
             }
 
-            // Kept even when it matched, so the next line can try joining onto it. That means a
-            // matched line may be matched a second time.
-            previousLine = line;
+            // Kept only when it did not match, so the next line can try joining onto it. A matched
+            // line is not kept, so it is never matched a second time.
+            previousLine = lineMatchedAndWasProcessed ? null : line;
         }
 
         private void LookForShelfNumberLine(string line)

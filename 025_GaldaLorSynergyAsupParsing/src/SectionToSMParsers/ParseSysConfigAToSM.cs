@@ -137,11 +137,12 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                 }
                 LookForShelfNumberLine(line);
                 // The line is first tried alone and then joined to the previous line, so a disk
-                // row wrapped over two lines is matched once both halves have been seen. The
-                // previous line is always replaced afterwards, so a join only ever covers two
-                // adjacent lines.
-                if (!LineMatchedAndWasProcessed(line)
-                    && !TryPrependingPreviousLineToWorkAroundLineWrap(line))
+                // row wrapped over two lines is matched once both halves have been seen. A join
+                // only ever covers two adjacent lines, and a matched line is not kept for one, so
+                // it is never matched a second time.
+                var lineMatchedAndWasProcessed = LineMatchedAndWasProcessed(line)
+                    || TryPrependingPreviousLineToWorkAroundLineWrap(line);
+                if (!lineMatchedAndWasProcessed)
                 {
                     var trimmedLine = line.Trim();
                     var splits = trimmedLine.Split(new char[] {' ', '\t'});
@@ -161,13 +162,13 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                         this.currentChannel = null;
                         NextLineHandler = LookForHostAdapterChannel;
                         // The line is re-dispatched here and the method returns, so previousLine
-                        // keeps the last disk line and is not set to the slot line.
+                        // is not set to the slot line.
                         LookForHostAdapterChannel(line);
                         return;
                     }
                 }
                 // In all other cases (line was processed or group line is removed) ...
-                this.previousLine = line;
+                this.previousLine = lineMatchedAndWasProcessed ? null : line;
             }
         }
 
