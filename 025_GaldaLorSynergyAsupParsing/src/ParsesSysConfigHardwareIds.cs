@@ -375,7 +375,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 else
                 {
                     versionLevel -= 1;
-                    if (versionLevel == 1)
+                    if (versionLevel <= 1)
                         return null;
                 }
                 model = GetModelByUpperVersion(versionSelves, versionLevel, major, minor, build, revision);
@@ -408,8 +408,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
                 return 3;
             if (minor > -1)
                 return 2;
-            // Returns 0 rather than 1 when only the major is present. In the upward search,
-            // decrementing from 0 never reaches 1.
+            // Returns 0 rather than 1 when only the major is present. The upward search stops
+            // once the level drops to 1 or below.
             return 0;
         }
 
