@@ -208,7 +208,10 @@ namespace GaldaLor.Synergy.Asup.Parsing
                     
                 }
                 else
-                    WrapShelfDefinition(true); 
+                {
+                    WrapShelfDefinition(true);
+                    LookForShelfAndDiskDefinitions(line);
+                }
             }
         }
      
