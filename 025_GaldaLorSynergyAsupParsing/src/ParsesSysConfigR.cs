@@ -94,9 +94,9 @@ namespace GaldaLor.Synergy.Asup.Parsing {
         }
         void CheckAggregateStatusForFailed(string name, string status)
         {
-            // Status is a comma list; each entry is compared whole and lower-cased, so "Failed"
-            // matches but " failed" with a leading space does not.
-            string[] statuses = status.ToLower().Split(",".ToCharArray());
+            // Status is a comma list; each entry is trimmed and lower-cased before it is compared
+            // whole, so "Failed" and " failed" both match.
+            string[] statuses = status.ToLower().Split(",".ToCharArray()).Select(s => s.Trim()).ToArray();
             if (statuses.Contains("failed") || statuses.Contains("partial"))
             {
                 throw Messenger.MakeFailureException("Failed/Partial aggregate found: {0}", name);
