@@ -110,9 +110,8 @@ namespace GaldaLor.Synergy.Asup.Parsing {
                 }
                 if (traditionalVolume.Equals(false))
                 {
-                    // Group 0 is the whole match, so this tests the matched text rather than the
-                    // aggr group alone.
-                    if (match.Groups[0].Value == string.Empty || match.Groups[0].Value == "<N/A>")
+                    // This tests the aggr group alone rather than the whole matched text.
+                    if (match.Groups["aggr"].Value == string.Empty || match.Groups["aggr"].Value == "<N/A>")
                     {
                         throw Messenger.MakeRefusalException("can't find owning aggregate ({0})", volumeName);
                     }
@@ -157,7 +156,11 @@ namespace GaldaLor.Synergy.Asup.Parsing {
         }
         void AppendVolumeOptionWithCommaIfNecessary(string volOption)
         {
-            if (volumeOptions.EndsWith(","))
+            if (string.IsNullOrEmpty(volumeOptions))
+            {
+                volumeOptions = volOption;
+            }
+            else if (volumeOptions.EndsWith(","))
             {
                 volumeOptions = volumeOptions + " " + volOption;
             }
