@@ -176,6 +176,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SanityChecks
         /// </summary>
         private bool CheckIfMatchedDriveAvailableInDM()
         {
+            if (SUT.ShelfRow == null)
+                return false;
             var matchedDriveInDM = Parent.DataManager.Drive
                 .Where(dd => dd.RightSizedCapacity_KiB == SUT.ImportedRightSizedCapacity_KiB
                     && dd.DriveSpeed == SUT.ImportedDriveSpeed
