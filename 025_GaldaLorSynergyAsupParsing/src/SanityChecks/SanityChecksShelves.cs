@@ -50,7 +50,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SanityChecks
 
         private static bool CanIgnoreLackOfDiskDrivesInShelf(ShelfRow shelf)
         {
-            return CanIgnoreLackOfDiskDrivesBecauseFAS270(shelf) || CanIgnoreLackOfDiskDrivesBecauseFAS2000(shelf);
+            return NoDangerousNulls(shelf)
+                && (CanIgnoreLackOfDiskDrivesBecauseFAS270(shelf) || CanIgnoreLackOfDiskDrivesBecauseFAS2000(shelf));
         }
 
         private static bool NoDangerousNulls(ShelfRow shelf)
