@@ -76,11 +76,15 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 			igroup.OSType = igroupOSType;
 			igroup.Protocol = igroupProtocolType;
 
-			// Members are added without a duplicate check. Rows that repeat an igroup add their
-			// initiators again. An empty list adds one empty member.
-			foreach (var member in lunInitiators.Split(','))
+			// Members already present and empty entries are skipped, so rows that repeat an igroup
+			// do not add their initiators again.
+			foreach (var member in (lunInitiators ?? string.Empty).Split(','))
 			{
-				igroup.Members.Add(member.Trim());
+				var trimmed = member.Trim();
+				if (trimmed.Length > 0 && !igroup.Members.Contains(trimmed))
+				{
+					igroup.Members.Add(trimmed);
+				}
 			}
 			return igroup;
 		}
