@@ -73,15 +73,15 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
         }
 
         /// <summary>
-        /// The qtreee owned by this volume is one with the name passed into the expression, and whose volume name matches that of the provided volume.
+        /// The qtreee owned by this volume is one with the name passed into the expression, and whose volume is the provided volume.
         /// </summary>
         private Qtree FindQtree(Volume volume, string qtreeName)
         {
 
-            // Matching is by volume name, not controller, so a same-named volume on another
-            // controller can hide a new qtree.
+            // Matching is by the volume itself, so a same-named volume on another
+            // controller does not hide a new qtree.
             var result = ScenarioModel.OfType<Qtree>().Where(
-                            qr => qr.Name.Equals(qtreeName) && qr.Volume.Name.Equals(volume.Name)).FirstOrDefault();
+                            qr => qr.Name.Equals(qtreeName) && qr.Volume == volume).FirstOrDefault();
             return result;
         }
 
