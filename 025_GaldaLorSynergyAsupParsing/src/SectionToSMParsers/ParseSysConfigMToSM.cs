@@ -160,6 +160,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
             else
             {
                 WrapShelfDefinition(true);
+                LookForShelfAndDiskDefinitions(line);
             }
         }
 
