@@ -75,7 +75,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
       {
         // The status column is a comma-separated list; matching is case-insensitive and on whole
         // entries, so "failed" inside a longer word does not trigger.
-        var statuses = status.ToLower().Split(",".ToCharArray());
+        var statuses = status.ToLower().Split(",".ToCharArray()).Select(s => s.Trim()).ToArray();
         if (statuses.Contains("failed") || statuses.Contains("partial"))
         {
           throw Messenger.MakeFailureException("Failed/Partial aggregate found: {0}", name);
@@ -157,8 +157,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
       }
 
       /// <summary>
-      /// raidGroup is only replaced when no matching group exists; if one is found the field keeps
-      /// its earlier value.
+      /// A new group is created only when no matching group exists; raidGroup is then set to the
+      /// found or created group.
       /// </summary>
       private void CreateRaidGroupIfNotExist(int raidGroupNumber)
       {
@@ -175,9 +175,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
           rg.Aggregate = aggregate;
           rg.PlexNumber = plexNumber;
           rg.RaidGroupNumber = raidGroupNumber;
-
-          raidGroup = rg;
         }
+
+        raidGroup = rg;
       }
 
       /// <summary>
