@@ -67,6 +67,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
                     VServer = vServer,
                     LIFRole = GetLIFRole(lifRole),
                     Port = port,
+                    Model = SendingController.Model
                   };
           if(lif.Port != null)
           {
