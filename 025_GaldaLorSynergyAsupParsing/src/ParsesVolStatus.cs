@@ -122,6 +122,12 @@ namespace GaldaLor.Synergy.Asup.Parsing {
                 NextLineHandler = LookForVolumeDetails;
                 return;
             }
+            // A volume line before any containing-aggregate line starts the next volume.
+            if (VolStatusFormat1.LookForVolumeDetails.Match(line.Trim()).Success)
+            {
+                LookForVolumeDetails(line);
+                return;
+            }
             // Any other line is taken as a continuation of the status and options columns.
             ExtractStatusAndOptions(line.Trim());
         }

@@ -99,15 +99,22 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
         if(aggrmatch.Success)
         {
-          if(aggrmatch.Groups[0].Value == "<N/A>")
+          if(aggrmatch.Groups["aggr"].Value.Trim() == "<N/A>")
           {
             aggrName = string.Empty;
           }
-          aggrName = aggrmatch.Groups["aggr"].Value;
+          else
+          {
+            aggrName = aggrmatch.Groups["aggr"].Value;
+          }
         }
         
         InsertVolumeRow(aggrName);
         NextLineHandler = LookForVolumeDetails;
+        if(!aggrmatch.Success)
+        {
+          LookForVolumeDetails(line);
+        }
       }
       else
       {
