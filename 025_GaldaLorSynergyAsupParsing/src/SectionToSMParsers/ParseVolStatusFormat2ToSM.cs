@@ -101,10 +101,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
            if(containingAggregateMatch.Success)
            {
                string aggr = string.Empty;
-               if(containingAggregateMatch.Groups[0].Value == "<N/A>")
-                   aggr = string.Empty;
-
                aggr = containingAggregateMatch.Groups["aggr"].Value;
+               if(aggr.Trim() == "<N/A>")
+                   aggr = string.Empty;
                AssignAggregateToVolume(aggr);
 
                this.NextLineHandler = this.LookForVolumeAutoSizeOrAutoDeleteSettings;
@@ -129,7 +128,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
            Aggregate aggr = newlyCreatedVolume.Aggregate;
             if (aggr == null && !string.IsNullOrEmpty(aggrName))
-                aggr = this.CreateAggregateOnOurController(aggrName);
+                aggr = this.ParserHelper.FindAggregateOwnedByController(SendingController.ImportedSystemID, aggrName)
+                       ?? this.CreateAggregateOnOurController(aggrName);
 
            // Refuses the whole report when a volume has no aggregate, because traditionalVolume is
            // reset to false for each volume.
