@@ -178,7 +178,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
             // Maps known build-name prefixes to release numbers; any other value is left as it is.
             if (storageSystem.ImportedOperatingSystemVersion.StartsWith("Rrollingrock"))
                 storageSystem.ImportedOperatingSystemVersion = "8.1";
-            else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("rboilermaker"))
+            else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("Rboilermaker"))
                 storageSystem.ImportedOperatingSystemVersion = "8.0";
             else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("R8_1x_"))
                 storageSystem.ImportedOperatingSystemVersion = "8.1";

@@ -43,7 +43,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             if (version.StartsWith("Rrollingrock"))
                 actualVersion = "8.1";
-            else if (version.StartsWith("rboilermaker"))
+            else if (version.StartsWith("Rboilermaker"))
                 actualVersion = "8.0";
             else if (version.StartsWith("R8_1x_"))
                 actualVersion = "8.1";
