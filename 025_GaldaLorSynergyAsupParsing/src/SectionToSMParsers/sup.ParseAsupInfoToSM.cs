@@ -103,7 +103,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
             var controller = ParserHelper.CheckIfSystemIsAlreadyCreated(systemId);
             if (controller == null)
             {
-                var hasPartner = !string.IsNullOrEmpty(partnerSystemId);
+                var hasPartner = !string.IsNullOrEmpty(partnerSystemId) && !partnerSystemId.Equals("-");
                 var boundPlatformOsRow = ParserHelper.GetRespectiveBoundPlatformOSRow(model, version, versionType, hasPartner,
                     hasIOExpansionModule.Equals("yes"), hasStrechMetroCluster, fabricMetroCluster.Equals("yes"));
 
