@@ -78,8 +78,8 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
             this.volName = match.Groups["vol"].Value.Trim();
             string sizeMatch = match.Groups["size"].Value.Trim();
-            // An empty size group keeps the previous volume's size in volSize, because the field
-            // is not cleared between volumes.
+            // With an empty size group, volSize starts from zero.
+            this.volSize = 0;
             if (!string.IsNullOrEmpty(sizeMatch))
             {
                 this.volSize = Convert.ToInt64(sizeMatch);

@@ -48,7 +48,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             //Size is always provided in KiloBytes
             var size_inKB = match.Groups["size"].Value.Trim();
-            // With no size on the line, volSize keeps its earlier value.
+            // With no size on the line, volSize starts from zero.
+            volSize = 0;
             if (!string.IsNullOrEmpty(size_inKB))
                 volSize = Convert.ToInt64(size_inKB);
 
