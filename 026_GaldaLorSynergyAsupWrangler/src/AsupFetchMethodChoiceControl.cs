@@ -29,6 +29,11 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 					SearchRepositoryButton.Checked = true;
 					ChosenFetchMethod = FetchMethod.SearchRepository;
 				}
+				else if ( !value && ChosenFetchMethod == FetchMethod.SearchRepository )
+				{
+					LoadFromFileButton.Checked = true;
+					ChosenFetchMethod = FetchMethod.LoadFromFile;
+				}
 			}
 		}
 
