@@ -127,10 +127,13 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 				// Files that share a base name overwrite each other in enumeration order.
 				foreach ( FileInfo fi in di.GetFiles ( ) )
 				{
-					FileStream fs = new FileStream ( fi.FullName, FileMode.Open, FileAccess.Read, FileShare.Read );
-					StreamReader sr = new StreamReader ( fs );
-					string strContents = sr.ReadToEnd ( );
-					sr.Close ( );
+					string strContents;
+					using ( FileStream fs = new FileStream ( fi.FullName, FileMode.Open, FileAccess.Read, FileShare.Read ) )
+					using ( StreamReader sr = new StreamReader ( fs ) )
+					{
+						strContents = sr.ReadToEnd ( );
+						sr.Close ( );
+					}
 
 					string fileName = fi.Name;
 					int ix = fileName.LastIndexOf ( '.' );
