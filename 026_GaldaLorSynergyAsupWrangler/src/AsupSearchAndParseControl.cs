@@ -597,6 +597,11 @@ namespace GaldaLor.Synergy.Asup.Wrangler
                 {
                     OnCancelRequested();
                 }
+                else if (e.Error != null)
+                {
+                    statusLabel.Text = e.Error.Message;
+                    OnCancelRequested();
+                }
                 else
                 {
                     BaseAsupParser parser;
@@ -885,7 +890,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler
                 else
                 {
                     
-                    unknownPlatformMessage = string.Format(unknownPlatformMessage, this.parsedScenarioModel.StorageSystems.Single().ImportedModel, this.parsedScenarioModel.StorageSystems.Single().ImportedOperatingSystemVersion);
+                    var unmappedSystem = this.parsedScenarioModel.StorageSystems.First(s => s.BoundPlatformIfKnown == null);
+                    unknownPlatformMessage = string.Format(unknownPlatformMessage, unmappedSystem.ImportedModel, unmappedSystem.ImportedOperatingSystemVersion);
                 }
                
                 MessageBox.Show(unknownPlatformMessage, "Unknown Platform",MessageBoxButtons.OK,MessageBoxIcon.Warning);
