@@ -217,7 +217,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
                 // The exception is only reported as a status message. Result stays unset, so the
                 // completion handler imports nothing for this run.
                 searchEnabled = false;
-                ReportProgress(exception.Message, 0, 0, 10, null);
+                backgroundSearcher.ReportProgress(1, new ProgressReportedEventArgs(exception.Message, 0, 0, 10, null));
             }
         }
 
@@ -401,7 +401,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler {
         private void DisableSearchIfNoSearchStringAvailable() {
             // Text made only of whitespace counts as empty, so a search string such as "  " keeps
             // the button disabled.
-            buttonSearch.Enabled = !string.IsNullOrEmpty(comboSearch.Text.Trim());
+            buttonSearch.Enabled = SearchEnabled && !string.IsNullOrEmpty(comboSearch.Text.Trim());
         }
 
         public AsupSearchResults GetAsupSearchResults() {
