@@ -35,7 +35,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler
       this.LayoutPanel = new System.Windows.Forms.TableLayoutPanel();
       this.FileControl1 = new GaldaLor.Synergy.Asup.Wrangler.AsupSelectOneFileControl();
       this.FileControl2 = new GaldaLor.Synergy.Asup.Wrangler.AsupSelectOneFileControl();
-      this.errorProvider = new System.Windows.Forms.ErrorProvider();
+      this.components = new System.ComponentModel.Container();
+      this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
       this.LayoutPanel.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
       this.SuspendLayout();
