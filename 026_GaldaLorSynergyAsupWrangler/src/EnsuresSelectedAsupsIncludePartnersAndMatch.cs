@@ -142,8 +142,8 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 			if ( PartnerMatchingRequired ) 
 			if ( TwoControllersSpecified ) {
 
-					// Equals is called on the partner fields, so a report naming a partner host
-					// but no partner system ID throws here.
+					// Equals is called on the partner host names, which are non-empty here; the
+					// system IDs are compared with string.Equals, which accepts a missing value.
 					if ( !asup1.PartnerHostName.Equals( asup2.HostName ) ) {
 						// A mismatch in the first report's expectations is charged to the second
 						// controller, because the second is what failed to match.
@@ -157,12 +157,12 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 						firstBad = true;
 					}
 
-					if ( !asup1.PartnerSystemId.Equals( asup2.SystemId ) ) {
+					if ( !string.Equals( asup1.PartnerSystemId, asup2.SystemId ) ) {
 						messages2.AppendFormat( "Host #1 expected partner system ID {0}; got {1}\n",
 							asup1.PartnerSystemId, asup2.SystemId );
 						secondBad = true;
 					}
-					if ( !asup2.PartnerSystemId.Equals( asup1.SystemId ) ) {
+					if ( !string.Equals( asup2.PartnerSystemId, asup1.SystemId ) ) {
 						messages1.AppendFormat( "Host #2 expected partner system ID {0}; got {1}\n",
 							asup2.PartnerSystemId, asup1.SystemId );
 						firstBad = true;
