@@ -112,21 +112,22 @@ namespace GaldaLor.Synergy.Asup.Wrangler
                     tquery = qtSplits[1];
                     tquerytype = qtSplits[0];
                 }
-                // searchRunners is never cleared, so runners from earlier entries and earlier
-                // calls are tried again for later entries.
+                // searchRunners is rebuilt for each entry, so only this entry's runners are tried.
+                searchRunners.Clear();
                 tquery = CreateSearchRunners(tquery, tquerytype);
+                bool foundForEntry = false;
                 foreach (var searchRunner in searchRunners)
                 {
-                    // Stops at the first runner once any result is held in the shared result
-                    // object, so later spellings are skipped. fttpAsupSearchResult is null with
-                    // the parameterless constructor, which throws here.
-                    if (WeShouldCancel() || (fttpAsupSearchResult.SearchResults.Count > 0))
+                    // Stops at the first runner once this entry has found any result, so later
+                    // spellings are skipped.
+                    if (WeShouldCancel() || foundForEntry)
                     {
                         break;
                     }
                     SendMessage("Searching for {0} by {1}...", tquery, searchRunner.ApiSpec);
                     foreach (var foundMatch in searchRunner.GetResults(tquery))
                     {
+                        foundForEntry = true;
                         yield return foundMatch;
                     }
                 }
