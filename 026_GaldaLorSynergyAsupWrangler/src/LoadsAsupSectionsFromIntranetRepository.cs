@@ -139,17 +139,16 @@ namespace GaldaLor.Synergy.Asup.Wrangler
               ? "Loading"
               : "Skipping";
 
-          // The shown total is sectionCount-1. For example, with 5 wanted the third reads
-          // "Loading: X (3/4)".
-          var message = string.Format( "{3}: {0} ({1}/{2})", name, sectionIndex, sectionCount-1, verb);
+          // The shown total is sectionCount. For example, with 5 wanted the third reads
+          // "Loading: X (3/5)".
+          var message = string.Format( "{3}: {0} ({1}/{2})", name, sectionIndex, sectionCount, verb);
           OnProgressReport( new ProgressReportedEventArgs {Message = message,
                                                            Minimum = 0,
                                                            Value = sectionIndex,
                                                            Maximum = sectionCount,
                                                            PartialResults = results});
+          ++sectionIndex;
         }
-
-        ++sectionIndex;
 
         var sectionRow = results.AsupSection.NewAsupSectionRow( );
 
