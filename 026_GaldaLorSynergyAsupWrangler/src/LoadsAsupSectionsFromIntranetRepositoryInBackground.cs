@@ -73,9 +73,9 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 
     private void SectionLoadingBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      // If DoWork threw, reading e.Result rethrows that exception. Otherwise the result is null
-      // when no completion was reported.
-      var searchResults = e.Result as AsupSearchResults;
+      // If DoWork threw, e.Result is not read, since reading it rethrows that exception; the
+      // result is then null, as it is when no completion was reported.
+      var searchResults = null == e.Error ? e.Result as AsupSearchResults : null;
       
       OnCompletionReport( new LoadCompletedEventArgs( "Load complete.", searchResults));
     }
