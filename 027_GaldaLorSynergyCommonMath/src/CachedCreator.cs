@@ -22,15 +22,14 @@ namespace GaldaLor.Synergy.CommonMath
             // The creation method always runs, even on a cache hit; only the returned instance is
             // deduplicated, not the work.
             TOutput proposedOutput = CreationMethod(input);
-            TOutput cachedOutput = CachedOutputs.Where(existingOutput => existingOutput.Equals(proposedOutput)).SingleOrDefault();
-            // For value-type outputs a default value never equals null, so this branch is never
-            // taken and nothing is cached.
-            if (cachedOutput == null)
+            int cachedIndex = CachedOutputs.FindIndex(existingOutput => existingOutput.Equals(proposedOutput));
+            // A negative index means no equal output is cached yet, for reference and value types alike.
+            if (cachedIndex < 0)
             {
                 CachedOutputs.Add(proposedOutput);
                 return proposedOutput;
             }
-            return cachedOutput;
+            return CachedOutputs[cachedIndex];
         }
     }
 }
