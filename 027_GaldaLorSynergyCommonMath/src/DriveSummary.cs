@@ -164,9 +164,9 @@ namespace GaldaLor.Synergy.CommonMath
 
         public override string ToString()
         {
-            // Neither check ever matches, because no FC or SAS value is returned from
-            // GetDriveClass, so no speed text is produced for drives classed that way.
-            string rpmPrefix = (DriveType.ToString() == "FC" || DriveType.ToString() == "SAS") ? String.Format("{0:F0}k", RotationalSpeed_kRPM) : String.Empty;
+            // Speed text is produced only for drives that GetDriveClass classes as the combined
+            // FC/SAS type.
+            string rpmPrefix = (DriveType == DriveType.FC_SAS) ? String.Format("{0:F0}k", RotationalSpeed_kRPM) : String.Empty;
 
             
             return String.Format("{0:F0}GB {1} {2}", (decimal)RawMarketingCapacity, DriveType, rpmPrefix);
