@@ -202,7 +202,7 @@ namespace GaldaLor.Synergy.CommonMath
                                 && bp.PlatformModel.StartsWith("FAS") 
                                 && !bp.PlatformModelRow.IsMetroCluster() // lock out MCC systems for now
                                 && (bp.IsClusteredOntap()==cmode)
-                                && bp.OperatingSystemReleaseRow.OSReleaseStatus.Equals("GA") )
+                                && !bp.OperatingSystemReleaseRow.IsOSReleaseStatusNull() && bp.OperatingSystemReleaseRow.OSReleaseStatus.Equals("GA") )
                 .OrderBy(bp => bp.MaxRawCapacity_GB)
                 .ThenBy(bp => bp.OperatingSystemReleaseRow.OntapVersionNumber)
                 .Last();
