@@ -2,6 +2,7 @@ using System;
 
 namespace GaldaLor.Synergy.CommonMath
 {
+    using System.Globalization;
     using System.Text;
     using System.Text.RegularExpressions;
 
@@ -191,13 +192,12 @@ namespace GaldaLor.Synergy.CommonMath
         }
 
         /// <summary>
-        /// The "n1" format keeps one decimal and uses the current culture, so 8.0 becomes "8.0" but
-        /// 7.25 becomes "7.3". A culture with a comma decimal separator gives "8,0", which parses
-        /// as epic 8 with suffix ",0".
+        /// The "n1" format keeps one decimal and uses the invariant culture, so 8.0 becomes "8.0" but
+        /// 7.25 becomes "7.3". The decimal separator is always a dot, whatever the current culture.
         /// </summary>
         public static implicit operator OntapVersion(double versionNumber)
         {
-            var versionString = String.Format("{0:n1}", versionNumber);
+            var versionString = String.Format(CultureInfo.InvariantCulture, "{0:n1}", versionNumber);
 
             return FromVersionString(versionString);
         }
