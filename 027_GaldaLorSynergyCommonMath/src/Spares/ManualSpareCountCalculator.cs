@@ -47,8 +47,10 @@ namespace GaldaLor.Synergy.CommonMath.Spares
             }
             // The result is the larger of the minimum and one spare per limit's worth of drives.
             // For example, 200 drives with a limit of 84 gives ceil(2.38) = 3, so 3 spares. A
-            // limit of 0 would divide by zero.
-            this.QualifyingSparesRequired = Math.Max(this.CustomMinimumSparesPerDriveTypePerController, (int)Math.Ceiling((decimal)this.DriveCount / (decimal)this.CustomLimitOnDrivesPerSpare));
+            // limit of 0 leaves just the minimum.
+            this.QualifyingSparesRequired = this.CustomLimitOnDrivesPerSpare == 0
+                ? this.CustomMinimumSparesPerDriveTypePerController
+                : Math.Max(this.CustomMinimumSparesPerDriveTypePerController, (int)Math.Ceiling((decimal)this.DriveCount / (decimal)this.CustomLimitOnDrivesPerSpare));
         }
 
 
