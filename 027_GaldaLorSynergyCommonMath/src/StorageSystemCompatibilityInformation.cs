@@ -29,8 +29,8 @@ namespace GaldaLor.Synergy.CommonMath
         public IEnumerable<DriveRow> SupportedDrives { get { return supportedDrives; } }
 
         /// <summary>
-        /// The pair is resolved through FindBoundPlatform, which returns null when no match exists;
-        /// the other constructor then dereferences that null and throws.
+        /// The pair is resolved through FindBoundPlatform, which throws an ArgumentException when no
+        /// match exists.
         /// </summary>
         public StorageSystemCompatibilityInformation(string systemModel, string ontapVersion) : this(FindBoundPlatform(systemModel, ontapVersion))
         {
@@ -106,7 +106,7 @@ namespace GaldaLor.Synergy.CommonMath
                 }
             }
 
-            return null;
+            throw new ArgumentException(string.Format("No bound platform exists for system model '{0}' and version '{1}'.", systemModel, ontapVersion));
         }
 
         public IEnumerable<DriveRow> GetSuitableLargeMatchingDrives()
