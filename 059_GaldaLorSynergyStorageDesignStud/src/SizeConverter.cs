@@ -85,9 +85,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
         /// <param name="unit">unit type output</param>
         public static decimal ConvertByteToSizeInUnit(long bytevalue, string unit)
         {
-            // This is integer division on long, so any remainder under 1024 bytes is lost first.
-            // For example, 1536 bytes becomes 1 KiB, not 1.5, and 1000 bytes becomes 0.
-            KiB input = (KiB)(decimal)(bytevalue / 1024);
+            // The bytes are divided as decimal, so any remainder under 1024 bytes is kept.
+            // For example, 1536 bytes becomes 1.5 KiB, and 1000 bytes becomes 0.9765625.
+            KiB input = (KiB)((decimal)bytevalue / 1024);
 
             // Bytes and KiB are not valid output names here.
             switch (unit)

@@ -52,9 +52,9 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
 
         public static decimal ConvertByteToSizeInUnit(long bytevalue, string unit)
         {
-            // Integer division drops any partial KiB before conversion, so 1500 bytes becomes 1
-            // KiB.
-            var kib = (KiB) (decimal) (bytevalue/1024);
+            // The bytes are divided as decimal, so a partial KiB is kept: 1500 bytes becomes
+            // 1.46484375 KiB.
+            var kib = (KiB) ((decimal) bytevalue/1024);
             // Unlike the other methods, this one also accepts the decimal units MB, GB and TB.
             switch (unit)
             {

@@ -70,9 +70,9 @@ namespace GaldaLor.Synergy.CommonMath.Units
         public static decimal ConvertByteToSizeInUnit(long bytevalue, string unit)
         {
 
-            // The bytes are first divided as long, so the remainder below 1024 is dropped: 1500
-            // bytes becomes 1 KiB.
-            KiB concversionvalue = (KiB)(decimal)(bytevalue / 1024);
+            // The bytes are divided as decimal, so the remainder below 1024 is kept: 1500
+            // bytes becomes 1.46484375 KiB.
+            KiB concversionvalue = (KiB)((decimal)bytevalue / 1024);
             switch (unit)
             {
                 case "MiB":

@@ -24,11 +24,11 @@ namespace GaldaLor.Synergy.Tests.CommonMath
         }
 
         [Fact]
-        public void SizeConverterFromBytesDropsTheRemainderBelowOneKiB()
+        public void SizeConverterFromBytesKeepsTheRemainderBelowOneKiB()
         {
             Assert.Equal(1m, SizeConverter.ConvertByteToSizeInUnit(1099511627776L, "TiB"));
             Assert.Equal(1m, SizeConverter.ConvertByteToSizeInUnit(1000000000000L, "TB"));
-            Assert.Equal(1m / 1024m, SizeConverter.ConvertByteToSizeInUnit(1500L, "MiB"));
+            Assert.Equal(1500m / 1048576m, SizeConverter.ConvertByteToSizeInUnit(1500L, "MiB"));
         }
 
         [Fact]
