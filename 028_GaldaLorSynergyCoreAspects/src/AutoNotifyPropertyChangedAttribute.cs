@@ -145,14 +145,17 @@ namespace GaldaLor.Synergy.Core.Aspects
 
 
         /// <summary>
-        /// The cache is a plain Dictionary shared across all instances and types, so concurrent
-        /// first sets of different properties on separate threads are not synchronized.
+        /// The cache is a plain Dictionary shared across all instances and types, so access to it
+        /// is serialized with a lock on the dictionary.
         /// </summary>
         static IEnumerable<string> GetAllAffectedPropertyNames(PropertyInfo propertyInfo)
         {
-            if (!allAffectedPropertyNames.ContainsKey(propertyInfo))
-                allAffectedPropertyNames[propertyInfo] = GetAllAffectedPropertyNamesFromScratch(propertyInfo);
-            return allAffectedPropertyNames[propertyInfo];
+            lock (allAffectedPropertyNames)
+            {
+                if (!allAffectedPropertyNames.ContainsKey(propertyInfo))
+                    allAffectedPropertyNames[propertyInfo] = GetAllAffectedPropertyNamesFromScratch(propertyInfo);
+                return allAffectedPropertyNames[propertyInfo];
+            }
         }
 
         /// <summary>
