@@ -86,10 +86,10 @@ namespace com.galdalor.pelnevan.synergy.plugins.greenVisualizer {
         /// <returns>GaldaLor.Synergy.Data.DM.EnvProductConfigPowerSpecsRow</returns>
         public GaldaLor.Synergy.Data.DM.EnvProductConfigPowerSpecsRow getProductSpecByVoltsMaxAndMin(int productId, long CabinetVolts) {
             GaldaLor.Synergy.Data.DM.EnvProductConfigPowerSpecsRow thisModelSpecs = null;
-            // Both bounds are strict, so a voltage equal to LineVoltageMin or LineVoltageMax does
-            // not match. For example, with Min 100 and Max 240, 240 finds no row.
-            if (myDM.EnvProductConfigPowerSpecs.Select("EnvProductConfigId = " + productId + " And LineVoltageMin < " + CabinetVolts + " And LineVoltageMax > " + CabinetVolts).Length > 0) {
-                thisModelSpecs = (GaldaLor.Synergy.Data.DM.EnvProductConfigPowerSpecsRow)myDM.EnvProductConfigPowerSpecs.Select("EnvProductConfigId = " + productId + " And LineVoltageMin < " + CabinetVolts + " And LineVoltageMax > " + CabinetVolts)[0];
+            // Both bounds are inclusive, so a voltage equal to LineVoltageMin or LineVoltageMax
+            // matches. For example, with Min 100 and Max 240, 240 finds the row.
+            if (myDM.EnvProductConfigPowerSpecs.Select("EnvProductConfigId = " + productId + " And LineVoltageMin <= " + CabinetVolts + " And LineVoltageMax >= " + CabinetVolts).Length > 0) {
+                thisModelSpecs = (GaldaLor.Synergy.Data.DM.EnvProductConfigPowerSpecsRow)myDM.EnvProductConfigPowerSpecs.Select("EnvProductConfigId = " + productId + " And LineVoltageMin <= " + CabinetVolts + " And LineVoltageMax >= " + CabinetVolts)[0];
             }
             if (thisModelSpecs == null) {
                 // Throws IndexOutOfRangeException when the product has no power specs row at all.
