@@ -23,16 +23,17 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
     {
         // This is the Asup to analyze after the MyPortfolio document with failure data is cloned.
         AsupSearchResults.FoundAsupRow currentAsup;
-        LoadsAsupSectionsFromIntranetRepositoryInBackground asupSectionLoader;
+        // InitializeComponent subscribes to this loader's LoadCompleted and ProgressReported
+        // events, so the field is assigned here, before the base constructor runs initializeForm.
+        LoadsAsupSectionsFromIntranetRepositoryInBackground asupSectionLoader = new LoadsAsupSectionsFromIntranetRepositoryInBackground();
+        // The row last reported as selected in the Search tab, imported when the Import button is clicked.
+        AsupSearchResults.FoundAsupRow selectedSearchAsup;
 
         /// <summary>
         /// Constructs an Importer form along with the background loader for Asup sections.
         /// </summary>
         public AsupViewerForm() : base()
         {
-            // InitializeComponent subscribes to this loader's LoadCompleted and ProgressReported
-            // events, so the field has to be assigned before initializeForm runs.
-            asupSectionLoader = new LoadsAsupSectionsFromIntranetRepositoryInBackground();
         }
 
         /// <summary>
@@ -254,11 +255,13 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
                     MixColorByte(e.ForeColor.G, e.BackColor.G),
                     MixColorByte(e.ForeColor.B, e.BackColor.B)
                 );
+                highLightBrush.Dispose();
                 highLightBrush = new SolidBrush(disabledColor);
             }
 
             e.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
             e.Graphics.DrawString(asupSection.Section, e.Font, highLightBrush, e.Bounds, StringFormat.GenericDefault);
+            highLightBrush.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -316,14 +319,14 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
         private void AsupSearchForm_ChoiceAvailable(object sender, SelectionAvailableEventArgs e)
         {
             buttonImport.Enabled = e.Available;
-            // The selection replaces currentAsup before any import, so ButtonImport_Click imports
+            // The selection is kept apart from currentAsup, so ButtonImport_Click imports
             // the row last reported here.
-            currentAsup = e.SelectedAsup;
+            selectedSearchAsup = e.SelectedAsup;
         }
 
         private void ButtonImport_Click(object sender, EventArgs e)
         {
-            ImportSelectedAsup(currentAsup);
+            ImportSelectedAsup(selectedSearchAsup);
         }
 
         private void AsupSectionLoader_LoadCompleted(object sender, LoadCompletedEventArgs e)
