@@ -285,6 +285,7 @@ namespace GaldaLor.Synergy.Importer.Model
         {
             //// Clearing Found Systems.
             this.foundSystems.Clear();
+            this.foundAsups.Clear();
 
             this.queryText = queryText;
             this.queryType = queryType;
@@ -663,7 +664,7 @@ namespace GaldaLor.Synergy.Importer.Model
             asupResults.FoundSystem.ToList().ForEach(fs => 
             {
                 // Results are appended, so systems from earlier batches stay listed until the next
-                // search clears them. The found rows are never cleared.
+                // search clears them. The found ASUP rows are cleared at the same time.
                 this.foundSystems.Add(fs); 
             });
             asupResults.FoundAsup.ToList().ForEach(fa =>
@@ -737,30 +738,33 @@ namespace GaldaLor.Synergy.Importer.Model
         /// <returns></returns>
         private bool CheckSystemNameAlreadyExists()
         {
-            string systemNamePM = string.Empty;
+            List<string> systemNamesPM = new List<string>();
             foreach (PortableModel.StorageSystemRow system in this.PortableModel.StorageSystem)
             {
-                // Each pass overwrites systemNamePM, so only the last storage system in the
+                // Each pass adds to systemNamesPM, so every storage system in the
                 // portable model is compared against the scenario. A single controller gives its
                 // own name. Two or more give the first two names joined by a backslash, for
                 // example "ctl1\ctl2".
-                systemNamePM = system.GetControllerRows().Count() == 1 ? system.GetControllerRows()[0].Name : system.GetControllerRows()[0].Name + "\\" + system.GetControllerRows()[1].Name;
+                systemNamesPM.Add(system.GetControllerRows().Count() == 1 ? system.GetControllerRows()[0].Name : system.GetControllerRows()[0].Name + "\\" + system.GetControllerRows()[1].Name);
             }
             // The scenario side builds the same key, from the first and last controller when
             // HasTwoControllers is set. It must stay in step with the format above, or matching
             // names are never found.
-            int count = scenarioModel.StorageSystems.Where(aa => (aa.HasTwoControllers ? aa.Controllers.First().Name + "\\" + aa.Controllers.Last().Name : aa.Controllers.First().Name) == systemNamePM).Count();
+            int count = scenarioModel.StorageSystems.Where(aa => systemNamesPM.Contains(aa.HasTwoControllers ? aa.Controllers.First().Name + "\\" + aa.Controllers.Last().Name : aa.Controllers.First().Name)).Count();
             if (count > 0)
             {
-                // Answering Yes deletes the first scenario system whose name matches and imports
-                // under the original name. Answering No keeps both and renames every imported
-                // controller instead.
+                // Answering Yes deletes, for each imported system, the first scenario system whose
+                // name matches and imports under the original name. Answering No keeps both and
+                // renames every imported controller instead.
                 if (System.Windows.Forms.MessageBox.Show(string.Format("System with the same name is already exists in Scenario, Click Yes if you want to replace it or click no if you want to add system with new name."), "System Name Already Exists", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
-                    var deleteComponent = this.scenarioModel.StorageSystems.Where(aa => (aa.HasTwoControllers ? aa.Controllers.First().Name + "\\" + aa.Controllers.Last().Name : aa.Controllers.First().Name) == systemNamePM).First();
-                    if (deleteComponent != null)
-                    {                      
-                        deleteComponent.Delete();
+                    foreach (string systemNamePM in systemNamesPM)
+                    {
+                        var deleteComponent = this.scenarioModel.StorageSystems.Where(aa => (aa.HasTwoControllers ? aa.Controllers.First().Name + "\\" + aa.Controllers.Last().Name : aa.Controllers.First().Name) == systemNamePM).FirstOrDefault();
+                        if (deleteComponent != null)
+                        {                      
+                            deleteComponent.Delete();
+                        }
                     }                   
                 }
                 else
