@@ -7,7 +7,8 @@ namespace GaldaLor.Synergy.Importer.Plugin
 {
     /// <summary>
     /// Holds its state in static fields, so each wiring call replaces the view models from the
-    /// previous one; only the most recently wired view receives PassValuesHandlerMethod updates.
+    /// previous one; only the most recently wired view receives PassValuesHandlerMethod updates,
+    /// while each wired view's destination bar forwards its active state to its own source bar.
     /// </summary>
     public static class ImporterBehaviorFactory
     {
@@ -61,9 +62,10 @@ namespace GaldaLor.Synergy.Importer.Plugin
             // The add-system button is shown only for external calls, where adding raises the
             // event that hands results back to the caller.
             buttonBarDestinationViewModel.AddSystemVisibile = (externalCall ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
-            // Forwards the destination bar's active state to the source bar; this uses the static
-            // source view model, so it must be assigned before this subscription can fire.
-            buttonBarDestinationViewModel.Active += new ButtonBarDestinationViewModel.PassSelectedValues(PassValuesHandlerMethod);
+            // Forwards the destination bar's active state to the source bar created in this same
+            // call, so each wired view updates its own source bar.
+            ButtonBarSourceViewModel wiredSourceViewModel = buttonBarSourceViewModel;
+            buttonBarDestinationViewModel.Active += new ButtonBarDestinationViewModel.PassSelectedValues(isActive => wiredSourceViewModel.IsActive = isActive);
 
             mainView.ButtonBarDestinationView.DataContext = buttonBarDestinationViewModel;
 
