@@ -174,6 +174,7 @@ namespace GaldaLor.Synergy.Importer.Plugin
         {
             // args must have at least two slots; slot 1 is an optional parent window and must be a
             // Window when set, or the cast throws.
+            dialogParentWindow = null;
             if (args[1] != null)
             {
                 dialogParentWindow = (Window)args[1];
