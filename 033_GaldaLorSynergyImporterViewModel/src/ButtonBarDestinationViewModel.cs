@@ -324,6 +324,7 @@ namespace GaldaLor.Synergy.Importer.ViewModel
                     else
                     {
                         this.Message = "Import complete. No result found.";
+                        this.AddSystemActive = false;
                     }
                 }
                 else
