@@ -84,13 +84,14 @@ namespace GaldaLor.Synergy.Importer.ViewModel
         }
 
         /// <summary>
-        /// Removes the row from the systems list only; any newest record already in
-        /// FinalAsupSystems for this system stays there.
+        /// Removes the row from the systems list and drops any of its records already in
+        /// FinalAsupSystems.
         /// </summary>
         public void DeleteSystem(object itemToSelect)
         {
             FoundSystemRow fsr = itemToSelect as FoundSystemRow;
             FinalSystems.Remove(fsr);
+            finalAsupSystems.Where(fa => fa.FoundSystemRow == fsr).ToList().ForEach(fa => finalAsupSystems.Remove(fa));
         }
 
         /// <summary>
