@@ -44,9 +44,12 @@ namespace GaldaLor.Synergy.Model.Clone
             foreach (PhysicalPortBase port in card.Ports)
             {
                 PhysicalPortBase clonedPort = MakePort(port);
-                // This assignment throws when MakePort returns null for a port type that is
-                // neither block nor network.
-                clonedPort.Card = toCard;
+                // MakePort returns null for a port type that is neither block nor network;
+                // such ports are not copied.
+                if (clonedPort != null)
+                {
+                    clonedPort.Card = toCard;
+                }
             }
 
             return toCard;
