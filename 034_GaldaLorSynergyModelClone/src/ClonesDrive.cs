@@ -41,8 +41,8 @@ namespace GaldaLor.Synergy.Model.Clone
 
 		private PhysicalDrive CopyOneDrive(PhysicalDrive drive)
 		{
-			// A drive with a known physical model is rebuilt from that model and also copies
-			// Model; otherwise it is rebuilt from its capacity summary and Model is not copied.
+			// A drive with a known physical model is rebuilt from that model; otherwise it is
+			// rebuilt from its capacity summary. Model is copied in both cases.
 			if (drive.PhysicalModelIfKnown != null)
 			{
 				var newDrive = new PhysicalDrive(drive.PhysicalModelIfKnown)
@@ -69,6 +69,7 @@ namespace GaldaLor.Synergy.Model.Clone
 			var driveSummary = drive.CapacitySummary;
 			var newPhysicalDrive = new PhysicalDrive(driveSummary)
 			{
+				Model = drive.Model,
 				Role = drive.Role,
 				ShelfSlot = drive.ShelfSlot,
 				DM_DriveId = drive.DM_DriveId,
