@@ -64,7 +64,7 @@ namespace GaldaLor.Synergy.Model.Translation
             {
                 if (!storageSystemMap.ContainsValue(storageSystem))
                 {
-                    return;
+                    continue;
                 }
 
                 foreach (Controller controller in storageSystem.Controllers)
@@ -347,7 +347,7 @@ namespace GaldaLor.Synergy.Model.Translation
 
                     AddFCVICardForFMCIfMissing(pair.Value, builder);
                     AddMissingSwitchPortConnectedToBridge(systemBridgeMap);
-                    AddCableBetweenControllerAndSwitch(switchMap);
+                    AddCableBetweenControllerAndSwitch(systemSwitchMap);
                     // ISL cables are built only after the controller-to-switch cables. Bridge
                     // cables come last because they depend on the switch ports added above.
                     builder.BuildISLCable("4");
