@@ -564,11 +564,13 @@ namespace GaldaLor.Synergy.Model.Translation
         }
         public static string ConcatAggregateSnapSched(OptionDictionary d, string snapSched)
         {
-            // The format has three placeholders, so snapSched is not part of the output when all
-            // three counts exist: weekly 0, daily 2, hourly 6 gives "0 2 6".
+            // When all three counts exist the schedule times follow an "@" if present: weekly 0,
+            // daily 2, hourly 6 and "8,12,16" gives "0 2 6@8,12,16", and no times give "0 2 6".
             if (d.ContainsKey("weekly") && d.ContainsKey("daily") && d.ContainsKey("hourly"))
             {
-                return string.Format("{0} {1} {2}", d["weekly"], d["daily"], d["hourly"], snapSched);
+                return string.IsNullOrEmpty(snapSched)
+                    ? string.Format("{0} {1} {2}", d["weekly"], d["daily"], d["hourly"])
+                    : string.Format("{0} {1} {2}@{3}", d["weekly"], d["daily"], d["hourly"], snapSched);
             }
             else
             {
