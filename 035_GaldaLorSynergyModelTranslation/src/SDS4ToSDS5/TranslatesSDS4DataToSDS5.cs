@@ -279,10 +279,8 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
         {
             foreach (FilerDataSet.PCICardsRow pciCardRow in filer.GetPCICardsRows())
             {
-                // This is a break, not a continue, so the first card row without a model ends card
-                // translation for this filer and any later cards in the collection are not carried
-                // over.
-                if (pciCardRow.IsCardModelNull()) { break; }
+                // A card row without a model is skipped, and later cards are still carried over.
+                if (pciCardRow.IsCardModelNull()) { continue; }
 
                 // The query is lazy, so each Count and Single below re-scans the SysConfigCard
                 // table.
@@ -520,7 +518,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
             {
                 // A switch model row is matched by its old model name, and when none matches the
                 // switch gets no model.
-                SwitchRow switchTemplateRow = dataManager.Switch.Where(s=> !s.IsSDS_ModelNameNull() && s.SDS_ModelName.Equals(switchRow.Model)).FirstOrDefault();
+                SwitchRow switchTemplateRow = switchRow.IsModelNull() ? null : dataManager.Switch.Where(s=> !s.IsSDS_ModelNameNull() && s.SDS_ModelName.Equals(switchRow.Model)).FirstOrDefault();
                 GaldaLor.Synergy.Model.Things.Switch fcSwitch = new GaldaLor.Synergy.Model.Things.Switch()
                 {
                     Model = modelAndSaver.Model,
@@ -550,10 +548,10 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                         continue;
 
                     SwitchModuleRow cardRow = dataManager.SwitchModule.Where(s => !s.IsSDS_ModelNameNull() && s.SDS_ModelName.Equals(switchModuleRow.Name)).FirstOrDefault();
-                    // This is a return, not a continue, so an unknown module name also skips the
-                    // remaining modules and every later switch.
+                    // An unknown module name is skipped, and the remaining modules and later
+                    // switches are still translated.
                     if (cardRow == null)
-                        return;
+                        continue;
 
                     Card card = new Card()
                     {
@@ -621,11 +619,11 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
 
             foreach (FilerDataSet.MultiStoreRow row in multiStoreRows)
             {
-                IPSpace iPSpace = controller.IPSpaces.Where(i => i.Name.Equals(row.IPSpaceRow.Name)).FirstOrDefault();
+                IPSpace iPSpace = controller.IPSpaces.Where(i => i.Name.Equals(row.IPSpaceRow.IsNameNull() ? string.Empty : row.IPSpaceRow.Name)).FirstOrDefault();
                 VirtualFiler virtualFiler = controller.VirtualFilers.Where(v => v.Name.Equals(row.Name)).FirstOrDefault();
 
                 /// When ipspace is null and it is not a default ipspace, create one
-                if (iPSpace == null && !row.IPSpaceRow.Name.StartsWith("default"))
+                if (iPSpace == null && (row.IPSpaceRow.IsNameNull() || !row.IPSpaceRow.Name.StartsWith("default")))
                 {
                     iPSpace = new IPSpace()
                     {
@@ -667,11 +665,12 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                 string srcFilerQTreeName = snapVaultRow.QtreeRow != null ? snapVaultRow.QtreeRow.Name : string.Empty;
                 string destFilerQTreeName = snapVaultRow.DestQtree;
 
-                // Single throws when no controller, or more than one, has the hostname, so the
-                // null checks below never see null; an empty name from a missing filer row also
-                // throws unless a controller has an empty name.
-                Controller srcFiler = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(srcFilerName)).Single();
-                Controller destFiler = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(destFilerName)).Single();
+                // A controller that is not found, or whose name more than one controller carries,
+                // comes back as null, and the checks below then skip the link.
+                List<Controller> srcFilers = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(srcFilerName)).ToList();
+                List<Controller> destFilers = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(destFilerName)).ToList();
+                Controller srcFiler = srcFilers.Count == 1 ? srcFilers[0] : null;
+                Controller destFiler = destFilers.Count == 1 ? destFilers[0] : null;
 
                 Volume srcFilerVolume = null;
                 Volume destFilerVolume = null;
@@ -752,8 +751,10 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                 string srcFilerQTreeName = snapMirrorRow.QtreeRow != null ? snapMirrorRow.QtreeRow.Name : string.Empty;
                 string destFilerQTreeName = snapMirrorRow.DestQtree;
 
-                Controller srcFiler = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(srcFilerName)).Single();
-                Controller destFiler = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(destFilerName)).Single();
+                List<Controller> srcFilers = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(srcFilerName)).ToList();
+                List<Controller> destFilers = modelAndSaver.Model.OfType<Controller>().Where(c => c.Name.Equals(destFilerName)).ToList();
+                Controller srcFiler = srcFilers.Count == 1 ? srcFilers[0] : null;
+                Controller destFiler = destFilers.Count == 1 ? destFilers[0] : null;
 
                 Volume srcFilerVolume = null;
                 Volume destFilerVolume = null;
@@ -862,20 +863,18 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                     Lun lun = null;
                     if (filerIGroupLunRow.QtreeRow != null)
                     {
-                        // LUNs are matched only by qtree or volume name across the whole model,
-                        // not by controller, so the first LUN in a qtree or volume with that name
-                        // is the one mapped.
-                        lun = modelAndSaver.Model.OfType<Lun>().Where(l=> l.Qtree != null && l.Qtree.Name.Equals(filerIGroupLunRow.expQTree)).FirstOrDefault();
+                        // LUNs are matched on this controller by qtree or volume name and by their
+                        // path, so each LUN row maps its own LUN.
+                        lun = controller.Volumes.SelectMany(v => v.Luns).Where(l=> l.Qtree != null && l.Qtree.Name.Equals(filerIGroupLunRow.expQTree) && l.ShortPath.Equals(filerIGroupLunRow.expFullPath)).FirstOrDefault();
                     }
                     else if (filerIGroupLunRow.FlexVolRow != null)
                     {
-                        lun = modelAndSaver.Model.OfType<Lun>().Where(l => l.Volume != null && l.Volume.Name.Equals(filerIGroupLunRow.expFlexVol)).FirstOrDefault();
+                        lun = controller.Volumes.SelectMany(v => v.Luns).Where(l => l.Volume != null && l.Volume.Name.Equals(filerIGroupLunRow.expFlexVol) && l.ShortPath.Equals(filerIGroupLunRow.expFullPath)).FirstOrDefault();
                     }
                     if (lun == null)
                     {
-                        // This is a return, not a continue, so one unmatched LUN stops the
-                        // mappings for this and every later igroup of the filer.
-                        return;
+                        // An unmatched LUN is skipped, and the other mappings are still added.
+                        continue;
                     }
                     GaldaLor.Synergy.Model.Things.LunMapping lunMapping = new GaldaLor.Synergy.Model.Things.LunMapping()
                     {
@@ -988,7 +987,7 @@ namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5
                 // turns a null value into an empty string.
                 if (controller.Options.ContainsKey(filerRow.Name))
                 {
-                    controller.Options[filerRow.Name] = filerRow.Value;
+                    controller.Options[filerRow.Name] = filerRow.IsValueNull() ? null : filerRow.Value;
                 }
                 else
                 {
