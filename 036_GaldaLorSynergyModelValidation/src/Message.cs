@@ -186,7 +186,7 @@ namespace GaldaLor.Synergy.Model.Validation
                    otherMessage.message == this.message &&
                    otherMessage.level == this.level &&
                    ReferenceEquals(otherMessage.validator, this.validator) &&
-                   otherMessage.targets.Equals(this.targets);
+                   otherMessage.targets.SequenceEqual(this.targets);
         }
 
 

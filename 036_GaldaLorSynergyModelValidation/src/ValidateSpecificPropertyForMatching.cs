@@ -25,10 +25,10 @@ namespace GaldaLor.Synergy.Model.Validation
 
         public override bool NewMessageReplacesOldMessage(Message oldMessage, Message newMessage)
         {
-            // When both messages have one target, Targets.Equals decides. Otherwise any shared
+            // When both messages have one target, the same target decides. Otherwise any shared
             // target makes the new message replace the old.
             if(oldMessage.TargetCount==1 && newMessage.TargetCount==1) {
-                return (oldMessage.Targets.Equals(newMessage.Targets));
+                return (oldMessage.Targets.SequenceEqual(newMessage.Targets));
             } else {
                 return oldMessage.Targets.Intersect(newMessage.Targets).Any();
             }

@@ -12,7 +12,7 @@ namespace GaldaLor.Synergy.Model.Validation
         public override bool NewMessageReplacesOldMessage(Message oldMessage, Message newMessage)
         {
             if(oldMessage.TargetCount==1 && newMessage.TargetCount==1) {
-                return (oldMessage.Targets.Equals(newMessage.Targets));
+                return (oldMessage.Targets.SequenceEqual(newMessage.Targets));
             } else {
                 return oldMessage.Targets.Intersect(newMessage.Targets).Any();
             }

@@ -41,7 +41,7 @@ namespace GaldaLor.Synergy.Model.Validation
 			// or completely overlapping targets
 			if (oldMessage.TargetCount == 1 && newMessage.TargetCount == 1)
 			{
-				return oldMessage.Targets.Equals(newMessage.Targets);
+				return oldMessage.Targets.SequenceEqual(newMessage.Targets);
 			}
 			else
 			{
