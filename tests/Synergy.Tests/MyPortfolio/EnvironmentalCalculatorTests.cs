@@ -74,6 +74,14 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
             Assert.Equal(3, english.GetCabinetsCount(rows));
         }
 
+        /// <summary>The weight column is headed in the unit the weights are computed in, from the start.</summary>
+        [Fact]
+        public void WeightHeaderFollowsTheResultUnitSetting()
+        {
+            Assert.Equal("Weight (kg)", CalculatorWithRows("Metric").WeightHeader);
+            Assert.Equal("Weight (lbs)", CalculatorWithRows("English").WeightHeader);
+        }
+
         /// <summary>The power setters announce their change (the aspect's job, written out here).</summary>
         [Fact]
         public void RowAnnouncesPowerChanges()
