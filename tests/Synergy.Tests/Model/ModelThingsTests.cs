@@ -46,6 +46,48 @@ namespace GaldaLor.Synergy.Tests.Model
         }
 
         [Fact]
+        public void AStorageCardWithNeitherFCNorSASPortsIsLeftOutOfTheShelfPortCount()
+        {
+            var dm = new DM();
+            var platform = dm.PlatformModel.NewPlatformModelRow();
+            platform.PlatformModelId = 1;
+            platform.Name = "FAS0000";
+            platform.IsHighAvailability = "no";
+            platform.FCPortCount = 4;
+            platform.SASPortCount = 2;
+            dm.PlatformModel.AddPlatformModelRow(platform);
+            var boundPlatform = dm.BoundPlatformOS.NewBoundPlatformOSRow();
+            boundPlatform.BoundPlatformOSId = 1;
+            boundPlatform.PlatformModelRow = platform;
+            dm.BoundPlatformOS.AddBoundPlatformOSRow(boundPlatform);
+            var media = dm.MediaType.NewMediaTypeRow();
+            media.MediaTypeId = 1;
+            media.Name = "10GbE";
+            dm.MediaType.AddMediaTypeRow(media);
+            var category = dm.CardCategory.NewCardCategoryRow();
+            category.CardCategoryId = 1;
+            category.CardCategory = "Storage";
+            dm.CardCategory.AddCardCategoryRow(category);
+            var card = dm.Card.NewCardRow();
+            card.CardId = 1;
+            card.PortCount = 2;
+            card.MediaTypeRow = media;
+            dm.Card.AddCardRow(card);
+            var binding = dm.BoundPlatformOSCard.NewBoundPlatformOSCardRow();
+            binding.BoundPlatformOSCardId = 1;
+            binding.BoundPlatformOSRow = boundPlatform;
+            binding.CardRow = card;
+            binding.CardCategoryRow = category;
+            dm.BoundPlatformOSCard.AddBoundPlatformOSCardRow(binding);
+
+            var counts = new BoundPlatformShelfPortCounter(boundPlatform).PortCountsByType;
+
+            // The Ethernet card offers no shelf ports, so only the on-board ones count.
+            Assert.Equal(new BoundPlatformShelfPortCounter.PortCounts(4, 0), counts[ShelfConnectionType.FC]);
+            Assert.Equal(new BoundPlatformShelfPortCounter.PortCounts(2, 0), counts[ShelfConnectionType.SAS]);
+        }
+
+        [Fact]
         public void AnAggregatesIntendedDriveCapacityRoundTripsThroughJson()
         {
             var converter = new AggregateIntendedDriveCapacityConverter();
