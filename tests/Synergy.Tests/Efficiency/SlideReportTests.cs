@@ -1,5 +1,8 @@
+using System;
 using System.IO;
+using System.Threading.Tasks;
 using GaldaLor.Synergy.EfficiencyPlugin.Logic.Reports.Specific;
+using GaldaLor.Synergy.EfficiencyPlugin.Reporting;
 using Xunit;
 
 namespace GaldaLor.Synergy.Tests.Efficiency
@@ -24,6 +27,18 @@ namespace GaldaLor.Synergy.Tests.Efficiency
             Assert.Contains("Storage systems", text);
             Assert.DoesNotContain("&lt;_", text);
             Assert.True(new FileInfo(path + ".pdf").Length > 0);
+        }
+
+        [Fact]
+        public void AValueHoldingItsOwnTagIsPutInOnce()
+        {
+            var substitutions = new SlideSubstitutions("<_PoolName>", "Pool <_PoolName> copy");
+            string result = null;
+
+            var substituting = Task.Run(() => result = substitutions.PerformSubstitutions("Used by <_PoolName> and <_PoolName>"));
+
+            Assert.True(substituting.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("Used by Pool <_PoolName> copy and Pool <_PoolName> copy", result);
         }
     }
 }
