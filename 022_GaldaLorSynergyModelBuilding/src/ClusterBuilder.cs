@@ -56,10 +56,9 @@ namespace GaldaLor.Synergy.Model.Building
 
             if (system.Cluster != null)
             {
-                // The old cluster is cleared first, so the method's null check passes and the
-                // constituents are rebuilt.
-                system.Cluster = null;
-                RemoveConstituentsIfNeed(system);
+                // The system leaves its old cluster first, so that cluster's node vservers,
+                // aggregate mappings and constituents are cleaned up.
+                system.Cluster.RemoveStorageSystemFromCluster(system);
             }
 
             // Assigned before the node vservers and the infinite-volume rebuild, both of which
