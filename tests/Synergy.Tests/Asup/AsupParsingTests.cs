@@ -79,5 +79,22 @@ namespace GaldaLor.Synergy.Tests.Asup
             new SanityChecksAsupParsingResults(pair).Check();
             Assert.Equal(8, pair.PortableModel.DiskDrive.Count);
         }
+
+        [Fact]
+        public void SanityChecksReportADriveWithAnOddModelAndNoShelfAsAFailure()
+        {
+            // A catalogue-sized drive (144GB, 15k) that reports its vendor model instead of an
+            // X-number; no section of these samples puts the drives on a shelf.
+            var filer01 = AsupSamples.Filer01();
+            filer01["SYSCONFIG-A"] = filer01["SYSCONFIG-A"].Replace("X278_HVIPC146F15 NA02 136.0GB 520B/sect (AA3KS6BN3)", "HUC101212CSS600 NA02 136.0GB 520B/sect (AA3KS6BN3)");
+            filer01["SYSCONFIG-R"] = filer01["SYSCONFIG-R"].Replace("136000/278528000", "133209/272812500");
+
+            var pair = new AsupParser();
+            pair.Parse(AsupSamples.Contents("AE1", filer01));
+            pair.Parse(AsupSamples.Contents("AE2", AsupSamples.Filer02()));
+            var failure = Assert.Throws<ParsingFailureException>(() => new SanityChecksAsupParsingResults(pair).Check());
+            Assert.StartsWith("sanity check: Drive model identifier doesn't look right (", failure.ShortMessage);
+            Assert.Contains("serial: AA3KS6BN3", failure.ShortMessage);
+        }
     }
 }
