@@ -83,6 +83,21 @@ namespace GaldaLor.Synergy.Tests.Asup
         }
 
         [Fact]
+        public void ASearchForSeveralSavedSerialsFindsEachOfTheSystems()
+        {
+            WriteRepository();
+            using (var server = new AsupNodeServer(folder))
+            {
+                server.Start();
+                SynergySettings.Instance.SetValue("Importer", "Server", server.BaseUrl);
+
+                var results = new CoordinatesOverallAsupSearchProcess().SearchForSystemAndAsups("30010781;30010782", "SavedSerials", () => false);
+
+                Assert.Equal(new[] { "filer01", "filer02" }, results.FoundSystem.Select(s => s.HostName).OrderBy(h => h));
+            }
+        }
+
+        [Fact]
         public void FoldersOfAPairAreCheckedAsPartnersAndParsedIntoOneModel()
         {
             var first = AsupSamples.WriteFolder(Path.Combine(folder, "filer01"), AsupSamples.Filer01());
