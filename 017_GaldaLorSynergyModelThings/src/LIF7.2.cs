@@ -18,7 +18,12 @@ namespace GaldaLor.Synergy.Model.Things {
             }
             set {
                 if (port != value) {
+                    var priorPort = port;
                     port = value;
+                    // A port that is replaced by another port no longer refers back to this interface.
+                    if (priorPort != null && value != null && priorPort.Configuration == this) {
+                        priorPort.Configuration = null;
+                    }
                     // Assigns back to the port only when it doesn't already point here, so the
                     // port's own setter can call this one without looping forever.
                     if (port != null && port.Configuration != this) {
@@ -82,9 +87,9 @@ namespace GaldaLor.Synergy.Model.Things {
 
         public bool RequiresAddress {
             get {
-                // Throws if Port is null. Ethernet may be one of several flags, so HasFlag is true
+                // False if Port is null. Ethernet may be one of several flags, so HasFlag is true
                 // for any port type that includes it.
-                return (Port.Type.HasFlag(PortType.Ethernet));
+                return (Port != null && Port.Type.HasFlag(PortType.Ethernet));
             }
         }
 

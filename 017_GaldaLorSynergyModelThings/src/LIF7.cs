@@ -126,9 +126,9 @@ namespace GaldaLor.Synergy.Model.Things
         {
             get
             {
-                // Port must be assigned, or this read throws. HasFlag is true whenever the
+                // False when no port is assigned. HasFlag is true whenever the
                 // Management bit is set, even if other flags are combined with it.
-                return this.Port.Type.HasFlag(PortType.Ethernet);
+                return this.Port != null && this.Port.Type.HasFlag(PortType.Ethernet);
             }
         }
 
@@ -178,7 +178,14 @@ namespace GaldaLor.Synergy.Model.Things
             // leave the port untouched.
             if (this.port != value)
             {
+                var priorPort = this.port;
                 this.port = value;
+
+                // A port that is replaced by another port no longer refers back to this interface.
+                if (priorPort != null && value != null && priorPort.Configuration == this)
+                {
+                    priorPort.Configuration = null;
+                }
 
                 // The back-reference is written only when it differs, so a port that already
                 // points here is not reassigned. Assigning null clears this side only and does not

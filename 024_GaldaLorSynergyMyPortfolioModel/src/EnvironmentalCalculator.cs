@@ -85,8 +85,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             resultUnit = SynergySettings.Instance.GetOptionValue("ResultUnits");
             // initially assigned Typical evaluation type
             isTypical = true;
-            //initially fill the weight for English unit, based on the option result unit selection, we will convert the weight accordingly 
-            WeightHeader = "Weight (lbs)";
+            //initially fill the weight header based on the option result unit selection
+            WeightHeader = CheckIfResultUnitSelectedIsEnglish ? "Weight (lbs)" : "Weight (kg)";
         }
 
         /// <summary>
@@ -412,8 +412,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// <summary>
         /// Controllers with a bound platform get one row per platform model and cabinet; later
         /// controllers merge into that row by raising ControllerCount. Controllers without a known
-        /// platform each get their own row keyed by a text description, with no cabinet name and no
-        /// spec lookup, so their figures are not filled from data-manager rows.
+        /// platform each get their own row keyed by a text description, with no spec lookup, so
+        /// their figures are not filled from data-manager rows.
         /// </summary>
         private void DetermineControllersEnvironmentalSummmary(string siteName, string cabinetName, IEnumerable<Controller> controllers)
         {
@@ -459,6 +459,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                         Component = importedModel,
                         Quantity = 1,
                         ComponentSite = siteName,
+                        CabinetName = cabinetName
                     };
                     UpdateCabinetWeightInfoBasedOnSelectedUnit(environments);
                     Environmentals.Add(environments);
@@ -496,13 +497,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// </summary>
         private bool CheckIfTheStorageSystemAlreadyExistsAndIncrementTheQuantity(string siteName, string cabinetName, Controller controller)
         {
-            var drive = GetInternalDriveIfExists(controller.StorageSystem);
+            var drive = GetFirstInternalDriveIfExists(controller.StorageSystem);
             Environmental environment = null;
             // SingleOrDefault relies on at most one matching row. For systems without internal
             // drives both drive lookups return null and so compare equal.
             environment = Environmentals.Where(environmental => environmental.ComponentId is Controller && environmental.ComponentSite == siteName && environmental.CabinetName == cabinetName
                                                                 && controller.StorageSystem.BoundPlatformIfKnown.PlatformModelId == (environmental.ComponentId as Controller).StorageSystem.BoundPlatformIfKnown.PlatformModelId
-                                                                && drive == GetInternalDriveIfExists((environmental.ComponentId as Controller).StorageSystem)).SingleOrDefault();
+                                                                && drive == GetFirstInternalDriveIfExists((environmental.ComponentId as Controller).StorageSystem)).SingleOrDefault();
             if (environment != null)
             {
                 environment.ControllerCount = environment.ControllerCount + 1;
@@ -617,7 +618,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     Model = this.Model,
                     ComponentId = b.ElementAt(0),
                     ComponentType = Environmental.Type.FCBridge,
-                    Component = b.Key.PartDescription,
+                    Component = b.Key?.PartDescription,
                     Quantity = b.Count(),
                     ComponentSite = siteName,
                     CabinetName = cabinetName
@@ -652,9 +653,14 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
         /// </summary>
         private void GetDMDataForTypeAndUpdateEnvironmentalSummary(Environmental environment, bool updateSpecsAlso)
         {
+            environment.Amps = 0;
+            environment.Watts = 0;
+            environment.BTU = 0;
+            environment.VA = 0;
             switch (environment.ComponentType)
             {
                 case Environmental.Type.Controller:
+                    if (!(environment.ComponentId is Controller)) break;
                     var platformModelRow = (environment.ComponentId as Controller).StorageSystem.BoundPlatformIfKnown.PlatformModelRow;
                     // Only the first environmental config bound to the platform is used. When
                     // there is none, no spec values are written before UpdateEnvironmentalData
@@ -694,7 +700,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     break;
                 case Environmental.Type.FCBridge:
                     var bridge = environment.ComponentId as Bridge;
-                    if (bridge != null)
+                    if (bridge != null && bridge.SwitchModelIfKnown != null)
                     {
                         var data = LazyDataManagerLoader.DataManager.EnvProductConfig;
                         // The bridge spec is the first config whose name contains the bridge
@@ -730,6 +736,12 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 }
             }
             return null;
+        }
+
+        private DriveRow GetFirstInternalDriveIfExists(StorageSystem storageSystem)
+        {
+            var drives = GetInternalDriveIfExists(storageSystem);
+            return drives != null ? drives.FirstOrDefault() : null;
         }
 
         /// <summary>

@@ -16,10 +16,9 @@ namespace GaldaLor.Synergy.Asup.Parsing
         public AsupParser() : this(LazyDataManagerLoader.DataManager){}
 
         /// <summary>
-        /// The dataManager argument is not used; the base always receives
-        /// LazyDataManagerLoader.DataManager.
+        /// The dataManager argument is passed on to the base.
         /// </summary>
-        public AsupParser(DM dataManager): base(LazyDataManagerLoader.DataManager, typeof(ParsesAsupSections))
+        public AsupParser(DM dataManager): base(dataManager, typeof(ParsesAsupSections))
         {
             Model = new PortableModel {DataManagerBasics = DataManager};
             Messenger = new AsupParsingMessenger(this);
@@ -179,7 +178,7 @@ namespace GaldaLor.Synergy.Asup.Parsing
             // Maps known build-name prefixes to release numbers; any other value is left as it is.
             if (storageSystem.ImportedOperatingSystemVersion.StartsWith("Rrollingrock"))
                 storageSystem.ImportedOperatingSystemVersion = "8.1";
-            else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("rboilermaker"))
+            else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("Rboilermaker"))
                 storageSystem.ImportedOperatingSystemVersion = "8.0";
             else if (storageSystem.ImportedOperatingSystemVersion.StartsWith("R8_1x_"))
                 storageSystem.ImportedOperatingSystemVersion = "8.1";
@@ -215,9 +214,9 @@ namespace GaldaLor.Synergy.Asup.Parsing
 
         private void SetMissingAsupInformation(Dictionary<string, string> asupDetails)
         {
-            // Despite the name, it overwrites any field whose key is present, even when the field
-            // already has a value; only absent keys keep the current value.
-            Func<string, string, string> setInitialValueIfCurrentIsNullOrEmpty = (field, key) => !asupDetails.ContainsKey(key) ? field : asupDetails[key];
+            // Fills only fields that are empty and whose key is present; all others keep their
+            // current value.
+            Func<string, string, string> setInitialValueIfCurrentIsNullOrEmpty = (field, key) => !String.IsNullOrEmpty(field) || !asupDetails.ContainsKey(key) ? field : asupDetails[key];
 
             PortableModel.StorageSystemRow storageSystem = SendingController.StorageSystemRow;
             SendingController.ImportedSystemID = setInitialValueIfCurrentIsNullOrEmpty(SendingController.ImportedSystemID, "system_id");

@@ -110,9 +110,8 @@ namespace GaldaLor.Synergy.Asup.Parsing {
                 }
                 if (traditionalVolume.Equals(false))
                 {
-                    // Group 0 is the whole match, so this tests the matched text rather than the
-                    // aggr group alone.
-                    if (match.Groups[0].Value == string.Empty || match.Groups[0].Value == "<N/A>")
+                    // This tests the aggr group alone rather than the whole matched text.
+                    if (match.Groups["aggr"].Value == string.Empty || match.Groups["aggr"].Value == "<N/A>")
                     {
                         throw Messenger.MakeRefusalException("can't find owning aggregate ({0})", volumeName);
                     }
@@ -121,6 +120,12 @@ namespace GaldaLor.Synergy.Asup.Parsing {
                 // without that line is never recorded.
                 InsertVolumeRow(match.Groups["aggr"].Value);
                 NextLineHandler = LookForVolumeDetails;
+                return;
+            }
+            // A volume line before any containing-aggregate line starts the next volume.
+            if (VolStatusFormat1.LookForVolumeDetails.Match(line.Trim()).Success)
+            {
+                LookForVolumeDetails(line);
                 return;
             }
             // Any other line is taken as a continuation of the status and options columns.
@@ -157,7 +162,11 @@ namespace GaldaLor.Synergy.Asup.Parsing {
         }
         void AppendVolumeOptionWithCommaIfNecessary(string volOption)
         {
-            if (volumeOptions.EndsWith(","))
+            if (string.IsNullOrEmpty(volumeOptions))
+            {
+                volumeOptions = volOption;
+            }
+            else if (volumeOptions.EndsWith(","))
             {
                 volumeOptions = volumeOptions + " " + volOption;
             }

@@ -96,6 +96,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
             if (ss.BoundPlatformIfKnown.PlatformModelRow.PlatformFamilyRow.PlatformGroupRow.Name.Equals("V-Series")) {
                 controllerInfo = String.Format("{0}\nV Series Drawing not supported", ss.BoundPlatformIfKnown.PlatformModel);
                 controller1 = AddController(s, ss, controller1, controllerInfo, counter, 0.5);
+                controller2 = null;
                 return;
             }
 
@@ -325,7 +326,7 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
                         ConnectShelvesToController(s, component, controller1);
                         // With two single-controller chassis, both controllers are wired to the
                         // stack's first shelf.
-                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers) {    // e.g. FAS80x0
+                        if (ss.BoundPlatformIfKnown.PlatformModelRow.ControllerCountPerChassis == 1 && ss.HasTwoControllers && controller2 != null) {    // e.g. FAS80x0
                             ConnectShelvesToController(s, component, controller2);
                         }
                     }
@@ -472,9 +473,10 @@ namespace GaldaLor.Synergy.PowerpointExporter.Utility {
 
         private void AddHeartBeat(Slide s, Shape controller1, Shape controller2) {
             Shape heartbeat = AddComponentToSlide(s, "Heartbeat", 0);
-            // X is the midpoint between controller1's left edge and controller2's right edge:
-            // 1600, 3600 and width 600 give (1600 + 4200) / 2 = 2900.
-            heartbeat.X = (controller1.X + controller2.X + controller2.Width) / 2;
+            // X centres the heartbeat on the midpoint between controller1's left edge and
+            // controller2's right edge: 1600, 3600, width 600 and heartbeat width 200 give
+            // (1600 + 4200) / 2 - 100 = 2800.
+            heartbeat.X = (controller1.X + controller2.X + controller2.Width) / 2 - heartbeat.Width / 2;
             // Centres the heartbeat vertically on controller1.
             heartbeat.Y = (controller1.Height - heartbeat.Height) / 2 + controller1.Y;
         }

@@ -7,7 +7,7 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 {
     /// <summary>
     /// Reads df output in pairs: a volume line, then the line after it, which may carry the
-    /// snapshot size.
+    /// snapshot size; when it does not, it is read again as a volume line.
     /// </summary>
     public class ParseDFToSM : ParseAsupSectionsToSM
     {
@@ -48,7 +48,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             //Size is always provided in KiloBytes
             var size_inKB = match.Groups["size"].Value.Trim();
-            // With no size on the line, volSize keeps its earlier value.
+            // With no size on the line, volSize starts from zero.
+            volSize = 0;
             if (!string.IsNullOrEmpty(size_inKB))
                 volSize = Convert.ToInt64(size_inKB);
 
@@ -70,6 +71,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
             FindAndUpdateVolumeSizeDetails();
             NextLineHandler = LookForVolumeSize;
+            // A line that is not a snapshot row is read again as a possible volume row.
+            if (!match.Success)
+                ExtractVolumeInfo(line);
         }
 
         private void FindAndUpdateVolumeSizeDetails()
