@@ -147,9 +147,9 @@ namespace GaldaLor.Synergy.Model.Validation {
 		IEnumerator<Message> IEnumerable<Message>.GetEnumerator() {
 			try {
 				ourLock.AcquireReaderLock(int.MaxValue);
-				// The lock covers only getting the enumerator, not enumerating. The List
-				// enumerator throws if an Add or Remove happens while it is in use.
-				return sortedMessages.GetEnumerator();
+				// Enumerates a copy taken under the lock, so a later Add or Remove on
+				// another thread does not disturb enumeration.
+				return sortedMessages.ToList().GetEnumerator();
 			}
 			finally {
 				ourLock.ReleaseReaderLock();
