@@ -15,9 +15,9 @@ namespace GaldaLor.Synergy.Model.Validation {
         public string TargetPropertyName { get { return propertyName; } }
 
         public bool AppliesTo(object targetObject, string propertyName) {
-            // The && binds tighter than the ||. A null propertyName matches this target object
-            // only, while a non-null name matches any object with the same property name.
-            return (ReferenceEquals(targetObject, target) && propertyName == null) || propertyName == this.propertyName;
+            // Only this target object matches. A null propertyName matches it regardless of
+            // property, while a non-null name must equal this target's property name.
+            return ReferenceEquals(targetObject, target) && (propertyName == null || propertyName == this.propertyName);
         }
 
         public override bool Equals(object obj) {
