@@ -53,6 +53,7 @@ namespace GaldaLor.Synergy.Model.Validation
     {
       // Targets build up across calls until Clear is called, and lastTarget is shared, so one
       // instance must not evaluate paths from several threads.
+      this.lastTarget = null;
       return this.RipWings(startingObject, expr.Body).Cast<TReturn>();
     }
 
@@ -104,7 +105,9 @@ namespace GaldaLor.Synergy.Model.Validation
       {
         // Example: for x => x.Part.Name where Part is null, lastTarget is (owner, "Part"), so the
         // message reads "Can't return (Owner).Part.Name because Part is null".
-        var message = String.Format("Can't return ({0}).{1}.{2} because {1} is null", this.lastTarget.TargetObject.GetType().Name, this.lastTarget.TargetPropertyName, body.Member.Name);
+        var message = this.lastTarget == null
+          ? String.Format("Can't return {0} because the starting object is null", body.Member.Name)
+          : String.Format("Can't return ({0}).{1}.{2} because {1} is null", this.lastTarget.TargetObject.GetType().Name, this.lastTarget.TargetPropertyName, body.Member.Name);
         // A null in the middle of the path comes back as a failed result rather than being thrown;
         // GetValue throws it, and the GetValueOrDefault methods return a default instead.
         return new Result<object>(new NullReferenceExceptionDuringTargetCollection(message), this.lastTarget);
@@ -241,7 +244,7 @@ namespace GaldaLor.Synergy.Model.Validation
         if (other == null)
           return false;
 
-        return value.Equals(other);
+        return object.Equals(value, other);
       }
 
       public override int GetHashCode()
@@ -249,7 +252,7 @@ namespace GaldaLor.Synergy.Model.Validation
         if (!hasValue)
           return 0;
 
-        return value.GetHashCode();
+        return value == null ? 0 : value.GetHashCode();
       }
 
       public override string ToString()
@@ -257,7 +260,7 @@ namespace GaldaLor.Synergy.Model.Validation
         if (!hasValue)
           return string.Empty;
 
-        return value.ToString();
+        return value == null ? string.Empty : value.ToString();
       }
 
       public static implicit operator Result<T>(T value)

@@ -26,5 +26,16 @@ namespace GaldaLor.Synergy.Tests.Validation
             Assert.Single(index.GetMessagesFor(b, "Controller"));
         }
 
+        [Fact]
+        public void ANullStartingObjectGivesAFailedResultAndNoStaleProperty()
+        {
+            var collector = new MessageTargetCollector();
+            Assert.Equal("ctl", collector.GetValueOrDefault(new Port { Controller = "ctl" }, p => p.Controller));
+
+            var result = collector.GetResult<Port, string>(null, p => p.Address);
+            Assert.False(result.HasValue);
+            Assert.DoesNotContain("Controller", result.Exception.Message);
+            Assert.Null(new MessageTargetCollector().GetValueOrDefault<Port, string>(null, p => p.Address));
+        }
     }
 }
