@@ -50,13 +50,13 @@ namespace GaldaLor.Synergy.Model.Validation
                 return;
             }
 
-            // Only the space character is tested here; tabs are left to the pattern.
-            if (name.EndsWith(" "))
+            // Any whitespace character at either end is reported here, tabs included.
+            if (char.IsWhiteSpace(name[name.Length - 1]))
             {
                 addError("ends with whitespace");
             }
 
-            if (name.StartsWith(" "))
+            if (char.IsWhiteSpace(name[0]))
             {
                 addError("begins with whitespace");
             }
