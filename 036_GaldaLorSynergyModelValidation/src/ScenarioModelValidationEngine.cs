@@ -108,9 +108,9 @@ namespace GaldaLor.Synergy.Model.Validation
             this.validationsToPerform = new HashSet<Tuple<object, IValidate>>();
             this.invalidatorsByMessage = new Dictionary<Message, WatchingMessageInvalidator>();
             this.creatingDispatcher = Dispatcher.CurrentDispatcher;
-            // Fires every 60 ms on a thread-pool thread. Each firing bounds how long one
-            // DoSomeWork batch holds the UI dispatcher.
-            this.timer = new Timer { AutoReset = true, Interval = 60, Enabled = true };
+            // Fires every 60 ms on a thread-pool thread while a DoSomeWork batch runs. Each firing
+            // bounds how long one batch holds the UI dispatcher.
+            this.timer = new Timer { AutoReset = true, Interval = 60, Enabled = false };
             this.timer.Elapsed += this.InterruptValidation;
             this.messageCollection = new MessageCollection();
             this.messageSummary = new MessageSummary();
@@ -152,6 +152,7 @@ namespace GaldaLor.Synergy.Model.Validation
             // Cleared first so that a timer tick from an earlier batch does not stop this batch
             // after a single item.
             this.interruptPlease = false;
+            this.timer.Start();
 
             do
             {
@@ -173,6 +174,7 @@ namespace GaldaLor.Synergy.Model.Validation
             }
             while (this.interruptPlease == false);
 
+            this.timer.Stop();
             this.NotifyProgressAndScheduleMoreWorkIfNecessary();
         }
 
@@ -318,12 +320,13 @@ namespace GaldaLor.Synergy.Model.Validation
         private void HandleDeletion(System.Collections.IList oldItems)
         {
             var deletedMember = oldItems[0];
-            var messagesForTheDeletedMember = this.GetCurrentlyHeldMessagesForObject(deletedMember);
-            messagesForTheDeletedMember.ToList().ForEach(m => this.RemoveMessage(m));
 
             // Clash messages on other objects that named the deleted member are now stale, so
             // those objects are rechecked.
             this.QueueRevalidationForClashes(deletedMember);
+
+            var messagesForTheDeletedMember = this.GetCurrentlyHeldMessagesForObject(deletedMember);
+            messagesForTheDeletedMember.ToList().ForEach(m => this.RemoveMessage(m));
         }
 
 
