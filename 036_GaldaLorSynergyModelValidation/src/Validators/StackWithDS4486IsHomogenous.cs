@@ -62,8 +62,14 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 return;
             }
 
-            // The platform and its version are assumed present once a DS4486 is found.
-            string version = CurrentPart.StorageSystem.BoundPlatformIfKnown.Version;
+            // Without a known platform there is no version to check against.
+            var boundPlatform = CurrentPart.StorageSystem.BoundPlatformIfKnown;
+            if (boundPlatform == null)
+            {
+                Add.Debug("can't check DS4486 stack mixing: bound platform is not known");
+                return;
+            }
+            string version = boundPlatform.Version;
 
             // Mixing only fails below version 8.1.4; from 8.1.4 up a DS4486 may share a stack.
             // With DS4486 and DS2246 on 8.1.2, the count is 2, so this is an error.
