@@ -48,9 +48,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                     ValidateAggregateWithSingleRaidGroup();
                     break;
                 default:
-                    // The full raid group list, SSD groups included, is passed on; only the case
-                    // selection uses the filtered list.
-                    ValidateAggregateWithMultipleRaidGroups(raidGroups);
+                    // Only the disk raid groups are passed on, so SSD cache groups do not enter
+                    // the balance calculation.
+                    ValidateAggregateWithMultipleRaidGroups(diskRaidGroups);
                     break;
             }
         }
