@@ -35,7 +35,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
             if (isTradVol && aggregate.IntendedDriveCount > 0 && !isThirdPartyDrive) {
                 // Only the first drive's shelf is checked; an aggregate with no drives, or whose
                 // first drive is not a PhysicalDrive, yields null and skips the DS4486 check.
-                string shelfModelName = Enumerable.FirstOrDefault(aggregate.Drives) is PhysicalDrive ? (Enumerable.FirstOrDefault(aggregate.Drives) as PhysicalDrive).Shelf.ShelfModelIfKnown.ShelfName : null;
+                string shelfModelName = (Enumerable.FirstOrDefault(aggregate.Drives) as PhysicalDrive)?.Shelf?.ShelfModelIfKnown?.ShelfName;
                 if (shelfModelName != null && shelfModelName.Equals("DS4486")) {
                     Add.Error("DS4486 is not supported for traditional volume.");
                 }
