@@ -16,7 +16,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // The supported-type check depends on the platform the storage system is bound to,
             // reached through the controller.
             BoundPlatformOSRow boundOS = GetValueAndAddTargets(a => a.Controller.StorageSystem.BoundPlatformIfKnown);
-            if (!boundOS.IsAggregateTypeSupported(aggrtype))
+            if (boundOS != null && !boundOS.IsAggregateTypeSupported(aggrtype))
             {
                 // The message names both the aggregate type and the full OS release name.
                 string msg = string.Format("{0} aggregate is not supported on ONTAP {1}", aggrtype, boundOS.OperatingSystemReleaseRow.FullVersionName);
