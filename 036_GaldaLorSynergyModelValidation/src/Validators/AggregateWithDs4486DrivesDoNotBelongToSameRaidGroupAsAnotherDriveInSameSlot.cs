@@ -30,10 +30,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 var violators = GetViolators(physicalDrives);
                 if (violators.Any())
                 {
-                    // Only the first offending slot is reported, naming two of its drives.
+                    // Only the first offending slot is reported, naming its first clashing pair.
                     var offendingGroup = violators.First();
+                    var pair = offendingGroup.SelectMany((a, i) => offendingGroup.Skip(i + 1).Where(b => a.Shelf == b.Shelf && a.RaidGroup == b.RaidGroup), (a, b) => new[] { a, b }).First();
                     Add.Error(string.Format("aggregate contains drives in DS4486 where a drive belongs to the same RAID group " +
-                        "as another drive in the same slot={0} for {1} and {2}.",offendingGroup.Key, offendingGroup.First(), offendingGroup.Last()));
+                        "as another drive in the same slot={0} for {1} and {2}.",offendingGroup.Key, pair[0], pair[1]));
                 }
                 else
                     DeclareSuccess();
@@ -56,11 +57,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 // A slot holding a single drive cannot clash.
                 if (g.Count() > 1)
                 {
-                    // Only the first and last drive in a group are compared; a null slot never
+                    // Every pair of drives in a group is compared; a null slot never
                     // counts as a violation.
-                    if (g.Key.HasValue && g.First().Shelf == g.Last().Shelf)
+                    if (g.Key.HasValue)
                     {
-                        return g.First().RaidGroup == g.Last().RaidGroup;
+                        var list = g.ToList();
+                        return list.Where((a, i) => list.Skip(i + 1).Any(b => a.Shelf == b.Shelf && a.RaidGroup == b.RaidGroup)).Any();
                     }
                 }
                 return false;
