@@ -159,6 +159,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
             // The size limit is looked up only for aggregate types the platform supports. Any
             // other type ends the check with a debug note and no error.
+            if (boundPlatform == null)
+            {
+                Add.Debug("can't check aggregate size against platform limits: bound platform is not known");
+                return;
+            }
+
             if (!boundPlatform.IsAggregateTypeSupported(aggrType))
             {
                 var msg = string.Format(
@@ -414,10 +420,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             }
 
             // 28 is the upper limit on days of month supported by cron.pl
-            if (dom < 0 || dom > 28)
+            if (dom < 1 || dom > 28)
             {
-                // Because the range starts at 0, a day of month of 0 is accepted without a
-                // warning.
+                // Days of month start at 1, so a day of month of 0 also gets a warning.
                 Add.Warning("SnapMirror Schedule Days of Month out of range");
             }
         }
