@@ -41,8 +41,13 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         {
             // Without a platform/card binding row there is no limit; Int32.MaxValue means the
             // count can never exceed it.
+            BoundPlatformOSRow boundPlatform = controller.StorageSystem.BoundPlatformIfKnown;
+            if (boundPlatform == null)
+            {
+                return Int32.MaxValue;
+            }
             IEnumerable<BoundPlatformOSCardRow> cardContext =
-                controller.StorageSystem.BoundPlatformIfKnown.GetBoundPlatformOSCardRows().Where(binding => binding.CardRow.PartNumber == card.PartNumberMask);
+                boundPlatform.GetBoundPlatformOSCardRows().Where(binding => binding.CardRow.PartNumber == card.PartNumberMask);
             if(cardContext != null && cardContext.Count() > 0)
 			{
                 // If several binding rows match the part number, only the first row's MaxCards is
