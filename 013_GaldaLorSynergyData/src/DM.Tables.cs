@@ -493,6 +493,7 @@ namespace GaldaLor.Synergy.Data {
                 this.AddColumn("MaxFCDriveCount", typeof(int), true);
                 this.AddColumn("MinRootVolume_GiB", typeof(decimal), true);
                 this.AddColumn("MaxNodesPerCluster_NAS", typeof(int), true);
+                this.AddColumn("MaxNodesPerCluster_SAN", typeof(int), true);
                 this.AddColumn("SupportsFlashPool", typeof(string), true);
                 this.AddColumn("SupportsArrayLUNs", typeof(string), true);
                 this.AddColumn("MinFlashPoolDriveCountPerAggr", typeof(int), true);
@@ -529,6 +530,7 @@ namespace GaldaLor.Synergy.Data {
             public int MaxFCDriveCount { get { return this.Get<int>("MaxFCDriveCount"); } set { this["MaxFCDriveCount"] = value; } }
             public decimal MinRootVolume_GiB { get { return this.Get<decimal>("MinRootVolume_GiB"); } set { this["MinRootVolume_GiB"] = value; } }
             public int MaxNodesPerCluster_NAS { get { return this.Get<int>("MaxNodesPerCluster_NAS"); } set { this["MaxNodesPerCluster_NAS"] = value; } }
+            public int MaxNodesPerCluster_SAN { get { return this.IsNull("MaxNodesPerCluster_SAN") ? 0 : this.Get<int>("MaxNodesPerCluster_SAN"); } set { this["MaxNodesPerCluster_SAN"] = value; } }
             public string SupportsFlashPool { get { return this.Get<string>("SupportsFlashPool"); } set { this["SupportsFlashPool"] = value; } }
             public string SupportsArrayLUNs { get { return this.Get<string>("SupportsArrayLUNs"); } set { this["SupportsArrayLUNs"] = value; } }
             public int MinFlashPoolDriveCountPerAggr { get { return this.Get<int>("MinFlashPoolDriveCountPerAggr"); } set { this["MinFlashPoolDriveCountPerAggr"] = value; } }

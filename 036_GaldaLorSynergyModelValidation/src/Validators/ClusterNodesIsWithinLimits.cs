@@ -51,8 +51,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // The smallest positive limit among the known platforms is used. If no platform is
             // known, 24 is used.
             var maxNodes_NAS = boundPlatformNAS.Count() > 0 ? boundPlatformNAS.Distinct().Min(bpo => bpo.MaxNodesPerCluster_NAS) : 24;
-            IEnumerable<BoundPlatformOSRow> boundPlatformSAN = CurrentPart.StorageSystems.Select(s => s.BoundPlatformIfKnown).Where(bpo => bpo != null && bpo.MaxNodesPerCluster_NAS > 0);
-            var maxNodes_SAN = boundPlatformSAN.Count() > 0 ? boundPlatformSAN.Distinct().Min(bpo => bpo.MaxNodesPerCluster_NAS) : 24;
+            IEnumerable<BoundPlatformOSRow> boundPlatformSAN = CurrentPart.StorageSystems.Select(s => s.BoundPlatformIfKnown).Where(bpo => bpo != null && bpo.MaxNodesPerCluster_SAN > 0);
+            var maxNodes_SAN = boundPlatformSAN.Count() > 0 ? boundPlatformSAN.Distinct().Min(bpo => bpo.MaxNodesPerCluster_SAN) : 24;
             return Tuple.Create(maxNodes_NAS, maxNodes_SAN);
         }
     }
