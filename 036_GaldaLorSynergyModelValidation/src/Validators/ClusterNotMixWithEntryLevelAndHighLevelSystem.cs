@@ -45,11 +45,10 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // passes.
             var embedded = systems.Where(s => s.IsEmbedded());
 
-            // Any system with no bound platform would throw here, since PlatformModel is read
-            // without a null check.
-            var high = systems.Where(s => 
+            // A system with no bound platform yet is not counted as high.
+            var high = systems.Where(s => s.BoundPlatformIfKnown != null && (
                 s.BoundPlatformIfKnown.PlatformModel.Contains("FAS6") ||
-                s.BoundPlatformIfKnown.PlatformModel.Contains("V6"));
+                s.BoundPlatformIfKnown.PlatformModel.Contains("V6")));
 
             if (embedded.Count() > 0 && high.Count() > 0)
             {
