@@ -44,9 +44,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 return;
             }
 
-            // Parsing is untrimmed here, so " 5" passes the regex but makes int.Parse throw; large
-            // digit strings can overflow too.
-            if (scheduleValues.Any(s => (int.Parse(s) < 0) || (int.Parse(s) > 59))) {
+            // Parsing is untrimmed here; digit strings too large for an int count as out of range.
+            if (scheduleValues.Any(s => { int n; return !int.TryParse(s, out n) || (n < 0) || (n > 59); })) {
                 // Values outside 0 to 59 are only a warning, not an error.
                 Add.Warning(string.Format("cron job schedule Minute out of range"));
             }
@@ -88,7 +87,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             }
 
             // Hours outside 0 to 23 only warn.
-            if (scheduleValues.Any(s => (int.Parse(s) < 0) || (int.Parse(s) > 23))) {
+            if (scheduleValues.Any(s => { int n; return !int.TryParse(s, out n) || (n < 0) || (n > 23); })) {
                 Add.Warning(string.Format("cron job schedule Hour out of range"));
             }
         }
@@ -150,7 +149,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             }
 
             // Days outside 1 to 31 only warn; day 31 is not checked against the month.
-            if (scheduleValues.Any(s => (int.Parse(s) < 1) || (int.Parse(s) > 31)))
+            if (scheduleValues.Any(s => { int n; return !int.TryParse(s, out n) || (n < 1) || (n > 31); }))
             {
                 Add.Warning(string.Format("cron job schedule Day Of Month out of range"));
             }

@@ -11,6 +11,20 @@ namespace GaldaLor.Synergy.Tests.Validation
     /// </summary>
     public class ValidatorMendTests
     {
+        class CronHours : CronJobScheduleHoursIsWellFormed
+        {
+            public string Value;
+            protected override void FetchBeforeValidation() { ValidateProperty(Value); }
+        }
+
+        [Fact]
+        public void ACronHourTooLargeForAnIntIsOutOfRangeNotARuleFailure()
+        {
+            var message = new CronHours { Value = "99999999999" }.GetMessages(null).Single();
+            Assert.Equal(Message.Level.Warning, message.WarningLevel);
+            Assert.Equal("cron job schedule Hour out of range", message.Text);
+        }
+
         class SnapMirrorDaysOfMonth : SnapMirrorScheduleDaysOfMonthIsWellFormed
         {
             public string Value;
