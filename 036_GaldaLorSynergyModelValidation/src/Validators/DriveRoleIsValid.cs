@@ -30,9 +30,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // Double-parity roles are rejected in both RAID0 and RAID4 aggregates, single-parity
             // roles only in RAID0.
             AddChecks("dparity", MustBeAssigned, MustBeInRaidGroup, MustNotBeInRAID0Aggregate, MustNotBeInRAID4Aggregate);
-            AddChecks("cachedata", MustBeAssigned, MustBeInRaidGroup);
-            AddChecks("cacheparity", MustBeAssigned, MustBeInRaidGroup, MustNotBeInRAID0Aggregate);
-            AddChecks("cachedoubleparity", MustBeAssigned, MustBeInRaidGroup, MustNotBeInRAID0Aggregate, MustNotBeInRAID4Aggregate);
+            AddChecks("cachedata", MustBeAssigned, MustBeInRaidGroup, MustBeInFlashPool);
+            AddChecks("cacheparity", MustBeAssigned, MustBeInRaidGroup, MustNotBeInRAID0Aggregate, MustBeInFlashPool);
+            AddChecks("cachedoubleparity", MustBeAssigned, MustBeInRaidGroup, MustNotBeInRAID0Aggregate, MustNotBeInRAID4Aggregate, MustBeInFlashPool);
         }
 
         private void AddChecks(string role, params Action<Drive>[] checks)
