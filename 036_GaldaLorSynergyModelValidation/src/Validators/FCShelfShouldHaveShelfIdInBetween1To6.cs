@@ -35,7 +35,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 Add.Debug("not a FC external shelf");
                 return;
             }
-            if (!CurrentPart.IsEmbedded && ct.Equals(ShelfConnectionType.SAS))
+            if (!CurrentPart.IsEmbedded && ct.Equals(ShelfConnectionType.FC))
             {
                 if (value < 1 || value > 6)
                 {
