@@ -26,6 +26,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             GetValueAndAddTargets(a => a.Drives);
 
             var platform = GetValueAndAddTargets(a => a.Controller.StorageSystem.BoundPlatformIfKnown);
+            if (platform == null)
+            {
+                this.Add.Debug("can't validate. storage system has no bound platform");
+                return;
+            }
             var ctrlCnt = aggr.Controller.StorageSystem.Controllers.Count;
 
             var maxSizeinTB = platform.MaxCache_with_Pool_no_Flash_TB;
