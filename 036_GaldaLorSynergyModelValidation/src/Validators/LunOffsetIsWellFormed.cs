@@ -16,7 +16,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // A null or empty offset is allowed and adds nothing.
             if (offset != null && offset.Length > 0)
             {
-                if (!Regex.IsMatch(offset, "^[0-9].*"))
+                if (!Regex.IsMatch(offset, "^[0-9]+\\z"))
                 {
                     Add.Error("lun offset can only be numbers.");
                 }
