@@ -16,7 +16,10 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
         protected override IEnumerable<Portset> FindPotentiallyClashingParts()
         {
-            return CurrentPart.Controller.Portsets;
+            var controller = CurrentPart.Controller;
+            if (controller == null)
+                return new Portset[0];
+            return controller.Portsets;
         }
     }
 }
