@@ -21,7 +21,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
         protected override IEnumerable<Qtree> FindPotentiallyClashingParts()
         {
-            // A qtree with no volume throws NullReferenceException here.
+            // A qtree with no volume has nothing to clash with.
+            if (CurrentPart.Volume == null)
+                return new Qtree[0];
             return CurrentPart.Volume.Qtrees;
         }
 
