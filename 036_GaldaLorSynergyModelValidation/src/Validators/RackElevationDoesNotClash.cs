@@ -112,6 +112,13 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 return true;
             }
 
+            // This test passes when the part encloses the other range, e.g. part 10–14 against
+            // other 11–12.
+            if ((partAssemblyStart <= comparedAssemblyStart) && (partAssemblyRange >= comparedAssemblyRange))
+            {
+                return true;
+            }
+
             return false;
         }
                 
