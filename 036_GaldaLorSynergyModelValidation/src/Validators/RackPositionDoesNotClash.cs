@@ -57,6 +57,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                    ((rackNumber == optionRackNumber) &&
                     optionRackNumber > 0 &&
                    positionInRack > 0 &&
+                   optionPositionInRack > 0 &&
                    firstSite == optionSite &&
                     IsRackCollides(CurrentPart, option));
         }
@@ -77,8 +78,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             decimal secondPartPositionEnding = comparedWithPosition + comparedWith.RackHeight - 1m;
             int secondPartPositionStarting = comparedWithPosition;
 
-            // The two checks test whether either end of the first span lies in the second; a
-            // second span strictly inside the first also catches it, since the first then contains
+            // The first two checks test whether either end of the first span lies in the second; the
+            // third catches a second span strictly inside the first, since the first then contains
             // the second's start.
             if (firstPartPositionEnding >= secondPartPositionStarting && firstPartPositionEnding <= secondPartPositionEnding)
             {
@@ -86,6 +87,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             }
 
             if (firstPartPositionStarting <= secondPartPositionEnding && firstPartPositionStarting >= secondPartPositionStarting)
+            {
+                return true;
+            }
+
+            if (secondPartPositionStarting >= firstPartPositionStarting && secondPartPositionStarting <= firstPartPositionEnding)
             {
                 return true;
             }
