@@ -28,7 +28,12 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                 return;
             }
             var models = GetDistinctShelfModels(shelves);
-            var connectionTypes = models.Select(m => m.GetConnectionType()).Distinct().ToList();
+            var connectionTypes = models.Where(m => m != null).Select(m => m.GetConnectionType()).Distinct().ToList();
+            if (connectionTypes.Count == 0)
+            {
+                Add.Debug("stack shelf models not yet known; can't cross-check connection type");
+                return;
+            }
             // Passes only when every shelf model reports one connection type and it equals the
             // stack type.
             if (connectionTypes.Count == 1 && connectionTypes[0] == type)
