@@ -14,7 +14,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         {
             // DS4246 shelves are left out of the drive-type mix, so their drives neither trigger
             // nor fail this check.
-            var driveTypes = GetDistinctDriveTypes(shelves.Where((Shelf s) => !"DS4246".Equals(s.ShelfModelIfKnown.ShelfName)));
+            var driveTypes = GetDistinctDriveTypes(shelves.Where((Shelf s) => s.ShelfModelIfKnown == null || !"DS4246".Equals(s.ShelfModelIfKnown.ShelfName)));
             if (!DriveTypeMixContainsSSD(driveTypes))
             {
                 Add.Debug("stack has no SSD; homogeneity check does not apply");
@@ -22,7 +22,13 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             }
             // The version comes from the first shelf's storage system; the empty case is already
             // excluded by the base class.
-            var ontapver = OntapVersion.FromVersionString(shelves.First().StorageSystem.BoundPlatformIfKnown.Version);
+            var boundPlatform = shelves.First().StorageSystem.BoundPlatformIfKnown;
+            if (boundPlatform == null)
+            {
+                Add.Debug("can't check SSD stack mixing: bound platform is not known");
+                return;
+            }
+            var ontapver = OntapVersion.FromVersionString(boundPlatform.Version);
             // Mixing is reported only below 8.1.1; from that version on an SSD stack may hold
             // other drive types.
             if (driveTypes.Count() > 1 && ontapver < OntapVersion.FromVersionString("8.1.1"))
