@@ -69,7 +69,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             int _;
             // Only names that start with "DS" and whose next four characters parse as an integer
             // are read; any other name leaves all three fields null.
-            if (!shelfName.StartsWith("DS") || !int.TryParse(shelfName.Substring(startIndex: 2, length: 4), result: out _))
+            if (!shelfName.StartsWith("DS") || shelfName.Length < 6 || !int.TryParse(shelfName.Substring(startIndex: 2, length: 4), result: out _))
             {
                 // not an error here; this property is not able to validate the bandwidth of non-conforming shelf model names; thats okay.
                 // there may be other validators that use this class that need to be able to deal with this

@@ -36,5 +36,12 @@ namespace GaldaLor.Synergy.Tests.Validation
             Assert.Empty(Errors(""));
             Assert.Equal(new[] { "lun offset can only be numbers." }, Errors("512k"));
         }
+
+        [Fact]
+        public void AShortDSShelfNameLeavesTheBandwidthUnread()
+        {
+            Assert.Null(new ParseShelfName("DS14").BandWidth);
+            Assert.Equal(6, new ParseShelfName("DS2246").BandWidth);
+        }
     }
 }
