@@ -2,7 +2,7 @@
  * Two rules on a storage system's bound platform pair third-party drives with V-series platforms
  * only. The first reads the system's third-party drives before validation, notes when there are
  * none or the platform is unknown, and otherwise errors unless the model starts with "V". The
- * second errors once per third-party drive set in the model whose system's platform name lacks
+ * second errors once per third-party drive set on the validated system whose platform name lacks
  * that prefix.
  */
 using System.Collections.Generic;
@@ -76,9 +76,10 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             ((BelongsToModel)CurrentPart).Model.OfType<ThirdPartyDriveSet>().ToList().
                 ForEach(ds => 
                 { 
-                    // Every drive set in the model is checked, not just those on the validated
-                    // system; sets with no system or an unknown platform are skipped.
+                    // Only drive sets on the validated system are checked; sets with no system
+                    // or an unknown platform are skipped.
                     if(((ContainsDrives)ds).StorageSystem != null
+                    && Equals(((ContainsDrives)ds).StorageSystem, CurrentPart)
                     && ((ContainsDrives)ds).StorageSystem.BoundPlatformIfKnown != null
                     && !((ContainsDrives)ds).StorageSystem.BoundPlatformIfKnown.PlatformModelRow.Name.StartsWith("V")) 
                         Add.Error("Third party drive set has non VSeries system");
