@@ -16,8 +16,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // Shared identifier rules run first. The leading-letter rule below is specific to
             // cluster names.
             ONTAPIdentifierIsOK.ValidateClusterName(name, s => Add.Error("cluster name " + s));
-            // The empty-name case is left to the shared check. For example, "1prod" fails here.
-            if (name.Length > 0 && !Regex.IsMatch(name, @"^[A-Za-z].*", RegexOptions.IgnoreCase))
+            // The null and empty cases are left to the shared check. For example, "1prod" fails here.
+            if (!string.IsNullOrEmpty(name) && !Regex.IsMatch(name, @"^[A-Za-z].*", RegexOptions.IgnoreCase))
                 Add.Error("cluster name must begin with a letter A-Z.");
         }
     }

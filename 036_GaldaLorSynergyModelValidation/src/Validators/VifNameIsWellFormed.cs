@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             ONTAPIdentifierIsOK.ValidateONTAPIdentifier(name, s => Add.Error("vif name " + s));
  
             // An empty name passes the identifier check but fails here, so it gets two errors.
-            if (!Regex.IsMatch(name, @"^[A-Za-z].*", RegexOptions.IgnoreCase))
+            if (!Regex.IsMatch(name ?? string.Empty, @"^[A-Za-z].*", RegexOptions.IgnoreCase))
                 Add.Error("vif name must begin with a letter A-Z.");
         }
     }
