@@ -15,9 +15,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
         protected override IEnumerable<VLAN> FindPotentiallyClashingParts()
         {
-            // Single() throws unless the VLAN has exactly one base port.
-            var basePort = CurrentPart.BasePorts.Single();
-            return basePort.DerivedPorts.OfType<VLAN>() ?? Enumerable.Empty<VLAN>();
+            // Gathers the VLANs derived from every base port of the VLAN; none when it has no base port.
+            return CurrentPart.BasePorts.SelectMany(basePort => basePort.DerivedPorts.OfType<VLAN>()).Distinct();
         }
     }
 }
