@@ -17,14 +17,15 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
         {
             var validValues = new string[] { "unix", "ntfs", "mixed" };
 
-            // A missing style is an error only on a root volume. The checks below still run, so an
-            // empty style also fails as invalid.
+            // A missing style is an error only on a root volume. The checks below are skipped for an
+            // empty style.
             if (string.IsNullOrEmpty(securityStyle))
             {
                 if (CurrentPart.IsRootVolume())
                     Add.Error("volume security style is not specified.");
                 else
                     Add.Debug("volume security style is not specified.");
+                return;
             }
 
             if ((CurrentPart is InfiniteVolume) && securityStyle != "unified")
