@@ -28,8 +28,8 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             // NOTE: root volume is contained in aggregate, but we want to 
             // check the vserver for scoping in case this volume is the root 
             // volume.
-            return CurrentPart.Aggregate == null ||
-                (Controller.StorageSystem.IsCMode && Controller.StorageSystem.Cluster != null);
+            return CurrentPart.Aggregate == null || Controller == null ||
+                (Controller.StorageSystem != null && Controller.StorageSystem.IsCMode && Controller.StorageSystem.Cluster != null);
         }
 
         protected override IEnumerable<Volume> FindPotentiallyClashingParts()
