@@ -16,10 +16,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             var aggregate = CurrentPart.Aggregate;
             if (aggregate != null)
             {
-                var storageSystem = aggregate.Controller.StorageSystem;
+                var storageSystem = aggregate.Controller != null ? aggregate.Controller.StorageSystem : null;
                 // Both sides are converted to OntapVersion so the comparison is by version number.
                 // Comparing them as strings would put "7.10" before "7.3.1".
-                if ((OntapVersion)storageSystem.BoundPlatformIfKnown.Version < (OntapVersion)"7.3.1" &&
+                if (storageSystem != null && storageSystem.BoundPlatformIfKnown != null &&
+                    (OntapVersion)storageSystem.BoundPlatformIfKnown.Version < (OntapVersion)"7.3.1" &&
                     value.ContainsKey("commitment") && value["commitment"] == "destroy")
                 {
                     Add.Error("autodelete commitment=destroy only supported in ONTAP 7.3.1 and higher");
