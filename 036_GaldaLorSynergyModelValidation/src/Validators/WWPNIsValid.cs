@@ -23,9 +23,9 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
 
             Tuple<string, string> addrDescAndRegExp = GetAddressDescriptionAndRegularExpression();
 
-            // The patterns have no anchors, so any matching substring passes. For example, "x1234"
-            // passes the SCSI pattern.
-            if (!Regex.Match(address.Trim(), addrDescAndRegExp.Item2, RegexOptions.IgnoreCase).Success)
+            // The patterns have no anchors, so they are wrapped here so that the whole address
+            // must match.
+            if (!Regex.Match(address.Trim(), "^(?:" + addrDescAndRegExp.Item2 + ")$", RegexOptions.IgnoreCase).Success)
                 Add.Error(string.Format("{0} not valid", addrDescAndRegExp.Item1));
         }
 
