@@ -33,35 +33,51 @@ namespace GaldaLor.Synergy.MyPortfolio.Model.Saver
             {
                 // The first backup is written only after a full interval; 1000*60*5 = 300000 ms.
                 Thread.Sleep(1000*60*BackupTimeInerval);
-                CreateNewBackupFileAndDeleteOldestBackup(persistsScenario, modelAndSaver);
+                lock (locker)
+                {
+                    if (execute)
+                    {
+                        CreateNewBackupFileAndDeleteOldestBackup(persistsScenario, modelAndSaver);
+                    }
+                }
             }
         }
 
         private void CreateNewBackupFileAndDeleteOldestBackup(IPersistScenarios persistsScenario, ModelAndSaver modelAndSaver)
         {
-        	// The flag is set on the shared persister and never reset here, so later saves through
-        	// it also go to the backup folder.
+        	// The flag is set on the shared persister only for this save and the backup lookup,
+        	// and reset afterwards, so later saves through it go to the main scenario file.
         	persistsScenario.IsBackup = true;
-            modelAndSaver.Saver.Save(modelAndSaver.Model.Identifier);
-
-            // An empty name means five or fewer backups exist, so nothing is deleted.
-            string fileName = persistsScenario.GetOldestBackupFile(modelAndSaver.Model.Identifier);
-            if (!String.IsNullOrEmpty(fileName))
+            try
             {
-                 File.Delete(fileName);
+                modelAndSaver.Saver.Save(modelAndSaver.Model.Identifier);
+
+                // An empty name means five or fewer backups exist, so nothing is deleted.
+                string fileName = persistsScenario.GetOldestBackupFile(modelAndSaver.Model.Identifier);
+                if (!String.IsNullOrEmpty(fileName))
+                {
+                     File.Delete(fileName);
+                }
+            }
+            finally
+            {
+                persistsScenario.IsBackup = false;
             }
         }
 
         /// <summary>
-        /// Abort interrupts the sleep at once; any exception from it, or from a null thread when
-        /// auto-save never started, is swallowed.
+        /// Abort interrupts the sleep at once, but waits for a backup being written to finish; any
+        /// exception from it, or from a null thread when auto-save never started, is swallowed.
         /// </summary>
         public void CloseAutoSave()
         {
             try
             {
-                execute = false;
-                thread.Abort();
+                lock (locker)
+                {
+                    execute = false;
+                    thread.Abort();
+                }
             }
             catch {}
         }
