@@ -63,9 +63,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Model.Saver
 
         private bool CheckFileExists(string fileName)
         {
-            var files = storage.GetFileNames(IsBackup);
-            // Substring match on full paths; SingleOrDefault throws when two files match.
-            var file = files.SingleOrDefault(f => f.Contains(fileName));
+            var files = storage.GetFileNames(false);
+            // Substring match on full paths in the main folder, where LoadFromFile reads.
+            var file = files.FirstOrDefault(f => f.Contains(fileName));
             return file != null;
         }
 
