@@ -65,9 +65,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Model.Saver.Util
         public static void SerializeObjectToXMLFile(object obj, string fileName,
                                                       XmlAttributeOverrides overrides)
         {
-            // OpenOrCreate does not truncate, so a shorter document leaves the old file's tail
+            // Create truncates an existing file, so no tail of the old document remains
             // after it.
-            using (var stream = File.Open(fileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite))
+            using (var stream = File.Open(fileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
             {
                 SerializeObjectToXMLStream(obj, overrides, stream);
                 stream.Close();

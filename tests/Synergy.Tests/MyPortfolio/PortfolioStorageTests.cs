@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using GaldaLor.Synergy.MyPortfolio.Model;
 using GaldaLor.Synergy.MyPortfolio.Model.Saver;
+using GaldaLor.Synergy.MyPortfolio.Model.Saver.Util;
 using Xunit;
 
 namespace GaldaLor.Synergy.Tests.MyPortfolio
@@ -91,6 +92,18 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
             }
 
             Assert.Equal(oldest, scenarios.GetOldestBackupFile(id));
+        }
+
+        [Fact]
+        public void AShorterDocumentWrittenOverAFileReadsBackWhole()
+        {
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "manifest.xml");
+            Serializer.SerializeObjectToXMLFile(new Manifest { MyPortfolioVersion = "1.0", ProductVersion = "3.2.1.0", ProjectGUID = Guid.NewGuid().ToString() }, file, null);
+
+            Serializer.SerializeObjectToXMLFile(new Manifest { MyPortfolioVersion = "1.0", ProductVersion = "3.2.1.0", ProjectGUID = "short" }, file, null);
+
+            Assert.Equal("short", Serializer.DeserializeObjectFromXmlFile<Manifest>(file).ProjectGUID);
         }
     }
 }
