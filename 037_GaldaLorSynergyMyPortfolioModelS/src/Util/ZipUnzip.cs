@@ -175,9 +175,11 @@ namespace GaldaLor.Synergy.MyPortfolio.Model.Saver.Util
             // Attachments whose file no longer exists are skipped without error.
             if (attachment != null && File.Exists(attachment.FilePath))
             {
+                // Entry names come from FileName, so only the first of several attachments with
+                // the same name is stored in the archive.
+                if (zip.ContainsEntry(attachment.FileName))
+                    return;
                 byte[] attachmentFileContents = Serializer.StreamFileContents(attachment.FilePath);
-                // Entry names come from FileName, so two attachments with the same name would
-                // collide in the archive.
                 zip.AddEntry(attachment.FileName, attachmentFileContents);
             }
         }
