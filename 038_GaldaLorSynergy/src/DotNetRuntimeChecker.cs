@@ -29,9 +29,12 @@ namespace GaldaLor.Synergy
         {
             get
             {
-                return GetFrameworkRegistryKeyForVersion(expectedVersion) != null
-                         && DotNetInstallRoot != null
-                         && System.IO.Directory.Exists(DotNetInstallRoot);
+                using (Microsoft.Win32.RegistryKey versionKey = GetFrameworkRegistryKeyForVersion(expectedVersion))
+                {
+                    return versionKey != null
+                             && DotNetInstallRoot != null
+                             && System.IO.Directory.Exists(DotNetInstallRoot);
+                }
             }
         }
 
@@ -82,21 +85,23 @@ namespace GaldaLor.Synergy
 
         private static string GetDotNetInstallRoot()
         {
-            Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\.NETFramework");
-
-            if (registryKey == null)
+            using (Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\.NETFramework"))
             {
-                return null;
-            }
+                if (registryKey == null)
+                {
+                    return null;
+                }
 
-            // GetValueKind throws when the value is absent, so a missing InstallRoot value ends up
-            // as an exception here.
-            if (registryKey.GetValueKind("InstallRoot") != Microsoft.Win32.RegistryValueKind.String)
-            {
-                return null;
-            }
+                // GetValueKind throws when the value is absent, so the value's presence is
+                // checked first.
+                if (registryKey.GetValue("InstallRoot") == null
+                    || registryKey.GetValueKind("InstallRoot") != Microsoft.Win32.RegistryValueKind.String)
+                {
+                    return null;
+                }
 
-            return (string)registryKey.GetValue("InstallRoot");
+                return (string)registryKey.GetValue("InstallRoot");
+            }
         }
 
     }
