@@ -171,7 +171,7 @@ namespace GaldaLor.Synergy.BootStrap
 
             foreach (Assembly a in Thread.GetDomain().GetAssemblies())
             {
-                if (a.Location.CompareTo(pathName) == 0)
+                if (!a.IsDynamic && a.Location.CompareTo(pathName) == 0)
                 {
                     isLoaded = true;
                     break;
