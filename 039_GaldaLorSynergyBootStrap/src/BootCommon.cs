@@ -139,28 +139,29 @@ namespace GaldaLor.Synergy.BootStrap
 
             try
             {
-                Process p = new Process();
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = fileName;
+                    if (!HaveAdminRights())
+                    {
+                        // The "runas" verb asks for elevation through the shell, which brings up the
+                        // UAC prompt; a process that is already elevated starts without it.
+                        p.StartInfo.Verb = "runas";
+                    }
+                    if (args != null)
+                    {
+                        p.StartInfo.Arguments = args;
+                    }
 
-                p.StartInfo.FileName = fileName;
-                if (!HaveAdminRights())
-                {
-                    // The "runas" verb asks for elevation through the shell, which brings up the
-                    // UAC prompt; a process that is already elevated starts without it.
-                    p.StartInfo.Verb = "runas";
+                    p.Start();
+                    if (waitToComplete > 0)
+                    {
+                        // Waits at most this many milliseconds; true is returned even if the process
+                        // is still running afterwards.
+                        p.WaitForExit(waitToComplete);
+                    }
+                    ranProcess = true;
                 }
-                if (args != null)
-                {
-                    p.StartInfo.Arguments = args;
-                }
-
-                p.Start();
-                if (waitToComplete > 0)
-                {
-                    // Waits at most this many milliseconds; true is returned even if the process
-                    // is still running afterwards.
-                    p.WaitForExit(waitToComplete);
-                }
-                ranProcess = true;
             }
             catch
             {
