@@ -107,7 +107,7 @@ namespace GaldaLor.Synergy.BootStrap
 		}
 		private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs args)
 		{
-			if (args.PropertyName.Equals(canExecutePropertyName))
+			if (string.IsNullOrEmpty(args.PropertyName) || args.PropertyName.Equals(canExecutePropertyName))
 			{
 				bool newVal = this.CurrentValueOfWatchedProperty;
 				if (newVal != this.canExecute)
