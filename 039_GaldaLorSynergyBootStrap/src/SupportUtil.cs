@@ -401,27 +401,34 @@ namespace GaldaLor.Synergy.BootStrap
             Rect screenBounds = SystemParameters.WorkArea;
             // WorkArea excludes the taskbar and is in WPF device-independent units. On scaled
             // displays the captured size differs from the physical pixels.
-            System.Drawing.Bitmap screenshot = new System.Drawing.Bitmap((int)screenBounds.Right, (int)screenBounds.Bottom);
+            using (System.Drawing.Bitmap screenshot = new System.Drawing.Bitmap((int)screenBounds.Right, (int)screenBounds.Bottom))
+            {
+                using (System.Drawing.Graphics graphw = System.Drawing.Graphics.FromImage(screenshot))
+                {
+                    IntPtr dw = graphw.GetHdc();
+                    IntPtr foreCanvasDC = GetDC(new IntPtr(0));
+                    try
+                    {
+                        BitBlt(dw, 0, 0, (int)screenBounds.Right, (int)screenBounds.Bottom, foreCanvasDC, 0, 0, SrcCopy);
+                    }
+                    finally
+                    {
+                        // The device context must be given back before the bitmap is used through GDI+ again.
+                        // Save fails while the Graphics still holds it.
+                        graphw.ReleaseHdc(dw);
+                        // GetDC for a null window returns the whole-screen DC, which must be released with the
+                        // same null window.
+                        ReleaseDC(new IntPtr(0), foreCanvasDC);
+                    }
+                }
 
-            System.Drawing.Graphics graphw = System.Drawing.Graphics.FromImage(screenshot);
-            IntPtr dw = graphw.GetHdc();
-            IntPtr foreCanvasDC = GetDC(new IntPtr(0));
-
-            BitBlt(dw, 0, 0, (int)screenBounds.Right, (int)screenBounds.Bottom, foreCanvasDC, 0, 0, SrcCopy);
-
-            // The device context must be given back before the bitmap is used through GDI+ again.
-            // Save fails while the Graphics still holds it.
-            graphw.ReleaseHdc(dw);
-            // GetDC for a null window returns the whole-screen DC, which must be released with the
-            // same null window.
-            ReleaseDC(new IntPtr(0), foreCanvasDC);
-            
-            // The check ignores case, so "shot.JPG" keeps its name and "shot.png" becomes
-            // "shot.png.jpg".
-            if ((!filename.ToLower().EndsWith(".jpg")) && (!filename.ToLower().EndsWith(".jpeg")))
-                  filename += ".jpg";
-            // Quality is 0–100. 80 keeps the file small while the text stays readable.
-            BitmapToJPEG(screenshot, filename, 80L);
+                // The check ignores case, so "shot.JPG" keeps its name and "shot.png" becomes
+                // "shot.png.jpg".
+                if ((!filename.ToLower().EndsWith(".jpg")) && (!filename.ToLower().EndsWith(".jpeg")))
+                      filename += ".jpg";
+                // Quality is 0–100. 80 keeps the file small while the text stays readable.
+                BitmapToJPEG(screenshot, filename, 80L);
+            }
             return filename;
         }
 
