@@ -202,9 +202,12 @@ namespace GaldaLor.Synergy.BootStrap
                         UpdateFoundViewModel mdlUpdateFound = 
                             new UpdateFoundViewModel(compName, compareVersion.ToString(), patchVersion.ToString(), force, notesURL);
 
-                        mdlUpdateFound.Tag = System.Threading.Thread.CurrentThread;
-                        bgwWorker.ReportProgress((int)UpdateStatus.FOUND_INSTALLER, mdlUpdateFound);
-                        System.Threading.Thread.CurrentThread.Suspend();
+                        if (bgwWorker != null)
+                        {
+                            mdlUpdateFound.Tag = System.Threading.Thread.CurrentThread;
+                            bgwWorker.ReportProgress((int)UpdateStatus.FOUND_INSTALLER, mdlUpdateFound);
+                            System.Threading.Thread.CurrentThread.Suspend();
+                        }
 
                         bool agree = mdlUpdateFound.Result;
                         if (agree)
@@ -372,7 +375,7 @@ namespace GaldaLor.Synergy.BootStrap
                     return false;
                 }
 
-                if (descr != null)
+                if (descr != null && bgwWorker != null)
                 {
                     String strStatus = String.Format(Resources.MSG_DOWNLOADING_PATCH, descr);
                     bgwWorker.ReportProgress((int)UpdateStatus.DLOAD_PATCH, strStatus);
@@ -589,6 +592,11 @@ namespace GaldaLor.Synergy.BootStrap
                                 {
                                     System.Version reqVersion = new System.Version(reqVer);
                                     System.Version currVersion = asmUtil.GetAssemblyVersion(requireFileName);
+                                    if (currVersion == null)
+                                    {
+                                        comp = 1;
+                                        break;
+                                    }
                                     bool exact = false;
                                     if (!xmlParse.GetChildElementBoolean(reqNode, "RequireExactVersion", ref exact))
                                     {
@@ -627,6 +635,7 @@ namespace GaldaLor.Synergy.BootStrap
         private bool DownloadPatch(string url, string localFileName, bool encryptedGzipFile)
         {
             Stream fileDsk = null;
+            HttpWebResponse response = null;
             bool fileDskOpen = false;
             bool result = false;
             try
@@ -652,7 +661,7 @@ namespace GaldaLor.Synergy.BootStrap
                 if (localPath != null)
                 {
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                    response = (HttpWebResponse)request.GetResponse();
 
                     Stream strm = response.GetResponseStream();
                     if (encryptedGzipFile)
@@ -689,6 +698,10 @@ namespace GaldaLor.Synergy.BootStrap
                 if (fileDskOpen)
                 {
                     fileDsk.Close();
+                }
+                if (response != null)
+                {
+                    response.Close();
                 }
             }
 
