@@ -129,7 +129,7 @@ namespace GaldaLor.Synergy.Metrics
             {
                 try
                 {
-                    FileStream fsMetrics = new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.Read);
+                    using (FileStream fsMetrics = new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.Read))
                     if (fsMetrics != null)
                     {
                         StreamWriter swMetrics = new StreamWriter(fsMetrics);
