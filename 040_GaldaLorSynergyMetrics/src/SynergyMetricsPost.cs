@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Net;
+using System.Security;
 using System.Web;
 using GaldaLor.Synergy.BootStrap;
 using GaldaLor.Synergy.Common;
@@ -20,6 +21,8 @@ namespace GaldaLor.Synergy.Metrics
 
         private readonly string data;
 
+        private readonly bool metricsEncrypted;
+
         private SynergyMetricsResponse smrResponse;
 
         public SynergyMetricsPost()
@@ -35,6 +38,7 @@ namespace GaldaLor.Synergy.Metrics
             try
             {
                 encryptedMetricsData = Crypto.Instance.EncryptFileForMCL(SynergyMetricsLog.Instance.FileName);
+                metricsEncrypted = true;
             }
             catch(Exception exc)
             {
@@ -54,18 +58,18 @@ namespace GaldaLor.Synergy.Metrics
             StringBuilder buf = new StringBuilder();
             buf.AppendLine("<SynergyMetricsPost>");
             buf.AppendFormat("<ApplicationVersion>{0}</ApplicationVersion>{1}", AssemblyUtil.Instance.GetSynergyFrameworkVersion().ToString(), "\r\n");
-            buf.AppendFormat("<UserName>{0}</UserName>{1}", SynergyUserCredentials.Instance.UserInfo.Login, "\r\n");
+            buf.AppendFormat("<UserName>{0}</UserName>{1}", SecurityElement.Escape(SynergyUserCredentials.Instance.UserInfo.Login), "\r\n");
             buf.AppendFormat("<DeveloperMode>{0}</DeveloperMode>{1}", ModCommon.DeveloperFlag.ToString(), "\r\n");
             buf.AppendFormat("<ActivationKey>{0}</ActivationKey>{1}", ActivationKey, "\r\n");
             buf.AppendFormat("<Metrics>{0}</Metrics>{1}", HttpUtility.UrlEncode(encryptedMetricsData), "\r\n");
-            buf.AppendFormat("<LoginName>{0}</LoginName>{1}", SynergyUserCredentials.Instance.UserInfo.Login, "\r\n");
+            buf.AppendFormat("<LoginName>{0}</LoginName>{1}", SecurityElement.Escape(SynergyUserCredentials.Instance.UserInfo.Login), "\r\n");
             if (SynergyUserCredentials.Instance.UserInfo.SessionCookie != null)
             {
                 buf.AppendLine("<LoginCookie>");
-                buf.AppendFormat("<Name>{0}</Name>{1}", cookie.Name, "\r\n");
-                buf.AppendFormat("<Value>{0}</Value>{1}", cookie.Value, "\r\n");
-                buf.AppendFormat("<Path>{0}</Path>{1}", cookie.Path, "\r\n");
-                buf.AppendFormat("<Domain>{0}</Domain>{1}", cookie.Domain, "\r\n");
+                buf.AppendFormat("<Name>{0}</Name>{1}", SecurityElement.Escape(cookie.Name), "\r\n");
+                buf.AppendFormat("<Value>{0}</Value>{1}", SecurityElement.Escape(cookie.Value), "\r\n");
+                buf.AppendFormat("<Path>{0}</Path>{1}", SecurityElement.Escape(cookie.Path), "\r\n");
+                buf.AppendFormat("<Domain>{0}</Domain>{1}", SecurityElement.Escape(cookie.Domain), "\r\n");
                 buf.AppendLine("</LoginCookie>");
             }
             buf.AppendFormat("<{0}>{1}</{0}>{2}", "TargetServerMode", SynergySettings.Instance.GetAuthenticationServerMode(), "\r\n");
@@ -147,12 +151,22 @@ namespace GaldaLor.Synergy.Metrics
                 if (success)
                 {
                     Trace("MetricsPostSucceeded");
-                    metricsLog.ClearLog();
+                    if (metricsEncrypted)
+                    {
+                        metricsLog.ClearLog();
+                    }
                     metricsLog.Log("com.galdalor.pelnevan.synergy.SynergyApp", 5);
 
                     if (smrResponse != null)
                     {
-                        smrResponse.SaveToDefaultFile();
+                        try
+                        {
+                            smrResponse.SaveToDefaultFile();
+                        }
+                        catch (Exception exc)
+                        {
+                            Trace(string.Format("SaveToDefaultFile Exception {0}", exc));
+                        }
                     }
                 }
                 else
