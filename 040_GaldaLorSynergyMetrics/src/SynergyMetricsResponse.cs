@@ -213,10 +213,12 @@ namespace GaldaLor.Synergy.Metrics
         {
             SynergySettings ss = SynergySettings.Instance;
             string fullpath = Path.Combine(ss.DataDirectory, ResponseFileName);
-            FileStream fs = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None);
-            StreamWriter sw = new StreamWriter(fs);
-            sw.Write(encodedData);
-            sw.Close();
+            using (FileStream fs = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None))
+            using (StreamWriter sw = new StreamWriter(fs))
+            {
+                sw.Write(encodedData);
+                sw.Close();
+            }
         }
 
         private void ParseData(string encryptedData)
