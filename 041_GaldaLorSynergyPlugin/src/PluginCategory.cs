@@ -18,8 +18,8 @@ namespace GaldaLor.Synergy.Plugin
         }
 
         /// <summary>
-        /// Equality compares ID only, but the hash code mixes ID and Name, so two categories with
-        /// the same ID and different names are equal yet may hash differently.
+        /// Equality and the hash code both use ID only, so two categories with
+        /// the same ID and different names are equal and hash alike.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -36,7 +36,7 @@ namespace GaldaLor.Synergy.Plugin
 
         public override int GetHashCode()
         {
-            string metrics = ID + Name;
+            string metrics = ID ?? string.Empty;
             return metrics.GetHashCode();
         }
     }
