@@ -43,9 +43,9 @@ namespace GaldaLor.Synergy.Program
                     scenarioWindowFactory.CloseAll();
                 }
             }
-            // This dereferences scenarioWindowFactory with no null check, unlike the test above
+            // This checks scenarioWindowFactory for null, like the test above
             // it.
-            if(scenarioWindowFactory.WindowsList.Count == 0 && scenarioWindowFactory.CloseMainWindow) {  
+            if(scenarioWindowFactory != null && scenarioWindowFactory.WindowsList.Count == 0 && scenarioWindowFactory.CloseMainWindow) {  
                 Application.Current.Shutdown();
             }
         }
