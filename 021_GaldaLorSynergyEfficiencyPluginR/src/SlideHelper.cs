@@ -15,7 +15,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Reporting {
             // dpi gives 192 pixels.
             Func<int, float, int> convert = (pptsize, resolution) => (int)Math.Round((float)pptsize / 572.0d * resolution);
             // Read through a Graphics: the same dpi on Windows, and Mono's libgdiplus gives a new bitmap 0.
-            using (var graphics = Graphics.FromImage(bitmap)) {
+            using (bitmap) using (var graphics = Graphics.FromImage(bitmap)) {
                 return new Size(convert(shape.Width, graphics.DpiX), convert(shape.Height, graphics.DpiY));
             }
         }

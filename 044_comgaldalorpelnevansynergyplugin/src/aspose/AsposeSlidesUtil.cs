@@ -244,6 +244,7 @@ namespace com.galdalor.pelnevan.synergy.plugin.util.aspose
                 // scratch bitmap; e.g. a width of 2860 at 96 DPI gives 480 pixels.
                 sizeRet.Width = (int) Math.Round(shape.Width/572d*bmp.HorizontalResolution);
                 sizeRet.Height = (int) Math.Round(shape.Height/572d*bmp.VerticalResolution);
+                bmp.Dispose();
             }
             return sizeRet;
         }
