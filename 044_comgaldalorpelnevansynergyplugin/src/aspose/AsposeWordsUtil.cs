@@ -83,9 +83,8 @@ namespace com.galdalor.pelnevan.synergy.plugin.util.aspose
                     if (fStart != null)
                     {
                         Node nodeSibling = fStart.NextSibling;
-                        // Scans all following siblings in the same parent, not just the field
-                        // code, so a run after the field end can also match.
-                        while (nodeSibling != null)
+                        // Scans the following siblings in the same parent up to the field end.
+                        while (nodeSibling != null && nodeSibling.NodeType != NodeType.FieldEnd)
                         {
                             if (nodeSibling is Run)
                             {
@@ -120,18 +119,21 @@ namespace com.galdalor.pelnevan.synergy.plugin.util.aspose
             {
                 try
                 {                
-                    PrintPreviewDialogEx dialog = new PrintPreviewDialogEx();
-                    dialog.Document = new AsposeWordsPrintDocument(doc);
-
-                    if (documentName != null)
+                    using (PrintDocument printDocument = new AsposeWordsPrintDocument(doc))
+                    using (PrintPreviewDialogEx dialog = new PrintPreviewDialogEx())
                     {
-                      dialog.Document.DocumentName = documentName;      
-                    }
+                        dialog.Document = printDocument;
 
-                    // Sets the printable page range to the full document so the print dialog
-                    // starts at 1 to PageCount.
-                    dialog.SetDefaultPrinterSettings(doc.PageCount);
-                    drRet = dialog.ShowDialog(owner);
+                        if (documentName != null)
+                        {
+                          dialog.Document.DocumentName = documentName;      
+                        }
+
+                        // Sets the printable page range to the full document so the print dialog
+                        // starts at 1 to PageCount.
+                        dialog.SetDefaultPrinterSettings(doc.PageCount);
+                        drRet = dialog.ShowDialog(owner);
+                    }
                 }
                 catch (Exception e)
                 {
