@@ -100,13 +100,18 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             byte[] blobBytes = System.Text.Encoding.Default.GetBytes(txtXmlValue);
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
             MemoryStream ms = new MemoryStream(blobBytes);
-
-            IFormatter bf1 = new BinaryFormatter();
-            bf1.Binder = new FixingBinder();
-            UserInputsAndSelectionsWeNeedToSave inputs = (UserInputsAndSelectionsWeNeedToSave)bf1.Deserialize(ms);
-            ms.Close();
-            AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
-            return inputs;
+            try
+            {
+                IFormatter bf1 = new BinaryFormatter();
+                bf1.Binder = new FixingBinder();
+                UserInputsAndSelectionsWeNeedToSave inputs = (UserInputsAndSelectionsWeNeedToSave)bf1.Deserialize(ms);
+                return inputs;
+            }
+            finally
+            {
+                ms.Close();
+                AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
+            }
         }
         
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
