@@ -182,7 +182,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
 			// drives that shelf holds in this pool.
 			for (stackNumber = 0; stackNumber < drivesToRemove; stackNumber++)
 			{
-				shelf.Drives.Last ().Delete ();
+				shelf.Drives.Where (drive => drive.Pool == pool).Last ().Delete ();
 			}
 		}
 		/// <summary> Returns the single ResolvedModelInformation thet gives rise to the given inputs.
