@@ -83,16 +83,18 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
         if (value.FuzzyDrive != null)
         {
           Shelves.UpdateFromEnumerable<SelectableShelfOption>(WrapFuzzyShelfEnumerableAndInsertNullAtTop(FuzzyDriveShelfAndSystemSelectionForNewSystems.GetAvailableShelvesGivenDriveChoice(value.FuzzyDrive)));
-          // Resetting to the shelf placeholder clears OperatingSystems through the SelectedShelf
-          // setter, so an old OS list never survives a drive change.
+          // Resetting to the shelf placeholder clears OperatingSystems and the OS through the
+          // SelectedShelf setter, so an old OS list or Selections never survives a drive change.
           SelectedShelf = Shelves.Single(shelfWrapper => shelfWrapper.FuzzyShelf == null);
           SelectDiskErrorMessage = string.Empty;
         }
         else
         {
-          // SelectedShelf keeps its previous value here and Selections is not rebuilt, so a
-          // subscriber keeps the last published drive and shelf.
+          // SelectedShelf and the OS are cleared here and Selections is rebuilt, so a
+          // subscriber sees that no drive, shelf or OS is chosen.
           Shelves.Clear();
+          SelectedShelf = null;
+          SelectedOperatingSystem = null;
           SelectDiskErrorMessage = string.Empty;
         }
       }
@@ -121,6 +123,8 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
         else
         {
           OperatingSystems.Clear();
+          // Clearing the OS rebuilds Selections, so the old drive, shelf and OS are not kept.
+          SelectedOperatingSystem = null;
         }
       }
     }

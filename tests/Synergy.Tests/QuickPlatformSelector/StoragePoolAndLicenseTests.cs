@@ -70,5 +70,29 @@ namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
             Assert.All(licenses, l => Assert.False(l.IsEnabled));
             Assert.True(licenses.Single(l => l.Identifier == "snapmirror").IsChecked);
         }
+
+        [Fact]
+        public void ChangingTheDrivePublishesNoOldShelfOrOperatingSystem()
+        {
+            var disks = new SelectDiskViewModel();
+            var sata2TB = disks.Drives.Single(d => d.FuzzyDrive != null && d.FuzzyDrive.RawMarketingCapacity_GB == 2000 && d.FuzzyDrive.DriveType == GaldaLor.Synergy.CommonMath.DriveType.SATA);
+            disks.SelectedDrive = sata2TB;
+            disks.SelectedShelf = disks.Shelves.Single(s => s.FuzzyShelf != null && s.FuzzyShelf.Name == "DS4243");
+            disks.SelectedOperatingSystem = "8.1.2 7-Mode";
+            Assert.Equal("DS4243", disks.Selections.SelectedShelf.Name);
+
+            disks.SelectedDrive = disks.Drives.First(d => d.FuzzyDrive != null && d != sata2TB);
+            Assert.Equal(disks.SelectedDrive.FuzzyDrive, disks.Selections.SelectedDrive);
+            Assert.Null(disks.Selections.SelectedShelf);
+            Assert.Equal(string.Empty, disks.Selections.SelectedOperatingSystem);
+
+            disks.SelectedDrive = sata2TB;
+            disks.SelectedShelf = disks.Shelves.Single(s => s.FuzzyShelf != null && s.FuzzyShelf.Name == "DS4243");
+            disks.SelectedOperatingSystem = "8.1.2 7-Mode";
+            disks.SelectedDrive = disks.Drives.Single(d => d.FuzzyDrive == null);
+            Assert.Null(disks.Selections.SelectedDrive);
+            Assert.Null(disks.Selections.SelectedShelf);
+            Assert.Equal(string.Empty, disks.Selections.SelectedOperatingSystem);
+        }
     }
 }
