@@ -136,10 +136,11 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.ViewModel
     /// <param name="hardwareSelectionsProvider"></param>
     public void BindEvents(IExposeTheDiskShelfAndOperatingSystemSelections hardwareSelectionsProvider)
     {
-      // The initial selection is cached but the multipath rule is not applied until the first
-      // change event.
+      // The initial selection is cached and the multipath rule is applied to it at once.
       lastHardwareSelections = hardwareSelectionsProvider.Selections;
       hardwareSelectionsProvider.PropertyChanged += HardwareSelectionsChanged;
+      if (lastHardwareSelections != null)
+        HardwareSelectionsChanged(hardwareSelectionsProvider, new PropertyChangedEventArgs("Selections"));
     }
 
     /// <summary>
