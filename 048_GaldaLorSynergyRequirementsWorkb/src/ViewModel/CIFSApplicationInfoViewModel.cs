@@ -276,7 +276,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel
                 }
                 while (currentLisCount < NumberofUserProfiles);
             }
-            else if (NumberofUserProfiles < currentLisCount)
+            else if (NumberofUserProfiles < currentLisCount && currentLisCount > 0)
             {
                 do
                 {
@@ -285,7 +285,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel
                     _cifsViewModel.CIFSApplicationParametersViewModels.RemoveAt(currentLisCount - 1);
                     currentLisCount = _cifsViewModel.CIFSApplicationParametersViewModels.Count;
                 }
-                while (currentLisCount > NumberofUserProfiles);
+                while (currentLisCount > NumberofUserProfiles && currentLisCount > 0);
             }
             else if (NumberofUserProfiles == currentLisCount)
             {
