@@ -287,10 +287,10 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel
                 }
                 while (currentLisCount > NumberofUserProfiles && currentLisCount > 0);
             }
-            else if (NumberofUserProfiles == currentLisCount)
+            else if (NumberofUserProfiles == currentLisCount && currentLisCount > 0)
             {
-                // With equal counts only the last panel's header is refreshed. If the count were
-                // zero here, the index would be -1 and the call would throw.
+                // With equal counts only the last panel's header is refreshed; this branch runs
+                // only when at least one panel exists.
                 var cifsApplicationParametersViewModels = _cifsViewModel.CIFSApplicationParametersViewModels[currentLisCount - 1];
                 cifsApplicationParametersViewModels.UpdateApplicationParamHeader(Application, currentLisCount);
             }

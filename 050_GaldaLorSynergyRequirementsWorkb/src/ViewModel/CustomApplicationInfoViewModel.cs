@@ -113,7 +113,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CustomApplication.ViewModel
                 }
                 while (workloadCount < NumberofWorkloads);
             }
-            else if (NumberofWorkloads < workloadCount)
+            else if (NumberofWorkloads < workloadCount && workloadCount > 0)
             {
                 do
                 {
@@ -122,12 +122,12 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CustomApplication.ViewModel
                     customApplicationViewModel.CustomApplicationParametersViewModels.RemoveAt(workloadCount - 1);
                     workloadCount = customApplicationViewModel.CustomApplicationParametersViewModels.Count;
                 }
-                while (workloadCount > NumberofWorkloads);
+                while (workloadCount > NumberofWorkloads && workloadCount > 0);
             }
-            else
+            else if (workloadCount > 0)
             {
-                // With equal counts the last panel only gets its heading refreshed; this line
-                // assumes at least one panel exists.
+                // With equal counts the last panel only gets its heading refreshed; this branch
+                // runs only when at least one panel exists.
                 var customApplicationParametersViewModels = customApplicationViewModel.CustomApplicationParametersViewModels[workloadCount - 1];
                 customApplicationParametersViewModels.ShowHeading(workloadCount);
             }

@@ -326,12 +326,12 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                     this.exchangeViewModel.ExchangeApplicationParametersViewModels.RemoveAt(count - 1);
                     count = this.exchangeViewModel.ExchangeApplicationParametersViewModels.Count;
                 }
-                while (count > this.NumberofMailboxProfiles);
+                while (count > this.NumberofMailboxProfiles && count > 0);
             }
-            else
+            else if (count > 0)
             {
-                // The counts are equal here, so only the first entry is refreshed. Index 0
-                // requires at least one entry in the list.
+                // The counts are equal here, so only the first entry is refreshed. This branch
+                // runs only when the list has at least one entry.
                 var vm = this.exchangeViewModel.ExchangeApplicationParametersViewModels[0];
                 vm.ShowHideControls(!isBasicMode, this.application, 1);
             }

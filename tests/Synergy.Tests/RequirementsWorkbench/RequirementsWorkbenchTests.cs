@@ -1,6 +1,9 @@
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.Serialization;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel;
+using GaldaLor.Synergy.RequirementsWorkbench.CustomApplication.ViewModel;
 using Xunit;
 using RwbResources = GaldaLor.Synergy.RequirementsWorkbench.Resources.Properties.Resources;
 
@@ -43,6 +46,31 @@ namespace GaldaLor.Synergy.Tests.RequirementsWorkbench
             Assert.Equal("1", options["SizeofHomeDirectory2"]);
             Assert.Equal("7", options["NumberOfUsers1"]);
             Assert.False(options.ContainsKey("UserType1"));
+        }
+
+        [Fact]
+        public void AnEditorReopenedWithZeroProfilesOrWorkloadsOpensWithNoPanels()
+        {
+            // The parent view models need a Requirement, so they are made without their constructor
+            // and given just the empty panel list the info view models fill.
+            var custom = (CustomApplicationViewModel)FormatterServices.GetUninitializedObject(typeof(CustomApplicationViewModel));
+            typeof(CustomApplicationViewModel).GetProperty("CustomApplicationParametersViewModels")
+                .SetValue(custom, new ObservableCollection<CustomApplicationParametersViewModel>());
+            var customOptions = new OptionDictionary();
+            customOptions["NumberofWorkloads"] = "0";
+            var cifs = (CIFSViewModel)FormatterServices.GetUninitializedObject(typeof(CIFSViewModel));
+            typeof(CIFSViewModel).GetProperty("CIFSApplicationParametersViewModels")
+                .SetValue(cifs, new ObservableCollection<CIFSApplicationParametersViewModel>());
+            var cifsOptions = new OptionDictionary();
+            cifsOptions["NumberofUserProfiles"] = "0";
+
+            var customInfo = new CustomApplicationInfoViewModel(customOptions, custom);
+            var cifsInfo = new CIFSApplicationInfoViewModel(cifsOptions, cifs);
+
+            Assert.Equal(0, customInfo.NumberofWorkloads);
+            Assert.Empty(custom.CustomApplicationParametersViewModels);
+            Assert.Equal(0, cifsInfo.NumberofUserProfiles);
+            Assert.Empty(cifs.CIFSApplicationParametersViewModels);
         }
     }
 }
