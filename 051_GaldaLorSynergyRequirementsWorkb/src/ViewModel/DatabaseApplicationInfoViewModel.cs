@@ -142,6 +142,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.DatabaseApplication.ViewModel
                     System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                                                               {
                                                                                   applicationInformation[Resources.ApplicationKey] = oldValue;
+                                                                                  databaseViewModel.CheckIfValueChangedInDictionary();
                                                                                   ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("Application");
                                                                               }), DispatcherPriority.ContextIdle);   
                 }
