@@ -95,6 +95,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                         {
                             this.application = oldValue;
                             this.applicationSpecificRequirements[Resources.ApplicationKey] = oldValue;
+                            this.exchangeViewModel.CheckIfValueChangedInDictionary();
                             ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("Application"); 
                         }), System.Windows.Threading.DispatcherPriority.ContextIdle, null);
                     }
@@ -185,6 +186,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                         }
 
                         this.NumberofMailboxProfiles = this.exchangeViewModel.ExchangeApplicationParametersViewModels.Count;
+                        this.ChangeExchangeVersion();
                     }
                 }
             }
