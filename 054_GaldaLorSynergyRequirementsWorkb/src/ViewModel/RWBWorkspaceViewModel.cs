@@ -209,9 +209,9 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel
             if ((ScenarioModel.Requirements.Count) > 0)
             {
                 // Selection goes to the first visible entry, skipping collapsed ones from
-                // discarded new requirements. If every remaining entry is collapsed,
-                // FirstOrDefault returns null and setting IsSelected throws.
-                RWBApplicationListViewModel.Requirements.Where(req => req.Visible == Visibility.Visible).FirstOrDefault().IsSelected = true;
+                // discarded new requirements. If every remaining entry is collapsed, nothing is
+                // selected.
+                foreach (var visibleReq in RWBApplicationListViewModel.Requirements.Where(req => req.Visible == Visibility.Visible).Take(1)) { visibleReq.IsSelected = true; }
             }
             else
             {

@@ -256,7 +256,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 					// After a deletion, the first visible entry is selected if the scenario still
 					// has requirements.
 					if (rwbWorkspaceViewModel.ScenarioModel.Requirements.Count > 0) {
-						rwbWorkspaceViewModel.RWBApplicationListViewModel.Requirements.Where(req => req.Visible == System.Windows.Visibility.Visible).FirstOrDefault().IsSelected = true;
+						foreach (var visibleReq in rwbWorkspaceViewModel.RWBApplicationListViewModel.Requirements.Where(req => req.Visible == System.Windows.Visibility.Visible).Take(1)) { visibleReq.IsSelected = true; }
 					}
 				}
 			} else {
@@ -265,7 +265,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.Plugin.ViewModel {
 				if (result == System.Windows.MessageBoxResult.Yes) {
 					deleteRequirements(requirements);
 					if (rwbWorkspaceViewModel.ScenarioModel.Requirements.Count > 0) {
-						rwbWorkspaceViewModel.RWBApplicationListViewModel.Requirements.Where(req => req.Visible == System.Windows.Visibility.Visible).FirstOrDefault().IsSelected = true;
+						foreach (var visibleReq in rwbWorkspaceViewModel.RWBApplicationListViewModel.Requirements.Where(req => req.Visible == System.Windows.Visibility.Visible).Take(1)) { visibleReq.IsSelected = true; }
 					}
 				}
 			}
