@@ -211,7 +211,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.VirtualDesktopApplication.ViewM
 				}
 				while (virtualDesktopApplicationParametersViewModelsCount < this.NumberofUserProfiles);
 			}
-			else if (this.NumberofUserProfiles < virtualDesktopApplicationParametersViewModelsCount)
+			else if (this.NumberofUserProfiles < virtualDesktopApplicationParametersViewModelsCount && virtualDesktopApplicationParametersViewModelsCount > 0)
 			{
 				// Removes from the end, so the surviving panels keep their numbers; e.g. 5 down to
 				// 2 drops panels 5, 4 and 3.
@@ -220,9 +220,9 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.VirtualDesktopApplication.ViewM
 					this.virtualDesktopViewModel.VirtualDesktopApplicationParametersViewModels.RemoveAt(virtualDesktopApplicationParametersViewModelsCount - 1);
 					virtualDesktopApplicationParametersViewModelsCount = this.virtualDesktopViewModel.VirtualDesktopApplicationParametersViewModels.Count;
 				} 
-				while (virtualDesktopApplicationParametersViewModelsCount > this.NumberofUserProfiles);
+				while (virtualDesktopApplicationParametersViewModelsCount > this.NumberofUserProfiles && virtualDesktopApplicationParametersViewModelsCount > 0);
 			}
-			else
+			else if (virtualDesktopApplicationParametersViewModelsCount > 0)
 			{
 				// When the counts already match, only the last panel's header is refreshed; this
 				// indexes count - 1 and needs at least one panel.
