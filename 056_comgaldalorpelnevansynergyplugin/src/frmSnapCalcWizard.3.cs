@@ -660,13 +660,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
                 Double mathisSqrt2Add100 = 1.0d + 32.0d * dblPacketLossPct / 100.0d * dblPacketLossPct / 100.0d;
 
                 // With 0% packet loss both terms of the denominator are zero, so the result is
-                // infinity. The guard below then leaves nudLatencyPacketLossMBps at its last value
-                // instead of writing it.
+                // infinity. The guard below then sets nudLatencyPacketLossMBps to the latency
+                // capability, so packet loss adds no further limit.
                 dblMathisThroughputCapability = mathisMultiplier / (mathisSqrt1 + mathisSqrt2Multiplier * mathisSqrt2 * dblPacketLossPct / 100 * mathisSqrt2Add100) * 1500 / 1024 / 1000;
                 // Decimal conversion throws on NaN or infinity, so write the value only when it is
                 // finite.
                 if (!Double.IsNaN(dblMathisThroughputCapability) & !Double.IsInfinity(dblMathisThroughputCapability))
                     nudLatencyPacketLossMBps.Value = (decimal)dblMathisThroughputCapability;
+                else
+                    nudLatencyPacketLossMBps.Value = nudLatencyMBps.Value;
 
                 //Network transfer Time Calculation for both Latency Throughput Capability and Latency/PacketLoss Throughput Capability
                 calculationSeconds = Convert.ToDouble(nudNetTransferSize.Value);
