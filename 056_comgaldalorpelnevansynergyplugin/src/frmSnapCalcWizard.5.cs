@@ -457,8 +457,12 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             segments[2] = CreateHorizontalLineSegmentToControl(end, nudConvertedMBps, true);
             arrowHeads[1] = new ArrowHead(segments[2].LineEnd, false);
 
-            DrawLineSegments(e.Graphics, GetLinePen(), GetDividerPen(), segments);
-            DrawArrowHeads(e.Graphics, GetArrowHeadBrush(), arrowHeads);
+            using (Pen linePen = GetLinePen(), dividerPen = GetDividerPen())
+            using (Brush arrowBrush = GetArrowHeadBrush())
+            {
+                DrawLineSegments(e.Graphics, linePen, dividerPen, segments);
+                DrawArrowHeads(e.Graphics, arrowBrush, arrowHeads);
+            }
         }
 
         private void gbStep4_Paint(object sender, PaintEventArgs e)
@@ -501,8 +505,12 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
                 IsDivider = true
             };
 
-            DrawLineSegments(e.Graphics, GetLinePen(), GetDividerPen(), segments);
-            DrawArrowHeads(e.Graphics, GetArrowHeadBrush(), arrowHeads);
+            using (Pen linePen = GetLinePen(), dividerPen = GetDividerPen())
+            using (Brush arrowBrush = GetArrowHeadBrush())
+            {
+                DrawLineSegments(e.Graphics, linePen, dividerPen, segments);
+                DrawArrowHeads(e.Graphics, arrowBrush, arrowHeads);
+            }
         }
 
         private void gbStep5_Paint(object sender, PaintEventArgs e)
@@ -528,8 +536,12 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
                     IsDivider = true
                 };
 
-            DrawLineSegments(e.Graphics, GetLinePen(), GetDividerPen(), segments);
-            DrawArrowHeads(e.Graphics, GetArrowHeadBrush(), arrowHeads);
+            using (Pen linePen = GetLinePen(), dividerPen = GetDividerPen())
+            using (Brush arrowBrush = GetArrowHeadBrush())
+            {
+                DrawLineSegments(e.Graphics, linePen, dividerPen, segments);
+                DrawArrowHeads(e.Graphics, arrowBrush, arrowHeads);
+            }
         }
 
         /// <summary>
@@ -546,7 +558,10 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
                 IsDivider = true
             };
 
-            DrawLineSegments(e.Graphics, GetLinePen(), GetDividerPen(), segments);
+            using (Pen linePen = GetLinePen(), dividerPen = GetDividerPen())
+            {
+                DrawLineSegments(e.Graphics, linePen, dividerPen, segments);
+            }
         }
         #endregion
     }
