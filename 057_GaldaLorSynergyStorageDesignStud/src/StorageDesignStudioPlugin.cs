@@ -90,9 +90,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio
             if (scenarioModel != null && owner != null)
             {
                 IProvideUndo undoProvider = scenarioModel.UndoProvider;
-                // The handler is never removed; each CreateView on the same scenario adds another
-                // one, and each change is then reported once per added handler.
-                undoProvider.PropertyChanged += (s, e) =>
+                // The handler is attached while the view is loaded and removed when it unloads.
+                System.ComponentModel.PropertyChangedEventHandler undoHandler = (s, e) =>
                 {
                     // Only these two undo properties trigger a report, so undo and redo clicks
                     // send the system makeup too, not just new edits.
@@ -102,6 +101,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio
                         owner.PluginUsed(scenarioModel.GetMetricsSystemsCompositionDataString());
                     }
                 };
+                mainView.Loaded += (s, e) =>
+                {
+                    undoProvider.PropertyChanged -= undoHandler;
+                    undoProvider.PropertyChanged += undoHandler;
+                };
+                mainView.Unloaded += (s, e) => undoProvider.PropertyChanged -= undoHandler;
             }
 
             return mainView;

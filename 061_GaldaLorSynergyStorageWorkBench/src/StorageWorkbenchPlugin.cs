@@ -115,20 +115,27 @@ namespace GaldaLor.Synergy.StorageWorkBench
                 // Returning null tells the host no view was created for this scenario.
                 return null;
             }
+            SWBWorkspaceView mainView = new SWBWorkspaceView();
             if (null != scenarioModel && null != owner)
             {
                 // Usage is reported each time the undo state flips, i.e. whenever the scenario
-                // gains or loses undoable changes. The handler is never removed, so it lives as
-                // long as the UndoProvider.
-                scenarioModel.UndoProvider.PropertyChanged += (s, e) =>
+                // gains or loses undoable changes. The handler is attached while the view is
+                // loaded and removed when it unloads.
+                var undoProvider = scenarioModel.UndoProvider;
+                System.ComponentModel.PropertyChangedEventHandler undoHandler = (s, e) =>
                 {
                     if (("HasChangesToUndo").Equals(e.PropertyName))
                     {
                         owner.PluginUsed(scenarioModel.GetMetricsSystemsCompositionDataString());
                     }
                 };
+                mainView.Loaded += (s, e) =>
+                {
+                    undoProvider.PropertyChanged -= undoHandler;
+                    undoProvider.PropertyChanged += undoHandler;
+                };
+                mainView.Unloaded += (s, e) => undoProvider.PropertyChanged -= undoHandler;
             }
-            SWBWorkspaceView mainView = new SWBWorkspaceView();
 
             StorageWorkBenchBehaviorFactory.WireAndReturnView(mainView, this, scenarioModel, owner);
 
