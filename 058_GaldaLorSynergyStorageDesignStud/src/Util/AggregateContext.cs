@@ -43,14 +43,14 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         }
 
         /// <summary>
-        /// A null argument sorts first via int.MinValue; ordering otherwise follows
+        /// A null argument sorts first; ordering otherwise follows
         /// Aggregate.Identifier.
         /// </summary>
         int IComparable<AggregateContext>.CompareTo(AggregateContext obj)
         {
             if (obj == null)
             {
-                return int.MinValue;
+                return 1;
             }
 
             return this.Aggregate.Identifier.CompareTo(obj.Aggregate.Identifier);
