@@ -124,13 +124,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         /// </summary>
         public void BuildFlashPoolCachedRaidGroup()
         {
-            // Bounds are taken from the data drive type when one is set, otherwise from the cache
-            // drive type.
-            var bounds = RAIDBounds.FromAggregateDetails(
-          aggregate.IntendedDriveCapacityInfo != null ? aggregate.IntendedDriveCapacityInfo.DriveType : aggregate.IntendedCacheDriveCapacityInfo.DriveType,
-          aggregate.CacheRAIDType, aggregate.Controller.StorageSystem.BoundPlatformIfKnown);
             if (aggregate.IsHybrid && aggregate.IntendedCacheDriveCapacityInfo != null && aggregate.IntendedCacheDriveCount > 0)
             {
+                // Bounds are taken from the data drive type when one is set, otherwise from the cache
+                // drive type.
+                var bounds = RAIDBounds.FromAggregateDetails(
+          aggregate.IntendedDriveCapacityInfo != null ? aggregate.IntendedDriveCapacityInfo.DriveType : aggregate.IntendedCacheDriveCapacityInfo.DriveType,
+          aggregate.CacheRAIDType, aggregate.Controller.StorageSystem.BoundPlatformIfKnown);
                 // The cache groups use the largest RAID size the bounds allow, so as few cache
                 // groups as possible are made.
                 BuildNewRaidGroups(
@@ -175,7 +175,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             var pool = GetPoolsForMatchedDriveSize(aggregate.Controller, driveSummary);
             if (pool != null)
             {
-                int driveCount = DetermineDriveCount(pool, intendedDrivecount, false);
+                int driveCount = DetermineDriveCount(pool, intendedDrivecount, isCacheRaidgroup);
 
                 var builder = new AggregateBuilder(aggregate.Controller.StorageSystem);
 
