@@ -142,8 +142,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             {
                 // The cast assumes the model of a BelongsToScenario is a ScenarioModel.
                 ScenarioModel tree = (ScenarioModel) ((BelongsToModel) source).Model;
-                // This calls the factory directly rather than ValidatorFactoryMethod.
-                validator = ModelValidatorFactory.MakeEngine(tree);
+                // This calls ValidatorFactoryMethod, which defaults to the model factory.
+                validator = ValidatorFactoryMethod(tree);
             }
         }
 
