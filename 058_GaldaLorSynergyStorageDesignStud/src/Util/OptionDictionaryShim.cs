@@ -66,8 +66,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             {
                 // Writing the sentinel removes the key; writing it for a missing key stores
                 // nothing and returns.
-                if (value == "\0REMOVE\0" && dict.ContainsKey(key)) 
-                    dict.Remove(key);
+                if (value == "\0REMOVE\0")
+                    { if (dict.ContainsKey(key)) dict.Remove(key); }
                 else
                     dict[key] = value;
             }
@@ -271,9 +271,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
             var match = sizeAndCapacity.Match(value);
             if (match.Success)
 	        {
-                // int.Parse throws for digit strings beyond the int range even though the result
-                // is long.
-                return int.Parse(match.Groups["value"].Value);
+                // long.Parse throws for digit strings beyond the long range.
+                return long.Parse(match.Groups["value"].Value);
 	        }
             return 0;
         }
