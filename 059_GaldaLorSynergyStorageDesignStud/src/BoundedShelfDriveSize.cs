@@ -2,8 +2,8 @@
  * Describes a drive size offered by a shelf as a capacity in GB, a drive type and a speed. It is
  * built either from raw values or by copying them from a drive row. ToString formats it for
  * display, and GetMatchedDriveRow searches the loaded data set for a drive row with the same three
- * values. Equality uses only capacity and type, so two sizes that differ only in speed compare
- * equal even though they can match different rows.
+ * values. Equality uses capacity, type and speed, the same three values used to find a drive
+ * row.
  */
 using System;
 using System.Linq;
@@ -61,15 +61,17 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
 
         public bool Equals(BoundedShelfDriveSize other)
         {
-            // RPM is left out of the comparison. DriveType must not be null on this instance.
+            // RPM is part of the comparison. DriveType must not be null on this instance.
             return this.RawMarketingCapacity_GB == other.RawMarketingCapacity_GB
-                && this.DriveType.Equals(other.DriveType);
+                && this.DriveType.Equals(other.DriveType)
+                && this.RPM == other.RPM;
         }
 
         public override int GetHashCode()
         {
             return this.RawMarketingCapacity_GB.GetHashCode()
-                     ^ this.DriveType.GetHashCode();
+                     ^ this.DriveType.GetHashCode()
+                     ^ this.RPM.GetHashCode();
         }
 
         /// <summary>

@@ -45,6 +45,19 @@ namespace GaldaLor.Synergy.Tests.StorageDesignStudio
         }
 
         [Fact]
+        public void DriveSizesThatDifferOnlyInSpeedStayTwoInASet()
+        {
+            var set = new System.Collections.Generic.HashSet<BoundedShelfDriveSize>
+            {
+                new BoundedShelfDriveSize(null, 600, "SAS", 10m),
+                new BoundedShelfDriveSize(null, 600, "SAS", 15m),
+                new BoundedShelfDriveSize(null, 600, "SAS", 10m)
+            };
+
+            Assert.Equal(2, set.Count);
+        }
+
+        [Fact]
         public void IPAddressValidationGivesAMessageOnlyForWhatDoesNotParse()
         {
             Assert.Equal(string.Empty, IPAddressValidation.Validate("127.0.0.1"));
