@@ -77,7 +77,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
         {
             var shelveArray = shelves.ToList();
             int sum = 0;
-            shelveArray.ForEach(s => sum += s.Drives.Where(d => d.Aggregate != null).Count());
+            shelveArray.ForEach(s => sum += s.Drives.Where(d => d.Aggregate != null && !this.IsAggrAutoCreated(d.Aggregate) && !d.Aggregate.IsImported).Count());
             return sum;
         }
 
