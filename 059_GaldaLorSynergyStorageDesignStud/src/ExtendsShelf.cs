@@ -82,8 +82,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
 
         public static IEnumerable<DriveRow> FindUnusedSupportedDriveModels(this Shelf shelf)
         {
-            // Enumerating the result throws when this is null, since the query runs over it.
-            var supportedDrives = shelf.FindSupportedDriveModels();
+            // A shelf with no supported list yields an empty sequence.
+            var supportedDrives = shelf.FindSupportedDriveModels() ?? Enumerable.Empty<DriveRow>();
             var assignedDrives = shelf.Drives.Select(dr => dr.PhysicalModelIfKnown);
 
             return from dm in supportedDrives
