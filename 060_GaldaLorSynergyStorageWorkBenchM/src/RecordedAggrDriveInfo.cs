@@ -20,7 +20,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
                 var physicalDrive = (PhysicalDrive)aggr.Drives.First();
                 DriveSummary = physicalDrive.PhysicalModelIfKnown.GetCapacitySummary();
             }
-            NumberOfDrives = aggr.Drives.Count;
+            NumberOfDrives = aggr.Drives != null ? aggr.Drives.Count : 0;
         }
         public Aggregate Aggregate { get; set; }
         public DriveSummary DriveSummary { get; set; }
