@@ -146,7 +146,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
 
 		private static void AddDrivesToShelf(Shelf shelf, IEnumerable<System.Tuple<DM.DriveRow, Int32>> driveRow, StorageSystem system, int pool = 0)
 		{
-			foreach (var driveRows in driveRow)
+			foreach (var driveRows in driveRow.SelectMany(t => Enumerable.Repeat(t, t.Item2)))
 			{
 				// Recomputed per drive; nothing shown adds the new drive to shelf.Drives, so
 				// repeated calls may return the same slot.
@@ -184,7 +184,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
 					if (maxDriveSlot.HasValue)
 					{
 						//Slots are n-1 representation numbering and no need to consider z index value
-						if (maxDriveSlot.Value + 1 < shelf.MaxDriveCount - 1)
+						if (maxDriveSlot.Value + 1 < shelf.MaxDriveCount)
 						{
 							return maxDriveSlot.Value + 1;
 						}
