@@ -18,7 +18,7 @@ namespace GaldaLor.Synergy.StorageWorkBench
 
         /// <summary>
         /// Holds the settings and owner in static fields, so opening a second view replaces those
-        /// used by earlier views when they save settings or report usage.
+        /// used by earlier views when they report usage.
         /// </summary>
         public static void WireAndReturnView(SWBWorkspaceView mainView, StorageWorkBenchPlugin myPlugin, ScenarioModel scenarioModel, IPluginContext owner)
         {
@@ -41,7 +41,8 @@ namespace GaldaLor.Synergy.StorageWorkBench
             }
             // Every settings change is written straight back to the owner, so the last choices
             // survive a refresh of the page.
-            mySetting.SettingChanged += PerserveSetting;
+            var settings = mySetting;
+            mySetting.SettingChanged += (sender, e) => SaveSetting(settings, owner);
 
             var viewModel = new SWBWorkspaceViewModel(scenarioModel, mySetting);
             viewModel.ResultSummary.PropertyChanged += PropertyChanged;
@@ -59,12 +60,16 @@ namespace GaldaLor.Synergy.StorageWorkBench
         /// </summary>
         private static void PerserveSetting(object sender, PropertyChangedEventArgs e) 
         {
+            // Writes to the owner captured by the latest WireAndReturnView call.
+            SaveSetting(mySetting, pluginOwner);
+        }
+
+        private static void SaveSetting(StorageWorkbenchSettings setting, IPluginContext owner)
+        {
             var serializer = new XmlSerializer(typeof(StorageWorkbenchSettings));
             var writer = new StringWriter();
-            serializer.Serialize(writer, mySetting);
-            // Writes to the owner captured by the latest WireAndReturnView call, whichever view
-            // raised the change.
-            pluginOwner.SerializedPluginState = writer.ToString();
+            serializer.Serialize(writer, setting);
+            owner.SerializedPluginState = writer.ToString();
             writer.Close();
         }
 
