@@ -82,6 +82,7 @@ namespace GaldaLor.Synergy.Model.Portability
         /// Every value is read by name from the reader's current node. A name that is missing
         /// returns null, so the ToString call then throws a NullReferenceException. Text that is
         /// not numeric or not a boolean makes Convert throw a FormatException.
+        /// The reader is then moved past the element, as the serializer expects.
         /// </summary>
         public void ReadXml(System.Xml.XmlReader reader)
         {
@@ -100,6 +101,8 @@ namespace GaldaLor.Synergy.Model.Portability
             // The XML name is "CloneName" in both directions, although the property is ClonesName.
             // Renaming either name breaks files already written.
             ClonesName = reader["CloneName"].ToString();
+            // Past the element, so the serializer goes on at the next node.
+            reader.Skip();
         }
 
         public void WriteXml(System.Xml.XmlWriter writer)

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml;
 using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Portability;
 using Xunit;
@@ -71,6 +73,30 @@ namespace GaldaLor.Synergy.Tests.Portability
             SnapShotInfo snapshot = loadedVolume.ImportedSnapShotsDetails.Single();
             Assert.Equal("nightly.0", snapshot.Name);
             Assert.True(snapshot.SnapMirror);
+        }
+
+        [Fact]
+        public void ConsumptionReadsItsAttributesAndMovesPastItsElement()
+        {
+            StringWriter text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text))
+            {
+                writer.WriteStartElement("Volume");
+                writer.WriteStartElement("EncodedConsumptionInformation");
+                new ConsumptionInformation { UsedByData = 130, ClonesName = "vol0_clone" }.WriteXml(writer);
+                writer.WriteEndElement();
+                writer.WriteElementString("EncodedSnapShots", "");
+                writer.WriteEndElement();
+            }
+            XmlReader reader = XmlReader.Create(new StringReader(text.ToString()));
+            reader.ReadToDescendant("EncodedConsumptionInformation");
+
+            ConsumptionInformation read = new ConsumptionInformation();
+            read.ReadXml(reader);
+
+            Assert.Equal(130, read.UsedByData);
+            Assert.Equal("vol0_clone", read.ClonesName);
+            Assert.Equal("EncodedSnapShots", reader.LocalName);
         }
 
         [Fact]
