@@ -120,8 +120,12 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
 					mpnParent.Children.Remove(this);
 				}
 
-				mpnParent = value;
-				mpnParent.Children.Add(this);
+				mpnParent = null;
+				if ((value != null) && (value.Children != null))
+				{
+					value.Children.Add(this);
+					mpnParent = value;
+				}
 			}
 		}
 
