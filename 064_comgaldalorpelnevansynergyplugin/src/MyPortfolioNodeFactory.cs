@@ -24,6 +24,11 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
 		/// only one factory.
 		/// </summary>
 		private static object objLock = RuntimeHelpers.GetObjectValue(new object());
+		/// <summary>
+		/// Date format of the legacy specifications subtree being read on this thread.
+		/// </summary>
+		[ThreadStatic]
+		private static System.Globalization.DateTimeFormatInfo fmtLegacyDate;
 		public static MyPortfolioNodeFactory Instance
 		{
 			get
@@ -238,7 +243,7 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
 		/// </summary>
 		internal MyPortfolioNode createNodeFromOldXml(XmlNode node, MyPortfolioNode nodeParent = null)
 		{
-			System.Globalization.DateTimeFormatInfo fmtDateLocalized = XmlUtil.FmtDateEnUs;
+			System.Globalization.DateTimeFormatInfo fmtDateLocalized = fmtLegacyDate ?? XmlUtil.FmtDateEnUs;
 			MyPortfolioNode nodeNew = null;
 			bool bSearchChildren = true;
 			bool bCopyProperties = true;
@@ -336,14 +341,15 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
 				{
 					MyPortfolioDataRootNode mpnDataRoot = (MyPortfolioDataRootNode)nodeParent;
 					nodeNew = mpnDataRoot.Specifications;
+					fmtLegacyDate = null;
 					object oLocale = XmlUtil.GetChildElementAttributeValue(node, "nodeLocale", "text");
 					if (oLocale != null)
 					{
 						nodeNew.SetChildNodeData("specs.locale", Conversions.ToString(oLocale), com.galdalor.pelnevan.synergy.pluginAPI.My.Resources.Resources.LBL_LOCALE, Conversions.ToString(oLocale));
-						// Date and time entries read after this point in this subtree are parsed
-						// with the legacy locale instead of en-US, so the locale entry must come
-						// before them in the XML.
+						// Date and time entries anywhere in this subtree are parsed with the
+						// legacy locale instead of en-US.
 						fmtDateLocalized = CultureInfo.GetCultureInfo(Conversions.ToString(oLocale)).DateTimeFormat;
+						fmtLegacyDate = fmtDateLocalized;
 					}
 					bCopyProperties = false;
 				}

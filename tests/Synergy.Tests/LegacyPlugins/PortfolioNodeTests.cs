@@ -94,6 +94,26 @@ namespace GaldaLor.Synergy.Tests.LegacyPlugins
         }
 
         [Fact]
+        public void LegacyPortfolio_ReadsTheSpecificationDateInTheLegacyLocale()
+        {
+            new CapacityWizardPlugin();
+            const string legacy =
+                "<nodeAllProjects text=\"All Projects\">" +
+                "<nodeMyProjects text=\"My Projects\"><nodeProject text=\"Data centre\">" +
+                "<nodeCapacityWizardRoot text=\"old label\">" +
+                "<nodeSpecificationsRoot text=\"Specs\"><nodeLocale text=\"de-DE\"/><nodeDate text=\"13.03.2010\"/></nodeSpecificationsRoot>" +
+                "</nodeCapacityWizardRoot>" +
+                "</nodeProject></nodeMyProjects></nodeAllProjects>";
+
+            MyPortfolioRoot root = Load(legacy);
+
+            var wizard = (MyPortfolioDataRootNode)root.Children.Single().Children.Single().Children.Single();
+            var specs = (MyPortfolioDataSpecifications)wizard.Specifications;
+            Assert.Equal("de-DE", specs.Locale);
+            Assert.Equal(new DateTime(2010, 3, 13), specs.Created.Date);
+        }
+
+        [Fact]
         public void CloneNode_IsADetachedCopyWithTheSameXml()
         {
             MyPortfolioRoot root = MyPortfolioNodeFactory.Instance.createNewPortfolio();
