@@ -276,7 +276,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel
                 }
                 while (currentLisCount < NumberofUserProfiles);
             }
-            else if (NumberofUserProfiles < currentLisCount)
+            else if (NumberofUserProfiles < currentLisCount && currentLisCount > 0)
             {
                 do
                 {
@@ -285,12 +285,12 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.CIFSApplication.ViewModel
                     _cifsViewModel.CIFSApplicationParametersViewModels.RemoveAt(currentLisCount - 1);
                     currentLisCount = _cifsViewModel.CIFSApplicationParametersViewModels.Count;
                 }
-                while (currentLisCount > NumberofUserProfiles);
+                while (currentLisCount > NumberofUserProfiles && currentLisCount > 0);
             }
-            else if (NumberofUserProfiles == currentLisCount)
+            else if (NumberofUserProfiles == currentLisCount && currentLisCount > 0)
             {
-                // With equal counts only the last panel's header is refreshed. If the count were
-                // zero here, the index would be -1 and the call would throw.
+                // With equal counts only the last panel's header is refreshed; this branch runs
+                // only when at least one panel exists.
                 var cifsApplicationParametersViewModels = _cifsViewModel.CIFSApplicationParametersViewModels[currentLisCount - 1];
                 cifsApplicationParametersViewModels.UpdateApplicationParamHeader(Application, currentLisCount);
             }

@@ -95,6 +95,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                         {
                             this.application = oldValue;
                             this.applicationSpecificRequirements[Resources.ApplicationKey] = oldValue;
+                            this.exchangeViewModel.CheckIfValueChangedInDictionary();
                             ((IHaveOnPropertyChangedMethod)(object)this).OnPropertyChanged("Application"); 
                         }), System.Windows.Threading.DispatcherPriority.ContextIdle, null);
                     }
@@ -185,6 +186,7 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                         }
 
                         this.NumberofMailboxProfiles = this.exchangeViewModel.ExchangeApplicationParametersViewModels.Count;
+                        this.ChangeExchangeVersion();
                     }
                 }
             }
@@ -326,12 +328,12 @@ namespace GaldaLor.Synergy.RequirementsWorkbench.ExchangeApplication.ViewModel
                     this.exchangeViewModel.ExchangeApplicationParametersViewModels.RemoveAt(count - 1);
                     count = this.exchangeViewModel.ExchangeApplicationParametersViewModels.Count;
                 }
-                while (count > this.NumberofMailboxProfiles);
+                while (count > this.NumberofMailboxProfiles && count > 0);
             }
-            else
+            else if (count > 0)
             {
-                // The counts are equal here, so only the first entry is refreshed. Index 0
-                // requires at least one entry in the list.
+                // The counts are equal here, so only the first entry is refreshed. This branch
+                // runs only when the list has at least one entry.
                 var vm = this.exchangeViewModel.ExchangeApplicationParametersViewModels[0];
                 vm.ShowHideControls(!isBasicMode, this.application, 1);
             }
