@@ -38,5 +38,38 @@ namespace GaldaLor.Synergy.Tests.Validation
             Assert.Equal(Message.Level.Warning, message.WarningLevel);
             Assert.Equal("SnapMirror Schedule Days of Month out of range", message.Text);
         }
+
+        class LunOffsetRule : LunOffsetIsWellFormed
+        {
+            public string Offset;
+
+            // Runs the rule on the given value; the debug note stops the part-bound steps.
+            protected override void FetchBeforeValidation()
+            {
+                ValidateProperty(Offset);
+                Add.Debug("checked");
+            }
+        }
+
+        static string[] Errors(string offset)
+        {
+            return new LunOffsetRule { Offset = offset }.GetMessages(null)
+                .Where(m => m.WarningLevel == Message.Level.Error).Select(m => m.Text).ToArray();
+        }
+
+        [Fact]
+        public void ALunOffsetWithAnythingButDigitsIsAnError()
+        {
+            Assert.Empty(Errors("512"));
+            Assert.Empty(Errors(""));
+            Assert.Equal(new[] { "lun offset can only be numbers." }, Errors("512k"));
+        }
+
+        [Fact]
+        public void AShortDSShelfNameLeavesTheBandwidthUnread()
+        {
+            Assert.Null(new ParseShelfName("DS14").BandWidth);
+            Assert.Equal(6, new ParseShelfName("DS2246").BandWidth);
+        }
     }
 }
