@@ -4,7 +4,7 @@ using Xunit;
 
 namespace GaldaLor.Synergy.Tests.Validation
 {
-    public class ValidationEngineMendTests
+    public class ValidationEngineTests
     {
         class Port
         {

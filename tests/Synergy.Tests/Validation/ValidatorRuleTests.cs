@@ -9,7 +9,7 @@ namespace GaldaLor.Synergy.Tests.Validation
     /// No model part can be made under Mono (see ValidationTests), so each rule here is handed its
     /// value from the prefetch step; a message added there ends the run before the part is read.
     /// </summary>
-    public class ValidatorMendTests
+    public class ValidatorRuleTests
     {
         class CronHours : CronJobScheduleHoursIsWellFormed
         {
