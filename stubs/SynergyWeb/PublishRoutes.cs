@@ -1,4 +1,4 @@
-// Stand-in for the project publish service (015 FileSender): a POST to /Publish/Upload.ashx carries
+// Stand-in for the project publish service (MyPortfolio's FileSender): a POST to /Publish/Upload.ashx carries
 // an exported project (.spz) as its body and project, version, publisher and recipients in its
 // query. Each upload of a project is stored as the next version under
 // <folder>/publish/{project}/{version}.spz, with the query beside it as {version}.txt. The answer is

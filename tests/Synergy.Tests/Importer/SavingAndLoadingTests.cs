@@ -10,7 +10,7 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.Importer
 {
     /// <summary>
-    /// The ASUP importer's portfolio entry (030 SavingAndLoading): the query, system and ASUP
+    /// The ASUP importer's portfolio entry (the importer plug-in's SavingAndLoading): the query, system and ASUP
     /// chosen, the gzipped search results with their sections, and the parsed portable model.
     /// </summary>
     public class SavingAndLoadingTests

@@ -1,4 +1,3 @@
-// Held back (not compiled) until 017 builds: needs SerializationAssistant and ConvertedObservableCollection from 006. Rename to .cs and add the 017 ProjectReference to Synergy.Tests.csproj.
 using System;
 using System.Linq;
 using GaldaLor.Synergy.CommonMath;

@@ -4,7 +4,7 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.MyPortfolio
 {
     /// <summary>
-    /// The password dialog of a project import (015). The export's password check
+    /// The password dialog of a project import (MyPortfolio.Interface). The export's password check
     /// (PasswordCreationViewModel.SubmitButtonPressed) names a WPF MessageBox, which Mono can't
     /// load, so it is not run here.
     /// </summary>

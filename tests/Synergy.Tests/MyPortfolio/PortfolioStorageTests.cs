@@ -9,7 +9,7 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.MyPortfolio
 {
     /// <summary>
-    /// 037's project index and scenario backups on disk. Scenario loading and saving builds a
+    /// MyPortfolio.Model.Saver's project index and scenario backups on disk. Scenario loading and saving builds a
     /// ScenarioModel, a model object Mono can't create (no WindowsBase weak event managers), so only
     /// the file-level rules run here.
     /// </summary>

@@ -11,8 +11,8 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.MyPortfolio
 {
     /// <summary>
-    /// A project exported to .spz (037 ZipUnzip) and read back, as 015's export and import do. The
-    /// export's locked-attachment check (018 Util.IsFileLocked) names a WPF MessageBox, which Mono
+    /// A project exported to .spz (MyPortfolio.Model.Saver's ZipUnzip) and read back, as MyPortfolio.Interface's export and import do. The
+    /// export's locked-attachment check (Common's Util.IsFileLocked) names a WPF MessageBox, which Mono
     /// can't load, so the projects exported here list no attachments; an attachment goes into the
     /// archive as the export's AddAttachmentToZip puts it (its file name, the archive's password).
     /// </summary>
@@ -55,7 +55,7 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
 
             Assert.Equal(project.GUID, imported.GUID);
             Assert.Equal("Stage 1", imported.Scenarios.Single().Name);
-            // Read after UnZip as 015's AddProjectScenario and AddProjectAttachments read them.
+            // Read after UnZip as MyPortfolio.Interface's AddProjectScenario and AddProjectAttachments read them.
             using (var br = new BinaryReader(reader.Plugins[scenario.GUID].OpenReader("s3cret")))
             {
                 Assert.Equal(new byte[] { 7, 8, 9 }, br.ReadBytes((int)br.BaseStream.Length));

@@ -7,7 +7,7 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.Reports
 {
     /// <summary>
-    /// 019's template editor (EditView over EditViewModel), which the software-licence and
+    /// The PowerPoint exporter's template editor (EditView over EditViewModel), which the software-licence and
     /// service-level Update commands open, and the software list the export takes.
     /// </summary>
     [Collection("SynergySettings")]

@@ -13,7 +13,7 @@ using ReportsUtil = GaldaLor.Synergy.Reports.Util.Util;
 namespace GaldaLor.Synergy.Tests.Reports
 {
     /// <summary>
-    /// 003's reports as far as they run without model objects (a ScenarioModel can't be made
+    /// GaldaLor.Synergy.Reports' reports as far as they run without model objects (a ScenarioModel can't be made
     /// under Mono): the RDS questionnaire read from the shipped workbook, the logical diagram's
     /// legend as the Aspose.Diagram stand-in saves it, a front view property label, and the version
     /// and size rules the CLI scripts are written with.

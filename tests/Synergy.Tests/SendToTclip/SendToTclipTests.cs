@@ -11,8 +11,8 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.SendToTclip
 {
     /// <summary>
-    /// Send to Tclip as 009 does it (stored-credential sign-in, then SendTo with TclipSendToProvider)
-    /// against the sign-in and Tclip stand-ins. 009's CreateView itself names MessageBox (WPF) and
+    /// Send to Tclip as the SendToTclip plug-in does it (stored-credential sign-in, then SendTo with TclipSendToProvider)
+    /// against the sign-in and Tclip stand-ins. The plug-in's CreateView itself names MessageBox (WPF) and
     /// a ScenarioModel can't be made under Mono, so a plain object is pushed.
     /// </summary>
     [Collection("SynergySettings")]

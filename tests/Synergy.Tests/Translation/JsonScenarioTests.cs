@@ -5,7 +5,7 @@ using Xunit;
 namespace GaldaLor.Synergy.Tests.Translation
 {
     /// <summary>
-    /// The JSON import (015's .tclip import). Only the paths that end before a model object is
+    /// The JSON import (MyPortfolio.Interface's .tclip import). Only the paths that end before a model object is
     /// built run here: model objects need WindowsBase's weak event managers, which Mono lacks.
     /// </summary>
     public class JsonScenarioTests
