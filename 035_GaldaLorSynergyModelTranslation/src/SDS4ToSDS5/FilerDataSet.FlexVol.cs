@@ -1,4 +1,4 @@
-// The other half of the FlexVol table of FilerDataSet.2.Designer.cs: its column fields and
+// The other half of the FlexVol table of FilerDataSet.FlexVolTable.Designer.cs: its column fields and
 // properties, constructors, events and row.
 namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5 {
     using System.Data;

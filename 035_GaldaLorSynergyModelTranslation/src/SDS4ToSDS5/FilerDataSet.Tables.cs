@@ -1,5 +1,5 @@
-// The rest of the SDS4 typed DataSet whose InitClass (FilerDataSet.Designer.cs) and FlexVol table
-// (FilerDataSet.2.Designer.cs) came in the first commit: the tables, relation columns and rows
+// The rest of the SDS4 typed DataSet beside its InitClass (FilerDataSet.Designer.cs) and FlexVol table
+// (FilerDataSet.FlexVolTable.Designer.cs): the tables, relation columns and rows
 // that InitClass and TranslatesSDS4DataToSDS5 use, with the plumbing written once.
 namespace GaldaLor.Synergy.Model.Translation.SDS4ToSDS5 {
     using System;
