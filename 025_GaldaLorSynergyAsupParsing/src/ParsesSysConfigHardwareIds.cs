@@ -152,12 +152,12 @@ namespace GaldaLor.Synergy.Asup.Parsing
         private bool IsCardAlreadyInsertedOnSameSlot(int slot, string partNumberMask)
         {
 
-            var num = (from c in this.PortableModel.Card 
+            var matchingCardCount = (from c in this.PortableModel.Card 
                        where c.ControllerId.Equals(SendingController.ControllerId) 
                        && c.Slot.Equals(slot)
                        && c.PartNumberMask.Equals(partNumberMask)
                        select c).ToArray().Count();
-            return num > 0;
+            return matchingCardCount > 0;
         }
 
         private string GetMatchedPartNumberMaskByPlatformAndSlot(BoundPlatformOSRow boundPlatform, 
