@@ -58,7 +58,7 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
             GreenCheck = 33,
             Tree = 34,
             SDS = 35,
-            // Names the later plug-ins (045, 030) use for the same images.
+            // Names the later plug-ins (QuickPlatformSelector, the importer) use for the same images.
             Cog0 = Cog,
             Appliance = Server,
             Dataset = Database
