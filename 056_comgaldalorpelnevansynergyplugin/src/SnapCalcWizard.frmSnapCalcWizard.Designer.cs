@@ -11,15 +11,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                PaintEventHandler obj = gbStep4_Paint;
+                PaintEventHandler handler = gbStep4_Paint;
                 if (_gbStep4 != null)
                 {
-                    _gbStep4.Paint -= obj;
+                    _gbStep4.Paint -= handler;
                 }
                 _gbStep4 = value;
                 if (_gbStep4 != null)
                 {
-                    _gbStep4.Paint += obj;
+                    _gbStep4.Paint += handler;
                 }
             }
         }
@@ -32,15 +32,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                PaintEventHandler obj = gbStep5_Paint;
+                PaintEventHandler handler = gbStep5_Paint;
                 if (_gbStep5 != null)
                 {
-                    _gbStep5.Paint -= obj;
+                    _gbStep5.Paint -= handler;
                 }
                 _gbStep5 = value;
                 if (_gbStep5 != null)
                 {
-                    _gbStep5.Paint += obj;
+                    _gbStep5.Paint += handler;
                 }
             }
         }
@@ -53,15 +53,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = nudTCPWindowSizeBytes_ValueChanged;
+                System.EventHandler handler = nudTCPWindowSizeBytes_ValueChanged;
                 if (_nudWindowSizeBytes != null)
                 {
-                    _nudWindowSizeBytes.ValueChanged -= obj;
+                    _nudWindowSizeBytes.ValueChanged -= handler;
                 }
                 _nudWindowSizeBytes = value;
                 if (_nudWindowSizeBytes != null)
                 {
-                    _nudWindowSizeBytes.ValueChanged += obj;
+                    _nudWindowSizeBytes.ValueChanged += handler;
                 }
             }
         }
@@ -78,15 +78,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = nudPacketLoss_ValueChanged;
+                System.EventHandler handler = nudPacketLoss_ValueChanged;
                 if (_nudPacketLossPercent != null)
                 {
-                    _nudPacketLossPercent.ValueChanged -= obj;
+                    _nudPacketLossPercent.ValueChanged -= handler;
                 }
                 _nudPacketLossPercent = value;
                 if (_nudPacketLossPercent != null)
                 {
-                    _nudPacketLossPercent.ValueChanged += obj;
+                    _nudPacketLossPercent.ValueChanged += handler;
                 }
             }
         }
@@ -95,15 +95,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = nudNetworkLatency_ValueChanged;
+                System.EventHandler handler = nudNetworkLatency_ValueChanged;
                 if (_nudNetworkLatencymsec != null)
                 {
-                    _nudNetworkLatencymsec.ValueChanged -= obj;
+                    _nudNetworkLatencymsec.ValueChanged -= handler;
                 }
                 _nudNetworkLatencymsec = value;
                 if (_nudNetworkLatencymsec != null)
                 {
-                    _nudNetworkLatencymsec.ValueChanged += obj;
+                    _nudNetworkLatencymsec.ValueChanged += handler;
                 }
             }
         }
@@ -117,15 +117,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = cbDataSetSizeUnitOfMeasure_SelectedIndexChanged;
+                System.EventHandler handler = cbDataSetSizeUnitOfMeasure_SelectedIndexChanged;
                 if (_cbDataSetSizeUnitOfMeasure != null)
                 {
-                    _cbDataSetSizeUnitOfMeasure.SelectedIndexChanged -= obj;
+                    _cbDataSetSizeUnitOfMeasure.SelectedIndexChanged -= handler;
                 }
                 _cbDataSetSizeUnitOfMeasure = value;
                 if (_cbDataSetSizeUnitOfMeasure != null)
                 {
-                    _cbDataSetSizeUnitOfMeasure.SelectedIndexChanged += obj;
+                    _cbDataSetSizeUnitOfMeasure.SelectedIndexChanged += handler;
                 }
             }
         }
@@ -134,15 +134,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = nudLinkUtilization_ValueChanged;
+                System.EventHandler handler = nudLinkUtilization_ValueChanged;
                 if (_nudAvailableBandwidthPercent != null)
                 {
-                    _nudAvailableBandwidthPercent.ValueChanged -= obj;
+                    _nudAvailableBandwidthPercent.ValueChanged -= handler;
                 }
                 _nudAvailableBandwidthPercent = value;
                 if (_nudAvailableBandwidthPercent != null)
                 {
-                    _nudAvailableBandwidthPercent.ValueChanged += obj;
+                    _nudAvailableBandwidthPercent.ValueChanged += handler;
                 }
             }
         }
@@ -169,15 +169,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = nudStep3BandwidthMBpsec_ValueChanged;
+                System.EventHandler handler = nudStep3BandwidthMBpsec_ValueChanged;
                 if (_nudEffectiveMBps != null)
                 {
-                    _nudEffectiveMBps.ValueChanged -= obj;
+                    _nudEffectiveMBps.ValueChanged -= handler;
                 }
                 _nudEffectiveMBps = value;
                 if (_nudEffectiveMBps != null)
                 {
-                    _nudEffectiveMBps.ValueChanged += obj;
+                    _nudEffectiveMBps.ValueChanged += handler;
                 }
             }
         }
@@ -200,15 +200,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                PaintEventHandler obj = Results_Paint;
+                PaintEventHandler handler = Results_Paint;
                 if (_Results != null)
                 {
-                    _Results.Paint -= obj;
+                    _Results.Paint -= handler;
                 }
                 _Results = value;
                 if (_Results != null)
                 {
-                    _Results.Paint += obj;
+                    _Results.Paint += handler;
                 }
             }
         }
@@ -219,15 +219,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = rbSnapVault2MB_CheckedChanged;
+                System.EventHandler handler = rbSnapVault2MB_CheckedChanged;
                 if (_rbWindowSize2MB != null)
                 {
-                    _rbWindowSize2MB.CheckedChanged -= obj;
+                    _rbWindowSize2MB.CheckedChanged -= handler;
                 }
                 _rbWindowSize2MB = value;
                 if (_rbWindowSize2MB != null)
                 {
-                    _rbWindowSize2MB.CheckedChanged += obj;
+                    _rbWindowSize2MB.CheckedChanged += handler;
                 }
             }
         }
@@ -236,15 +236,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = rbSnapMirror14MB_CheckedChanged;
+                System.EventHandler handler = rbSnapMirror14MB_CheckedChanged;
                 if (_rbWindowSize14MB != null)
                 {
-                    _rbWindowSize14MB.CheckedChanged -= obj;
+                    _rbWindowSize14MB.CheckedChanged -= handler;
                 }
                 _rbWindowSize14MB = value;
                 if (_rbWindowSize14MB != null)
                 {
-                    _rbWindowSize14MB.CheckedChanged += obj;
+                    _rbWindowSize14MB.CheckedChanged += handler;
                 }
             }
         }
@@ -253,15 +253,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = rbSnapMirror7MB_CheckedChanged;
+                System.EventHandler handler = rbSnapMirror7MB_CheckedChanged;
                 if (_rbWindowSize7MB != null)
                 {
-                    _rbWindowSize7MB.CheckedChanged -= obj;
+                    _rbWindowSize7MB.CheckedChanged -= handler;
                 }
                 _rbWindowSize7MB = value;
                 if (_rbWindowSize7MB != null)
                 {
-                    _rbWindowSize7MB.CheckedChanged += obj;
+                    _rbWindowSize7MB.CheckedChanged += handler;
                 }
             }
         }
@@ -270,15 +270,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = rbCustomWindowSize_CheckedChanged;
+                System.EventHandler handler = rbCustomWindowSize_CheckedChanged;
                 if (_rbWindowSizeCustom != null)
                 {
-                    _rbWindowSizeCustom.CheckedChanged -= obj;
+                    _rbWindowSizeCustom.CheckedChanged -= handler;
                 }
                 _rbWindowSizeCustom = value;
                 if (_rbWindowSizeCustom != null)
                 {
-                    _rbWindowSizeCustom.CheckedChanged += obj;
+                    _rbWindowSizeCustom.CheckedChanged += handler;
                 }
             }
         }
@@ -305,15 +305,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = HandleControlValueChanged;
+                System.EventHandler handler = HandleControlValueChanged;
                 if (_cbReplicationTechnologyOperatingSystem != null)
                 {
-                    _cbReplicationTechnologyOperatingSystem.SelectedIndexChanged -= obj;
+                    _cbReplicationTechnologyOperatingSystem.SelectedIndexChanged -= handler;
                 }
                 _cbReplicationTechnologyOperatingSystem = value;
                 if (_cbReplicationTechnologyOperatingSystem != null)
                 {
-                    _cbReplicationTechnologyOperatingSystem.SelectedIndexChanged += obj;
+                    _cbReplicationTechnologyOperatingSystem.SelectedIndexChanged += handler;
                 }
             }
         }
@@ -322,15 +322,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = HandleControlValueChanged;
+                System.EventHandler handler = HandleControlValueChanged;
                 if (_rbReplicationTechnologyVolumeSnapMirror != null)
                 {
-                    _rbReplicationTechnologyVolumeSnapMirror.CheckedChanged -= obj;
+                    _rbReplicationTechnologyVolumeSnapMirror.CheckedChanged -= handler;
                 }
                 _rbReplicationTechnologyVolumeSnapMirror = value;
                 if (_rbReplicationTechnologyVolumeSnapMirror != null)
                 {
-                    _rbReplicationTechnologyVolumeSnapMirror.CheckedChanged += obj;
+                    _rbReplicationTechnologyVolumeSnapMirror.CheckedChanged += handler;
                 }
             }
         }
@@ -339,15 +339,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = HandleControlValueChanged;
+                System.EventHandler handler = HandleControlValueChanged;
                 if (_rbReplicationTechnologySnapVault != null)
                 {
-                    _rbReplicationTechnologySnapVault.CheckedChanged -= obj;
+                    _rbReplicationTechnologySnapVault.CheckedChanged -= handler;
                 }
                 _rbReplicationTechnologySnapVault = value;
                 if (_rbReplicationTechnologySnapVault != null)
                 {
-                    _rbReplicationTechnologySnapVault.CheckedChanged += obj;
+                    _rbReplicationTechnologySnapVault.CheckedChanged += handler;
                 }
             }
         }
@@ -363,15 +363,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                System.EventHandler obj = HandleControlValueChanged;
+                System.EventHandler handler = HandleControlValueChanged;
                 if (_rbReplicationTechnologyQtreeSnapMirror != null)
                 {
-                    _rbReplicationTechnologyQtreeSnapMirror.CheckedChanged -= obj;
+                    _rbReplicationTechnologyQtreeSnapMirror.CheckedChanged -= handler;
                 }
                 _rbReplicationTechnologyQtreeSnapMirror = value;
                 if (_rbReplicationTechnologyQtreeSnapMirror != null)
                 {
-                    _rbReplicationTechnologyQtreeSnapMirror.CheckedChanged += obj;
+                    _rbReplicationTechnologyQtreeSnapMirror.CheckedChanged += handler;
                 }
             }
         }
