@@ -373,7 +373,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
         {
             // Rounded midpoint of the X span, using the start's Y. Example: X from 10 to 41 gives
             // 25.5, which rounds to 26 (banker's rounding would give 26 as well).
-            Point ret = new Point((int)Convert.ToInt32(Math.Round(segment.LineStart.X + ((segment.LineEnd.X - segment.LineStart.X) / 2.0))), segment.LineStart.Y);
+            Point ret = new Point(Convert.ToInt32(Math.Round(segment.LineStart.X + ((segment.LineEnd.X - segment.LineStart.X) / 2.0))), segment.LineStart.Y);
             return ret;
         }
 
@@ -384,7 +384,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
         /// </summary>
         private LineSegment CreateHorizontalLineSegmentBetweenTwoControls(Control leftControl, Control rightControl, bool adjustForLeftArrow, bool adjustForRightArrow)
         {
-            Point start = new Point(leftControl.Right + LineSegment.ControlMargin, (int)Convert.ToInt32(Math.Round(leftControl.Top + (leftControl.Height / 2.0))));
+            Point start = new Point(leftControl.Right + LineSegment.ControlMargin, Convert.ToInt32(Math.Round(leftControl.Top + (leftControl.Height / 2.0))));
             Point end = new Point(rightControl.Left - LineSegment.ControlMargin, start.Y);
 
             if (adjustForLeftArrow)
@@ -400,8 +400,8 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             // fromBottom starts the line ControlMargin below the top control; otherwise it starts
             // at the control's centre. Example: Top 100, Height 20 gives 130 or 110.
             int yOfTopControl = Convert.ToInt32(Interaction.IIf(fromBottom, topControl.Bottom + LineSegment.ControlMargin, topControl.Top + (topControl.Height / 2.0)));
-            var start = new Point((int)Convert.ToInt32(Math.Round(topControl.Left + (topControl.Width / 2.0))), yOfTopControl);
-            var end = new Point(start.X, (int)Convert.ToInt32(Math.Round(bottomControl.Top + (bottomControl.Height / 2.0))));
+            var start = new Point(Convert.ToInt32(Math.Round(topControl.Left + (topControl.Width / 2.0))), yOfTopControl);
+            var end = new Point(start.X, Convert.ToInt32(Math.Round(bottomControl.Top + (bottomControl.Height / 2.0))));
 
             return new LineSegment(start, end);
         }
@@ -415,7 +415,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
         {
             // IIf evaluates both branches, so both candidate X values are always computed.
             int endX = Convert.ToInt32(checked(Interaction.IIf(isLeftOfControl, endControl.Left - LineSegment.ControlMargin - ArrowHead.ArrowHeadWidth, endControl.Right + LineSegment.ControlMargin + ArrowHead.ArrowHeadWidth)));
-            var end = new Point(endX, (int)Convert.ToInt32(Math.Round(endControl.Top + (endControl.Height / 2.0))));
+            var end = new Point(endX, Convert.ToInt32(Math.Round(endControl.Top + (endControl.Height / 2.0))));
             
             int startX = Convert.ToInt32( checked(Interaction.IIf(isLeftOfControl, startPoint.X - 2, startPoint.X + 2)));
             var start = new Point(startX, startPoint.Y);
@@ -451,7 +451,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             segments[0] = CreateHorizontalLineSegmentBetweenTwoControls(lblStartingBandwidthUnits, nudConvertedKBps, false, true);
             arrowHeads[0] = new ArrowHead(segments[0].LineEnd, false);
             var midpoint = GetMidPointOfHorizontalLineSegment(segments[0]);
-            var end = new Point(midpoint.X, (int)Convert.ToInt32(Math.Round(nudConvertedMBps.Top + (nudConvertedMBps.Height / 2.0))));
+            var end = new Point(midpoint.X, Convert.ToInt32(Math.Round(nudConvertedMBps.Top + (nudConvertedMBps.Height / 2.0))));
             segments[1] = new LineSegment(midpoint, end);
 
             segments[2] = CreateHorizontalLineSegmentToControl(end, nudConvertedMBps, true);
@@ -477,7 +477,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             segments[2] = CreateVerticalLineSegmentBetweenTwoControls(nudEffectiveKBps, nudEffectiveMBps, false);
             // Moves the vertical line to the midpoint of the branch above, so the MB/s branch
             // leaves from that line and not from the KB/s control's centre.
-            segments[2].LineStart.X = (int)Convert.ToInt32(Math.Round(segments[1].LineStart.X + ((segments[1].LineEnd.X - segments[1].LineStart.X) / 2.0)));
+            segments[2].LineStart.X = Convert.ToInt32(Math.Round(segments[1].LineStart.X + ((segments[1].LineEnd.X - segments[1].LineStart.X) / 2.0)));
             segments[2].LineEnd.X = segments[2].LineStart.X;
             segments[3] = CreateHorizontalLineSegmentToControl(segments[2].LineEnd, nudEffectiveMBps, true);
             arrowHeads[1] = new ArrowHead(segments[3].LineEnd, false);
@@ -492,15 +492,15 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
 
             //Window Size → Divider
             segments[8] = new LineSegment(
-                new Point(10, (int)Convert.ToInt32(Math.Round((nudEffectiveMBps.Bottom + pbWindowSize.Top) / 2.0))),
-                new Point(gbStep4.Width - 10, (int)Convert.ToInt32(Math.Round((nudEffectiveMBps.Bottom + pbWindowSize.Top) / 2.0))))
+                new Point(10, Convert.ToInt32(Math.Round((nudEffectiveMBps.Bottom + pbWindowSize.Top) / 2.0))),
+                new Point(gbStep4.Width - 10, Convert.ToInt32(Math.Round((nudEffectiveMBps.Bottom + pbWindowSize.Top) / 2.0))))
             {
                 IsDivider = true
             };
 
             segments[9] = new LineSegment(
-                new Point(10, (int)Convert.ToInt32(Math.Round((nudLatencyMBps.Bottom + pbFinalThroughput.Top) / 2.0))),
-                new Point(gbStep4.Width - 10, (int)Convert.ToInt32(Math.Round((nudLatencyMBps.Bottom + pbFinalThroughput.Top) / 2.0))))
+                new Point(10, Convert.ToInt32(Math.Round((nudLatencyMBps.Bottom + pbFinalThroughput.Top) / 2.0))),
+                new Point(gbStep4.Width - 10, Convert.ToInt32(Math.Round((nudLatencyMBps.Bottom + pbFinalThroughput.Top) / 2.0))))
             {
                 IsDivider = true
             };
@@ -521,7 +521,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             segments[0] = CreateVerticalLineSegmentBetweenTwoControls(cbDataSetSizeUnitOfMeasure, lblTransferSizeUnitOfMeasure, false);
             // The vertical connector sits halfway between the unit box and the throughput picture.
             // Its top feeds back left into the unit box, shortened by a further 10 px.
-            segments[0].LineStart.X = (int)Convert.ToInt32(Math.Round((cbDataSetSizeUnitOfMeasure.Right + pbFinalThroughput.Left) / 2.0));
+            segments[0].LineStart.X = Convert.ToInt32(Math.Round((cbDataSetSizeUnitOfMeasure.Right + pbFinalThroughput.Left) / 2.0));
             segments[0].LineEnd.X = segments[0].LineStart.X;
             segments[1] = CreateHorizontalLineSegmentToControl(segments[0].LineStart, cbDataSetSizeUnitOfMeasure, false);
             segments[1].LineEnd.X -= 10;
@@ -530,8 +530,8 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
             arrowHeads[0] = new ArrowHead(segments[2].LineEnd, true);
 
             segments[3] = new LineSegment(
-                    new Point(10, (int)Convert.ToInt32(Math.Round((nudChangeRatePerDayHrPerDay.Bottom + nudNetTransferSize.Top) / 2.0))),
-                    new Point(cbDataSetSizeUnitOfMeasure.Right, (int)Convert.ToInt32(Math.Round((nudChangeRatePerDayHrPerDay.Bottom + nudNetTransferSize.Top) / 2.0))))
+                    new Point(10, Convert.ToInt32(Math.Round((nudChangeRatePerDayHrPerDay.Bottom + nudNetTransferSize.Top) / 2.0))),
+                    new Point(cbDataSetSizeUnitOfMeasure.Right, Convert.ToInt32(Math.Round((nudChangeRatePerDayHrPerDay.Bottom + nudNetTransferSize.Top) / 2.0))))
                 {
                     IsDivider = true
                 };
@@ -552,8 +552,8 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
         {
             LineSegment[] segments = new LineSegment[1];
             segments[0] = new LineSegment(
-                new Point(10, (int)Convert.ToInt32(Math.Round((lblTransferTimeDays.Bottom + lblThroughputWithLatencyAndPacketLoss.Top) / 2.0))),
-                new Point(Results.Width - 10, (int)Convert.ToInt32(Math.Round((lblTransferTimeDays.Bottom + lblThroughputWithLatencyAndPacketLoss.Top) / 2.0))))
+                new Point(10, Convert.ToInt32(Math.Round((lblTransferTimeDays.Bottom + lblThroughputWithLatencyAndPacketLoss.Top) / 2.0))),
+                new Point(Results.Width - 10, Convert.ToInt32(Math.Round((lblTransferTimeDays.Bottom + lblThroughputWithLatencyAndPacketLoss.Top) / 2.0))))
             {
                 IsDivider = true
             };
