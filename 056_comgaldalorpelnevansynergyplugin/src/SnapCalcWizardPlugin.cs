@@ -162,8 +162,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                Version version = new Version(0, 0, 0, 0);
-                return version;
+                return new Version(0, 0, 0, 0);
             }
         }
 

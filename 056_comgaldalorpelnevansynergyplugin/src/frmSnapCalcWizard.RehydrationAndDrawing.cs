@@ -373,8 +373,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard
         {
             // Rounded midpoint of the X span, using the start's Y. Example: X from 10 to 41 gives
             // 25.5, which rounds to 26 (banker's rounding would give 26 as well).
-            Point ret = new Point(Convert.ToInt32(Math.Round(segment.LineStart.X + ((segment.LineEnd.X - segment.LineStart.X) / 2.0))), segment.LineStart.Y);
-            return ret;
+            return new Point(Convert.ToInt32(Math.Round(segment.LineStart.X + ((segment.LineEnd.X - segment.LineStart.X) / 2.0))), segment.LineStart.Y);
         }
 
         /// <summary>
