@@ -611,8 +611,7 @@ namespace com.galdalor.pelnevan.synergy.pluginAPI
 
 		public MyPortfolioNode createDataNode(MyPortfolioNode nodeParent)
 		{
-			MyPortfolioNode node = new MyPortfolioNode(nodeParent);
-			return node;
+			return new MyPortfolioNode(nodeParent);
 		}
 
 		public MyPortfolioNode createDataNode(MyPortfolioNode nodeParent, string strNodeType, int nImageIndex, string strLabelPrefix, string strLabelValue, string strDataValue = null)
