@@ -86,15 +86,15 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
 
 		public decimal CalculateTotalMediaRequirement_GiB()
 		{
-			// Although named MiB, this accumulates each requirement's Size_GiB, so the returned
+			// This accumulates each requirement's Size_GiB, so the returned
 			// total is in GiB; a pool with no requirements returns 0.
-			decimal totalMediaRequirementIncludingGrowthAndReserve_MiB = 0;
+			decimal totalMediaRequirementIncludingGrowthAndReserve_GiB = 0;
 			foreach (DerivedMediaRequirement eachRequirementSettings in this.derivedMediaRequirements)
 			{
-				totalMediaRequirementIncludingGrowthAndReserve_MiB += (decimal)eachRequirementSettings.Size_GiB;
+				totalMediaRequirementIncludingGrowthAndReserve_GiB += (decimal)eachRequirementSettings.Size_GiB;
 			}
 
-			return totalMediaRequirementIncludingGrowthAndReserve_MiB;
+			return totalMediaRequirementIncludingGrowthAndReserve_GiB;
 		}
 	}
 }
