@@ -35,9 +35,9 @@ namespace GaldaLor.Synergy.TechRefreshTool
 
         public int Order
         {
-            // This is int.MinValue plus 40 (-2147483648 + 40), placing the value near the bottom
-            // of the int range relative to other plugins' Order values.
-            get { return -2147483608; }
+            // int.MinValue plus 40 places the value near the bottom of the int range relative to
+            // other plugins' Order values.
+            get { return int.MinValue + 40; }
         }
 
         public BitmapImage JumboPluginBitmap
