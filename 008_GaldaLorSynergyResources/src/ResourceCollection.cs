@@ -15,8 +15,7 @@ namespace GaldaLor.Synergy.Resources
         {
             // The ResourceDictionary indexer returns null for an unknown key, and "as" turns an
             // entry of the wrong type into null.
-            ImageSource i = resources[key] as ImageSource;
-            return i;
+            return resources[key] as ImageSource;
         }
 
         protected static ResourceDictionary CreateResourceDictionary(string resourceDictionaryUri)
