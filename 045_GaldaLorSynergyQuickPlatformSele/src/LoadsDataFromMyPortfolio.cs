@@ -102,9 +102,9 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             MemoryStream ms = new MemoryStream(blobBytes);
             try
             {
-                IFormatter bf1 = new BinaryFormatter();
-                bf1.Binder = new FixingBinder();
-                UserInputsAndSelectionsWeNeedToSave inputs = (UserInputsAndSelectionsWeNeedToSave)bf1.Deserialize(ms);
+                IFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new FixingBinder();
+                UserInputsAndSelectionsWeNeedToSave inputs = (UserInputsAndSelectionsWeNeedToSave)formatter.Deserialize(ms);
                 return inputs;
             }
             finally
