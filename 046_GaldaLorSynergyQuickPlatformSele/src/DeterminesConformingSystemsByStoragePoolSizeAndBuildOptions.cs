@@ -81,9 +81,9 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Model
 
                 var maxDisks = boundPlatform.BoundPlatform.MaxDriveCount;
                 var consumedDrives = drvShelfAndPortCounts.DriveCountSummary;
-                // Raw capacity is in GB despite the name, e.g. 24 drives of 2000 GB give 48000,
+                // Raw capacity is in GB, e.g. 24 drives of 2000 GB give 48000,
                 // later shown as 48 TB.
-                var rawTB = (decimal)(consumedDrives.TotalCount * selectedDriveRow.RawMarketingCapacity_GB);
+                var raw_GB = (decimal)(consumedDrives.TotalCount * selectedDriveRow.RawMarketingCapacity_GB);
 
                 // SATA drive builds are capped at 96 disks regardless of the platform maximum.
                 if (selectedDriveRow.DriveType == GaldaLor.Synergy.CommonMath.DriveType.SATA)
@@ -94,7 +94,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Model
                 // We don't accept an end solution that busts the Maximum Raw amount
                 // or causes too many disks to be purhcsed
                 if (consumedDrives.TotalCount > maxDisks
-                    || rawTB > boundPlatform.BoundPlatform.MaxRawCapacity_GB
+                    || raw_GB > boundPlatform.BoundPlatform.MaxRawCapacity_GB
                     || (buildOptions.MultiPathHighAvailability && boundPlatform.BoundPlatform.PlatformModelRow.Name == "FAS2040HA"))
                 {
                     // FAS2040HA is excluded whenever multipath high availability is requested.
@@ -116,7 +116,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector.Model
                 var consumptionInfo = new DriveConsumptionInformation
                                           {
                                               ConsumedDisks = consumedDrives,
-                                              ConsumedRawTB = (int)rawTB / 1000,
+                                              ConsumedRawTB = (int)raw_GB / 1000,
                                               ConsumedShelvesAndPorts = drvShelfAndPortCounts.ShelfAndPortCountSummary
                                           };
 
