@@ -16,9 +16,9 @@ namespace GaldaLor.Synergy.Plugin.Interfaces
         [Obsolete("Deprecated")]
         Customer_DEPRECATED = 3,
 
-        // The names the host (015) and the plug-ins (005, 030) use for the same contexts: the
-        // sign-in's user and application contexts, and the internal context in which ASUP search
-        // over the web is open.
+        // The names the host (MyPortfolio.Interface) and the plug-ins (SEA.Plugin and the pelnevan
+        // importer) use for the same contexts: the sign-in's user and application contexts, and
+        // the internal context in which ASUP search over the web is open.
         NotSet = Unknown,
         UserContext = Internal,
         AppContext = External,

@@ -34,12 +34,12 @@ namespace GaldaLor.Synergy.Plugin.Interfaces
         [Description("Help")]
         Help = 0x8,
 
-        // The names the host (015) checks: the add and replace buttons above.
+        // The names the host (MyPortfolio.Interface) checks: the add and replace buttons above.
         AddSystems = CloseAndAddSystems,
         ReplaceSystems = CloseAndReplaceSystems,
         AddReplaceSystems = AddSystems | ReplaceSystems,
 
-        // The names the plug-ins ask for. Importer Beta (032) closes through its single button,
+        // The names the plug-ins ask for. Importer Beta closes through its single button,
         // the host's Add Systems, which raises IPluginContext.AddSystems for its ImporterModel; the
         // others add no systems, so each is the plain close button, with help where its name says so.
         Always = Close,
