@@ -747,7 +747,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                 this.UpdateDiskDriveCapacitySummary();
                 return true;
             }
-            else if (e is PropertyChangedEventArgs && ((PropertyChangedEventArgs)(object)e).PropertyName == "BoundPlatformIfKnown")
+            else if (e is PropertyChangedEventArgs && ((PropertyChangedEventArgs)e).PropertyName == "BoundPlatformIfKnown")
             {
                 // If platform changed - supported drives need to updated and ShelfGroupViews needs to be refreshed
                 this.CreateSupportedShelfDriveCollection();

@@ -365,7 +365,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
          // E-Series systems start with RAID-DP as the default RAID type in their own RAID policy.
          if (system.IsESeries())
          {
-            RaidPolicy raidPlicy = (RaidPolicy)system.GetSystemSpecificPolicy<RaidPolicy>();
+            RaidPolicy raidPlicy = system.GetSystemSpecificPolicy<RaidPolicy>();
             raidPlicy.DefaultRaidType = RaidType.RAID_DP;
          }
 
