@@ -71,8 +71,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                var ec = Summary.UsableSize_TiB;
-                return ec;
+                return Summary.UsableSize_TiB;
             }
         }
 
@@ -82,8 +81,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 // Converts binary terabytes to decimal ones through the unit types; the decimal
                 // value is about 1.0995 times the binary one, so 1 TiB reads as roughly 1.1 TB.
-                var ec = (decimal)(WrappedDecimal)(TB)(TiB)EstimatedCapacity_TiB;
-                return ec;
+                return (decimal)(WrappedDecimal)(TB)(TiB)EstimatedCapacity_TiB;
             }
         }
 
@@ -91,8 +89,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                var tc = Summary.ConfiguredSize_TiB;
-                return tc;
+                return Summary.ConfiguredSize_TiB;
             }
         }
 
@@ -100,8 +97,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                var tc = (decimal)(WrappedDecimal)(TB)(TiB)ConfiguredCapacity_TiB;
-                return tc;
+                return (decimal)(WrappedDecimal)(TB)(TiB)ConfiguredCapacity_TiB;
             }
         }
 
@@ -111,8 +107,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
             {
                 // The total is summed in binary units and then converted, so both total figures
                 // stay consistent.
-                var tc = EstimatedCapacity_TiB + ConfiguredCapacity_TiB;
-                return tc;
+                return EstimatedCapacity_TiB + ConfiguredCapacity_TiB;
             }
         }
 
@@ -120,8 +115,7 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
         {
             get
             {
-                var tc = (decimal)(WrappedDecimal)(TB)(TiB)TotalCapacity_TiB;
-                return tc;
+                return (decimal)(WrappedDecimal)(TB)(TiB)TotalCapacity_TiB;
             }
         }
 
