@@ -47,7 +47,7 @@ namespace GaldaLor.Synergy.StorageWorkBench
         {
             // Offset from Int32.MinValue so the plugin sorts near the front, while ten lower
             // values remain for others.
-            get { return Int32.MinValue + 10; }
+            get { return PluginHelper.ORDER_SWB; }
         }
 
         public IPluginCategory Category
