@@ -218,8 +218,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.Model
 				if (!boundPlatform.GetBoundPlatformOsShelfDriveRows()
 					.Where(
 						binding =>
-							(object)binding.BoundShelfDriveRow.ShelfRow == (object)shelfgroup.Drive.ShelfRow &&
-							(object)binding.BoundShelfDriveRow.DriveRow == (object)driveSpec.Item1).Any())
+							binding.BoundShelfDriveRow.ShelfRow == shelfgroup.Drive.ShelfRow &&
+							binding.BoundShelfDriveRow.DriveRow == driveSpec.Item1).Any())
 					return false;
 			}
 
