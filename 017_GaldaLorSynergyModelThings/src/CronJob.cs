@@ -7,6 +7,7 @@ using GaldaLor.Synergy.Core.Aspects;
 using GaldaLor.Synergy.Core.ModelSupport;
 using static GaldaLor.Synergy.Data.DM;
 using System.Xml.Serialization;
+using PostSharp.Aspects;
 using PostSharp.Reflection;
 using System;
 using System.Linq;
