@@ -79,8 +79,8 @@ namespace GaldaLor.Synergy.Model.Building
             IEnumerable<Bridge> usingBridges = stack.FindBridgeUsedByStack();
             CableBuilder _cableBuilder = new CableBuilder((ScenarioModel)stack.Model);
 
-            int num = 0;
-            // num indexes the bridges in order. Bridge 0 takes complement port 0 or port 0 of each
+            int bridgeIndex = 0;
+            // bridgeIndex counts the bridges in order. Bridge 0 takes complement port 0 or port 0 of each
             // controller, bridge 1 takes index 1, and so on.
             foreach(Bridge bridge in usingBridges)
             {
@@ -97,9 +97,9 @@ namespace GaldaLor.Synergy.Model.Building
                 _cableBuilder.UnMapPort(bridgePorts.ElementAt(0));
                 _cableBuilder.UnMapPort(bridgePorts.ElementAt(1));
                 IEnumerable<PhysicalBlockPort> complementPorts = FindComplementPorts(portsMap);
-                if (complementPorts.Count() > num)
+                if (complementPorts.Count() > bridgeIndex)
                 {
-                    PhysicalBlockPort complementPort = complementPorts.ElementAt(num);
+                    PhysicalBlockPort complementPort = complementPorts.ElementAt(bridgeIndex);
                     CableBuilder.BuildCable(complementPort, bridgePorts.ElementAt(0));
                     KeyValuePair<IHaveCards, IEnumerable<PhysicalBlockPort>> pair = portsMap.Last();
                     // The bridge's second port goes to the same-named port on the last controller,
@@ -110,10 +110,10 @@ namespace GaldaLor.Synergy.Model.Building
                 else
                 {
                     KeyValuePair<IHaveCards, IEnumerable<PhysicalBlockPort>> pair = portsMap.First();
-                    CableBuilder.BuildCable(pair.Value.ElementAt(num), bridgePorts.ElementAt(0));
-                    CableBuilder.BuildCable(portsMap.Last().Value.ElementAt(num), bridgePorts.ElementAt(1));
+                    CableBuilder.BuildCable(pair.Value.ElementAt(bridgeIndex), bridgePorts.ElementAt(0));
+                    CableBuilder.BuildCable(portsMap.Last().Value.ElementAt(bridgeIndex), bridgePorts.ElementAt(1));
                 }
-                ++num;
+                ++bridgeIndex;
 
             }
         }
