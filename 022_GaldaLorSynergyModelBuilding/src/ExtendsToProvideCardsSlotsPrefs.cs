@@ -26,8 +26,7 @@ namespace GaldaLor.Synergy.Model.Building
         {
             // Duplicate preference rows are dropped, but the order they come back in is kept, and
             // that order is what GetPreferredSlot treats as priority.
-            var ps = card.GetBoundPlatformOSCardSlotPrefsRows().Distinct();  
-            return ps;
+            return card.GetBoundPlatformOSCardSlotPrefsRows().Distinct();
         }
 
         /// <summary>
