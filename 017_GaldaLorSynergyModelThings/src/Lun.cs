@@ -271,8 +271,7 @@ namespace GaldaLor.Synergy.Model.Things
         [OnDeserializing]
         public void OnDeserializing(StreamingContext streamingContext)
         {
-            var me = (Lun)this;
-            me.InitializeLunAspects();
+            this.InitializeLunAspects();
         }
 #pragma warning restore 169
         #endregion

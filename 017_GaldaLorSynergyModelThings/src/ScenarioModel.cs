@@ -212,7 +212,7 @@ namespace GaldaLor.Synergy.Model.Things
       notifier = new NotifiesIndexOfChangesToObservableCollection(this, indexKeeper);
       // Passes index changes on as this model's own event, so listeners never see the notifier
       // directly.
-      notifier.IndexedCollectionChanged += (EventHandler<IndexedCollectionChangedEventArgs>)
+      notifier.IndexedCollectionChanged +=
         ((object s, IndexedCollectionChangedEventArgs e) => OnIndexedCollectionChanged(e));
     }
 
@@ -220,7 +220,7 @@ namespace GaldaLor.Synergy.Model.Things
     {
       undoProvider = new ProvidesPropertyChangeUndoForSimpleModel();
       // Every index change is also handed to the undo provider so it can be reverted.
-      notifier.IndexedCollectionChanged += (EventHandler<IndexedCollectionChangedEventArgs>)
+      notifier.IndexedCollectionChanged +=
         ((object sender, IndexedCollectionChangedEventArgs args) =>
          undoProvider.AcceptIndexedCollectionChangedEventArgs(args));
     }
