@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public static implicit operator KiB ( MiB value ) 
 		{
 			// 1 MiB is 1024 KiB.
-			return new KiB( value.Value * 1024 );
+			return new KiB( value.Value * BinaryStorageUnitShifters.ShiftOne );
 		}
 		
 		// -------------------------------------------------------------------
@@ -30,14 +30,14 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public static implicit operator GiB ( MiB value ) 
 		{
 			// 1 GiB is 1024 MiB, so 512 MiB gives 0.5 GiB.
-			return new GiB( value.Value / 1024 );
+			return new GiB( value.Value / BinaryStorageUnitShifters.ShiftOne );
 		}
 
 		// -------------------------------------------------------------------
 		public static implicit operator TiB ( MiB value ) 
 		{
 			// 1 TiB is 2^20 MiB.
-			return new TiB( value.Value / 1048576 );
+			return new TiB( value.Value / BinaryStorageUnitShifters.ShiftTwo );
 		}
 				
 		// -------------------------------------------------------------------
@@ -72,7 +72,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public decimal ToByte() 
 		{
 			// Returns bytes at 2^20 per MiB.
-			return Value * 1048576;
+			return Value * BinaryStorageUnitShifters.ShiftTwo;
 		}
 		
 	}

@@ -16,7 +16,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public static implicit operator GB ( TB value ) 
 		{ 
 			// 1 TB is 1000 GB.
-			return new GB( value.Value * 1000 ); 
+			return new GB( value.Value * DecimalStorageUnitShifters.ShiftOne ); 
 		}
 		
 		// -------------------------------------------------------------------
@@ -32,7 +32,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 			decimal bytevalue = value.ToByte();
 			// Decimal division rounds, so converting TB to TiB and back may not return the exact
 			// starting value.
-			return new TiB( bytevalue / 1099511627776 );
+			return new TiB( bytevalue / BinaryStorageUnitShifters.ShiftFour );
 		}
 
 		// -------------------------------------------------------------------
@@ -40,7 +40,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		{
 			decimal bytevalue = value.ToByte();
 			// 1 TiB is 2^40 bytes divided by 10^12, about 1.0995 TB.
-			return new TB( bytevalue / 1000000000000 );
+			return new TB( bytevalue / DecimalStorageUnitShifters.ShiftFour );
 		}
 
 		// -------------------------------------------------------------------
@@ -51,7 +51,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public decimal ToByte() 
 		{			
 			// Returns bytes at 10^12 per TB.
-			return Value * 1000000000000;
+			return Value * DecimalStorageUnitShifters.ShiftFour;
 		}
 		
 	}

@@ -20,21 +20,21 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public static implicit operator KiB ( TiB value ) 
 		{
 			// 1 TiB is 2^30 KiB.
-			return new KiB( value.Value * 1073741824 );
+			return new KiB( value.Value * BinaryStorageUnitShifters.ShiftThree );
 		}
 		
 		// -------------------------------------------------------------------
 		public static implicit operator MiB ( TiB value ) 
 		{
 			// 1 TiB is 2^20 MiB.
-			return new MiB( value.Value * 1048576 );
+			return new MiB( value.Value * BinaryStorageUnitShifters.ShiftTwo );
 		}
 
 		// -------------------------------------------------------------------
 		public static implicit operator GiB ( TiB value ) 
 		{
 			// 1 TiB is 1024 GiB.
-			return new GiB( value.Value * 1024 );
+			return new GiB( value.Value * BinaryStorageUnitShifters.ShiftOne );
 		}
 				
 		// -------------------------------------------------------------------
@@ -74,7 +74,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 		public decimal ToByte() 
 		{
 			// Returns bytes at 2^40 per TiB.
-			return Value * 1099511627776;
+			return Value * BinaryStorageUnitShifters.ShiftFour;
 		}
 		
 	}
