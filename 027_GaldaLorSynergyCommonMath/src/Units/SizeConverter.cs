@@ -72,22 +72,22 @@ namespace GaldaLor.Synergy.CommonMath.Units
 
             // The bytes are divided as decimal, so the remainder below 1024 is kept: 1500
             // bytes becomes 1.46484375 KiB.
-            KiB concversionvalue = (KiB)((decimal)bytevalue / 1024);
+            KiB conversionValue = (KiB)((decimal)bytevalue / 1024);
             switch (unit)
             {
                 case "MiB":
-                    return (decimal)(MiB)concversionvalue;
+                    return (decimal)(MiB)conversionValue;
                 case "GiB":
-                    return (decimal)(GiB)concversionvalue;
+                    return (decimal)(GiB)conversionValue;
                 case "TiB":
-                    return (decimal)(TiB)concversionvalue;
+                    return (decimal)(TiB)conversionValue;
                 //Decimal units convertion
                 case "MB":
-                    return (decimal)(MB)concversionvalue;
+                    return (decimal)(MB)conversionValue;
                 case "GB":
-                    return (decimal)(GB)concversionvalue;
+                    return (decimal)(GB)conversionValue;
                 case "TB":
-                    return (decimal)(TB)concversionvalue;
+                    return (decimal)(TB)conversionValue;
             }
             throw new NotImplementedException();
         }
