@@ -72,7 +72,7 @@ namespace GaldaLor.Synergy.CommonMath.Units
 
             // The bytes are divided as decimal, so the remainder below 1024 is kept: 1500
             // bytes becomes 1.46484375 KiB.
-            KiB conversionValue = (KiB)((decimal)bytevalue / 1024);
+            KiB conversionValue = (KiB)((decimal)bytevalue / BinaryStorageUnitShifters.ShiftOne);
             switch (unit)
             {
                 case "MiB":
