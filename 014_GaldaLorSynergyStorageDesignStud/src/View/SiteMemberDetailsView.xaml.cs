@@ -1,5 +1,5 @@
 /*
- * SiteMemberDetailsView: the code creates this view but the first commit holds neither its markup nor its
+ * SiteMemberDetailsView: the code creates this view, whose original source lacks both its markup and its
  * code-behind; this is its plainest working form (a layout bound to the view model).
  */
 using System.Windows.Controls;

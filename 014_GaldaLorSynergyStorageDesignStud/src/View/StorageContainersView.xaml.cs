@@ -1,5 +1,5 @@
 /*
- * StorageContainersView: the code creates this view but the first commit holds neither its markup nor its
+ * StorageContainersView: the code creates this view, whose original source lacks both its markup and its
  * code-behind; this is its plainest working form: the containers trees bound to the view model.
  */
 using System.Windows;

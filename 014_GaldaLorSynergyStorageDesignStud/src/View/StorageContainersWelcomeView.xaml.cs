@@ -1,5 +1,5 @@
 /*
- * StorageContainersWelcomeView: the code creates this view but the first commit holds neither its markup nor its
+ * StorageContainersWelcomeView: the code creates this view, whose original source lacks both its markup and its
  * code-behind; this is its plainest working form (the studio's system and cluster counts, from the main view model).
  */
 using System.Windows.Controls;

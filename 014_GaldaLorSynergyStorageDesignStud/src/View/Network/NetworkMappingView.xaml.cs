@@ -1,5 +1,5 @@
 /*
- * NetworkMappingView: the code creates this view but the first commit holds neither its markup nor its
+ * NetworkMappingView: the code creates this view, whose original source lacks both its markup and its
  * code-behind; this is its plainest working form.
  */
 using System.Windows.Controls;

@@ -1,6 +1,6 @@
 /*
  * The tab indexes of the LUN editor that LunDetailsView names (LunEditorTabs.VolumeAndLun and
- * .Mapping); the first commit names the enum but does not hold it. Its order is the tab order.
+ * .Mapping); the original code names the enum but does not hold it. Its order is the tab order.
  */
 namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContainers
 {
