@@ -47,7 +47,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.View
                 RadTabControl tabControl = (RadTabControl)this.FindName("RadTabControl");
                 // Tab indexes come from the LunEditorTabs enum, so its order must match the tab
                 // order in the XAML.
-                // 017 has no SingleFsxMapped style; a LUN holding a single file system is the SnapDrive for UNIX style.
+                // Model.Things' LunMappingStyle has no SingleFsxMapped style; a LUN holding a single file system is the SnapDrive for UNIX style.
                 if (dataContext.Lun.MappingStyle == Lun.LunMappingStyle.SNAPDRIVE_FOR_UNIX && tabControl.SelectedIndex == (int)LunDetailsViewModel.LunEditorTabs.Mapping)
                 {
                     tabControl.SelectedIndex = (int)LunDetailsViewModel.LunEditorTabs.VolumeAndLun;

@@ -178,7 +178,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                     return IGroupOSTypes.linux;
                 case Host.OperatingSystemType.Solaris_10:
                     return IGroupOSTypes.solaris;
-                // 017's OperatingSystemType has no HPUX or NonDisruptiveUpgrade member.
+                // Model.Things' OperatingSystemType has no HPUX or NonDisruptiveUpgrade member.
                 // case Host.OperatingSystemType.HPUX:
                 //     return IGroupOSTypes.hpux;
                 case Host.OperatingSystemType.Windows_2008:

@@ -235,13 +235,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
                 port.Type.HasFlag(type) && pinfo.Type.HasFlag(type);
 
             // Card ports and onboard ports never match each other.
-            // 027's PortType carries no Card flag, so no port is marked as a card port and every
+            // CommonMath's PortType carries no Card flag, so no port is marked as a card port and every
             // pair passes this test (HasFlag(Unknown) is true for both).
             var isSameCardType = port.Type.HasFlag(PortType.Unknown) == pinfo.Type.HasFlag(PortType.Unknown);
 
             return isSameCardType && 
                    (port.Type == pinfo.Type ||
-                    // 027 has no separate high-speed SAS (optical, copper) types: both are SAS.
+                    // CommonMath's PortType has no separate high-speed SAS (optical, copper) types: both are SAS.
                     IsHaselCabling(PortType.SAS) ||
                     IsHaselCabling(PortType.FCVI));
         }

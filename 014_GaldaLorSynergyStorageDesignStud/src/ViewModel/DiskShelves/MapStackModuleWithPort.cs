@@ -45,7 +45,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
         /// </summary>
         public static bool CheckIfStackAndPortAreCompatible(Stack stack, PhysicalBlockPort port)
         {
-            // 013 names the optical (SFP) stacks FC and the MiniSAS stacks SAS.
+            // Data's ShelfConnectionType names the optical (SFP) stacks FC and the MiniSAS stacks SAS.
             if (stack.Type == ShelfConnectionType.FC && port.Type.HasFlag(PortType.Copper) ||
             stack.Type == ShelfConnectionType.SAS && port.Type.HasFlag(PortType.Optical))
             {

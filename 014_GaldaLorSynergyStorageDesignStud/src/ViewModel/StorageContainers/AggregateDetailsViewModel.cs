@@ -748,7 +748,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             var ordering = new Dictionary<GaldaLor.Synergy.CommonMath.RAID.RaidType, int>
                     {
                         // In order of desirability
-                        // 027's RaidType has no triple-parity member.
+                        // CommonMath's RaidType has no triple-parity member.
                         // { RaidType.TripleParity, 1 },
                         { RaidType.RAID_DP, 2 },
                         { RaidType.RAID_4, 3 }
