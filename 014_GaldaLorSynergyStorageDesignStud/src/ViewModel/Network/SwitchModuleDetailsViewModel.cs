@@ -86,7 +86,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             // added.
             if (SwitchModule.Controller != null)
             {
-                SwitchBuilder builder = new SwitchBuilder((Switch)(object)SwitchModule.Controller);
+                SwitchBuilder builder = new SwitchBuilder((Switch)SwitchModule.Controller);
                 builder.AddPortToSwitchModule(SwitchModule);
             }
         }

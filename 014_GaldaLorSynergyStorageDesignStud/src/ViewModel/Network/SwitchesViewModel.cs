@@ -71,7 +71,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                 if (item.Slot > 0)
                 {
                     // Switch Module
-                    SwitchToEditor(new SwitchModuleDetailsViewModel(item, ((GaldaLor.Synergy.Model.Things.ScenarioModel)(object)item.Model).UndoProvider), false);
+                    SwitchToEditor(new SwitchModuleDetailsViewModel(item, ((GaldaLor.Synergy.Model.Things.ScenarioModel)item.Model).UndoProvider), false);
                 }
                 else
                 {
