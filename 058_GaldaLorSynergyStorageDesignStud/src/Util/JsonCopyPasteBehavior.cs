@@ -144,7 +144,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
 		public override void AddBehaviorsTo(UIElement element)
 		{
 			// Throws InvalidCastException if the element is not an ExtendedTreeView.
-			Attach((ExtendedTreeView)(object)element);
+			Attach((ExtendedTreeView)element);
 		}
 
 		public void Attach(ExtendedTreeView target)

@@ -46,7 +46,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
                 {
                     if (CableBuilder.CanMakeCable(target, source))
                     {
-                        CableBuilder builder = new CableBuilder((ScenarioModel)(object)target.Card.Model);
+                        CableBuilder builder = new CableBuilder((ScenarioModel)target.Card.Model);
 
                         // First, delete any other cables that might currently be mapped to either port
                         builder.DeleteCompetingCables(source,target);
