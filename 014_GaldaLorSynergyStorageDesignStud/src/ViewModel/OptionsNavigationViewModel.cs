@@ -18,8 +18,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         /// </summary>
         public override UserControl CreateView()
         {
-            var view = new BlankWelcomeView();
-            return view;
+            return new BlankWelcomeView();
         }
 
         private void AttachCommand() 

@@ -66,9 +66,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
         {
             // Matches on Name across the whole model, so every entry sharing this name, in any
             // share, is found.
-            var result = Model.OfType<ACLEntry>().Where(a => aclEntry.Name.Equals(a.Name)).Distinct();
-
-            return result;
+            return Model.OfType<ACLEntry>().Where(a => aclEntry.Name.Equals(a.Name)).Distinct();
         }
         public void Delete()
         {

@@ -14,8 +14,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
 		public static int GetEffectivePool(this ContainsDrives shelf)
 		{
-			var result = shelf.Drives.GetEffectivePool();
-			return result;
+			return shelf.Drives.GetEffectivePool();
 		}
 
 		public static int GetEffectivePool(this IEnumerable<Drive> drives)

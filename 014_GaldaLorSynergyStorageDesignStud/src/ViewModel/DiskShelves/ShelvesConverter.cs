@@ -28,8 +28,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             collection.Add(new CollectionContainer() { Collection = shelvesSortedOnNumber });
 
             CollectionViewSource cvs = new CollectionViewSource() { Source = collection };
-            var view = cvs.View;
-            return view;
+            return cvs.View;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

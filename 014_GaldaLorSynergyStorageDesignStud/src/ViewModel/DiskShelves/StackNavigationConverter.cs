@@ -50,9 +50,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
             }
 
             CollectionViewSource cvs = new CollectionViewSource() { Source = collection };
-            var view = cvs.View;
-            
-            return view;
+            return cvs.View;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

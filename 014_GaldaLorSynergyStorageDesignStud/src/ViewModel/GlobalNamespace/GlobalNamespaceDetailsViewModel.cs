@@ -283,8 +283,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.GlobalNamespa
 		private IEnumerable<PathTreeNode> ExpansionStates()
 		{
 			var nodes = this.root.AllDescendants;
-			var ret = nodes.Where(d => d.IsExpanded);
-			return ret;
+			return nodes.Where(d => d.IsExpanded);
 		}
 
 		private void DoAdd(String path)

@@ -193,9 +193,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         /// <returns>View</returns>
         public override UserControl CreateView()
         {
-            View.HostListView hostListView = new HostListView();
-
-            return hostListView;
+            return new HostListView();
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Hosts
         public override UserControl CreateView()
         {
             // Shows the blank welcome view in place of a dedicated view for this section.
-            View.BlankWelcomeView hostsApplicationsView = new BlankWelcomeView();
-            return hostsApplicationsView;
+            return new BlankWelcomeView();
         }
 
         private void AttachCommand()

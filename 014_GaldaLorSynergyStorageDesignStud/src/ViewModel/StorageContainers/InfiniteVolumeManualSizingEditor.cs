@@ -169,8 +169,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             IEnumerable<long> ss = infiniteVol.Constituents.Where(v => v.ConstituentRole == ConstituentRoleType.Namespace
                                                                     || v.ConstituentRole == ConstituentRoleType.NameSpaceMirror)
                                                          .Select(c => c.ProvisionedSize_Bytes);
-            var nsSum = ss.Sum();
-            return nsSum;
+            return ss.Sum();
         }
 
 

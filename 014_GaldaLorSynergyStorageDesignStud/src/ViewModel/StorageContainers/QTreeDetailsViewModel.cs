@@ -25,8 +25,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 
         public override UserControl CreateView()
         {
-            var view = new QTreeDetailsView();
-            return view;
+            return new QTreeDetailsView();
         }
 
         public IEnumerable<string> SecurityStyles

@@ -49,8 +49,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
             else {
                 // A volume belongs here either as a direct child segment of the parent path or as
                 // the deepest enclosing path among all its siblings.
-                var rslt = IsDirectDescendent(v, parentContestant) || IsClosestFoster(v, parentContestant);
-                return rslt;
+                return IsDirectDescendent(v, parentContestant) || IsClosestFoster(v, parentContestant);
             }
         }
 
@@ -59,8 +58,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Virtualizatio
         /// </summary>
         public static bool FilterUnAssignedVolumes(Volume volume)
         {
-            var rslt = IsClosestFoster(volume, null);
-            return rslt;
+            return IsClosestFoster(volume, null);
         }
 
         private static string GetJunctionPath(BelongsToScenario o)
