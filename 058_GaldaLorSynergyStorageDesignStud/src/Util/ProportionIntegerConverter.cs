@@ -13,8 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            int iVal = (int)(((Proportion)value).Value * 100);
-            return iVal;
+            return (int)(((Proportion)value).Value * 100);
         }
 
         /// <summary>

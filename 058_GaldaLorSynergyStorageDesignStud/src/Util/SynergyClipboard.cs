@@ -23,8 +23,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
 
         public static string GetData()
         {
-            var data = Clipboard.GetData(FormatString) as string;
-            return data;
+            return Clipboard.GetData(FormatString) as string;
         }
 
         public static bool ContainsData()
