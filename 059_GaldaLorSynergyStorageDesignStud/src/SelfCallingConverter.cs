@@ -48,8 +48,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
             }
 
             MethodInfo method = GetMethodOrThrowException(value, methodName);
-            object result = method.Invoke(value, new Object[] { });
-            return result;
+            return method.Invoke(value, new Object[] { });
         }
 
         private static MethodInfo GetMethodOrThrowException(object value, string methodName)
