@@ -57,9 +57,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves
 
             // Signed difference of present and demanded drives; e.g. 10 present and 12 demanded
             // gives -2, so Spare is 0 and Outstanding is 2.
-            var d1 = Present - Demand;
-            Spare = Math.Max(0, d1);
-            Outstanding = Math.Max(0, -d1);
+            var surplus = Present - Demand;
+            Spare = Math.Max(0, surplus);
+            Outstanding = Math.Max(0, -surplus);
         }
 
         private bool AggregateMatchesByPool(Aggregate aggr)

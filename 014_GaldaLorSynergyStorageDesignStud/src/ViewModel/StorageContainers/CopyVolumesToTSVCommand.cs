@@ -31,25 +31,25 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
 		{
 			// An unrecognised parameter leaves the text empty, so the clipboard is still
 			// overwritten, with an empty string.
-			string str = string.Empty;
+			string tsv = string.Empty;
 			if (parameter is Aggregate)
 			{
 				// The order of checks only matters if a model type derives from another; each
 				// branch passes true to ConvertToTSV for every container type.
-				str = AutoTabulate.ConvertToTSV(((Aggregate)parameter).Volumes, true);
+				tsv = AutoTabulate.ConvertToTSV(((Aggregate)parameter).Volumes, true);
 			}
 			else if (parameter is Controller)
 			{
-				str = AutoTabulate.ConvertToTSV(((Controller)parameter).Volumes, true);
+				tsv = AutoTabulate.ConvertToTSV(((Controller)parameter).Volumes, true);
 			}
 			else if (parameter is StorageSystem)
 			{
 				// A storage system has no volume list of its own, so its controllers' volumes are
 				// flattened into one sequence, in controller order.
-				str = AutoTabulate.ConvertToTSV(((StorageSystem)parameter).Controllers.SelectMany(c => c.Volumes), true);
+				tsv = AutoTabulate.ConvertToTSV(((StorageSystem)parameter).Controllers.SelectMany(c => c.Volumes), true);
 			}
 
-			Clipboard.SetText(str);
+			Clipboard.SetText(tsv);
 		}
 		
 		#endregion
