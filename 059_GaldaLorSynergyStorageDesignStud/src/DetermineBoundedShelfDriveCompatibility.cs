@@ -51,15 +51,15 @@ namespace GaldaLor.Synergy.StorageDesignStudio.ViewModelSupport
             var supportedDrives = compatibleInfo.SupportedDrivesByShelf[shelf];
 
             var list = new ArrayList();
-            BoundedShelfDrive d1;
+            BoundedShelfDrive boundedDrive;
             foreach (DriveRow d in supportedDrives)
             {
-                d1 = new BoundedShelfDrive(d, shelf);
+                boundedDrive = new BoundedShelfDrive(d, shelf);
                 // Contains uses BoundedShelfDrive.Equals, so a drive row listed twice for this
                 // shelf is kept once. The check is a linear scan, so total cost grows with the
                 // square of the list length.
-                if (!list.Contains(d1))
-                    list.Add(d1);
+                if (!list.Contains(boundedDrive))
+                    list.Add(boundedDrive);
             }
             // The ArrayList is already filled, so the lazy Cast yields a fixed set of items.
             return list.Cast<BoundedShelfDrive>();
