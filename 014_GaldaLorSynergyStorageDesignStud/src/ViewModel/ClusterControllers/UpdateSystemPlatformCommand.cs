@@ -231,7 +231,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
         {
             // Ports that both carry one of these cabling flags count as similar even if other
             // flags differ.
-            Func<PortType, bool> IsHaselCabling = (type) =>
+            Func<PortType, bool> IsSharedCabling = (type) =>
                 port.Type.HasFlag(type) && pinfo.Type.HasFlag(type);
 
             // Card ports and onboard ports never match each other.
@@ -242,8 +242,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.ClusterContro
             return isSameCardType && 
                    (port.Type == pinfo.Type ||
                     // CommonMath's PortType has no separate high-speed SAS (optical, copper) types: both are SAS.
-                    IsHaselCabling(PortType.SAS) ||
-                    IsHaselCabling(PortType.FCVI));
+                    IsSharedCabling(PortType.SAS) ||
+                    IsSharedCabling(PortType.FCVI));
         }
 
         private IEnumerable<Aggregate> GetAggregatesAssignedWithInternalDrives()
