@@ -83,7 +83,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
         private void OpenEditor(IEditModelObjects e)
         {
-            nav.SwitchToEditor((IEditModelObjects)e);
+            nav.SwitchToEditor(e);
         }
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
                 }
                 else if(childItem is PhysicalBlockPort)
                 {
-                    return ((PortBase)(PhysicalBlockPort)childItem).Name;
+                    return ((PhysicalBlockPort)childItem).Name;
                 }
 
                 // Reached when a constructor received null.

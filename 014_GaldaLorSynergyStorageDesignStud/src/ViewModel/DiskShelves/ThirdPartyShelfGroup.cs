@@ -45,7 +45,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DiskShelves {
 
 			var drives =
 				from d in driveSet.Drives
-				select ((Drive)d).CapacitySummary into c
+				select d.CapacitySummary into c
 				where c != null
 				select c;
 			// Orders capacities from largest to smallest using the GB comparer below; Distinct

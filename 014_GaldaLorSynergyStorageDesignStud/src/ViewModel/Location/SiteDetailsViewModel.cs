@@ -179,9 +179,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
 
             // Rebuilds only when RackNumber or PositionInRack really differs from its original
             // value, ignoring same-value notifications and other properties.
-            if (m != null && (int?) OV != null)
-                if (("RackNumber".Equals(e.PropertyName) && (m.RackNumber != (int?) OV)) ||
-                    ("PositionInRack".Equals(e.PropertyName) && (m.PositionInRack != (int?) OV))) FillMembersList();
+            if (m != null && OV != null)
+                if (("RackNumber".Equals(e.PropertyName) && (m.RackNumber != OV)) ||
+                    ("PositionInRack".Equals(e.PropertyName) && (m.PositionInRack != OV))) FillMembersList();
         }
     }
 }

@@ -99,7 +99,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 return null;
             }
-            IndexOf<IPort> index = (IndexOf<IPort>)controller.Ports.DeriveIndex( ShowPort, this );
+            IndexOf<IPort> index = controller.Ports.DeriveIndex( ShowPort, this );
             var view = CollectionViewSource.GetDefaultView( index );
             view.SortDescriptions.Add( new SortDescription( "Name", ListSortDirection.Ascending ) );
 

@@ -93,6 +93,6 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
         public bool IsCMode { get { return (Port.Controller as Controller).StorageSystem.IsCMode; } }
 
-        public bool IsCNAPort { get { return (Port as PhysicalPortBase).IsCNAPort(); } }
+        public bool IsCNAPort { get { return Port.IsCNAPort(); } }
     }
 }

@@ -33,8 +33,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             this.port = port;
             // The port field is assigned before these indexes are derived because both predicates
             // read it.
-            myCables = (IndexOf<BelongsToScenario>)port.Model.DeriveIndex<BelongsToScenario>( CableIsAttachedToMe, this );
-            myStacks = (IndexOf<BelongsToScenario>)port.Model.DeriveIndex<BelongsToScenario>( StackIsAttachedToMe, this );
+            myCables = port.Model.DeriveIndex<BelongsToScenario>( CableIsAttachedToMe, this );
+            myStacks = port.Model.DeriveIndex<BelongsToScenario>( StackIsAttachedToMe, this );
             // CollectionChangedEventManager keeps this subscription weak, so the cable index does
             // not keep this describer alive.
             CollectionChangedEventManager.AddListener( myCables, this );

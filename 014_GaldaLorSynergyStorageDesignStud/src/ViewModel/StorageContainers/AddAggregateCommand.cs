@@ -185,7 +185,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             if (ctrlr != null)
             {
-                if (!ctrlr.Aggregates.Where(a => ((Aggregate)a).IsDedicatedRoot).Any())
+                if (!ctrlr.Aggregates.Where(a => a.IsDedicatedRoot).Any())
                 {
                     return true;
                 }

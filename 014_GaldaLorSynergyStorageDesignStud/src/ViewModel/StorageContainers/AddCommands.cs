@@ -200,7 +200,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             {
                 // Only one root volume is allowed per controller, counted across all of its
                 // volumes and not just this aggregate.
-                if (!aggr.Controller.Volumes.Where(v => ((Volume)v).IsRootVolume()).Any())
+                if (!aggr.Controller.Volumes.Where(v => v.IsRootVolume()).Any())
                 {
                     return true;
                 }

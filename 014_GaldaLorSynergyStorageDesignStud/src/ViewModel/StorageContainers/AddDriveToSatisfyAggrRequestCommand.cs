@@ -218,7 +218,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
             var mobjs = from s in shelves
                         from d in s.Drives
-                        select d as PhysicalDrive;
+                        select d;
             mobjs.ToList().ForEach(d => d.Pool = pool); 
         }
 

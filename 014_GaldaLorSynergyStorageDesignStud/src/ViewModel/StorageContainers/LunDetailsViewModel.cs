@@ -192,7 +192,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
         {
 			SynergySettings settings = SynergySettings.Instance;
 			// Returns null when no OS type has been saved.
-			return (string)settings.GetValue("StorageDesignStudio", "lunOSType", (string)null);
+			return settings.GetValue("StorageDesignStudio", "lunOSType", null);
         }
 
         public void SaveOSLunTypeToSynergySettings()
