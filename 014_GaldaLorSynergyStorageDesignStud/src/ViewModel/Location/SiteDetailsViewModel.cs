@@ -175,13 +175,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
             var ee = e as ExtendedPropertyChangedEventArgs;
             // Without extended args or an int original value there is nothing to compare, so no
             // rebuild happens.
-            int? OV = ee == null ? (int?) null : ee.OriginalValue as int?;
+            int? originalValue = ee == null ? (int?) null : ee.OriginalValue as int?;
 
             // Rebuilds only when RackNumber or PositionInRack really differs from its original
             // value, ignoring same-value notifications and other properties.
-            if (m != null && OV != null)
-                if (("RackNumber".Equals(e.PropertyName) && (m.RackNumber != OV)) ||
-                    ("PositionInRack".Equals(e.PropertyName) && (m.PositionInRack != OV))) FillMembersList();
+            if (m != null && originalValue != null)
+                if (("RackNumber".Equals(e.PropertyName) && (m.RackNumber != originalValue)) ||
+                    ("PositionInRack".Equals(e.PropertyName) && (m.PositionInRack != originalValue))) FillMembersList();
         }
     }
 }
