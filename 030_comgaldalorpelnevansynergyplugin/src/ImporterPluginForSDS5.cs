@@ -39,7 +39,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.importer
         {
             get
             {
-                return int.MinValue + 30;
+                return PluginHelper.ORDER_IMPORTER;
             }
         }
 

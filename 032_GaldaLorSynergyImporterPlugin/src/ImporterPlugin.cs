@@ -57,7 +57,7 @@ namespace GaldaLor.Synergy.Importer.Plugin
         /// </summary>
         int IPlugin.Order
         {
-            get { return -2147483618; }
+            get { return PluginHelper.ORDER_IMPORTER; }
         }
 
         public IPluginCategory Category

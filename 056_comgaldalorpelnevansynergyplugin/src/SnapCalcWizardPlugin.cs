@@ -60,7 +60,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
             {
                 // A value close to int.MinValue, so the plugin sorts near the start of the menu
                 // when the host orders plugins ascending.
-                return -2147483468;
+                return PluginHelper.ORDER_SNAPCALC;
             }
         }
 

@@ -52,7 +52,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio
         /// <summary>
         /// Equals Int32.MinValue + 20, placing this plug-in near the front of the host's ordering.
         /// </summary>
-        int IPlugin.Order { get { return -2147483628; } } //Int32.MinValue + 20  that means, will be near to the front. 
+        int IPlugin.Order { get { return PluginHelper.ORDER_SDS; } } //Int32.MinValue + 20  that means, will be near to the front. 
 
         public IPluginCategory Category { get { return PluginHelper.CapacityModeling; } }
 

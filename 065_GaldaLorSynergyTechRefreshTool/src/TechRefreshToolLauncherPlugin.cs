@@ -37,7 +37,7 @@ namespace GaldaLor.Synergy.TechRefreshTool
         {
             // int.MinValue plus 40 places the value near the bottom of the int range relative to
             // other plugins' Order values.
-            get { return int.MinValue + 40; }
+            get { return PluginHelper.ORDER_TRT; }
         }
 
         public BitmapImage JumboPluginBitmap
