@@ -263,13 +263,13 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         {
             // expand must stringify to "True" or "False", ignoring case. Anything else makes
             // bool.Parse throw.
-            bool flag = bool.Parse(expand.ToString());
+            bool isExpanded = bool.Parse(expand.ToString());
             foreach (var p in Projects)
             {
                 // Only projects whose state differs are changed, which avoids needless change
                 // notifications.
-                if(p.IsExpanded != flag)
-                p.IsExpanded = flag;
+                if(p.IsExpanded != isExpanded)
+                p.IsExpanded = isExpanded;
             }
         }
         public void AddProjectViewModel(ProjectViewModel projectViewModel)
