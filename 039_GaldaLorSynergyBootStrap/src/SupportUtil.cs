@@ -756,11 +756,11 @@ namespace GaldaLor.Synergy.BootStrap
 			Exception[] loaderExceptions = reflectionTypeLoadException.LoaderExceptions;
 			if (loaderExceptions != null)
 			{
-				int num = 0;
+				int loaderExceptionNumber = 0;
 				loaderExceptions.ToList<Exception>().ForEach(delegate(Exception loaderException)
 				{
-					// Numbering starts at 1 because num is incremented before it is formatted.
-					stringBuilder.Append(string.Format("{0} {1}:", "Loader Exception", ++num));
+					// Numbering starts at 1 because loaderExceptionNumber is incremented before it is formatted.
+					stringBuilder.Append(string.Format("{0} {1}:", "Loader Exception", ++loaderExceptionNumber));
 					stringBuilder.Append(Environment.NewLine);
 					stringBuilder.Append(loaderException.Message);
 					stringBuilder.Append(Environment.NewLine);

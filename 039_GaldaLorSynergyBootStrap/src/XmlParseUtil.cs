@@ -213,26 +213,26 @@ namespace GaldaLor.Synergy.BootStrap
 
         public bool ParseBoolean(string value, ref bool result)
         {
-            bool flag           = false;
+            bool parsed         = false;
 
             if (value != null)
             {
                 bool valueFlag = false;
                 // Accepts "true" or "false" in any case, plus surrounding white space. "1" and
                 // "yes" fail.
-                flag            = Boolean.TryParse(value, out valueFlag);
-                if (flag)
+                parsed          = Boolean.TryParse(value, out valueFlag);
+                if (parsed)
                 {
                     result      = valueFlag;
                 }
             }
 
-            return flag;
+            return parsed;
         }
 
         public bool ParseDouble(string value, ref double result, NumberFormatInfo numberFormat)
         {
-            bool flag           = false;
+            bool parsed         = false;
 
             if (value != null)
             {
@@ -242,19 +242,19 @@ namespace GaldaLor.Synergy.BootStrap
                 if (numberFormat == null)
                     numberFormat    = DefaultNumberFormat;
 
-                flag                = Double.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
-                if (flag)
+                parsed              = Double.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
+                if (parsed)
                 {
                     result          = valueFlag;
                 }
             }
 
-            return flag;
+            return parsed;
         }
 
         public bool ParseInteger(string value, ref int result, NumberFormatInfo numberFormat)
         {
-            bool flag           = false;
+            bool parsed         = false;
 
             if (value != null)
             {
@@ -263,19 +263,19 @@ namespace GaldaLor.Synergy.BootStrap
                     numberFormat = DefaultNumberFormat;
 
                 // Values outside the Int32 range, such as "3000000000", return false.
-                flag            = Int32.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
-                if (flag)
+                parsed          = Int32.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
+                if (parsed)
                 {
                     result      = valueFlag;
                 }
             }
 
-            return flag;
+            return parsed;
         }
 
         public bool ParseLong(string value, ref long result, NumberFormatInfo numberFormat)
         {
-            bool flag = false;
+            bool parsed = false;
 
             if (value != null)
             {
@@ -283,14 +283,14 @@ namespace GaldaLor.Synergy.BootStrap
                 if (numberFormat == null)
                     numberFormat = DefaultNumberFormat;
 
-                flag            = Int64.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
-                if (flag)
+                parsed          = Int64.TryParse(value, DefaultNumberStyles, numberFormat, out valueFlag);
+                if (parsed)
                 {
                     result      = valueFlag;
                 }
             }
 
-            return flag;
+            return parsed;
         }
     }
 }
