@@ -56,8 +56,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model {
         public Email Clone() {
             // All fields are strings or an enum, so copying them gives an independent object that
             // keeps the same GUID and is equal to the source.
-            Email email = new Email() { GUID = this.GUID, EmailAdress = this.EmailAdress, Type = this.Type };
-            return email;
+            return new Email() { GUID = this.GUID, EmailAdress = this.EmailAdress, Type = this.Type };
         }
     }
 }

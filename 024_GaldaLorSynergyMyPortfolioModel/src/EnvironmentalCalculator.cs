@@ -575,8 +575,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 {
                     drives.Add(new Tuple<DriveRow, int>(uniqueDriveRow, shelf.Drives.Where(d => d.PhysicalModelIfKnown != null && d.PhysicalModelIfKnown.Equals(uniqueDriveRow)).Count()));
                 }
-                ShelfConfigProxy boundedShelfDrive = new ShelfConfigProxy(drives, shelf.ShelfModelIfKnown); ;
-                return boundedShelfDrive;
+                return new ShelfConfigProxy(drives, shelf.ShelfModelIfKnown);
             }
             return null;
         }
@@ -730,8 +729,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                     var shelf = shelves.Distinct().Single();
                     if (shelf.Drives.Count() > 0)
                     {
-                        var drives = shelf.Drives.Select(d => d.PhysicalModelIfKnown).Distinct();
-                        return drives;
+                        return shelf.Drives.Select(d => d.PhysicalModelIfKnown).Distinct();
                     }
                 }
             }

@@ -18,8 +18,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model.Saver
             {
                 var entryAssembly = Assembly.GetEntryAssembly();
                 const string myPortfolioName = "GaldaLor Synergy";
-                var appDataFolder = Path.Combine( Environment.GetFolderPath(Environment.SpecialFolder.Personal), myPortfolioName);
-                return appDataFolder;
+                return Path.Combine( Environment.GetFolderPath(Environment.SpecialFolder.Personal), myPortfolioName);
             }
         }
 

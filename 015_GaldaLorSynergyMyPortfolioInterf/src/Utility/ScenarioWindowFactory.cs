@@ -115,8 +115,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility
         /// <returns></returns>
         private ScenarioViewModel CreateDummyScenarioViewModel(ScenarioMetadata scenario)
         {
-            ScenarioViewModel scenarioView = new ScenarioViewModel(scenario, null, pluginCollector);
-            return scenarioView;
+            return new ScenarioViewModel(scenario, null, pluginCollector);
         }
 
         private RadRibbonWindow CreateScenarioWindow(ScenarioViewModel scenarioViewModel, string pluginId, ProjectsListViewModel projectsListViewModel)
@@ -214,8 +213,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.Utility
 
         private ScenarioRibbonBarViewModel GetScenarioRibbonBarViewModel(ScenarioViewModel scenarioViewModel, string pluginId, ScenarioWindowViewModel scenarioWindowViewModel)
         {
-            ScenarioRibbonBarViewModel scenarioRibbonBarViewModel = new ScenarioRibbonBarViewModel(scenarioViewModel, pluginCollector, this, scenarioWindowViewModel, scenarioWindowViewModel);
-            return scenarioRibbonBarViewModel;
+            return new ScenarioRibbonBarViewModel(scenarioViewModel, pluginCollector, this, scenarioWindowViewModel, scenarioWindowViewModel);
         }
 
         private ScenarioWindowViewModel GetScenarioWindowViewModel(ScenarioViewModel scenarioViewModel)

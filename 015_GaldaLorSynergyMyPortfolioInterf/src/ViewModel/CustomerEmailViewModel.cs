@@ -118,8 +118,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             get
             {
                 // Falls back to "Work" when the type renders as empty.
-                var email_type = string.IsNullOrEmpty(email.Type.ToString()) ? emailTypes[0] : email.Type.ToString();
-                return email_type;
+                return string.IsNullOrEmpty(email.Type.ToString()) ? emailTypes[0] : email.Type.ToString();
             }
             set
             {
