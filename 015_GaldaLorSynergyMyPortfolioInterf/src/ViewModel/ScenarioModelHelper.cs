@@ -173,7 +173,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             else
             {
                 var rawBytes = File.ReadAllBytes(importFileName);
-                var s = (object)ms.Storage as SimpleStorageForModels;
+                var s = ms.Storage as SimpleStorageForModels;
 
                 s.DeserializeBackingStorage(rawBytes, new ScenarioModelSerializationBinder());
             }

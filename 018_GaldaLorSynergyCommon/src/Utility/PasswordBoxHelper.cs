@@ -50,7 +50,7 @@ namespace GaldaLor.Synergy.Common.Utility
             // PasswordChanged and loop back into this method, then attached again.
             pwd.PasswordChanged -= PasswordChanged;
 
-            if (!(bool)GetUpdating(pwd))
+            if (!GetUpdating(pwd))
             {
                 // A null value is written as an empty string.
                 pwd.Password = (e.NewValue as string) ?? string.Empty;
