@@ -182,7 +182,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         {
             if ("kg".Equals(unit))
             {
-                return incoming / 0.45359237m;
+                return incoming / EnvironmentalCalculator.PoundsToKilograms;
             }
             return incoming;
         }
@@ -195,7 +195,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         {
             if ("kg".Equals(unit))
             {
-                return incoming * 0.45359237m;
+                return incoming * EnvironmentalCalculator.PoundsToKilograms;
             }
             return incoming;
         }
