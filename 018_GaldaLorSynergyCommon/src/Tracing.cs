@@ -43,7 +43,7 @@ namespace GaldaLor.Synergy.Common
 			TraceLevel tl;
 			// Re-evaluated on every call, so setting DoTrace or passing -trace enables full
 			// tracing at once.
-			if (!this.DoTrace && !BootCommon.HasCommandLineArg("-trace")) 
+			if (!this.DoTrace && !BootCommon.HasCommandLineArg(BootCommon.TraceFlag)) 
 			{
 				tl = TraceLevel.NONE;
 			}
