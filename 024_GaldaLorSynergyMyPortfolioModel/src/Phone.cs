@@ -29,9 +29,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 return false;
 
             string number = this.Number ?? string.Empty;
-            bool equal = this.GUID.Equals(candidate.GUID) && number.Equals(candidate.Number ?? string.Empty) && this.Type == candidate.Type;
-
-            return equal;
+            return this.GUID.Equals(candidate.GUID) && number.Equals(candidate.Number ?? string.Empty) && this.Type == candidate.Type;
         }
 
         public override int GetHashCode()

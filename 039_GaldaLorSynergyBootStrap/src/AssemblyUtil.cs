@@ -147,18 +147,14 @@ namespace GaldaLor.Synergy.BootStrap
         {
             string mainExeName = string.Format(@"{0}\{1}", GetApplicationDirectory(), "GaldaLor.Synergy.exe");
 
-            var version = GetAssemblyVersion(mainExeName);
-
-            return version;
+            return GetAssemblyVersion(mainExeName);
         }
 
         public Version GetSynergyFrameworkVersion()
         {
             string frameworkExeName = string.Format(@"{0}\{1}", GetApplicationDirectory(), "GaldaLor.Synergy.Program.dll");
 
-            var version = GetAssemblyVersion(frameworkExeName);
-
-            return version;
+            return GetAssemblyVersion(frameworkExeName);
         }
 
         /// <summary>
@@ -187,9 +183,7 @@ namespace GaldaLor.Synergy.BootStrap
             // load.
             string frameworkExeName = string.Format(@"{0}\GaldaLor.Synergy.Program.dll", GetApplicationDirectory());
 
-            bool isLoaded = IsAssemblyLoaded(frameworkExeName);
-
-            return isLoaded;
+            return IsAssemblyLoaded(frameworkExeName);
         }
     }
 }

@@ -28,9 +28,7 @@ namespace GaldaLor.Synergy.BootStrap
         [Obsolete("Implements dangerous Service Locator anti-pattern.")]
         public T GetObject<T>()
         {
-            T newObject = container.GetExportedValueOrDefault<T>();
-
-            return newObject;
+            return container.GetExportedValueOrDefault<T>();
         }
 
         /// <summary>
