@@ -60,7 +60,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
             {
                 // A value close to int.MinValue, so the plugin sorts near the start of the menu
                 // when the host orders plugins ascending.
-                return -2147483468;
+                return PluginHelper.ORDER_SNAPCALC;
             }
         }
 
@@ -162,8 +162,7 @@ namespace com.galdalor.pelnevan.synergy.plugins.SnapCalcWizard {
         {
             get
             {
-                Version version = new Version(0, 0, 0, 0);
-                return version;
+                return new Version(0, 0, 0, 0);
             }
         }
 
