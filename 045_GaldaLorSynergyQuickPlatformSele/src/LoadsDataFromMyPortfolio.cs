@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -161,9 +162,23 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
                         return typeof(DiskShelfAndOperatingSystemSelections);
                     case "ModelInformation":
                         return typeof(ModelInformation);
+                    case "LicenseOptionSelection":
+                        return typeof(LicenseOptionSelection);
+                    case "SystemBuildOptions":
+                        return typeof(SystemBuildOptions);
+                    case "FuzzyDrive":
+                        return typeof(FuzzyDrive);
+                    case "DriveType":
+                        return typeof(CommonMath.DriveType);
+                    case "FuzzyShelf":
+                        return typeof(FuzzyShelf);
+                    case "Proportion":
+                        return typeof(Proportion);
                 }
+                if (typeName.StartsWith("System.Collections.Generic.List`1[[GaldaLor.Synergy.QuickPlatformSelector.Model.LicenseOptionSelection,"))
+                    return typeof(List<LicenseOptionSelection>);
 
-                return null;
+                throw new SerializationException(String.Format("{0} is not part of the saved selections.", typeName));
             }
         }
     }

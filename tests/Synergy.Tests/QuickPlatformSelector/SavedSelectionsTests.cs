@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using GaldaLor.Synergy.CommonMath;
+using GaldaLor.Synergy.CommonMath.Units;
+using GaldaLor.Synergy.QuickPlatformSelector;
+using GaldaLor.Synergy.QuickPlatformSelector.Model;
+using Xunit;
+
+namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
+{
+    /// <summary>The plugin state saved in a scenario is read back through the loader's binder.</summary>
+    public class SavedSelectionsTests
+    {
+        private static object ReadBack(object saved)
+        {
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, saved);
+                stream.Position = 0;
+                return new BinaryFormatter { Binder = new LoadsDataFromMyPortfolio.FixingBinder() }.Deserialize(stream);
+            }
+        }
+
+        [Fact]
+        public void SavedSelectionsReadBackAndOtherTypesAreRefused()
+        {
+            var inputs = new UserInputsAndSelectionsWeNeedToSave
+            {
+                StorageRequirementSelections = new StorageRequirementSelections { TotalDataSize = 40, UserPreferredUnits = "TiB", SANProportion = new Proportion(0.25m) },
+                DiskShelfAndOperatingSystemSelections = new DiskShelfAndOperatingSystemSelections { SelectedDrive = new FuzzyDrive { RawMarketingCapacity_GB = 2000, DriveType = GaldaLor.Synergy.CommonMath.DriveType.SATA }, SelectedShelf = new FuzzyShelf { Name = "DS4246", SlotCount = 24 } },
+                SelectedModel = new ModelInformation("FAS3240 HA", "8.1.2 7-Mode", 600, 1200, null),
+                LicenseOptionSelections = new DefaultLicenseOptionFactory().LicenseOptions.Select(o => new LicenseOptionSelection { LicenseOption = o, IsChecked = true }).ToList(),
+                SystemBuildOptionSelections = new SystemBuildOptions { MultiPathHighAvailability = true }
+            };
+
+            var copy = (UserInputsAndSelectionsWeNeedToSave)ReadBack(inputs);
+
+            Assert.Equal(0.25m, copy.StorageRequirementSelections.SANProportion.Value);
+            Assert.Equal(GaldaLor.Synergy.CommonMath.DriveType.SATA, copy.DiskShelfAndOperatingSystemSelections.SelectedDrive.DriveType);
+            Assert.Equal(inputs.LicenseOptionSelections.Count(), copy.LicenseOptionSelections.Count());
+            Assert.True(copy.SystemBuildOptionSelections.MultiPathHighAvailability);
+            Assert.Throws<SerializationException>(() => ReadBack(new Dictionary<string, Version> { { "a", new Version(1, 2) } }));
+        }
+    }
+}
