@@ -70,14 +70,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 
         void OnCIFSSharePropertyChange(object sender, PropertyChangedEventArgs e)
         {
-            CIFSShare share = sender as CIFSShare;
+            ExtendedPropertyChangedEventArgs change = e as ExtendedPropertyChangedEventArgs;
             if (e.PropertyName == "Volume")
             {
-                // Runs after the new volume has been assigned, so sender and CIFSShare refer to
-                // the same object and share.Volume.Equals(CIFSShare.Volume) holds whenever Volume
-                // is non-null. In practice the qtree and relative path are cleared only when the
-                // volume is set to null.
-                if (CIFSShare.Volume==null || !share.Volume.Equals(CIFSShare.Volume))
+                // Runs after the new volume has been assigned, so the volume is compared with the
+                // one the change replaced: the qtree and relative path are cleared whenever the
+                // volume is set to null or to another volume.
+                if (CIFSShare.Volume==null || change == null || !CIFSShare.Volume.Equals(change.OriginalValue))
                 {
                     CIFSShare.Qtree = null;
                     CIFSShare.RelativePath = string.Empty;
@@ -88,9 +87,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
             }
             if (e.PropertyName == "Qtree")
             {
-                // As with Volume, the comparison is against the same object, so the relative path
-                // is cleared only when the qtree is set to null.
-                if (CIFSShare.Qtree == null || !share.Qtree.Equals(CIFSShare.Qtree))
+                // As with Volume, the relative path is cleared when the qtree is set to null or
+                // to another qtree.
+                if (CIFSShare.Qtree == null || change == null || !CIFSShare.Qtree.Equals(change.OriginalValue))
                 {
                     CIFSShare.RelativePath = string.Empty;
                 }
