@@ -92,18 +92,24 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.AccessControl
 
 			if (Portset.Type == PortsetType.FCP)
 			{
-				// ToList copies the matches first, because Delete changes LifMappings while it is
-				// being walked. FC sets drop iSCSI ports and iSCSI sets drop FC ports. Other types
-				// keep every link.
+				// ToList copies the matches first, because Delete changes LifMappings and
+				// PortMappings while they are being walked. FC sets drop iSCSI ports and iSCSI sets
+				// drop FC ports. Other types keep every link.
 				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.ISCSI))
 					.ToList()
 					.ForEach((LIFBelongsToPortset lifMapping) => lifMapping.Delete());
+				Portset.PortMappings.Where(p => p.Port.Type.HasFlag(PortType.ISCSI))
+					.ToList()
+					.ForEach((PortBelongsToPortset portMapping) => portMapping.Delete());
 			}
 			else if (Portset.Type == PortsetType.iSCSI)
 			{
 				Portset.LifMappings.Where(l => l.Lif.Port.Type.HasFlag(PortType.FibreChannel))
 					.ToList()
 					.ForEach((LIFBelongsToPortset lifMapping) => lifMapping.Delete());
+				Portset.PortMappings.Where(p => p.Port.Type.HasFlag(PortType.FibreChannel))
+					.ToList()
+					.ForEach((PortBelongsToPortset portMapping) => portMapping.Delete());
 			}
 
 			model.UndoProvider.EndUndoGroup();
