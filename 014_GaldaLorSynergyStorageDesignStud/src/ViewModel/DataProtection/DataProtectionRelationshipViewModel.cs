@@ -239,10 +239,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.DataProtectio
                 }
 
                 // The destination is built at zero size and then given the source's provisioned
-                // size. This branch returns before the SnapMirror below is created.
+                // size; the SnapMirror below then links it to the source.
                 targetVolume = new InfiniteVolumeBuilder(targetVserver).BuildInfiniteVolume(new TiB(0), targetVolumeName).InfiniteVolume;
                 targetVolume.ProvisionedSize_Bytes = sourceVolume.ProvisionedSize_Bytes;
-                return;
             }
             else
             {
