@@ -252,10 +252,9 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
                 #region Step2: Cabling Switch and Node
                 var cableToNodePort = nodePort.GetCableAttachedToMe();
 
-                // The method returns rather than continuing, so an RDMA port ends cabling for all
-                // of this controller's remaining ports.
+                // An RDMA port is skipped; the controller's remaining ports are still cabled.
                 if (nodePort.Type.HasFlag(PortType.FCVI))
-                    return;
+                    continue;
 
                 if (cableToNodePort != null && nodePort.GetPortCabledWithMe().Controller is Switch)
                 {
