@@ -28,19 +28,13 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
         }
 
         /// <summary>
-        /// Member ports are added before the ifgrp create line for the same group.
+        /// Member ports are added after the ifgrp create line for the same group.
         /// </summary>
         private void CreateInterfaceGroupCMode()
         {
             var ports = this.controller.Ports.OfType<InterfaceGroup>();
             foreach (var port in ports)
             {
-                foreach (var basePort in port.BasePorts)
-                {
-                    sb.AppendFormat("network port ifgrp add-port -node {0} -ifgrp {1} -port {2} ", this.controller.Name, port.Name, basePort.Name);
-                    sb.AppendLine();
-                }
-
                 // Any distribution type other than IP, MAC or PORT is written as "sequential".
                 string distrFunc = port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.IP ? "ip" :
                                    port.DistributionFunctionType == InterfaceGroup.InterfaceGroupDistributionFunctionType.Mac ? "mac" :
@@ -52,6 +46,12 @@ namespace GaldaLor.Synergy.Reports.CLIOutput
 
                 sb.AppendFormat("network port ifgrp create -node {0} -ifgrp {1} -distr-func {2} -mode {3}", this.controller.Name, port.Name, distrFunc, mode);
                 sb.AppendLine();
+
+                foreach (var basePort in port.BasePorts)
+                {
+                    sb.AppendFormat("network port ifgrp add-port -node {0} -ifgrp {1} -port {2} ", this.controller.Name, port.Name, basePort.Name);
+                    sb.AppendLine();
+                }
             }
         }
 
