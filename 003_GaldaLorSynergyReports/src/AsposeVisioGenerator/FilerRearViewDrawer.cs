@@ -533,7 +533,7 @@ private Controller controller;
 			Aspose.Diagram.Control cntrlYPTxt = new Aspose.Diagram.Control();
 			// The text control's Y is a formula of the shape's height, so the label moves with the
 			// stencil size.
-			cntrlYPTxt.Y.Ufe.F = "Height*3600";
+			cntrlYPTxt.Y.Ufe.F = "Height*0.36";
 			cntrlYPTxt.X.Ufe.F = setString;
 
 			headShape.Controls.Add(cntrlYPTxt);

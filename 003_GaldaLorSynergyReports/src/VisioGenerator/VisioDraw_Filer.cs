@@ -480,7 +480,7 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
                 visCtlX = "Width*-0.95";
             }
 
-            headShape.get_CellsSRC(9, 0, 1).FormulaU = "Height*3600";
+            headShape.get_CellsSRC(9, 0, 1).FormulaU = "Height*0.36";
             headShape.get_CellsSRC(9, 0, 0).FormulaU = visCtlX;
             headShape.get_CellsSRC(1, 17, 5).FormulaU = "FALSE";
             headShape.get_CellsSRC(3, 0, 1).FormulaU = "0";

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Aspose.Diagram;
@@ -112,6 +113,18 @@ namespace GaldaLor.Synergy.Tests.Reports
                 LabelStr("Shelf ID: ", false);
                 LabelProp(name, true);
             }
+        }
+
+        [Fact]
+        public void HeadRearLabelSitsBesideTheHeadWithinItsHeight()
+        {
+            var head = new Shape();
+
+            FilerRearViewDrawer.LabelHeadRear(head, "filer1", "Right");
+
+            string y = head.Controls.Single().Y.Ufe.F;
+            Assert.StartsWith("Height*", y);
+            Assert.InRange(double.Parse(y.Substring("Height*".Length), CultureInfo.InvariantCulture), 0d, 1d);
         }
 
         [Fact]
