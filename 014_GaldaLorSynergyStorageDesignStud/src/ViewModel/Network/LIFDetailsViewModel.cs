@@ -216,6 +216,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
             {
                 this.selectedController = value;
 
+                // As with a node passed to the constructor, the chosen node supplies the cluster
+                // when neither the SVM nor the port of the LIF gave one.
+                if (this.cluster == null && value != null)
+                {
+                    this.cluster = value.StorageSystem.Cluster;
+                }
+
                 this.OnPropertyChanged("Ports");
 
                 // For roles other than Data and ClusterMgmt the SVM follows the node: the SVM
@@ -250,7 +257,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
                         // The Data role needs a Data SVM; when the current one is missing or of
                         // another type the first Data SVM of the cluster is taken, or null if the
                         // cluster has none. This dereferences cluster, so it must have been
-                        // resolved by a constructor.
+                        // resolved by a constructor or a chosen node.
                         if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.data)
                         {
                             this.SetVServer(this.cluster.VServers.Where(v => v.VserverType == VServerType.data).FirstOrDefault());
