@@ -173,9 +173,10 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.StorageContai
             // junction path ends in "/".
             path = string.Format("{0}/", VolumeJunctionTreeNode.TrimPath(path));
 
-            // The volume is only assigned when the normalised path differs from its current one,
-            // which avoids a change notification and undo entry for an unchanged value.
-            if (!string.IsNullOrEmpty(path) && this.Volume.JunctionPath != path)
+            // Empty text (a lone "/" after normalising) assigns nothing. Otherwise the volume is
+            // only assigned when the normalised path differs from its current one, which avoids a
+            // change notification and undo entry for an unchanged value.
+            if (path != "/" && this.Volume.JunctionPath != path)
             {
                 this.Volume.JunctionPath = path;
             }
