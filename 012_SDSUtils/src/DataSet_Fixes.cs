@@ -443,7 +443,7 @@ namespace SDS_Utils
 
 		/// <summary>
 		/// Stack types DS2246, DS4486 and DS4246 are skipped, and so are their shelves. FC and ATA
-		/// are left as they are; DS14 FC and DS14 ATA are written back unchanged and accepted;
+		/// become DS14 FC and DS14 ATA and are accepted; DS14 FC and DS14 ATA are left as they are;
 		/// every other type becomes DS4243. The shelves of each remaining stack then get new model
 		/// names.
 		/// </summary>
@@ -457,19 +457,19 @@ namespace SDS_Utils
                 switch (row.StackType)
                 {
                     case "FC":
-                        break;
-                    case "DS14 FC":
                         row.StackType = "DS14 FC";
                         row.AcceptChanges();
+                        break;
+                    case "DS14 FC":
                         break;
                     case "ATA":
                         //an enum changed the name in the DB single project file - this will
                         //resolve the issue and not rely on projectversionnumber since we may
                         //delete that value down the road.
-                        break;
-                    case "DS14 ATA":
                         row.StackType = "DS14 ATA";
                         row.AcceptChanges();
+                        break;
+                    case "DS14 ATA":
                         break;
                     default:
                         row.StackType = "DS4243";
