@@ -109,11 +109,11 @@ namespace GaldaLor.Synergy.Core.ModelSupport
                 // A move changes only positions, not membership, so the index needs nothing.
                 case NotifyCollectionChangedAction.Move:
                     break;
-                // New items are watched and indexed first, then old items are removed and
-                // unwatched.
+                // Old items are removed and unwatched first, then new items are watched and
+                // indexed, so an item replaced by itself stays.
                 case NotifyCollectionChangedAction.Replace:
-                    AddNewItems(e);
                     RemoveOldItems(e);
+                    AddNewItems(e);
                     break;
                 // A reset supplies no old items, so the whole index is reconsidered and item
                 // subscriptions stay as they were.
