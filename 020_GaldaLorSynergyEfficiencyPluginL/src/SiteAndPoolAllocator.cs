@@ -27,7 +27,7 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Logic
         public SiteAndPoolAllocator(EfficiencyEngine engine, IVendor vendor, int yearsSincePurchase)
             : this()
         {
-            MediaDerivationEngine mediaDeriver = new MediaDerivationEngine(vendor);
+            MediaDerivationEngine mediaDeriver = new MediaDerivationEngine(vendor, engine.UseCases);
             foreach (DerivedMediaRequirement mediaRequirement in mediaDeriver.YieldMediaRequirementsForYear(yearsSincePurchase))
             {
                 AddMediaRequirement(mediaRequirement);

@@ -45,6 +45,18 @@ namespace GaldaLor.Synergy.Tests.Efficiency
             Assert.True(Drives(optimized) < Drives(unOptimized), Drives(optimized) + " vs " + Drives(unOptimized));
             Assert.NotEmpty(optimized.SummarizeStorageSystemInformation());
         }
+
+        [Fact]
+        public void AllocatorBuiltFromAnEngineTakesItsWorkloads()
+        {
+            var engine = EngineWithTwoWorkloads();
+            var vendor = engine.Vendors.First();
+            var expected = new MediaDerivationEngine(vendor, engine.UseCases).ProduceSiteAndPoolAllocatorForYear(1);
+
+            var allocator = new SiteAndPoolAllocator(engine, vendor, 1);
+            Assert.NotEmpty(allocator.Sites);
+            Assert.Equal(expected.MediaRequirements.Count, allocator.MediaRequirements.Count);
+        }
     
         [Fact]
         public void CompressionIsOfferedFromOntap801OrAutoOnly()
