@@ -54,12 +54,12 @@ namespace GaldaLor.Synergy.CommonMath
             // Returns zero when too few drives are selected to form even one group; zero makes
             // AdjustDeficiencies clear the derived counts.
             if (driveCount < this.RaidSizeMinimum) return NONE;
-            // Below the top preferred size, and below the size the aggregate limit allows, the
-            // whole selection fits in one group of exactly that size.
-            if (driveCount <= RAIDBounds.HighestPreferred && driveCount < RaidSizeMaximumByAggregateSizeLimit) return driveCount;
-            // When the aggregate limit caps a group below the preferred ceiling, one group at that
-            // cap is the best practice size.
-            if (RaidSizeMaximumByAggregateSizeLimit < RAIDBounds.HighestPreferred) return RaidSizeMaximumByAggregateSizeLimit;
+            // Below the top preferred size and the policy maximum, and below the size the
+            // aggregate limit allows, the whole selection fits in one group of exactly that size.
+            if (driveCount <= Math.Min(RAIDBounds.HighestPreferred, this.RaidSizePolicyMaximum) && driveCount < RaidSizeMaximumByAggregateSizeLimit) return driveCount;
+            // When the aggregate limit caps a group below the preferred ceiling and the policy
+            // maximum, one group at that cap is the best practice size.
+            if (RaidSizeMaximumByAggregateSizeLimit < Math.Min(RAIDBounds.HighestPreferred, this.RaidSizePolicyMaximum)) return RaidSizeMaximumByAggregateSizeLimit;
             return DeterminesBestPracticeRaidSize.Given(driveCount, this.SelectedRaidType, this.RAIDBounds, this.RaidSizePolicyMaximum);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.RAID;
 using GaldaLor.Synergy.CommonMath.Units;
@@ -72,6 +73,17 @@ namespace GaldaLor.Synergy.Tests.CommonMath
             var rounding = new RaidGroupRoundingDetail(30, 14, 2);
             Assert.Equal(3, rounding.RaidGroups);
             Assert.Equal(12, rounding.Deficiencies);
+        }
+
+        [Fact]
+        public void BestPracticeRaidSizeKeepsToThePolicyMaximum()
+        {
+            var platform = GaldaLor.Synergy.Data.LazyDataManagerLoader.DataManager.BoundPlatformOS.First(p => p.PlatformModelRow.Name == "FAS3240 HA");
+            var finder = new AggregateLimitFinder(platform, Drive) { SelectedRaidType = RaidType.RAID_DP, RaidSizePolicyMaximum = 10 };
+
+            finder.SelectedDriveCount = 14;   // one group of 14 would pass the policy maximum of 10
+            Assert.Equal(7, finder.RaidSizeBestPractice);
+            Assert.Equal(2, finder.RaidGroupsAtSelectedRaidSize);
         }
     }
 }
