@@ -58,9 +58,8 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 
 			if (!string.IsNullOrEmpty(lunQtree))
 			{
-				// Qtrees are matched by name alone, across all volumes, so the first qtree with
-				// that name is chosen.
-				lun.Qtree = FindQtreeByName(lunQtree);
+				// Qtrees are matched by name within the LUN's volume.
+				lun.Qtree = FindQtreeByName(lunQtree, lun.Volume);
 			}
 		}
 
@@ -69,9 +68,9 @@ namespace GaldaLor.Synergy.Asup.Parsing.SectionToSMParsers
 			return ScenarioModel.OfType<VServer>().Where((v) => v.Name.Equals(vserver)).FirstOrDefault();
 		}
 
-		private Qtree FindQtreeByName(string qtree)
+		private Qtree FindQtreeByName(string qtree, Volume volume)
 		{
-			return ScenarioModel.OfType<Qtree>().Where((q) => { return q.Name.Equals(qtree); }).FirstOrDefault();
+			return ScenarioModel.OfType<Qtree>().Where((q) => { return q.Name.Equals(qtree) && q.Volume == volume; }).FirstOrDefault();
 		}
 
 		private Lun FindorCreateLunByRelativePath(string name)
