@@ -17,7 +17,7 @@ namespace GaldaLor.Synergy.Model.Validation.Validators {
 
         protected override void ValidateProperty (int intendedDriveCount) {
             GetValueAndAddTargets ((Aggregate a) => a.Drives);
-            // Hybrid aggregates exclude FSAS drives from the count, so cache drives do not satisfy
+            // Hybrid aggregates exclude SSD drives from the count, so cache drives do not satisfy
             // or exceed the requested count.
             int actualDriveCount = GetNonCachedDriveCount (CurrentPart);
             // Registered as a target so the result is refreshed when the bound platform changes,
