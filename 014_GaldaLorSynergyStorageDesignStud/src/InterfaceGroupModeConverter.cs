@@ -1,7 +1,7 @@
 /*
  * Maps an interface group mode to a RadioButton's checked state. Convert returns true when the
  * bound mode equals the member named by ConverterParameter, and ConvertBack returns that parameter
- * unchanged.
+ * when the button becomes checked.
  */
 using System;
 using System.Windows.Data;
@@ -36,7 +36,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface
                             object parameter, CultureInfo culture)
         {
 
-            return parameter;
+            // Only a button that becomes checked writes its parameter back; an unchecked one
+            // leaves the value alone.
+            if (value is bool && (bool)value)
+            {
+                return parameter;
+            }
+            return Binding.DoNothing;
         }
     }
 }

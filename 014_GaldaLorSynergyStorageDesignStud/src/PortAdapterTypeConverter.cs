@@ -1,6 +1,7 @@
 /*
  * Ties a RadioButton's checked state to a PortType. Convert is true only when the value equals the
- * PortType member named by ConverterParameter, and ConvertBack hands back the parameter unchanged.
+ * PortType member named by ConverterParameter, and ConvertBack hands back the parameter when the
+ * button becomes checked.
  */
 using System;
 using System.Windows.Data;
@@ -37,7 +38,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface
                             object parameter, CultureInfo culture)
         {
 
-            return parameter;
+            // Only a button that becomes checked writes its parameter back; an unchecked one
+            // leaves the value alone.
+            if (value is bool && (bool)value)
+            {
+                return parameter;
+            }
+            return Binding.DoNothing;
         }
     }
 }

@@ -25,11 +25,15 @@
          }
 
          /// <summary>
-         ///     Returns the parameter as the value.
+         ///     Returns the parameter as the value when the button becomes checked; an unchecked one leaves it alone.
          /// </summary>
          public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
          {
-             return parameter;
+             if (value is bool && (bool)value)
+             {
+                 return parameter;
+             }
+             return Binding.DoNothing;
          }
 
      }

@@ -28,9 +28,13 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-           // Returns the parameter object itself, not a parsed PortRole, whatever the incoming
-           // value is.
-           return parameter;
+           // Returns the parameter object itself, not a parsed PortRole, when the button becomes
+           // checked; an unchecked one leaves the value alone.
+           if (value is bool && (bool)value)
+           {
+               return parameter;
+           }
+           return Binding.DoNothing;
         }
     }
 }
