@@ -256,9 +256,9 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
                         // The Data role needs a Data SVM; when the current one is missing or of
                         // another type the first Data SVM of the cluster is taken, or null if the
-                        // cluster has none. This dereferences cluster, so it must have been
-                        // resolved by a constructor or a chosen node.
-                        if (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.data)
+                        // cluster has none. While no cluster is known (no SVM, port or chosen
+                        // node) the SVM is left as it is.
+                        if (this.cluster != null && (this.Lif.VServer == null || this.Lif.VServer.VserverType != VServerType.data))
                         {
                             this.SetVServer(this.cluster.VServers.Where(v => v.VserverType == VServerType.data).FirstOrDefault());
                         }
