@@ -35,8 +35,8 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         // Importer
         private Window dialogParentWindow; // The main window that opened the dialog, used to disable and enable ourselves
         /// <summary>
-        /// Set only in SDSResult; until then it is null, so navigation helpers that go through it
-        /// must run after an import result has arrived.
+        /// The instance itself from the scenario constructor; the MEF-made instance gets the one
+        /// passed to SDSResult.
         /// </summary>
         private SDSMainViewModel mainView; // Override view for the plugin
 
@@ -186,6 +186,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         public SDSMainViewModel(ScenarioModel model)
         {
             this.model = model;
+            mainView = this;
             messages = new MessagesViewModel(this);
             viewModelFactory = new ViewModelFactory(this, true);
             CreateFilteredMessageSummary();
