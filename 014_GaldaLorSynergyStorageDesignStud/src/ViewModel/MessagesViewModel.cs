@@ -33,6 +33,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
         private readonly SDSMainViewModel sds;
         private readonly IGetValidationMessages validator;
         private readonly EditorFinder finder;
+        private static bool classHandlersRegistered;
 
         /// <summary>
         /// Validation engine and editor finder are built once per scenario model.
@@ -46,13 +47,18 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
             this.AttachCommands();
 
-            // Class handlers apply to every GridViewRow and GridViewCell in the application, not
-            // just this grid, and each constructed instance adds another pair.
-            EventManager.RegisterClassHandler(
-                typeof(GridViewRow), UIElement.MouseRightButtonDownEvent, new MouseButtonEventHandler(this.Message_MouseRightButtonDown));
+            // Class handlers apply to every GridViewRow and GridViewCell in the application and
+            // cannot be removed, so the pair is registered once and acts for the view model behind
+            // the clicked grid.
+            if (!classHandlersRegistered)
+            {
+                classHandlersRegistered = true;
+                EventManager.RegisterClassHandler(
+                    typeof(GridViewRow), UIElement.MouseRightButtonDownEvent, new MouseButtonEventHandler(Message_MouseRightButtonDown));
 
-            EventManager.RegisterClassHandler(
-                typeof(GridViewCell), UIElement.MouseRightButtonDownEvent, new MouseButtonEventHandler(this.Message_MouseRightButtonDown));
+                EventManager.RegisterClassHandler(
+                    typeof(GridViewCell), UIElement.MouseRightButtonDownEvent, new MouseButtonEventHandler(Message_MouseRightButtonDown));
+            }
         }
 
         public IGetValidationMessages ScenarioValidator { get { return this.validator; } }
@@ -92,10 +98,16 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
 
         /// <summary>
         /// Right-click selects and focuses the row or cell first, so the context menu acts on the
-        /// clicked message.
+        /// clicked message. Rows and cells of a grid whose DataContext is no MessagesViewModel are
+        /// left alone.
         /// </summary>
-        private void Message_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        private static void Message_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
+            var grid = sender as DependencyObject;
+            while (grid != null && !(grid is Telerik.Windows.Controls.RadGridView)) grid = System.Windows.Media.VisualTreeHelper.GetParent(grid);
+            var vm = grid == null ? null : ((FrameworkElement)grid).DataContext as MessagesViewModel;
+            if (vm == null) return;
+
             var cell = sender as GridViewCell;
             var row = sender as GridViewRow;
 
@@ -104,7 +116,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                 cell.IsSelected = true;
                 cell.Focus();
                 // A cell's DataContext is used as is, and only a Message yields a Target.
-                Selection = cell.DataContext;
+                vm.Selection = cell.DataContext;
 
                 e.Handled = true;
             }
@@ -114,7 +126,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel
                 row.Focus();
                 // A row picks the first Message among its cells' data contexts, or null if there
                 // is none.
-                Selection = row.Cells.Select(c => c.DataContext).OfType<Message>().FirstOrDefault();
+                vm.Selection = row.Cells.Select(c => c.DataContext).OfType<Message>().FirstOrDefault();
 
                 e.Handled = true;
             }
