@@ -20,7 +20,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
 {
 // ReSharper disable once CheckNamespace        
     [AutoNotifyPropertyChanged]
-    public class SiteDetailsViewModel : EditorViewModelBase
+    public class SiteDetailsViewModel : EditorViewModelBase, System.IDisposable
     {
         private readonly Site site = null;
         private readonly ScenarioModel scenarioModel;
@@ -107,8 +107,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
             this.site = null;
             this.DefaultSite = dsite;
             this.scenarioModel = scenarioModel;
-            // Nothing in this class ever unsubscribes these handlers, so the model keeps this view
-            // model alive.
+            // Dispose unsubscribes these handlers when the display leaves this editor.
             SubscribeCollectionChange(this.DefaultSite.Members);
             SubscribeSiteMembersPropertyChange(this.DefaultSite.Members);
             SortedMembers = new ObservableCollection<IBelongToSite>();
@@ -152,7 +151,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
         private void SubscribeCollectionChange(INotifiableCollection<IBelongToSite> i)
         {
             if (i != null)
-                i.CollectionChanged += (s, e) => this.ModelChanged(s, e);
+                i.CollectionChanged += this.ModelChanged;
         }
 
         private void SubscribeSiteMembersPropertyChange(IEnumerable<IBelongToSite> members)
@@ -164,9 +163,20 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Location
 
         public void ModelChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+                e.OldItems.OfType<BelongsToModel>().ToList().ForEach(m => m.PropertyChanged -= this.PropertyChanged);
             if (e.NewItems != null)
                 SubscribeSiteMembersPropertyChange(e.NewItems.OfType<IBelongToSite>());
             FillMembersList();
+        }
+
+        public void Dispose()
+        {
+            // Without this, the member list and its members keep this view model alive and keep
+            // calling it.
+            var members = this.IsNonDefaultSite ? this.Site.Members : this.DefaultSite.Members;
+            members.CollectionChanged -= this.ModelChanged;
+            members.ToList().ForEach(m => ((BelongsToModel)m).PropertyChanged -= this.PropertyChanged);
         }
 
         private void PropertyChanged(object sender, PropertyChangedEventArgs e)
