@@ -228,8 +228,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.UILibrary.Util
 		public void CutCommandCanExecute(object target, CanExecuteRoutedEventArgs e)
 		{
 			Trace.TraceInformation("JsonCopyPasteBehavior.CutCommandCanExecute");
-			// This notifies on every CanExecute query, not only when the user tries to cut.
-			notifier.NotifyUser(Message.Level.Error, "cannot cut");
+			// No message here, so query polling never pops up messages.
 			e.CanExecute = false;
 			e.Handled = true;
 		}
