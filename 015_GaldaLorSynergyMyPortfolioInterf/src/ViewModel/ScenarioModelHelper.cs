@@ -50,7 +50,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
         /// <param name="scenarioViewModel">Scenario to edit, null for adding a new scenario.</param>
         /// <param name="openInEditMode">True if the dialog box is to edit an already existing scenario.
         /// False for Add a scenario.</param>
-        /// <returns>previously saved scenario, null for adding new scenario.</returns>               
+        /// <returns>the scenario added or edited, now the selected one; null when the dialog was cancelled.</returns>
         private ScenarioViewModel ShowScenarioDialogBox(ProjectViewModel parent, ScenarioViewModel scenarioViewModel, bool openInEditMode)
         {
             var addScenarioView = new AddScenarioView();
@@ -81,7 +81,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
             dlg.Show(addScenarioView, title,
                 openInEditMode ? FrameworkIcons.EditScenario32x32 : FrameworkIcons.AddScenario32x32,
                 Application.Current.MainWindow, false);
-            return scenarioViewModel;
+            return addScenarioViewModel.IsCancelButtonPressed ? null : parent.SelectedScenarioView;
         }
         private ScenarioViewModel OpenAddScenarioDialogCommand(ProjectViewModel parent)
         {
@@ -135,7 +135,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
 
                     if (userSaidDoIt)
                     {
-                        OpenAddScenarioDialogCommand(null);
+                        if (OpenAddScenarioDialogCommand(null) == null)
+                            return;
                         var loader = new PersistsScenariosToLocalDisk(projectsListViewModel.Storage);
                         var scenarioGuid = Guid.Parse(projectsListViewModel.SelectedProjectView.SelectedScenarioView.Scenario.GUID);
                         var ms = loader.LoadScenario(scenarioGuid);
@@ -187,7 +188,8 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
                 MessageBox.Show(Application.Current.MainWindow, Resources.ImportInvalidFileMsg, Resources.ImportInvalidFileHeading, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
-            OpenAddScenarioDialogCommand(null);
+            if (OpenAddScenarioDialogCommand(null) == null)
+                return;
             ImportSelectedScenario(importFileName);
         }
     }
