@@ -353,24 +353,18 @@ namespace GaldaLor.Synergy.MyPortfolio.Interface.ViewModel
       scenarioCopy.Name = duplicateScenarioToParentProject.CreateNewScenarioName(scenarioCopy.Name,
         duplicateScenarioToParentProject.Project, 1);
 
-      // The plugin is asked to save first, so the model handed to the copy includes pending plugin
-      // edits.
+      // The plugin is asked to save first, so the model written for the copy includes pending
+      // plugin edits.
       ParentViewModel.RequestPluginSave();
 
-      var modelAndSaver = new ModelAndSaver(
-        ParentViewModel.ModelAndSaver.Model,
-        ParentViewModel.ModelAndSaver.Saver,
-        null
-      );
-
-      // The model takes the copy's GUID. LastChangeCount is reset to 0, so the model reads as
-      // changed whenever ChangeCount is not 0.
-      modelAndSaver.Model.Identifier = Guid.Parse(scenarioCopy.GUID);
-      modelAndSaver.Model.LastChangeCount = 0;
-
-      // The window manager holds this model only while the copy's window is being shown. It is
-      // cleared again at the end.
-      manageScenarioWindow.ModelAndSaver = modelAndSaver;
+      // The saver writes the file named by the model's identifier, so the model is written once
+      // under the copy's GUID and then takes its own GUID back; its change count is untouched.
+      // The copy's window loads that file as a model of its own.
+      var model = ParentViewModel.ModelAndSaver.Model;
+      var originalIdentifier = model.Identifier;
+      model.Identifier = Guid.Parse(scenarioCopy.GUID);
+      ParentViewModel.ModelAndSaver.Saver.Save(model.Identifier);
+      model.Identifier = originalIdentifier;
 
       duplicateScenarioToParentProject.AddScenarioViewModel(new ScenarioViewModel(scenarioCopy,
         duplicateScenarioToParentProject,
