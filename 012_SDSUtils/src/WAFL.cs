@@ -580,14 +580,14 @@ namespace SDS_Utils {
         /// disks at 560000 MB with RAID-DP, RGSize 16 and SnapReserve 0.05 give 1 RG and 14 data
         /// disks. The reserve is 287 MB, so (7840000 − 287) × 0.9 × 0.95 ≈ 6702955 MB, or 6546 GB.
         /// </summary>
-        public static uint CalculateDisksUsableSize(int clusterID, string DiskModel, long DiskCount, long RGSize, string RaidType, double SnapReserve, bool SyncMirrored, FilerDataSet filerDS, string unit = "MB", bool includeParityDisks = true) {
-            uint ReturnSize = 0;
+        public static ulong CalculateDisksUsableSize(int clusterID, string DiskModel, long DiskCount, long RGSize, string RaidType, double SnapReserve, bool SyncMirrored, FilerDataSet filerDS, string unit = "MB", bool includeParityDisks = true) {
+            ulong ReturnSize = 0;
             int DiskSize = 0;
             long RGCount;
             long tmpDiskCount;
             long ParityDisks, filesystemAndMetaDataDiskCount;
             long MinDiskPerRG;
-            uint tmpSrg_MB = 0;
+            ulong tmpSrg_MB = 0;
             long reservedRightSizedMB = 0;
             tmpDiskCount = 0;
             ParityDisks = 2;
@@ -673,9 +673,9 @@ namespace SDS_Utils {
                 // Any unit other than KB, MB, GB or TB leaves the size at 0.
                 switch (unit) {
                     case "KB":
-                        // Convert.ToUInt32 throws an OverflowException when the KB figure exceeds
-                        // the uint range.
-                        tmpSrg_MB = Convert.ToUInt32((Decimal)ResultMB * 1024m);
+                        // The KB figure passes the uint range from about 4 TB, so the result is a
+                        // ulong.
+                        tmpSrg_MB = Convert.ToUInt64((Decimal)ResultMB * 1024m);
                         break;
                     case "MB":
                         tmpSrg_MB = (uint)ResultMB;
