@@ -367,8 +367,8 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     try
                     {
                         // The estimate uses the effective RAID size, not the selected one, and the
-                        // count with both plexes included. Any failure in it gives null, so
-                        // callers must handle a null summary.
+                        // count with both plexes included. A count it rejects, such as fewer
+                        // drives than a RAID group needs, gives the all-zero summary below.
                         jSummary = PerformsRAIDCalculations.GetAggregateCapacityEstimate(SelectedDrive, 
                         aggregateLimiter.SelectedRaidType, EffectiveRaidSize,
                         SelectedDriveCount, (Units.Proportion)((decimal)SnapReservePercent/new decimal(100)), syncMirrored, Aggregate.IsHybrid,
@@ -376,12 +376,12 @@ namespace GaldaLor.Synergy.StorageWorkBench.ViewModel
                     }
                     catch
                     {
-                        jSummary = null;
+                        jSummary = new AggregateDriveCountAndCapacitySummary() { DriveCountSummary = new DriveCountSummary(0, 0), AggregateSize = (Units.TiB)0m, SnapReserveSize = (Units.TiB)0m };
                     }
                 }
                 else
                 {
-                    // With no drive selected, an all-zero summary is returned instead of null.
+                    // With no drive selected, an all-zero summary is returned as well.
                     return new AggregateDriveCountAndCapacitySummary()
                     {
                         DriveCountSummary = new DriveCountSummary(0, 0), 
