@@ -5,6 +5,7 @@ using System.Linq;
 using Aggregate=GaldaLor.Synergy.Model.Things.Aggregate;
 using Card=GaldaLor.Synergy.Model.Things.Card;
 using Controller=GaldaLor.Synergy.Model.Things.Controller;
+using GaldaLor.Synergy.Data;
 using static GaldaLor.Synergy.Data.DM;
 
 namespace GaldaLor.Synergy.Model.Building
@@ -68,15 +69,17 @@ namespace GaldaLor.Synergy.Model.Building
         }
 
         /// <summary>
-        /// Only slot numbers from zero up to one less than the card count are checked, so the
-        /// result depends on how many cards are present, not on how many slots the platform has.
+        /// The PCI slots of one controller of the platform are checked, numbered from 1 as in the
+        /// slot preferences; a controller whose platform is unknown has none to offer.
         /// </summary>
         public static int[] GetAvailableSlotNumbers(this Controller controller)
         {
             int[] occupiedSlotNumbers = controller.GetOccupiedSlotNumbers();
             List<int> availableSlots = new List<int>();
+            PlatformModelRow platformModel = controller.StorageSystem.BoundPlatformIfKnown?.PlatformModelRow;
+            int slotCount = platformModel == null ? 0 : platformModel.PCISlotCount / platformModel.GetControllerCount();
 
-            for(int slotIndex=0; slotIndex<controller.Cards.Count; slotIndex++)
+            for(int slotIndex=1; slotIndex<=slotCount; slotIndex++)
             {
                 if (!occupiedSlotNumbers.Contains(slotIndex))
                     availableSlots.Add(slotIndex);
@@ -86,8 +89,7 @@ namespace GaldaLor.Synergy.Model.Building
         }
 
         /// <summary>
-        /// Null means no free slot was found in that range, which is always the case when the
-        /// controller has no cards.
+        /// Null means every slot of the controller is taken, or its platform is unknown.
         /// </summary>
         public static int? GetFirstAvailableSlotNumber(this Controller controller)
         {
