@@ -1,8 +1,9 @@
 /*
  * Fills a table on a slide with rows of text, starting at the row whose first cell holds a
  * placeholder. The first data row overwrites the placeholder row, and each further row adds a
- * table row. Cell text replaces the existing first portion's text, so that portion's formatting
- * stays. Returns true at the first table that takes the data.
+ * table row; rows that followed the placeholder move down below the data. Cell text replaces
+ * the existing first portion's text, so that portion's formatting stays. Returns true at the
+ * first table that takes the data.
  */
 using System;
 using System.Collections.Generic;
@@ -46,6 +47,17 @@ namespace GaldaLor.Synergy.EfficiencyPlugin.Reporting {
                         var ncolumns = Math.Min(table.ColumnsNumber, arrRowData.Length);
                         if (iData > 0) {
                             table.AddRow();
+                            // The row is added at the end: the rows below the one to fill (such as a
+                            // totals row) move down one, and the row to fill is emptied.
+                            for (int iMove = table.RowsNumber - 1; iMove >= iData + nPlaceholderRow; iMove--) {
+                                for (int iCol = 0; iCol < table.ColumnsNumber; iCol++) {
+                                    Cell cellTo = table.GetCell(iCol, iMove);
+                                    Cell cellFrom = iMove > iData + nPlaceholderRow ? table.GetCell(iCol, iMove - 1) : null;
+                                    if (cellTo != null && cellTo.TextFrame != null) {
+                                        cellTo.TextFrame.Text = cellFrom != null && cellFrom.TextFrame != null ? cellFrom.TextFrame.Text : string.Empty;
+                                    }
+                                }
+                            }
                         }
                         for (int iCol = 0; iCol < ncolumns; iCol++) {
                             Cell cell = table.GetCell(iCol, iData + nPlaceholderRow);

@@ -395,10 +395,25 @@ namespace com.galdalor.pelnevan.synergy.plugin.util.aspose
                         int intColMax = Math.Min(table.ColumnsNumber, arQueryRow.Length);
 
                         // The placeholder row receives the first data row; each further row adds a
-                        // table row and fills it, so data starts at intRowStart.
+                        // table row and fills it, so data starts at intRowStart. The row is added at the
+                        // end, so the rows below the one to fill (such as a totals row) move down one
+                        // and the row to fill is emptied.
                         if (intRow > 0)
                         {
                             table.AddRow();
+
+                            for (int intMove = table.RowsNumber - 1; intMove >= intRow + intRowStart; intMove--)
+                            {
+                                for (int intCol = 0; intCol < table.ColumnsNumber; intCol++)
+                                {
+                                    Cell cellTo = table.GetCell(intCol, intMove);
+                                    Cell cellFrom = (intMove > intRow + intRowStart) ? table.GetCell(intCol, intMove - 1) : null;
+                                    if ((cellTo != null) && (cellTo.TextFrame != null))
+                                    {
+                                        cellTo.TextFrame.Text = ((cellFrom != null) && (cellFrom.TextFrame != null)) ? cellFrom.TextFrame.Text : string.Empty;
+                                    }
+                                }
+                            }
                         }
 
                         for (int intCol = 0; intCol < intColMax; intCol++)

@@ -81,6 +81,20 @@ namespace GaldaLor.Synergy.Tests.Util
         }
 
         [Fact]
+        public void SetSlideTableContents_RowsAfterThePlaceholderMoveBelowTheData()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ppt");
+            File.WriteAllText(path, "<html xmlns=\"http://www.w3.org/1999/xhtml\"><body><div class=\"slide\"><div class=\"shape\" data-kind=\"Table\"><table>" +
+                "<tr><td><p><span>&lt;_Rows&gt;</span></p></td></tr><tr><td><p><span>Total</span></p></td></tr></table></div></div></body></html>");
+            Slide slide = new Presentation(path).GetSlideByPosition(1);
+
+            AsposeSlidesUtil.Instance.SetSlideTableContents(slide, "<_Rows>", new List<string[]> { new[] { "A" }, new[] { "B" } });
+
+            var table = (Table)slide.Shapes[0];
+            Assert.Equal(new[] { "A", "B", "Total" }, Enumerable.Range(0, table.RowsNumber).Select(r => table.GetCell(0, r).TextFrame.Text).ToArray());
+        }
+
+        [Fact]
         public void SetSlideBitmap_PutsThePictureIntoTheSlidesFrame_AndTheWrittenDeckCarriesIt()
         {
             // (SetSlideChart sizes the picture by the screen resolution, which Mono's GDI+ reports as 0.)
