@@ -101,6 +101,8 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
             // subtracted from the page start here.
             tmpystart = ystart - this.ycordinate;
             long count = 0;
+            // A mirror destination names the volumes it is mirrored from; a mirror source names none.
+            this.mirrorSource = string.Join(", ", this.volume.SnapshotReplicationRelationships.Where(r => r.Source != null && r.Destination != null && ReferenceEquals(r.Destination.Volume, this.volume)).Select(r => r.Source.FullPath));
             if (!(this.volume is InfiniteVolume))
             {
                 // compute coordinates with continued volume

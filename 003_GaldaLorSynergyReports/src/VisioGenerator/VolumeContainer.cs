@@ -106,11 +106,12 @@ namespace GaldaLor.Synergy.Reports.VisioGenerator
             double pageH = 0;
             pageH = ystart - this.ycordinate;
             long count = 0;
+            // A mirror destination names the volumes it is mirrored from; a mirror source names none.
+            mirrorSource = string.Join(", ", volume.SnapshotReplicationRelationships.Where(r => r.Source != null && r.Destination != null && ReferenceEquals(r.Destination.Volume, volume)).Select(r => r.Source.FullPath));
 
             if (!(volume is InfiniteVolume))
             {
-                // Mirror colouring takes priority over the guarantee check, and mirrorSource is
-                // empty unless set elsewhere.
+                // Mirror colouring takes priority over the guarantee check.
                 if (IsSnapMirrored)
                 {
                     this.masterShape = VisioUtils.DrawContainer(xcordinate, pageH, xcordinate + width, pageH - height, "Mirrored from " + mirrorSource,  "RGB(204,255,204)");

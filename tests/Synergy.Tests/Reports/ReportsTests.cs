@@ -1,9 +1,14 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Aspose.Diagram;
+using GaldaLor.Synergy.Core.ModelSupport;
+using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Reports.AsposeVisioGenerator;
 using GaldaLor.Synergy.Reports.ViewModel;
 using SizeConverter = GaldaLor.Synergy.Reports.VisioGenerator.SizeConverter;
@@ -14,10 +19,11 @@ using ReportsUtil = GaldaLor.Synergy.Reports.Util.Util;
 namespace GaldaLor.Synergy.Tests.Reports
 {
     /// <summary>
-    /// GaldaLor.Synergy.Reports' reports as far as they run without model objects (a ScenarioModel can't be made
-    /// under Mono): the RDS questionnaire read from the shipped workbook, the logical diagram's
-    /// legend as the Aspose.Diagram stand-in saves it, a front view property label, and the version
-    /// and size rules the CLI scripts are written with.
+    /// GaldaLor.Synergy.Reports' reports as far as they run without a ScenarioModel (one can't be
+    /// made under Mono; a volume is left uninitialized): the RDS questionnaire read from the shipped
+    /// workbook, the logical diagram's legend and a mirrored volume's label as the Aspose.Diagram
+    /// stand-in saves them, a front view property label, and the version and size rules the CLI
+    /// scripts are written with.
     /// </summary>
     public class ReportsTests
     {
@@ -86,6 +92,41 @@ namespace GaldaLor.Synergy.Tests.Reports
             // The LUN box spans the LUN row, y 8.0 to 10.2, like the other boxes of that row.
             Assert.Equal(overwrite.XForm.PinY.Value, lun.XForm.PinY.Value, 6);
             Assert.Equal(2.2, lun.XForm.Height.Value, 6);
+        }
+
+        [Fact]
+        public void MirroredVolumeNamesItsSource()
+        {
+            string stencils = Path.Combine(Path.GetDirectoryName(new Uri(typeof(AsposeEngine).Assembly.EscapedCodeBase).LocalPath), "AsposeVisioStencils");
+            AsposeEngine.DocObj = new Diagram(Path.Combine(stencils, "Drawing1.vst"), new LoadOptions(LoadFileFormat.VST));
+            AsposeEngine.CurrentPageObj = new Page { Name = "Logical Storage View" };
+            AsposeEngine.DocObj.Pages.Add(AsposeEngine.CurrentPageObj);
+            Volume source = NewVolume("src"), destination = NewVolume("dst");
+            var mirror = (SnapMirror)FormatterServices.GetUninitializedObject(typeof(SnapMirror));
+            typeof(SnapshotReplicationRelationship).GetField("_source", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mirror, source);
+            typeof(SnapshotReplicationRelationship).GetField("_destination", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mirror, destination);
+            destination.SnapshotReplicationRelationships.Add(mirror);
+
+            new VolumeContainer(destination, new Lun[0]).Draw(100);
+
+            string file = Path.GetTempFileName();
+            AsposeEngine.DocObj.Save(file, SaveFileFormat.VDX);
+            string drawing = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.Contains(">Mirrored from /vol/src</text>", drawing);
+        }
+
+        private static Volume NewVolume(string name)
+        {
+            var volume = (Volume)FormatterServices.GetUninitializedObject(typeof(Volume));
+            volume.Name = name;
+            typeof(Volume).GetField("snapshotReplicationRelationships", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(volume,
+                new Lazy<INotifiableCollection<SnapshotReplicationRelationship>>(() => new Relationships()));
+            return volume;
+        }
+
+        private class Relationships : ObservableCollection<SnapshotReplicationRelationship>, INotifiableCollection<SnapshotReplicationRelationship>
+        {
         }
 
         [Fact]
