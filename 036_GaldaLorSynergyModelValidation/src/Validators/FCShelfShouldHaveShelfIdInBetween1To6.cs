@@ -7,8 +7,8 @@ using GaldaLor.Synergy.Model.Things;
 namespace GaldaLor.Synergy.Model.Validation.Validators
 {
     /// <summary>
-    /// Checks the shelf Number of external FC shelves. Embedded and non-FC shelves are skipped with
-    /// a debug note only.
+    /// Checks the shelf Number of external FC shelves. Embedded, unknown-model and non-FC shelves
+    /// are skipped with a debug note only.
     /// </summary>
     [Validator(
         "CAA00FB4-7FB6-4233-813C-5F65477B562D",
@@ -25,6 +25,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
             if (CurrentPart.IsEmbedded)
             {
                 Add.Debug("not an external shelf");
+                return;
+            }
+            if (CurrentPart.ShelfModelIfKnown == null)
+            {
+                Add.Debug("shelf model is not set. can't validate shelf id");
                 return;
             }
 

@@ -63,11 +63,11 @@ namespace GaldaLor.Synergy.Model.Validation.Validators
                     Add.Warning(message);
                     return;
                 }
-                // Uniqueness is counted across all external, stacked, non-FC shelves in the
-                // system, and the current shelf is one of them, so a count above 1 means a
+                // Uniqueness is counted across all external, stacked, non-FC shelves of known model
+                // in the system, and the current shelf is one of them, so a count above 1 means a
                 // duplicate.
                 var shelvesInCurrentInventory = CurrentPart.StorageSystem.Shelves.Where(s => !s.IsEmbedded && s.Stack != null 
-                    && s.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.FC);
+                    && s.ShelfModelIfKnown != null && s.ShelfModelIfKnown.GetConnectionType() != ShelfConnectionType.FC);
                 var numberOfSasShelvesWithSameShelfId = shelvesInCurrentInventory.Where(s => s.Number == value).Count();
                 if (numberOfSasShelvesWithSameShelfId > 1)
                 {
