@@ -82,9 +82,10 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             formatter.Serialize(stream, gatherer.Inputs);
             var bytes = stream.ToArray();
-            // The bytes are turned into text with the machine's default code page, so reading them
-            // back needs the same encoding to get the original byte sequence.
-            string result = Encoding.Default.GetString(bytes);
+            // The bytes are turned into text with code page 1252 (the Western Windows default that
+            // earlier saves used), which maps every byte to a character and back, so the loader
+            // gets the original byte sequence on any machine.
+            string result = Encoding.GetEncoding(1252).GetString(bytes);
             return result;
         }
 

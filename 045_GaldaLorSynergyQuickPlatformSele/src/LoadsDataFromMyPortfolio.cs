@@ -98,7 +98,7 @@ namespace GaldaLor.Synergy.QuickPlatformSelector
             MyPortfolioNode myPortfolioRootNode = (MyPortfolioNode)myPortfolioDataRootNode.UserSelections;
             MyPortfolioNode myportfolioNodeContainingTxt = myPortfolioRootNode.Children[5];
             string txtXmlValue = myportfolioNodeContainingTxt.TextData;
-            byte[] blobBytes = System.Text.Encoding.Default.GetBytes(txtXmlValue);
+            byte[] blobBytes = System.Text.Encoding.GetEncoding(1252).GetBytes(txtXmlValue);
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
             MemoryStream ms = new MemoryStream(blobBytes);
             try

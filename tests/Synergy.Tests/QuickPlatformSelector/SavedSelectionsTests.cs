@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using com.galdalor.pelnevan.synergy.pluginAPI;
 using GaldaLor.Synergy.CommonMath;
 using GaldaLor.Synergy.CommonMath.Units;
 using GaldaLor.Synergy.QuickPlatformSelector;
 using GaldaLor.Synergy.QuickPlatformSelector.Model;
+using GaldaLor.Synergy.QuickPlatformSelector.ViewModel;
 using Xunit;
 
 namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
@@ -44,6 +48,34 @@ namespace GaldaLor.Synergy.Tests.QuickPlatformSelector
             Assert.Equal(inputs.LicenseOptionSelections.Count(), copy.LicenseOptionSelections.Count());
             Assert.True(copy.SystemBuildOptionSelections.MultiPathHighAvailability);
             Assert.Throws<SerializationException>(() => ReadBack(new Dictionary<string, Version> { { "a", new Version(1, 2) } }));
+        }
+
+        private class Gathered : IGatheredEverything
+        {
+            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
+            public UserInputsAndSelectionsWeNeedToSave Inputs { get; set; }
+            public ResultsWeNeedToPresent Results { get; set; }
+        }
+
+        private static object Call(object target, string method, params object[] arguments)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);
+        }
+
+        [Fact]
+        public void SelectionsSavedAsScenarioTextLoadBack()
+        {
+            // The plugin keeps its serialized inputs as the text of the sixth node of its selections.
+            MyPortfolioDataRootNode data = MyPortfolioNodeFactory.Instance.createDataRootNode((ISynergyPlugin)null);
+            var saver = new CopiesPluginDataToMyPortfolio(null, data);
+            Call(saver, "CreateAllRootNodes");
+            var inputs = new UserInputsAndSelectionsWeNeedToSave { StorageRequirementSelections = new StorageRequirementSelections { TotalDataSize = 40, UserPreferredUnits = "TiB", SANProportion = new Proportion(0.25m) } };
+            Call(saver, "PersistInputObject", new Gathered { Inputs = inputs });
+
+            var copy = (UserInputsAndSelectionsWeNeedToSave)Call(new LoadsDataFromMyPortfolio(null), "GetPersistedUserInputsAndSelectionsWeNeedToSaveObjecte", data);
+
+            Assert.Equal(40, copy.StorageRequirementSelections.TotalDataSize);
+            Assert.Equal(0.25m, copy.StorageRequirementSelections.SANProportion.Value);
         }
     }
 }
