@@ -131,7 +131,8 @@ namespace GaldaLor.Synergy.Metrics
                 {
                     smrResponse = SynergyMetricsResponse.CreateFromString(postResults);
                     Trace(string.Format("SynergyMetricsResponse {0}", postResults));
-                    success = true;
+                    // A reply without a valid hash gives no response and counts as a failed post.
+                    success = smrResponse != null;
                 }
                 else
                 {

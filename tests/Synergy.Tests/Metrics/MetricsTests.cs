@@ -64,5 +64,20 @@ namespace GaldaLor.Synergy.Tests.Metrics
             Assert.Null(post.Response);
             Assert.Null(SynergyMetricsResponse.CreateFromDefaultFile());
         }
+
+        [Fact]
+        public void ARefusedPostKeepsTheMetricsLog()
+        {
+            SynergyMetricsLog log = SynergyMetricsLog.Instance;
+            log.ClearLog();
+            log.Log("plugin.id", (int)MetricCode.SynergyStart);
+
+            // The stand-in's refusal carries no valid hash: the post failed and its metrics stay to be sent again.
+            Assert.False(new SynergyMetricsPost().PostData(log, string.Format("http://{0}/PostMetrics/PostMetrics.ashx", server.Address)));
+
+            string[] codes = File.ReadAllLines(log.FileName).Select(l => l.Split('\t')[2]).ToArray();
+            Assert.Equal(new[] { "1", "6" }, codes);
+            log.ClearLog();
+        }
     }
 }
