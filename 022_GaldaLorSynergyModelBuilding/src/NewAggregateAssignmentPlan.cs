@@ -117,9 +117,9 @@ namespace GaldaLor.Synergy.Model.Building
             
             foreach (var plexNumber in Enumerable.Range(0, plexCount))
             {
-                // Indexing requires every plex number from 0 to plexCount-1 to exist as a pool key
-                // after balancing.
-                var driveSourceForThisPlex = availableDrivesByPool[plexNumber];
+                // A plex whose pool balancing left without drives is planned empty, like a short
+                // pool is planned with the drives it has.
+                var driveSourceForThisPlex = availableDrivesByPool.ContainsKey(plexNumber) ? availableDrivesByPool[plexNumber] : Enumerable.Empty<Drive>();
                 assignmentPlan.AddRange(GetPlexAssignments(plexTemplate, plexNumber, driveSourceForThisPlex));
             }
 

@@ -85,8 +85,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
 
         public EnvironmentalCalculator(IEnumerable<StorageSystem> storageSystems)
         {
-            // An empty input leaves the model null. Totals that read the preferred cabinet then
-            // throw.
+            // An empty input leaves the model null, and the totals then show no preferred cabinet.
             scenarioModel = storageSystems.FirstOrDefault() != null ? (ScenarioModel)((BelongsToModel)storageSystems.First()).Model : null;
             ssl = storageSystems.ToList();
             LineVoltages = new List<int>(lineVoltages);
@@ -187,7 +186,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 // Shown as "used / capacity", where capacity is the preferred cabinet's amps times
                 // the cabinet count. For example, 2 cabinets at 30 A give "24.50 / 60.00". The
                 // "#.00" format shows 0 as ".00".
-                return scenarioModel.PreferredCabinet != null ? $"{totalAmps} / {scenarioModel.PreferredCabinet.Amps * cabinetsCount:#0.00}"
+                return scenarioModel?.PreferredCabinet != null ? $"{totalAmps} / {scenarioModel.PreferredCabinet.Amps * cabinetsCount:#0.00}"
                      : totalAmps;
             }
         }
@@ -210,7 +209,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 var totalRackUnits = Environmentals.Sum(environmentals => environmentals.RackUnits).ToString();
                 // Capacity is the rack units per cabinet times the cabinet count. For example, "30
                 // / 84" means 30 U used out of 2 × 42 U.
-                return scenarioModel.PreferredCabinet != null ? totalRackUnits + " / " + (scenarioModel.PreferredCabinet.RackUnits * cabinetsCount)
+                return scenarioModel?.PreferredCabinet != null ? totalRackUnits + " / " + (scenarioModel.PreferredCabinet.RackUnits * cabinetsCount)
                                     : totalRackUnits;
             }
         }
@@ -221,7 +220,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             {
                 var cablinetsCount = GetTotalCabinetsCount();
                 var totalOutlets = Environmentals.Sum(environmentals => environmentals.Outlets).ToString();
-                return scenarioModel.PreferredCabinet != null ? totalOutlets + " / " + (scenarioModel.PreferredCabinet.Outlets * cablinetsCount)
+                return scenarioModel?.PreferredCabinet != null ? totalOutlets + " / " + (scenarioModel.PreferredCabinet.Outlets * cablinetsCount)
                             : totalOutlets;
             }
         }
@@ -238,10 +237,10 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 var cablinetsCount = GetTotalCabinetsCount();
                 // The empty weight of each preferred cabinet is added to the equipment weight,
                 // after conversion to the selected unit.
-                var cabinetWeight = (Model.PreferredCabinet != null ? GetWeightInSelectedUnit(Model.PreferredCabinet.Weight, PreferredCabinetWeightUnit) : 0);
+                var cabinetWeight = (Model?.PreferredCabinet != null ? GetWeightInSelectedUnit(Model.PreferredCabinet.Weight, PreferredCabinetWeightUnit) : 0);
                 var totalWeight = Environmentals.Sum(environmentals => environmentals.Weight) + (cabinetWeight * cablinetsCount);
 
-                if (scenarioModel.PreferredCabinet != null)
+                if (scenarioModel?.PreferredCabinet != null)
                 {
                     // The maximum weight is per cabinet and is scaled by the cabinet count,
                     // matching the other totals.

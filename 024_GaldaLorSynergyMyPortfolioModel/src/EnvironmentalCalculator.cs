@@ -251,7 +251,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             {
                 var cabinets = GetTotalCabinetsCount();
                 string totalAmps = Environmentals.Sum(environmentals => environmentals.Amps).ToString("#.00");
-                if (scenarioModel.PreferredCabinet != null) totalAmps = string.Format("{0} / {1}", totalAmps, (scenarioModel.PreferredCabinet.Amps * cabinets).ToString("#0.00"));
+                if (scenarioModel?.PreferredCabinet != null) totalAmps = string.Format("{0} / {1}", totalAmps, (scenarioModel.PreferredCabinet.Amps * cabinets).ToString("#0.00"));
                 return totalAmps;
             }
         }
@@ -282,7 +282,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             {
                 var cabinets = GetTotalCabinetsCount();
                 string totalRackUnits = Environmentals.Sum(environmentals => environmentals.RackUnits).ToString();
-                if (scenarioModel.PreferredCabinet != null) totalRackUnits = string.Format("{0} / {1}", totalRackUnits, (scenarioModel.PreferredCabinet.RackUnits * cabinets).ToString());
+                if (scenarioModel?.PreferredCabinet != null) totalRackUnits = string.Format("{0} / {1}", totalRackUnits, (scenarioModel.PreferredCabinet.RackUnits * cabinets).ToString());
                 return totalRackUnits;
             }
         }
@@ -297,7 +297,7 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
             {
                 var cabinets = GetTotalCabinetsCount();
                 string totalOutlets = Environmentals.Sum(environmentals => environmentals.Outlets).ToString();
-                if (scenarioModel.PreferredCabinet != null) totalOutlets = string.Format("{0} / {1}", totalOutlets, (scenarioModel.PreferredCabinet.Outlets * cabinets).ToString());
+                if (scenarioModel?.PreferredCabinet != null) totalOutlets = string.Format("{0} / {1}", totalOutlets, (scenarioModel.PreferredCabinet.Outlets * cabinets).ToString());
                 return totalOutlets;
             }
         }
@@ -324,9 +324,9 @@ namespace GaldaLor.Synergy.MyPortfolio.Model
                 // PreferredCabinetWeightUnit and PreferredCabinetMaxWeightUnit are set by the
                 // caller; when null, GetWeightInSelectedUnit returns the stored number
                 // unconverted.
-                decimal cabinetWeights = this.Model.PreferredCabinet != null ? GetWeightInSelectedUnit(this.Model.PreferredCabinet.Weight, PreferredCabinetWeightUnit) : 0;
+                decimal cabinetWeights = this.Model?.PreferredCabinet != null ? GetWeightInSelectedUnit(this.Model.PreferredCabinet.Weight, PreferredCabinetWeightUnit) : 0;
                 decimal totalWeight = Environmentals.Sum(environmentals => environmentals.Weight) + (cabinetWeights * cabinets);
-                if (scenarioModel.PreferredCabinet != null)
+                if (scenarioModel?.PreferredCabinet != null)
                 {
                     decimal prefCabMaxWeight = GetWeightInSelectedUnit(this.Model.PreferredCabinet.MaxWeight, PreferredCabinetMaxWeightUnit);
                     prefCabMaxWeight *= cabinets;

@@ -51,6 +51,7 @@ namespace GaldaLor.Synergy.Asup.Wrangler
 		private List<SearchRunner> searchRunners = new List<SearchRunner>();
 		public FindsSystemsUsingRestApi()
 		{
+            fttpAsupSearchResult = new FttpAsupSearchResult();
             RawApiRequestor = new MakesRawRequestsToTheAsupRestApi();
 		}
 		public FindsSystemsUsingRestApi(FttpAsupSearchResult fttpAsupSearchResult)

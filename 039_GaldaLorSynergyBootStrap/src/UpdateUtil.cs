@@ -204,9 +204,9 @@ namespace GaldaLor.Synergy.BootStrap
 
                         if (bgwWorker != null)
                         {
-                            mdlUpdateFound.Tag = System.Threading.Thread.CurrentThread;
+                            mdlUpdateFound.Tag = new System.Threading.ManualResetEvent(false);
                             bgwWorker.ReportProgress((int)UpdateStatus.FOUND_INSTALLER, mdlUpdateFound);
-                            System.Threading.Thread.CurrentThread.Suspend();
+                            ((System.Threading.ManualResetEvent)mdlUpdateFound.Tag).WaitOne();
                         }
 
                         bool agree = mdlUpdateFound.Result;

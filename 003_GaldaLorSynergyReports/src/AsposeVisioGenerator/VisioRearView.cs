@@ -110,7 +110,7 @@ namespace GaldaLor.Synergy.Reports.AsposeVisioGenerator
 			long newShape;
 
 			// Compose visio stencil shelf object name based on shelf type and drive class.
-			stencilName = VisioUtils.ConvertToVisioStencilRearShelf(shelf.ShelfModelIfKnown.ShelfName, shelf.Drives.FirstOrDefault().DriveClass);
+			stencilName = VisioUtils.ConvertToVisioStencilRearShelf(shelf.ShelfModelIfKnown.ShelfName, shelf.Drives.FirstOrDefault()?.DriveClass);
 
 			// Find the stencil and make a reference
 			Aspose.Diagram.Master stencilObj = new Aspose.Diagram.Master();

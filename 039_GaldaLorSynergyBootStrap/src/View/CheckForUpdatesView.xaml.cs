@@ -59,10 +59,10 @@ namespace GaldaLor.Synergy.BootStrap.View
                 viewModel.CloseDialogBox = new CustomCommand(dialog.Close);
                 dialog.Show(view, viewModel.Title);
 
-                if (viewModel.Tag is Thread)
+                if (viewModel.Tag is ManualResetEvent)
                 {
-                    Thread thrd = (Thread)viewModel.Tag;
-                    thrd.Resume();
+                    ManualResetEvent thrd = (ManualResetEvent)viewModel.Tag;
+                    thrd.Set();
                 }
             }
             else if (e.UserState is string)

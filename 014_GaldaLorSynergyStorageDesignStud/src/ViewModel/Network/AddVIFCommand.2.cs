@@ -9,12 +9,12 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 
 		public override bool CanExecute(object parameter)
 		{
-			// Only ports that are not FC_SAS_Mini, sit on a Controller, have no LIFs and are not
+			// Only ports that are not virtual, sit on a Controller, have no LIFs and are not
 			// yet part of a derived port qualify. Execute needs the Controller to reach the
 			// storage system.
 			return this.Navigator != null && 
                 parameter is IDerivableNetworkPort && 
-		        !((IPort)(IDerivableNetworkPort)parameter).Type.HasFlag(PortType.FC_SAS_Mini) &&
+		        !((IPort)(IDerivableNetworkPort)parameter).Type.HasFlag(PortType.IsVirtual) &&
 		        ((IPort) (IDerivableNetworkPort) parameter).Controller is Controller &&
 		        (from derivedPort in ((IDerivableNetworkPort) parameter).DerivedPorts
 		            let vif = derivedPort as IDerivedNetworkPort

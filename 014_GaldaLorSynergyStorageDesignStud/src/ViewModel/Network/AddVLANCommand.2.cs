@@ -13,7 +13,7 @@ namespace GaldaLor.Synergy.StorageDesignStudio.Interface.ViewModel.Network
 			// interface group blocks a new VLAN; other derived ports do not.
 			return this.Navigator != null && 
                 parameter is IDerivableNetworkPort && 
-                !((IPort)(IDerivableNetworkPort)parameter).Type.HasFlag(PortType.FC_SAS_Mini) && 
+                !((IPort)(IDerivableNetworkPort)parameter).Type.HasFlag(PortType.IsVirtual) && 
 				(from derivedPort in ((IDerivableNetworkPort)parameter).DerivedPorts
 				let vif = derivedPort as VIF
                 where vif != null
