@@ -61,8 +61,8 @@ namespace GaldaLor.Synergy.BootStrap.View
 
                 if (viewModel.Tag is ManualResetEvent)
                 {
-                    ManualResetEvent thrd = (ManualResetEvent)viewModel.Tag;
-                    thrd.Set();
+                    ManualResetEvent resumeWorker = (ManualResetEvent)viewModel.Tag;
+                    resumeWorker.Set();
                 }
             }
             else if (e.UserState is string)

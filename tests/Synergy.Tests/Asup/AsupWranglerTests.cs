@@ -94,6 +94,8 @@ namespace GaldaLor.Synergy.Tests.Asup
                 var results = new CoordinatesOverallAsupSearchProcess().SearchForSystemAndAsups("30010781;30010782", "SavedSerials", () => false);
 
                 Assert.Equal(new[] { "filer01", "filer02" }, results.FoundSystem.Select(s => s.HostName).OrderBy(h => h));
+                // A finder made without a result object of its own searches the same way.
+                Assert.Equal("filer02", new FindsSystemsUsingRestApi().Search("30010782", "SavedSerials").Single()["HostName"]);
             }
         }
 

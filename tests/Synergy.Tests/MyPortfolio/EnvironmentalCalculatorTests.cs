@@ -74,6 +74,20 @@ namespace GaldaLor.Synergy.Tests.MyPortfolio
             Assert.Equal(3, english.GetCabinetsCount(rows));
         }
 
+        /// <summary>A calculator over no storage systems has no scenario model, so its totals name no cabinet capacity.</summary>
+        [Fact]
+        public void TotalsWithoutAScenarioModelShowNoCabinetCapacity()
+        {
+            var calculator = CalculatorWithRows("English",
+                new Environmental { Amps = 2.5m, RackUnits = 4, Outlets = 2, Weight = 60, CabinetName = "Cabinet 1", ComponentSite = "" });
+
+            Assert.Null(calculator.Model);
+            Assert.Equal("2.50", calculator.TotalAmps);
+            Assert.Equal("4", calculator.TotalRackUnits);
+            Assert.Equal("2", calculator.TotalOutlets);
+            Assert.Equal("60.00", calculator.TotalWeight);
+        }
+
         /// <summary>The weight column is headed in the unit the weights are computed in, from the start.</summary>
         [Fact]
         public void WeightHeaderFollowsTheResultUnitSetting()
