@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Aspose.Diagram;
 using GaldaLor.Synergy.Core.ModelSupport;
+using GaldaLor.Synergy.Data;
 using GaldaLor.Synergy.Model.Things;
 using GaldaLor.Synergy.Reports.AsposeVisioGenerator;
 using GaldaLor.Synergy.Reports.ViewModel;
@@ -126,6 +127,35 @@ namespace GaldaLor.Synergy.Tests.Reports
         }
 
         private class Relationships : ObservableCollection<SnapshotReplicationRelationship>, INotifiableCollection<SnapshotReplicationRelationship>
+        {
+        }
+
+        /// <summary>A shelf with no drives yet is drawn on the rear view with its model's empty stencil.</summary>
+        [Fact]
+        public void RearViewDrawsAShelfWithNoDrivesWithItsEmptyStencil()
+        {
+            string stencils = Path.Combine(Path.GetDirectoryName(new Uri(typeof(AsposeEngine).Assembly.EscapedCodeBase).LocalPath), "AsposeVisioStencils");
+            AsposeEngine.DocObj = new Diagram(Path.Combine(stencils, "Drawing1.vst"), new LoadOptions(LoadFileFormat.VST));
+            AsposeEngine.CurrentPageObj = new Page { Name = "Rear View" };
+            AsposeEngine.DocObj.Pages.Add(AsposeEngine.CurrentPageObj);
+            AsposeEngine.DisksStencil = new Diagram(Path.Combine(stencils, "GaldaLor-Disk-Shelves.vss"), LoadFileFormat.VSS);
+            // The stand-in reads no masters from the stencil file: give it the one the shelf is drawn with.
+            var empty = new Master { ID = 1, Name = "DS4243 SAS empty" };
+            AsposeEngine.DisksStencil.Masters.Add(empty);
+            var shelf = (Shelf)FormatterServices.GetUninitializedObject(typeof(Shelf));
+            shelf.ShelfModelIfKnown = LazyDataManagerLoader.DataManager.Shelf.FindByShelfName("DS4243");
+            typeof(Shelf).GetField("drives", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shelf,
+                new Lazy<INotifiableCollection<PhysicalDrive>>(() => new Drives()));
+            var generator = (VisioRearViewGenerator)FormatterServices.GetUninitializedObject(typeof(VisioRearViewGenerator));
+
+            Shape drawn = generator.MakeShelfRear(shelf, 1, 2.5, 7);
+
+            Assert.Same(drawn, AsposeEngine.CurrentPageObj.Shapes.Cast<Shape>().Single());
+            Assert.Equal(2.5, drawn.XForm.PinX.Value);
+            Assert.Same(empty, AsposeEngine.DocObj.Masters.Cast<Master>().Single());
+        }
+
+        private class Drives : ObservableCollection<PhysicalDrive>, INotifiableCollection<PhysicalDrive>
         {
         }
 
